@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Extensions;
+using BrireTo.SDK.LorvaDex.Interface;
+using BrireTo.SDK.LorvaDex.Legacy;
+using BrireTo.SDK.LorvaDex.MetaData;
+using BrireTo.SDK.LorvaDex.Utilities;
+using BrireTo.SDK.TelvoTec.Interface;
+
+namespace BrireTo.SDK.TelvoTec
+{
+	public partial class SpartanRecordParser : ISpartanRecordParser
+	{
+		/// <summary>
+		/// Maps each block id, then each version, to a factory for its parser, and it is filled
+		/// once by the static constructor.
+		/// </summary>
+		private static Dictionary<SpartanFileBlock, Dictionary<SpartanFileBlockVersion, Func<ISpartanRecordParser>>>
+			s_parsers;
+
+		private static readonly int s_fileHeaderSize;
+
+		private static readonly int s_blockHeaderSize;
+
+		private static readonly int s_blockFooterSize;
+
+		public static int FileHeaderSize
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get;
+		}
+
+		public static int BlockHeaderSize
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get;
+		}
+
+		public static int BlockFooterSize
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static SpartanRecordParser()
+		{
+			// Finds every concrete parser type in this assembly together with its parser
+			// attributes, so a new parser is found without registering it here.
+			var source = from t in Assembly.GetAssembly(typeof(SpartanRecordParser)).GetTypes()
+				where typeof(ISpartanRecordParser).IsAssignableFrom(t) && !t.IsAbstract
+				select (
+					from c in t.GetCustomAttributes(typeof(SpartanRecordParserAttribute)).Cast<SpartanRecordParserAttribute>()
+					select (id: (ulong)c.Id, max: (int)c.Version.Max, type: t)).ToArray();
+			var dictionary = new Dictionary<SpartanFileBlock, Dictionary<SpartanFileBlockVersion, Func<ISpartanRecordParser>>>();
+			foreach (var grouping in source.SelectMany(a => a).GroupBy(a => a.id).OrderByDescending(g => g.Key))
+			{
+				var orderedMax = grouping.OrderByDescending(t => t.max).ToArray();
+				var dictionary2 = new Dictionary<SpartanFileBlockVersion, Func<ISpartanRecordParser>>();
+				// Only versions 1 to 8 are filled. For each version it takes the parser with the
+				// highest declared maximum that does not exceed that version, and versions with no
+				// match are skipped.
+				foreach (var versionNumber in Enumerable.Range(1, 8))
+				{
+					var parser = orderedMax.FirstOrDefault(y => y.max <= versionNumber);
+					if (parser.type == null)
+					{
+						continue;
+					}
+
+					// Version numbers are stored zero-based, so version 1 maps to enum value 0.
+					var key = (SpartanFileBlockVersion)(versionNumber - 1);
+					var ctor = parser.type.GetConstructor(Type.EmptyTypes);
+					// Types without a public parameterless constructor are skipped and get no
+					// factory.
+					if (ctor == null)
+					{
+						continue;
+					}
+
+					dictionary2.Add(key, () => (ISpartanRecordParser)ctor.SafeInvoke());
+				}
+
+				// Throws if two groups share an id, but GroupBy already keeps the ids unique.
+				dictionary.Add((SpartanFileBlock)grouping.Key, dictionary2);
+			}
+
+			s_parsers = dictionary;
+			s_fileHeaderSize = 32;
+			s_blockHeaderSize = 4;
+			s_blockFooterSize = 4;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ExtractNotesAndMarkers(SpartanRecord rec)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void SwapTwaOn730DueToThemBeingBackwards(ISpartanRecord record, TimeHistoryEntry_t entry,
+			int indexTwa3, int indexTwa5)
+		{
+			// Swaps the two time-weighted-average entries only when the overall data is valid and
+			// the model is a 730 or a Duo; every other model is left unchanged.
+			if (record.Overall.IsValid == false)
+			{
+				return;
+			}
+
+			var model = record.Overall.Model;
+			if (!(model == SpartanModelType.DB_730) && !(model == SpartanModelType.DB_Duo))
+			{
+				return;
+			}
+
+			var array = entry.X_;
+			// Locking on the values array keeps two concurrent swaps of the same entry from
+			// mixing.
+			lock (array)
+			{
+				var array2 = entry.X_;
+				var x = array2[indexTwa3];
+				var array3 = entry.X_;
+				var array4 = entry.X_;
+				var array5 = entry.X_;
+				var x2 = array5[indexTwa5];
+				array4[indexTwa5] = x;
+				array3[indexTwa3] = x2;
+			}
+		}
+
+		#region .ctors
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SpartanRecordParser()
+		{
+			version = SpartanFileBlockVersion.Undefined;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Exceptions;
+using BrireTo.SDK.LorvaDex.Extensions;
+using BrireTo.SDK.LorvaDex.Extensions.LDCommon.Extensions;
+using BrireTo.SDK.LorvaDex.Legacy;
+using BrireTo.SDK.LorvaDex.MetaData;
+
+namespace BrireTo.SDK.TelvoTec
+{
+	public class SpartanTimeHistParserV2 : SpartanRecordParser
+	{
+		#region Parser
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SpartanTimeHistParserV2()
+		{
+		}
+
+		#endregion Parser
+	}
+}

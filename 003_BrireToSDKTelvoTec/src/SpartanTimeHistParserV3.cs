@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using System.Xml.Serialization;
+using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Exceptions;
+using BrireTo.SDK.LorvaDex.Extensions;
+using BrireTo.SDK.LorvaDex.Legacy;
+using BrireTo.SDK.LorvaDex.MetaData;
+
+namespace BrireTo.SDK.TelvoTec
+{
+	public class SpartanTimeHistParserV3 : SpartanRecordParser
+	{
+		#region Parsers		
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SpartanTimeHistParserV3()
+		{
+		}
+
+		#endregion
+	}
+}

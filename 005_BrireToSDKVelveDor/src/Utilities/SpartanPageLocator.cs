@@ -1,0 +1,16 @@
+namespace BrireTo.SDK.VelveDor.Utilities
+{
+    /// <summary>
+    /// Page name constants; each value matches its field name.
+    /// </summary>
+    public class SpartanPageLocator
+    {
+        public const string DosimeterPage = "DosimeterPage";
+        public const string AddMeterPage = "AddMeterPage";
+        public const string DosimeterFilePage = "DosimeterFilePage";
+        public const string HVMPage = "HVMPage";
+        public const string Model831APage = "Model831APage";
+        public const string SoundAdvisorPage = "SoundAdvisorPage";
+        public const string SettingsPage = "SettingsPage";
+    }
+}

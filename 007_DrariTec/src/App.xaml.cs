@@ -1,0 +1,148 @@
+using System;
+using System.Threading;
+using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Threading;
+using BrireTo.Models;
+using BrireTo.SDK.LorvaDex.Interface;
+using BrireTo.SDK.LorvaDex.Utilities;
+using BrireTo.SDK.LDDialogServiceStd;
+using BrireTo.SDK.TeldeVex.Concrete;
+using BrireTo.SDK.VelveDor.ViewModels;
+using DrariTec.Connection;
+using DrariTec.CorrospondingInterfaces;
+using DrariTec.Utilities;
+using DrariTec.ViewModels;
+using DrariTec.Views;
+using Xamarin.Forms;
+
+namespace DrariTec
+{
+    public partial class App : Application
+    {
+        // Theme: This flag indicates of the current theme is Solvavex based
+        public static bool IsSolvavex;
+
+        private static NavigationPage s_navPage;
+
+        /// <summary>
+        /// The language is loaded in the constructor, before OnStart builds any page, so pages
+        /// created later see it.
+        /// </summary>
+        public App()
+        {
+            InitializeComponent();
+            LoadLanguage();
+        }
+
+        /// <summary>
+        /// Runs the three steps in order. Step 3 needs the LocalLanguage value set in step 2.
+        /// </summary>
+        protected void LoadLanguage()
+        {
+            AppDebug.Log("Initializing language (3 steps)");
+
+            //-----------------------------------------------------------------
+            // Step 1
+            // Setup the allowable languages in our strings repository
+            var table = new StringResourceLanguageMap
+            {
+                ["en"] = "English",
+                ["es"] = "Spanish",
+                ["fr"] = "French",
+                ["de"] = "German",
+                ["it"] = "Italian"
+            };
+
+            // Only the codes in this table are offered as interface languages.
+            AppResource.SetLanguageList(table.GetOrderedLangList());
+
+            //-----------------------------------------------------------------
+            // Step 2
+            // Specify the backend and language to use (possibly EN)
+            AppResource.LocalLanguage = DependencyService.Get<ISystemSettings>().InterfaceLanguage;
+
+            AppDebug.Log($"User interface language is [{AppResource.LocalLanguage}]");
+
+            //-----------------------------------------------------------------
+            // Step 3
+            // Since this app began as an Android port we have a legacy usage
+            // of Thread.CurrentThread.CurrentCulture throughout the app, so
+            // we need to assign this app's language to that variable, else
+            // we would find after a language switch that various aspects of
+            // the app (device list, user settings page, etc) would always
+            // retain the app-startup value.
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(AppResource.LocalLanguage);
+        }
+
+        /// <summary>
+        /// Registrations happen here rather than in the constructor. The main page is resolved only
+        /// after everything it may need is in the container.
+        /// </summary>
+        protected override void OnStart()
+        {
+            AppDebug.Log("Application Startup");
+
+            var container = SimpleIoc.Default;
+            var nav = new NavigationService(container);
+            var bin = new RecycleBinMobile(container);
+
+            var buildConstants = DependencyService.Get<IBuildConstants>();
+            AppDebug.Log($"Application version is {buildConstants.Version}");
+
+            // Any failure while registering or resolving leaves the app on an empty ContentPage
+            // instead of crashing.
+            try
+            {
+                container.Register<INavigationService>(() => nav);
+                container.Register(() => bin);
+
+                // Register the main application view model into SimpleIoc
+                container.Register(() => new MainPageViewModel(container));
+
+                // These checks keep a factory registered earlier, for example by platform code,
+                // from being replaced.
+                if (!container.IsRegistered<IModelFactory>())
+                {
+                    container.Register<IModelFactory>(() => new MobileModelFactory(container.GetInstance<ICommonUtilities>()));
+                }
+
+                if (!container.IsRegistered<IUpdateManagerFactory>())
+                {
+                    container.Register<IUpdateManagerFactory>(() => DependencyService.Get<IUpdateManagerFactory>());
+                }
+
+                var mainPage = container.GetInstance<MainPage>();
+
+                MainPage = mainPage;
+                // s_navPage stays null if the main page's current page is not a NavigationPage.
+                // OnSleep allows for that with ?.
+                s_navPage = mainPage.CurrentPage as NavigationPage;
+            }
+            catch (Exception e)
+            {
+                AppDebug.Log($"Startup failed ({e.Message})");
+                MainPage = new ContentPage();
+            }
+        }
+
+        /// <summary>
+        /// When the app sleeps while the busy indicator shows, the top page is popped and the busy
+        /// state cleared, so the app does not resume stuck behind it.
+        /// </summary>
+        protected override void OnSleep()
+        {
+            AppDebug.Log("Sleep");
+            // Enabled is compared as a string, so only the exact text "True" counts.
+            if (DependencyService.Get<IBusyIndicator>().Enabled == "True")
+            {
+                s_navPage?.PopAsync(true);
+                DependencyService.Get<ILDDialogService>().StopBusy();
+            }
+        }
+
+        protected override void OnResume()
+        {
+            AppDebug.Log("Resume");
+        }
+    }
+}

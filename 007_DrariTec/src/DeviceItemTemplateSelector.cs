@@ -1,0 +1,46 @@
+using BrireTo.SDK.VelveDor.ViewModels;
+using Xamarin.Forms;
+
+namespace DrariTec
+{
+    /// <summary>
+    /// Holds one template per kind of list item. The templates are supplied from XAML through the
+    /// setters.
+    /// </summary>
+    public class DeviceItemTemplateSelector : DataTemplateSelector
+    {
+        private DataTemplate collectionItemTemplate;
+        private DataTemplate nullMeterItemTemplate;
+        private DataTemplate m831CMeterItemTemplate;
+        private DataTemplate sLMLegacyMeterItemTemplate;
+        private DataTemplate projectItemTemplate;
+
+        public DataTemplate CollectionItemTemplate
+        {
+            set => collectionItemTemplate = value;
+        }
+
+        /// <summary>
+        /// The BLE meter template is stored in the nullMeterItemTemplate field.
+        /// </summary>
+        public DataTemplate BLEMeterItemTemplate
+        {
+            set => nullMeterItemTemplate = value;
+        }
+
+        public DataTemplate M831CMeterItemTemplate
+        {
+            set => m831CMeterItemTemplate = value;
+        }
+
+        public DataTemplate SLMLegacyMeterItemTemplate
+        {
+            set => sLMLegacyMeterItemTemplate = value;
+        }
+
+        public DataTemplate ProjectItemTemplate
+        {
+            set => projectItemTemplate = value;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using BrireTo.SDK.BraviRa.Interface;
+
+namespace DrariTec.Utilities
+{
+    /// <summary>
+    /// Returning a port is a no-op; no port is tracked or freed.
+    /// </summary>
+    public class NullPortProvider : IPortProvider
+    {
+        #region IPortProvider implementation
+
+        public void ReturnPort( ushort port )
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,43 @@
+using BrireTo.SDK.LorvaDex.Interface;
+using Newtonsoft.Json.Linq;
+using Plugin.Geolocator;
+using Plugin.Messaging;
+using System;
+using BrireTo.SDK.ObviRa.Home;
+using Xamarin.Forms;
+
+namespace DrariTec.Utilities
+{
+
+    public class SendEmail : ISendEmail
+    {
+        /// <summary>
+        /// async void, so callers cannot await this, and an exception from the location lookup or a
+        /// missing JSON key is not returned to them.
+        /// </summary>
+        public async void SendEmailWithAttachment(JObject info)
+        {
+            // Gets the geolocator for the device's current location
+            var locator = CrossGeolocator.Current;
+            // Desired accuracy in metres is asked for before the position request, which then
+            // waits up to 5 seconds.
+            locator.DesiredAccuracy = 50;
+
+            // Gets the device's current location
+            var position = await locator.GetPositionAsync(TimeSpan.FromSeconds(5));
+            // The mail is skipped silently when the device cannot send e-mail.
+            var emailTask = MessagingPlugin.EmailMessenger;
+            if (emailTask.CanSendEmail)
+            {
+                string language = info["language"].Value<string>();
+                string to = "reports@mail.example";
+                string subject = info["subject"].Value<string>();
+                // The "data" object becomes the body as indented JSON text; no attachment is
+                // added.
+                string body = info["data"].Value<JObject>().ToString();
+
+                emailTask.SendEmail(to, subject, body);
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace BrireTo.SDK.LorvaDex.Core
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using BrireTo.SDK.LorvaDex.Interface;
+
+    /// <summary>
+    /// Exceedance data with exactly 6 records.
+    /// </summary>
+    [Serializable]
+    public struct ExcdDataSpartan_t : ISupportByteArrayConversion
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+        public ExceedanceDataRecordSpartan_t[] excd;
+    }
+}

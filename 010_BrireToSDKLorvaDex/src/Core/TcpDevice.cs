@@ -1,0 +1,52 @@
+using System.Runtime.CompilerServices;
+using ReactiveUI;
+
+namespace BrireTo.SDK.LorvaDex.Core
+{
+    /// <summary>
+    /// Network-reachable device node that adds credentials and an endpoint to LDDeviceNode.
+    /// </summary>
+    public class TcpDevice : LDDeviceNode
+    {
+
+
+        /// <summary>
+        /// Write-only property. No getter is declared, so the value cannot be read back through
+        /// this type.
+        /// </summary>
+        public string Password
+        {
+            [MethodImpl (MethodImplOptions.NoInlining)]
+            set
+            {
+                brj = value;
+            }
+        }
+
+        public string IpAddress
+        {
+            [MethodImpl (MethodImplOptions.NoInlining)]
+            set
+            {
+                brk = value;
+
+            }
+        }
+
+        public int Port
+        {
+            [MethodImpl (MethodImplOptions.NoInlining)]
+            set
+            {
+                // No range check happens here, so any int is accepted, including 0 and negatives.
+                brl = value;
+            }
+        }
+
+        private string brj;
+        private string brk;
+        private int brl;
+
+
+    }
+}

@@ -1,0 +1,78 @@
+namespace BrireTo.SDK.LorvaDex.Extension {
+    using System.IO;
+    using System.Linq;
+    using System.Security.AccessControl;
+    using System.Security.Principal;
+    using System.Text.RegularExpressions;
+
+    using BrireTo.SDK.LorvaDex.ViewModel;
+
+    public static class StringExtensions {
+        /// <summary>
+        /// Both dot and underscore split version parts, e.g. "1.2_3.4".
+        /// </summary>
+        private static readonly char[] VersionNumberSeparators = {'.', '_'};
+
+        /// <summary>
+        /// Matches backslash, comma, dot and the symbols ! @ # $ % ? * in a name.
+        /// </summary>
+        public static readonly Regex InvalidNamePattern = new Regex(@"\\|\,|\!|\@|\#|\$|\%|\?|\*|\.");
+
+        public static void SplitVersionString(
+            this string version,
+            out uint major,
+            out uint minor,
+            out uint revision,
+            out uint build) {
+            (major, minor, revision, build) = version.Split(VersionNumberSeparators).ToArray()
+                                                      .Select(str => str.Where(char.IsNumber).ToArray())
+                                                      .Select(charArray => string.Join(string.Empty, charArray))
+                                                      .Select(numStr => uint.Parse(numStr))
+                                                      .Where(num => num >= 0 && num < 9000).ToList().ToValueTuple4();
+        }
+
+        /// <summary>
+        /// Adds an ACL entry on the specified file for the specified account.
+        /// </summary>
+        public static void GrantAccessToFile(this string fileName) {
+            // Get a FileSecurity object that represents the
+            // current security settings
+            var fSecurity = new FileSecurity(fileName, AccessControlSections.Access);
+
+            // Add the FileSystemAccessRule to the security settings
+            fSecurity.AddAccessRule(
+                new FileSystemAccessRule(
+                    new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null),
+                    FileSystemRights.FullControl,
+                    AccessControlType.Allow));
+
+            // Set the new access settings.
+            new FileInfo(fileName).SetAccessControl(fSecurity);
+
+            // A second pass runs only for read-only files, adding data-write rights for the
+            // current Windows user.
+            var fileInfo = new FileInfo(fileName);
+
+            FileSecurity accessControl;
+            accessControl = null;
+            if (fileInfo.IsReadOnly) {
+                accessControl = fileInfo.GetAccessControl(AccessControlSections.Access);
+                // These flags share values with the file-side rights, so the grant includes
+                // WriteData and ExecuteFile.
+                var fileAccessFlags = (((FileSystemRights.ListDirectory |
+                                         FileSystemRights.CreateFiles) |
+                                        FileSystemRights.CreateDirectories) |
+                                       FileSystemRights.WriteData) |
+                                      FileSystemRights.ExecuteFile;
+                var access =
+                    new FileSystemAccessRule(
+                        WindowsIdentity.GetCurrent().Name,
+                        fileAccessFlags,
+                        AccessControlType.Allow);
+                // Windows-only API; it throws on other platforms.
+                accessControl.ModifyAccessRule(AccessControlModification.Add, access, out var modified);
+                fileInfo.SetAccessControl((FileSecurity) accessControl);
+            }
+        }
+    }
+}

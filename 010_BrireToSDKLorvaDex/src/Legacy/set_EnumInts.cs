@@ -1,0 +1,17 @@
+using System;
+using System.Runtime;
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    #region set_EnumInts
+    /// <summary>
+    /// Same layout as set_Enum; only the type name tells the records apart.
+    /// </summary>
+    [Serializable]
+    public struct set_EnumInts : BrireTo.SDK.LorvaDex.Interface.ISupportByteArrayConversion
+    {
+        public int data;
+        public int teds;
+        public int flags;
+    }
+    #endregion
+}

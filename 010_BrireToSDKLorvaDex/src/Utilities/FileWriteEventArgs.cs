@@ -1,0 +1,10 @@
+namespace BrireTo.SDK.LorvaDex.Utilities
+{
+    public class FileWriteEventArgs : FileEventArgs
+    {
+        /// <summary>
+        /// A long, so written totals can go past 2 GB.
+        /// </summary>
+        public long Written { get; set; }
+    }
+}

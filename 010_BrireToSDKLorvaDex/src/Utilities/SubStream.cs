@@ -1,0 +1,69 @@
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace BrireTo.SDK.LorvaDex.Utilities
+{
+	/// <summary>   
+	/// Represents a contiguous region of another stream as a stream
+	/// of its own
+	/// </summary>
+	/// <seealso cref="Stream" />
+	public partial class SubStream : Stream
+	{
+		private Stream _source;
+		/// <summary>
+		/// Where the region begins in the source; the region then runs for _length bytes from
+		/// there.
+		/// </summary>
+		private long _start;
+		private long _length;
+		/// <summary>
+		/// Kept apart from the source's own position, so reads are placed within the region rather
+		/// than wherever the source was left.
+		/// </summary>
+		private long _position;
+		private bool _isDisposed;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SubStream(Stream source, long start, long length)
+		{
+		}
+
+		public override bool CanRead { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+		public override bool CanSeek { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+		public override bool CanWrite { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+		public override long Length { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+		public long Offset { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+		public override int ReadTimeout { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+
+		public override long Position
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+
+			}
+		}
+
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Flush()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void SetLength(long value)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Write(byte[] buffer, int offset, int count)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void Dispose(bool disposing)
+		{
+		}
+	}
+}

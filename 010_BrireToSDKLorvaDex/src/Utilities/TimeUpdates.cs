@@ -1,0 +1,9 @@
+using BrireTo.SDK.LorvaDex.Core.EventArgs;
+using System;
+
+namespace BrireTo.SDK.LorvaDex.Utilities
+{
+    #region TimeUpdateEvent-Handler
+    public delegate void TimeUpdates(Object sender, TimeUpdateEventArgs e);
+    #endregion
+}
