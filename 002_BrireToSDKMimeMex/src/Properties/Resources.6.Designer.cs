@@ -19,7 +19,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FinalizeInstall", resourceMgr);
+                return ResourceManager.GetString("GIDS_FinalizeInstall", resourceCulture);
             }
         }
 
@@ -30,7 +30,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_finishedPushingSettingsToSelected", resourceMgr);
+                return ResourceManager.GetString("GIDS_finishedPushingSettingsToSelected", resourceCulture);
             }
         }
 
@@ -41,7 +41,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FinishingInstall", resourceMgr);
+                return ResourceManager.GetString("GIDS_FinishingInstall", resourceCulture);
             }
         }
         /// <summary>
@@ -51,7 +51,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_FAIL", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_FAIL", resourceCulture);
             }
         }
 
@@ -62,7 +62,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_G4_FAIL", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_G4_FAIL", resourceCulture);
             }
         }
 
@@ -73,7 +73,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_G4_SAME", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_G4_SAME", resourceCulture);
             }
         }
 
@@ -84,7 +84,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_G4_SUCCESS", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_G4_SUCCESS", resourceCulture);
             }
         }
 
@@ -95,7 +95,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_G4_SUCCESS_DWNGRADE", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_G4_SUCCESS_DWNGRADE", resourceCulture);
             }
         }
 
@@ -106,7 +106,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_SAME", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_SAME", resourceCulture);
             }
         }
 
@@ -117,7 +117,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMUPG_SUCCESS", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMUPG_SUCCESS", resourceCulture);
             }
         }
 
@@ -128,7 +128,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmware", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmware", resourceCulture);
             }
         }
 
@@ -139,7 +139,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMWARE_DATE", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMWARE_DATE", resourceCulture);
             }
         }
 
@@ -150,7 +150,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMWARE_NOT_SUPPORTED", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMWARE_NOT_SUPPORTED", resourceCulture);
             }
         }
 
@@ -161,7 +161,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FIRMWARE_VERSION", resourceMgr);
+                return ResourceManager.GetString("GIDS_FIRMWARE_VERSION", resourceCulture);
             }
         }
 
@@ -172,7 +172,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareFailedToUpdate", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareFailedToUpdate", resourceCulture);
             }
         }
 
@@ -183,7 +183,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareFailedToUpload", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareFailedToUpload", resourceCulture);
             }
         }
 
@@ -194,7 +194,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FirmwareFlashMismatchDesc", resourceMgr);
+                return ResourceManager.GetString("GIDS_FirmwareFlashMismatchDesc", resourceCulture);
             }
         }
 
@@ -205,7 +205,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FirmwareFlashMismatchMessage", resourceMgr);
+                return ResourceManager.GetString("GIDS_FirmwareFlashMismatchMessage", resourceCulture);
             }
         }
 
@@ -216,7 +216,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FirmwareFlashMismatchTitle", resourceMgr);
+                return ResourceManager.GetString("GIDS_FirmwareFlashMismatchTitle", resourceCulture);
             }
         }
 
@@ -227,7 +227,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FirmwareImprovesBatteryRuntime730IS", resourceMgr);
+                return ResourceManager.GetString("GIDS_FirmwareImprovesBatteryRuntime730IS", resourceCulture);
             }
         }
 
@@ -238,7 +238,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareInstalled", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareInstalled", resourceCulture);
             }
         }
 
@@ -249,7 +249,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareObsolete", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareObsolete", resourceCulture);
             }
         }
 
@@ -260,7 +260,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareProcessingFailure", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareProcessingFailure", resourceCulture);
             }
         }
 
@@ -271,7 +271,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareUpdateFailed", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareUpdateFailed", resourceCulture);
             }
         }
 
@@ -282,7 +282,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareUpdateSuccessful", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareUpdateSuccessful", resourceCulture);
             }
         }
 
@@ -293,7 +293,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareUpgradeReqToEnAcct", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareUpgradeReqToEnAcct", resourceCulture);
             }
         }
 
@@ -304,7 +304,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_firmwareVersionNotRead", resourceMgr);
+                return ResourceManager.GetString("GIDS_firmwareVersionNotRead", resourceCulture);
             }
         }
 
@@ -315,7 +315,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fishCumulative", resourceMgr);
+                return ResourceManager.GetString("GIDS_fishCumulative", resourceCulture);
             }
         }
 
@@ -326,7 +326,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FOLDER_ALREADY_EXISTS", resourceMgr);
+                return ResourceManager.GetString("GIDS_FOLDER_ALREADY_EXISTS", resourceCulture);
             }
         }
 
@@ -337,7 +337,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_folders", resourceMgr);
+                return ResourceManager.GetString("GIDS_folders", resourceCulture);
             }
         }
 
@@ -348,7 +348,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORCE_REFRESH_OF_OLD_FILES", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORCE_REFRESH_OF_OLD_FILES", resourceCulture);
             }
         }
 
@@ -359,7 +359,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORCE_REFRESH_TOOLTIP", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORCE_REFRESH_TOOLTIP", resourceCulture);
             }
         }
 
@@ -370,7 +370,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_Forever", resourceMgr);
+                return ResourceManager.GetString("GIDS_Forever", resourceCulture);
             }
         }
 
@@ -381,7 +381,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_forget", resourceMgr);
+                return ResourceManager.GetString("GIDS_forget", resourceCulture);
             }
         }
 
@@ -392,7 +392,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORGET_OTHER", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORGET_OTHER", resourceCulture);
             }
         }
 
@@ -403,7 +403,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORGET_THIS", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORGET_THIS", resourceCulture);
             }
         }
 
@@ -414,7 +414,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_forgetMeter", resourceMgr);
+                return ResourceManager.GetString("GIDS_forgetMeter", resourceCulture);
             }
         }
 
@@ -425,7 +425,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_forgetMeterButtonTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_forgetMeterButtonTooltip", resourceCulture);
             }
         }
 
@@ -436,7 +436,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_forgetMeterTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_forgetMeterTooltip", resourceCulture);
             }
         }
 
@@ -447,7 +447,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_format", resourceMgr);
+                return ResourceManager.GetString("GIDS_format", resourceCulture);
             }
         }
 
@@ -458,7 +458,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_NOT_WIFI_WARN", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_NOT_WIFI_WARN", resourceCulture);
             }
         }
 
@@ -469,7 +469,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_RESTORE_SENT_TO_METER", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_RESTORE_SENT_TO_METER", resourceCulture);
             }
         }
 
@@ -480,7 +480,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_RESTORE_UNSUCCESSFUL", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_RESTORE_UNSUCCESSFUL", resourceCulture);
             }
         }
 
@@ -491,7 +491,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_RESTORE_WITH_WIFI", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_RESTORE_WITH_WIFI", resourceCulture);
             }
         }
 
@@ -502,7 +502,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_SENT_TO_METER", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_SENT_TO_METER", resourceCulture);
             }
         }
 
@@ -513,7 +513,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_UNSUCCESSFUL", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_UNSUCCESSFUL", resourceCulture);
             }
         }
 
@@ -524,7 +524,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FORMAT_USER_MICROSD_CARD", resourceMgr);
+                return ResourceManager.GetString("GIDS_FORMAT_USER_MICROSD_CARD", resourceCulture);
             }
         }
 
@@ -535,7 +535,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_formatAndRestore", resourceMgr);
+                return ResourceManager.GetString("GIDS_formatAndRestore", resourceCulture);
             }
         }
 
@@ -546,7 +546,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FormatRestoreWARNING", resourceMgr);
+                return ResourceManager.GetString("GIDS_FormatRestoreWARNING", resourceCulture);
             }
         }
 
@@ -557,7 +557,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FormatWARNING", resourceMgr);
+                return ResourceManager.GetString("GIDS_FormatWARNING", resourceCulture);
             }
         }
 
@@ -568,7 +568,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FormatWARNING_Detailed", resourceMgr);
+                return ResourceManager.GetString("GIDS_FormatWARNING_Detailed", resourceCulture);
             }
         }
 
@@ -579,7 +579,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_forNormalizedAudioData", resourceMgr);
+                return ResourceManager.GetString("GIDS_forNormalizedAudioData", resourceCulture);
             }
         }
 
@@ -590,7 +590,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_foundBadFileHeader", resourceMgr);
+                return ResourceManager.GetString("GIDS_foundBadFileHeader", resourceCulture);
             }
         }
 
@@ -601,7 +601,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_foundDfuMeterFinishUpgrading", resourceMgr);
+                return ResourceManager.GetString("GIDS_foundDfuMeterFinishUpgrading", resourceCulture);
             }
         }
 
@@ -612,7 +612,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FREE_MEMORY", resourceMgr);
+                return ResourceManager.GetString("GIDS_FREE_MEMORY", resourceCulture);
             }
         }
 
@@ -623,7 +623,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_frequency", resourceMgr);
+                return ResourceManager.GetString("GIDS_frequency", resourceCulture);
             }
         }
 
@@ -634,7 +634,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_frequency_Hz", resourceMgr);
+                return ResourceManager.GetString("GIDS_frequency_Hz", resourceCulture);
             }
         }
 
@@ -645,7 +645,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_frequencyRange", resourceMgr);
+                return ResourceManager.GetString("GIDS_frequencyRange", resourceCulture);
             }
         }
 
@@ -656,7 +656,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_frequencySpan", resourceMgr);
+                return ResourceManager.GetString("GIDS_frequencySpan", resourceCulture);
             }
         }
 
@@ -667,7 +667,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_frequencyWeighting", resourceMgr);
+                return ResourceManager.GetString("GIDS_frequencyWeighting", resourceCulture);
             }
         }
 
@@ -678,7 +678,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fromVersionToVersion", resourceMgr);
+                return ResourceManager.GetString("GIDS_fromVersionToVersion", resourceCulture);
             }
         }
 
@@ -689,7 +689,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fullAndThirdOctave", resourceMgr);
+                return ResourceManager.GetString("GIDS_fullAndThirdOctave", resourceCulture);
             }
         }
 
@@ -700,7 +700,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fullObaRefSpectra", resourceMgr);
+                return ResourceManager.GetString("GIDS_fullObaRefSpectra", resourceCulture);
             }
         }
 
@@ -711,7 +711,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fullObaUnderRange", resourceMgr);
+                return ResourceManager.GetString("GIDS_fullObaUnderRange", resourceCulture);
             }
         }
 
@@ -722,7 +722,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fullOctave", resourceMgr);
+                return ResourceManager.GetString("GIDS_fullOctave", resourceCulture);
             }
         }
 
@@ -733,7 +733,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fullOctaveBandAnalysis", resourceMgr);
+                return ResourceManager.GetString("GIDS_fullOctaveBandAnalysis", resourceCulture);
             }
         }
 
@@ -744,7 +744,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_FullSpectra", resourceMgr);
+                return ResourceManager.GetString("GIDS_FullSpectra", resourceCulture);
             }
         }
 
@@ -755,7 +755,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fundamental", resourceMgr);
+                return ResourceManager.GetString("GIDS_fundamental", resourceCulture);
             }
         }
 
@@ -766,7 +766,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fwFileFailedToUnzip", resourceMgr);
+                return ResourceManager.GetString("GIDS_fwFileFailedToUnzip", resourceCulture);
             }
         }
 
@@ -777,7 +777,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fwUpdateNegatesPtbApproval", resourceMgr);
+                return ResourceManager.GetString("GIDS_fwUpdateNegatesPtbApproval", resourceCulture);
             }
         }
 
@@ -788,7 +788,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_fwUpgradeNotAllowed", resourceMgr);
+                return ResourceManager.GetString("GIDS_fwUpgradeNotAllowed", resourceCulture);
             }
         }
 
@@ -799,7 +799,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_G4OptionsDialog", resourceMgr);
+                return ResourceManager.GetString("GIDS_G4OptionsDialog", resourceCulture);
             }
         }
 
@@ -810,7 +810,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_g4TransitionHelpMenuItem", resourceMgr);
+                return ResourceManager.GetString("GIDS_g4TransitionHelpMenuItem", resourceCulture);
             }
         }
 
@@ -821,7 +821,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gain", resourceMgr);
+                return ResourceManager.GetString("GIDS_gain", resourceCulture);
             }
         }
 
@@ -832,7 +832,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_GainEnable", resourceMgr);
+                return ResourceManager.GetString("GIDS_GainEnable", resourceCulture);
             }
         }
 
@@ -843,7 +843,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_GaugeTemp", resourceMgr);
+                return ResourceManager.GetString("GIDS_GaugeTemp", resourceCulture);
             }
         }
 
@@ -854,7 +854,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_general", resourceMgr);
+                return ResourceManager.GetString("GIDS_general", resourceCulture);
             }
         }
 
@@ -865,7 +865,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_GeneralCommunication", resourceMgr);
+                return ResourceManager.GetString("GIDS_GeneralCommunication", resourceCulture);
             }
         }
 
@@ -876,7 +876,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_generalInformation", resourceMgr);
+                return ResourceManager.GetString("GIDS_generalInformation", resourceCulture);
             }
         }
 
@@ -887,7 +887,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_GeneralLog", resourceMgr);
+                return ResourceManager.GetString("GIDS_GeneralLog", resourceCulture);
             }
         }
 
@@ -898,7 +898,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_generatedOverallData", resourceMgr);
+                return ResourceManager.GetString("GIDS_generatedOverallData", resourceCulture);
             }
         }
 
@@ -909,7 +909,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_getStatusOnceTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_getStatusOnceTooltip", resourceCulture);
             }
         }
 
@@ -920,7 +920,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gpsCorrection", resourceMgr);
+                return ResourceManager.GetString("GIDS_gpsCorrection", resourceCulture);
             }
         }
 
@@ -931,7 +931,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gpsNotSynchronized", resourceMgr);
+                return ResourceManager.GetString("GIDS_gpsNotSynchronized", resourceCulture);
             }
         }
 
@@ -942,7 +942,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gpsTimeSync", resourceMgr);
+                return ResourceManager.GetString("GIDS_gpsTimeSync", resourceCulture);
             }
         }
 
@@ -953,7 +953,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gpuUpdateReason", resourceMgr);
+                return ResourceManager.GetString("GIDS_gpuUpdateReason", resourceCulture);
             }
         }
 
@@ -964,7 +964,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_graphs", resourceMgr);
+                return ResourceManager.GetString("GIDS_graphs", resourceCulture);
             }
         }
 
@@ -975,7 +975,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_GraphWarningTakingTooLong", resourceMgr);
+                return ResourceManager.GetString("GIDS_GraphWarningTakingTooLong", resourceCulture);
             }
         }
 
@@ -986,7 +986,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_groupMetrics", resourceMgr);
+                return ResourceManager.GetString("GIDS_groupMetrics", resourceCulture);
             }
         }
 
@@ -997,7 +997,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_groupMetricsInFixedColumns", resourceMgr);
+                return ResourceManager.GetString("GIDS_groupMetricsInFixedColumns", resourceCulture);
             }
         }
 
@@ -1008,7 +1008,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_groupMetricsInFixedColumnsNote", resourceMgr);
+                return ResourceManager.GetString("GIDS_groupMetricsInFixedColumnsNote", resourceCulture);
             }
         }
 
@@ -1019,7 +1019,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_groupMetricsInFixedColumnsTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_groupMetricsInFixedColumnsTooltip", resourceCulture);
             }
         }
 
@@ -1030,7 +1030,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_guest", resourceMgr);
+                return ResourceManager.GetString("GIDS_guest", resourceCulture);
             }
         }
 
@@ -1041,7 +1041,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_GUI_RENDER_OPTIONS", resourceMgr);
+                return ResourceManager.GetString("GIDS_GUI_RENDER_OPTIONS", resourceCulture);
             }
         }
 
@@ -1052,7 +1052,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gustDir", resourceMgr);
+                return ResourceManager.GetString("GIDS_gustDir", resourceCulture);
             }
         }
 
@@ -1063,7 +1063,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gustDir_abbrev", resourceMgr);
+                return ResourceManager.GetString("GIDS_gustDir_abbrev", resourceCulture);
             }
         }
 
@@ -1074,7 +1074,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gustSpeed", resourceMgr);
+                return ResourceManager.GetString("GIDS_gustSpeed", resourceCulture);
             }
         }
 
@@ -1085,7 +1085,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_gustSpeed_abbrev", resourceMgr);
+                return ResourceManager.GetString("GIDS_gustSpeed_abbrev", resourceCulture);
             }
         }
 
@@ -1096,7 +1096,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hailAccum_abbrev", resourceMgr);
+                return ResourceManager.GetString("GIDS_hailAccum_abbrev", resourceCulture);
             }
         }
 
@@ -1107,7 +1107,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hailAccumulation", resourceMgr);
+                return ResourceManager.GetString("GIDS_hailAccumulation", resourceCulture);
             }
         }
 
@@ -1118,7 +1118,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hailDuration", resourceMgr);
+                return ResourceManager.GetString("GIDS_hailDuration", resourceCulture);
             }
         }
 
@@ -1129,7 +1129,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hailDuration_abbrev", resourceMgr);
+                return ResourceManager.GetString("GIDS_hailDuration_abbrev", resourceCulture);
             }
         }
 
@@ -1140,7 +1140,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hailMaxIntensity", resourceMgr);
+                return ResourceManager.GetString("GIDS_hailMaxIntensity", resourceCulture);
             }
         }
 
@@ -1151,7 +1151,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hailMaxRate", resourceMgr);
+                return ResourceManager.GetString("GIDS_hailMaxRate", resourceCulture);
             }
         }
 
@@ -1162,7 +1162,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hardwareNotApproved", resourceMgr);
+                return ResourceManager.GetString("GIDS_hardwareNotApproved", resourceCulture);
             }
         }
 
@@ -1173,7 +1173,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hardwareVersion", resourceMgr);
+                return ResourceManager.GetString("GIDS_hardwareVersion", resourceCulture);
             }
         }
 
@@ -1184,7 +1184,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_harmonicDistortion", resourceMgr);
+                return ResourceManager.GetString("GIDS_harmonicDistortion", resourceCulture);
             }
         }
 
@@ -1195,7 +1195,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_haveDownloadedMyDataFiles", resourceMgr);
+                return ResourceManager.GetString("GIDS_haveDownloadedMyDataFiles", resourceCulture);
             }
         }
 
@@ -1206,7 +1206,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HDR_DELETE_FILES", resourceMgr);
+                return ResourceManager.GetString("GIDS_HDR_DELETE_FILES", resourceCulture);
             }
         }
 
@@ -1217,7 +1217,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HDR_EXISTING_FILES_NOT_MOVED", resourceMgr);
+                return ResourceManager.GetString("GIDS_HDR_EXISTING_FILES_NOT_MOVED", resourceCulture);
             }
         }
 
@@ -1228,7 +1228,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_headerTextTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_headerTextTooltip", resourceCulture);
             }
         }
 
@@ -1239,7 +1239,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_helpMenuItem", resourceMgr);
+                return ResourceManager.GetString("GIDS_helpMenuItem", resourceCulture);
             }
         }
 
@@ -1250,7 +1250,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_helpPanel", resourceMgr);
+                return ResourceManager.GetString("GIDS_helpPanel", resourceCulture);
             }
         }
 
@@ -1261,7 +1261,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HIDDEN", resourceMgr);
+                return ResourceManager.GetString("GIDS_HIDDEN", resourceCulture);
             }
         }
 
@@ -1272,7 +1272,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hide", resourceMgr);
+                return ResourceManager.GetString("GIDS_hide", resourceCulture);
             }
         }
 
@@ -1283,7 +1283,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hideMeter", resourceMgr);
+                return ResourceManager.GetString("GIDS_hideMeter", resourceCulture);
             }
         }
 
@@ -1294,7 +1294,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HideMeterTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_HideMeterTooltip", resourceCulture);
             }
         }
 
@@ -1305,7 +1305,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_high", resourceMgr);
+                return ResourceManager.GetString("GIDS_high", resourceCulture);
             }
         }
 
@@ -1316,7 +1316,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_Hint", resourceMgr);
+                return ResourceManager.GetString("GIDS_Hint", resourceCulture);
             }
         }
 
@@ -1327,7 +1327,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HLD_NO_ERROR_CODE", resourceMgr);
+                return ResourceManager.GetString("GIDS_HLD_NO_ERROR_CODE", resourceCulture);
             }
         }
 
@@ -1338,7 +1338,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HostHint", resourceMgr);
+                return ResourceManager.GetString("GIDS_HostHint", resourceCulture);
             }
         }
 
@@ -1349,7 +1349,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hostIpAddress", resourceMgr);
+                return ResourceManager.GetString("GIDS_hostIpAddress", resourceCulture);
             }
         }
 
@@ -1360,7 +1360,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hostsFileImported", resourceMgr);
+                return ResourceManager.GetString("GIDS_hostsFileImported", resourceCulture);
             }
         }
 
@@ -1371,7 +1371,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hostsFileImportFailed", resourceMgr);
+                return ResourceManager.GetString("GIDS_hostsFileImportFailed", resourceCulture);
             }
         }
 
@@ -1382,7 +1382,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hostsFileInvalid", resourceMgr);
+                return ResourceManager.GetString("GIDS_hostsFileInvalid", resourceCulture);
             }
         }
 
@@ -1393,7 +1393,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HOURS", resourceMgr);
+                return ResourceManager.GetString("GIDS_HOURS", resourceCulture);
             }
         }
 
@@ -1404,7 +1404,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HumidAvg", resourceMgr);
+                return ResourceManager.GetString("GIDS_HumidAvg", resourceCulture);
             }
         }
 
@@ -1415,7 +1415,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_humidity", resourceMgr);
+                return ResourceManager.GetString("GIDS_humidity", resourceCulture);
             }
         }
 
@@ -1426,7 +1426,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HumidMax", resourceMgr);
+                return ResourceManager.GetString("GIDS_HumidMax", resourceCulture);
             }
         }
 
@@ -1437,7 +1437,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HumidMin", resourceMgr);
+                return ResourceManager.GetString("GIDS_HumidMin", resourceCulture);
             }
         }
 
@@ -1448,7 +1448,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HVM_ERROR_TRANSLATING_FILE", resourceMgr);
+                return ResourceManager.GetString("GIDS_HVM_ERROR_TRANSLATING_FILE", resourceCulture);
             }
         }
 
@@ -1459,7 +1459,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HVM_LICENSE_ALREADY_INSTALLED", resourceMgr);
+                return ResourceManager.GetString("GIDS_HVM_LICENSE_ALREADY_INSTALLED", resourceCulture);
             }
         }
 
@@ -1470,7 +1470,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HVM_UPGRADE_PRE_467", resourceMgr);
+                return ResourceManager.GetString("GIDS_HVM_UPGRADE_PRE_467", resourceCulture);
             }
         }
 
@@ -1481,7 +1481,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_HVM100_UPGRADE_MSG", resourceMgr);
+                return ResourceManager.GetString("GIDS_HVM100_UPGRADE_MSG", resourceCulture);
             }
         }
 
@@ -1492,7 +1492,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvm100SupportEnding", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvm100SupportEnding", resourceCulture);
             }
         }
 
@@ -1503,7 +1503,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvm200MeasurementInterrupted", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvm200MeasurementInterrupted", resourceCulture);
             }
         }
 
@@ -1514,7 +1514,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvm2IsAlreadyJson", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvm2IsAlreadyJson", resourceCulture);
             }
         }
 
@@ -1525,7 +1525,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvmLicenseClick", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvmLicenseClick", resourceCulture);
             }
         }
 
@@ -1536,7 +1536,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvmLicenseNotValid", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvmLicenseNotValid", resourceCulture);
             }
         }
 
@@ -1547,7 +1547,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvmLicenseRequired", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvmLicenseRequired", resourceCulture);
             }
         }
 
@@ -1558,7 +1558,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvmLicenseWarning", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvmLicenseWarning", resourceCulture);
             }
         }
 
@@ -1569,7 +1569,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_hvmProgrammerNotFound", resourceMgr);
+                return ResourceManager.GetString("GIDS_hvmProgrammerNotFound", resourceCulture);
             }
         }
 
@@ -1580,7 +1580,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IMAGE_FILES_MISSING", resourceMgr);
+                return ResourceManager.GetString("GIDS_IMAGE_FILES_MISSING", resourceCulture);
             }
         }
 
@@ -1591,7 +1591,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_Import", resourceMgr);
+                return ResourceManager.GetString("GIDS_Import", resourceCulture);
             }
         }
 
@@ -1602,7 +1602,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IMPORT_FILE_FAILED", resourceMgr);
+                return ResourceManager.GetString("GIDS_IMPORT_FILE_FAILED", resourceCulture);
             }
         }
 
@@ -1613,7 +1613,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IMPORT_INTO_WHICH", resourceMgr);
+                return ResourceManager.GetString("GIDS_IMPORT_INTO_WHICH", resourceCulture);
             }
         }
 
@@ -1624,7 +1624,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IMPORT_PROPERTY_FILE", resourceMgr);
+                return ResourceManager.GetString("GIDS_IMPORT_PROPERTY_FILE", resourceCulture);
             }
         }
 
@@ -1635,7 +1635,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IMPORT_SELECT_FOLDER", resourceMgr);
+                return ResourceManager.GetString("GIDS_IMPORT_SELECT_FOLDER", resourceCulture);
             }
         }
 
@@ -1646,7 +1646,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_importFileMenuItem", resourceMgr);
+                return ResourceManager.GetString("GIDS_importFileMenuItem", resourceCulture);
             }
         }
 
@@ -1657,7 +1657,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_importHostNames", resourceMgr);
+                return ResourceManager.GetString("GIDS_importHostNames", resourceCulture);
             }
         }
 
@@ -1668,7 +1668,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_importHostsFileIntoTable", resourceMgr);
+                return ResourceManager.GetString("GIDS_importHostsFileIntoTable", resourceCulture);
             }
         }
 
@@ -1679,7 +1679,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IMPORTING_NAME", resourceMgr);
+                return ResourceManager.GetString("GIDS_IMPORTING_NAME", resourceCulture);
             }
         }
 
@@ -1690,7 +1690,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_ImportLegacyAuditDatabase", resourceMgr);
+                return ResourceManager.GetString("GIDS_ImportLegacyAuditDatabase", resourceCulture);
             }
         }
 
@@ -1701,7 +1701,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_importPropertyFileFileMenuItem", resourceMgr);
+                return ResourceManager.GetString("GIDS_importPropertyFileFileMenuItem", resourceCulture);
             }
         }
 
@@ -1712,7 +1712,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_importPropertyFileTooltip", resourceMgr);
+                return ResourceManager.GetString("GIDS_importPropertyFileTooltip", resourceCulture);
             }
         }
 
@@ -1723,7 +1723,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_impulse", resourceMgr);
+                return ResourceManager.GetString("GIDS_impulse", resourceCulture);
             }
         }
 
@@ -1734,7 +1734,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IncludeOBASpectrograms", resourceMgr);
+                return ResourceManager.GetString("GIDS_IncludeOBASpectrograms", resourceCulture);
             }
         }
 
@@ -1745,7 +1745,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_IncompatibleFirmwareFile", resourceMgr);
+                return ResourceManager.GetString("GIDS_IncompatibleFirmwareFile", resourceCulture);
             }
         }
 
@@ -1756,7 +1756,7 @@ namespace BrireTo.SDK.MimeMex.Properties
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return ResourceManager.GetString("GIDS_INCORRECT_PASSWORD_ERR", resourceMgr);
+                return ResourceManager.GetString("GIDS_INCORRECT_PASSWORD_ERR", resourceCulture);
             }
         }
     }

@@ -32,6 +32,10 @@ namespace BrireTo.SDK.MimeMex.Properties {
             }
         }
         
+        internal static string Get(string key) {
+            return ResourceManager.GetString(key, resourceCulture);
+        }
+        
         /// <summary>
         ///   Overrides the current thread's CurrentUICulture property for all
         ///   resource lookups using this strongly typed resource class.
