@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using BrireTo.SDK.LorvaDex.Data;
 using BrireTo.SDK.LorvaDex.Legacy;
 using ReactiveUI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using BrireTo.SDK.LorvaDex.Data;
 
 namespace BrireTo.SDK.LorvaDex.Core
 {

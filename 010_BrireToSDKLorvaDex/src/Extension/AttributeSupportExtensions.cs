@@ -1,4 +1,4 @@
-namespace BrireTo.SDK.LorvaDex.Extension {
+namespace BrireTo.SDK.LorvaDex.Extensions {
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,11 +1,10 @@
-namespace BrireTo.SDK.LorvaDex.Extension {
+namespace BrireTo.SDK.LorvaDex.Extensions {
     using System;
     using System.Linq;
     using System.Net;
     using System.Net.Sockets;
 
     using BrireTo.SDK.LorvaDex.Core;
-    using BrireTo.SDK.LorvaDex.Sys;
 
     public static class CommunicationExtensions {
         public static IPAddress ToIpAddress(this IPEndPoint ipe) {
@@ -52,6 +51,13 @@ namespace BrireTo.SDK.LorvaDex.Extension {
             return ipe.AddressFamily == AddressFamily.InterNetwork
                        ? ipe.Address.MapToIPv4().ToString()
                        : ipe.Address.MapToIPv6().ToString();
+        }
+
+        /// <summary>
+        /// The addresses that a host name or address text stands for now.
+        /// </summary>
+        public static IPAddress[] GetCurrentIpAddresses(this string hostNameOrAddress) {
+            return Dns.GetHostAddresses(hostNameOrAddress);
         }
     }
 }

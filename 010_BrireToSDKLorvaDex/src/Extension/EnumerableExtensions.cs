@@ -1,4 +1,4 @@
-namespace BrireTo.SDK.LorvaDex.Extension {
+namespace BrireTo.SDK.LorvaDex.Extensions {
     /// <summary>
     /// Holds no members.
     /// </summary>

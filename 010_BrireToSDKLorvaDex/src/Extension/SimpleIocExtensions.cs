@@ -1,9 +1,8 @@
-namespace BrireTo.SDK.LorvaDex.Extension {
+namespace BrireTo.SDK.LorvaDex.Extensions {
     using System;
 
     using GalaSoft.MvvmLight.Ioc;
 
-    using BrireTo.SDK.LorvaDex.Sys;
 
     public static class SimpleIocExtensions {
         /// <summary>

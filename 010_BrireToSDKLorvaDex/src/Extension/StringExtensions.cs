@@ -1,11 +1,10 @@
-namespace BrireTo.SDK.LorvaDex.Extension {
+namespace BrireTo.SDK.LorvaDex.Extensions {
     using System.IO;
     using System.Linq;
     using System.Security.AccessControl;
     using System.Security.Principal;
     using System.Text.RegularExpressions;
 
-    using BrireTo.SDK.LorvaDex.ViewModel;
 
     public static class StringExtensions {
         /// <summary>

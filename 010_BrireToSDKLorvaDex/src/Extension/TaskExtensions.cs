@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-namespace BrireTo.SDK.LorvaDex.Extension
+namespace BrireTo.SDK.LorvaDex.Extensions
 {
     // This pattern coerced to the code to the preferred pattern
     public static class TaskExtensions

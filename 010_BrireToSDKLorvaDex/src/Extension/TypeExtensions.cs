@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Numerics;
 using System.Runtime.CompilerServices;
 
-namespace BrireTo.SDK.LorvaDex.Extension
+namespace BrireTo.SDK.LorvaDex.Extensions
 {
     public static class TypeExtensions
     {

@@ -7,12 +7,9 @@ using System.Reactive;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using BrireTo.SDK.LorvaDex.CommonStd;
-using BrireTo.SDK.LorvaDex.Connections;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
-using LorvaDex.ViewModels;
 using System.Reactive.Subjects;
 using Microsoft.CSharp;
 using System.Diagnostics.CodeAnalysis;
@@ -22,7 +19,6 @@ using Newtonsoft.Json;
 using ReactiveUI;
 using Newtonsoft.Json.Linq;
 using System.Reactive.Concurrency;
-using BrireTo.SDK.LorvaDex.Interface.Interfaces;
 
 namespace BrireTo.SDK.LorvaDex.Interface
 {

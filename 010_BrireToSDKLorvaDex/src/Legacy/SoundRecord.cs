@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using BrireTo.SDK.LorvaDex.Archive;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.LorvaDex.Models;
 
 namespace BrireTo.SDK.LorvaDex.Legacy
 {

@@ -1,6 +1,4 @@
-using BrireTo.SDK.LorvaDex.Core.EventArgs;
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.LorvaDex.Interface.Service;
 using BrireTo.SDK.LorvaDex.Legacy;
 using System;
 

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.LorvaDex.Legacy.XxD;
 using Newtonsoft.Json;
 
 namespace BrireTo.SDK.LorvaDex.Utilities

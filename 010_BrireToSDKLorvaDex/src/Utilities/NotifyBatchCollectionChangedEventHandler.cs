@@ -1,4 +1,3 @@
-using BrireTo.SDK.LorvaDex.Core.EventArgs;
 
 namespace BrireTo.SDK.LorvaDex.Utilities {
     public delegate void NotifyBatchCollectionChangedEventHandler<T>(object sender, BatchCollectionUpdateEventArgs<T> e);

@@ -1,6 +1,5 @@
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.LorvaDex.Logging;
 using System;
 using System.IO;
 using System.IO.Compression;

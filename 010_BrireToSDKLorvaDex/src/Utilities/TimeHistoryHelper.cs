@@ -5,7 +5,6 @@ using BrireTo.SDK.LorvaDex.Base;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
-using BrireTo.SDK.LorvaDex.Properties;
 namespace BrireTo.SDK.LorvaDex.Utilities
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-using BrireTo.SDK.LorvaDex.Core.EventArgs;
 using System;
 
 namespace BrireTo.SDK.LorvaDex.Utilities

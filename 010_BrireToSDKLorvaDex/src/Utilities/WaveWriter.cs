@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using BrireTo.SDK.LorvaDex.Properties;
 namespace BrireTo.SDK.LorvaDex.Utilities
 {
 	public class WaveWriter : IDisposable
