@@ -206,41 +206,36 @@ namespace BrireTo.SDK.LorvaDex.Base
         public virtual long FileSize
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get;
+            set;
         }
 
         public virtual string Metric1Type
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get;
+            set;
         }
 
         public virtual float Metric1Level
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get;
+            set;
         }
 
         public virtual uint StartTimeSeconds
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get;
+            set;
         }
 
         public virtual uint RunTimeSeconds
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get;
+            set;
         }
 
         public int NumEvents
@@ -322,9 +317,8 @@ namespace BrireTo.SDK.LorvaDex.Base
         public virtual long LastModifiedTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get;
+            set;
         }
 
         public float[] NFUnderRangeLimitsRms

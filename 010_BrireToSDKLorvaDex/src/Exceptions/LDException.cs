@@ -7,10 +7,10 @@ namespace BrireTo.SDK.LorvaDex.Exceptions
     public class LDException : Exception
     {
         /// <summary>
-        /// Written by the private setter; the public property has no getter.
+        /// Written by the private setter.
         /// </summary>
         private LDError _error;
-        public LDError Error { [MethodImpl(MethodImplOptions.NoInlining)] private set { _error = value; } }
+        public LDError Error { [MethodImpl(MethodImplOptions.NoInlining)] get { return _error; } [MethodImpl(MethodImplOptions.NoInlining)] private set { _error = value; } }
 
         /// <summary>
         /// The message is the shared default text plus the numeric code, e.g. error 5 appends "

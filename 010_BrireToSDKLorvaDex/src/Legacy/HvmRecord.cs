@@ -49,9 +49,9 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public uint Duration { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
         /// <summary>
-        /// This is also get-only, so FileSize can change only through the constructor.
+        /// Overrides the base size with its own store.
         /// </summary>
-        public override long FileSize { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public override long FileSize { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public SensorType Accelerometer { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
@@ -780,11 +780,11 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// </summary>
         public static Dictionary<OperatingMode, Dictionary<string, Func<ILDRecord, float>>> MetricLookup { [MethodImpl(MethodImplOptions.NoInlining)] get; }
 
-        public override string Metric1Type { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public override string Metric1Type { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public override float Metric1Level { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public override float Metric1Level { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public override uint StartTimeSeconds { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public override uint StartTimeSeconds { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public override bool TmsEnabled { [MethodImpl(MethodImplOptions.NoInlining)] get; }
 

@@ -140,9 +140,9 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         }
 
         /// <summary>
-        /// Get-only override, so it can be assigned only in a constructor.
+        /// Overrides the base start time with its own store.
         /// </summary>
-        public override uint StartTimeSeconds { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public override uint StartTimeSeconds { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
 
         public long StartTime
         {
@@ -150,7 +150,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             set { }
         }
 
-        public override uint RunTimeSeconds { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public override uint RunTimeSeconds { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
 
         public float RunTime
         {
@@ -159,13 +159,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         }
 
 
-        public override long LastModifiedTime { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public override long LastModifiedTime { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
 
-        public override long FileSize { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public override long FileSize { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
 
-        public override string Metric1Type { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public override string Metric1Type { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
 
-        public override float Metric1Level { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public override float Metric1Level { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
 
         public string LdbinFileName
         {

@@ -355,13 +355,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
                             (HasLeqSpectrum48 || HasLeqSpectrum12 ? 1 : 0) + +
                             (this.HasOBAProfileData ? 1 + Marshal.SizeOf(_obaData) / 4096 : 0)));
 
-        public override string Metric1Type { get; }
+        public override string Metric1Type { get; set; }
 
-        public override float Metric1Level { get; }
+        public override float Metric1Level { get; set; }
 
-        public override uint StartTimeSeconds { get; }
+        public override uint StartTimeSeconds { get; set; }
 
-        public override uint RunTimeSeconds { get; }
+        public override uint RunTimeSeconds { get; set; }
 
         public float OverloadDuration { get => _overloadDuration; set => _overloadDuration = value; }
 

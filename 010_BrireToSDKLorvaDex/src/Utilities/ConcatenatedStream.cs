@@ -61,8 +61,8 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// <value>The <see cref="Stream" />.</value>
         public Stream this[int index]
         {
-            // The indexer exposes only a setter, so the contained streams can be replaced by index
-            // but not read back through it.
+            [MethodImplAttribute(MethodImplOptions.NoInlining)]
+            get { return _streams[index]; }
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
             set { }
         }
@@ -119,10 +119,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// <value>The position.</value>
         public override long Position
         {
-            // Position is write-only here, so callers can move within the joined stream but cannot
-            // read the offset through this override.
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set { }
+            get { return _position; }
+            [MethodImplAttribute(MethodImplOptions.NoInlining)]
+            set { _position = value; }
         }
 
         /// <summary>
@@ -262,5 +262,52 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         protected override void Dispose(bool disposing)
         {
         }
+
+        /// <summary>
+        /// Reads from the joined streams, from the current position on, across the stream borders.
+        /// </summary>
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            var total = 0;
+            long start = 0;
+            foreach (var stream in _streams ?? new List<Stream>())
+            {
+                var end = start + stream.Length;
+                if (count > 0 && _position < end)
+                {
+                    stream.Position = _position - start;
+                    var read = stream.Read(buffer, offset, (int)Math.Min(count, end - _position));
+                    if (read == 0)
+                        break;
+                    _position += read;
+                    offset += read;
+                    count -= read;
+                    total += read;
+                }
+                start = end;
+            }
+            return total;
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            switch (origin)
+            {
+                case SeekOrigin.Current: _position += offset; break;
+                case SeekOrigin.End: _position = Length + offset; break;
+                default: _position = offset; break;
+            }
+            return _position;
+        }
+
+        public bool Contains(Stream item) => _streams != null && _streams.Contains(item);
+
+        public int IndexOf(Stream item) => _streams == null ? -1 : _streams.IndexOf(item);
+
+        public bool Remove(Stream item) => _streams != null && _streams.Remove(item);
+
+        public IEnumerator<Stream> GetEnumerator() => (_streams ?? new List<Stream>()).GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

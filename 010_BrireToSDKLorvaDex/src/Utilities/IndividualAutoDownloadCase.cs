@@ -23,5 +23,18 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
 		[ExcludeFromCodeCoverage]
 		public IndividualAutoDownloadCase(KnownMeterEntry entry) { }
+
+		/// <summary>
+		/// Two cases are equal when they are for the same meter with the same settings.
+		/// </summary>
+		public bool Equals(IndividualAutoDownloadCase other)
+		{
+			return !(other is null) && Id == other.Id && _downloadFileTrigger == other._downloadFileTrigger &&
+			       _deleteStaleFiles == other._deleteStaleFiles;
+		}
+
+		public override bool Equals(object obj) => Equals(obj as IndividualAutoDownloadCase);
+
+		public override int GetHashCode() => Id;
 	}
 }

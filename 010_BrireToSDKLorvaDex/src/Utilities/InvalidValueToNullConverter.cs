@@ -28,5 +28,20 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 			
 		}
 
+		public override bool CanConvert(System.Type objectType)
+		{
+			var type = System.Nullable.GetUnderlyingType(objectType) ?? objectType;
+			return type == typeof(double) || type == typeof(float);
+		}
+
+		/// <summary>
+		/// A null in the JSON reads back as the sentinel reading.
+		/// </summary>
+		public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
+		{
+			var type = System.Nullable.GetUnderlyingType(objectType) ?? objectType;
+			var value = reader.TokenType == JsonToken.Null ? _invalidValue : System.Convert.ToDouble(reader.Value, System.Globalization.CultureInfo.InvariantCulture);
+			return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 }

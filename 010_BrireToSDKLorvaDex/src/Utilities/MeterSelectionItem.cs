@@ -26,8 +26,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         public string Name
         {
             // Name is set separately from Id, so the two can disagree unless a caller sets both.
+            get { return _name; }
             set
             {
+                _name = value;
             }
         }
 
@@ -38,8 +40,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         public int Id
         {
             // Id is an int, and the parameterless constructor leaves it at zero until it is set.
+            get { return _id; }
             set
             {
+                _id = value;
             }
         }
 

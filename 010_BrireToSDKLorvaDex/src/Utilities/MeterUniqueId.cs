@@ -206,6 +206,59 @@ namespace BrireTo.SDK.LorvaDex.Utilities
             LastConnected = meter.LastConnected;
             IpAddressVerified = meter.IpAddressVerified;
         }
-        
+
+        /// <summary>
+        /// The item that an encoded id (below zero, see ToInt) stands for.
+        /// </summary>
+        public MeterUniqueId(int encodedId) : this()
+        {
+            ID = encodedId;
+            SerialNumber = encodedId < 0 ? (-(long)encodedId).ToString() : String.Empty;
+        }
+
+        /// <summary>
+        /// The item of a meter known by its serial number alone.
+        /// </summary>
+        public MeterUniqueId(string serialNumber) : this()
+        {
+            SerialNumber = serialNumber ?? String.Empty;
+            ID = Encode(SerialNumber);
+        }
+
+        /// <summary>
+        /// The id that stands for this meter in lists of store ids: below zero, the negated number
+        /// of the serial's digits; zero where the serial holds no number, so no valid id.
+        /// </summary>
+        public int ToInt()
+        {
+            return ID < 0 ? ID : Encode(SerialNumber);
+        }
+
+        private static int Encode(string serialNumber)
+        {
+            long number = 0;
+            foreach (var c in serialNumber ?? String.Empty)
+            {
+                if (c < '0' || c > '9')
+                    continue;
+                number = number * 10 + (c - '0');
+                if (number > int.MaxValue)
+                    return 0;
+            }
+            return (int)-number;
+        }
+
+        public bool Equals(MeterUniqueId other)
+        {
+            return !(other is null) && ToInt() == other.ToInt();
+        }
+
+        public override bool Equals(object obj) => Equals(obj as MeterUniqueId);
+
+        public override int GetHashCode() => ToInt();
+
+        public static bool operator ==(MeterUniqueId left, MeterUniqueId right) => left is null ? right is null : left.Equals(right);
+
+        public static bool operator !=(MeterUniqueId left, MeterUniqueId right) => !(left == right);
     }
 }

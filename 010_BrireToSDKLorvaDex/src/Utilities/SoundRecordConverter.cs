@@ -45,5 +45,15 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public override void WriteJson(JsonWriter writer, SoundRecord value, JsonSerializer serializer)
 		{
 		}
+
+		/// <summary>
+		/// Only writes: Json.NET never reads through this converter.
+		/// </summary>
+		public override bool CanRead => false;
+
+		public override SoundRecord ReadJson(JsonReader reader, System.Type objectType, SoundRecord existingValue, bool hasExistingValue, JsonSerializer serializer)
+		{
+			throw new System.NotSupportedException("SoundRecordConverter only writes.");
+		}
 	}
 }

@@ -40,5 +40,15 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public override void WriteJson(JsonWriter writer, SpartanSoundRecord value, JsonSerializer serializer)
 		{
 		}
+
+		/// <summary>
+		/// Only writes: Json.NET never reads through this converter.
+		/// </summary>
+		public override bool CanRead => false;
+
+		public override SpartanSoundRecord ReadJson(JsonReader reader, System.Type objectType, SpartanSoundRecord existingValue, bool hasExistingValue, JsonSerializer serializer)
+		{
+			throw new System.NotSupportedException("SpartanSoundRecordConverter only writes.");
+		}
 	}
 }

@@ -39,9 +39,11 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public override long Position
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return _position; }
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-
+				_position = value;
 			}
 		}
 
@@ -64,6 +66,31 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
+		}
+
+		/// <summary>
+		/// Reads from the region, never past its end.
+		/// </summary>
+		public override int Read(byte[] buffer, int offset, int count)
+		{
+			var left = _length - _position;
+			if (left <= 0)
+				return 0;
+			_source.Position = _start + _position;
+			var read = _source.Read(buffer, offset, (int)System.Math.Min(count, left));
+			_position += read;
+			return read;
+		}
+
+		public override long Seek(long offset, SeekOrigin origin)
+		{
+			switch (origin)
+			{
+				case SeekOrigin.Current: _position += offset; break;
+				case SeekOrigin.End: _position = _length + offset; break;
+				default: _position = offset; break;
+			}
+			return _position;
 		}
 	}
 }

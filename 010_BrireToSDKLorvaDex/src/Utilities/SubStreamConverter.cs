@@ -18,5 +18,15 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public override void WriteJson(JsonWriter writer, SubStream value, JsonSerializer serializer)
 		{
 		}
+
+		/// <summary>
+		/// Only writes: Json.NET never reads through this converter.
+		/// </summary>
+		public override bool CanRead => false;
+
+		public override SubStream ReadJson(JsonReader reader, System.Type objectType, SubStream existingValue, bool hasExistingValue, JsonSerializer serializer)
+		{
+			throw new System.NotSupportedException("SubStreamConverter only writes.");
+		}
 	}
 }

@@ -36,5 +36,23 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
             serializer.Serialize(writer, tmp);
         }
+
+        public override bool CanConvert(Type objectType)
+        {
+            return typeof(IPAddress).IsAssignableFrom(objectType);
+        }
+
+        /// <summary>
+        /// Reads the wrapped form that WriteJson writes; an empty address reads as null.
+        /// </summary>
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+
+            var token = JToken.Load(reader);
+            var data = (token.Type == JTokenType.Object ? (string)token["Value"] : (string)token)?.Trim('"');
+            return string.IsNullOrEmpty(data) ? null : IPAddress.Parse(data);
+        }
     }
 }
