@@ -1,7 +1,12 @@
 namespace BrireTo.SDK.LorvaDex.Extensions {
-    /// <summary>
-    /// Holds no members.
-    /// </summary>
+    using System.Collections.Generic;
+
     public static class EnumerableExtensions {
+        /// <summary>
+        /// The value held under the key, as T; default where there is none or it is of another type.
+        /// </summary>
+        public static T Get<T>(this IDictionary<string, object> values, string key) {
+            return values != null && values.TryGetValue(key, out var value) && value is T typed ? typed : default;
+        }
     }
 }

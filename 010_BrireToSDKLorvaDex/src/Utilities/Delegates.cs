@@ -31,6 +31,13 @@ namespace BrireTo.SDK.LorvaDex.Utilities
             this._total = total;
         }
 
+        /// <summary>
+        /// A report of the percentage alone.
+        /// </summary>
+        public ProgressEventArgs(int percent) : this(null, percent)
+        {
+        }
+
         public string Message
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

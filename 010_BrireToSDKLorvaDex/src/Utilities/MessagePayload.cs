@@ -1,5 +1,6 @@
 namespace BrireTo.SDK.LorvaDex.Utilities
 {
+    using System.Collections.Generic;
     using System.Runtime.CompilerServices;
 
     /// <summary>
@@ -47,6 +48,30 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         public MessagePayload(string notification, object messageObj)
         {
         }
+
+        /// <summary>
+        /// A message sent by a sender under a name, about a target object.
+        /// </summary>
+        public MessagePayload(object sender, string messageName, object target)
+        {
+            Sender = sender;
+            MessageName = messageName;
+            Target = target;
+        }
+
+        public object Sender { get; }
+
+        public string MessageName { get; }
+
+        /// <summary>
+        /// What the message is about: a JSON list, a file node, a set of values.
+        /// </summary>
+        public object Target { get; }
+
+        /// <summary>
+        /// Further values that go with the message, by name.
+        /// </summary>
+        public IDictionary<string, object> Payload { get; } = new Dictionary<string, object>();
 
         /// <summary>
         /// Gets the notification.
