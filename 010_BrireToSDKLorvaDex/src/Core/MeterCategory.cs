@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Core
+{
+    /// <summary>
+    /// Category named by MeterCategoryAttribute.
+    /// </summary>
+    public enum MeterCategory
+    {
+    }
+}

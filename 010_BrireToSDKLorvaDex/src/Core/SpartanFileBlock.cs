@@ -1,0 +1,15 @@
+namespace BrireTo.SDK.LorvaDex.Core
+{
+    /// <summary>
+    /// Block ids of a meter data file.
+    /// </summary>
+    public enum SpartanFileBlock
+    {
+        DeviceInfo = 0,
+        SystemSettings = 1,
+        MeasSettings = 2,
+        PrePostCal = 3,
+        Overall = 4,
+        Oba = 5
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Interface
+{
+    /// <summary>
+    /// Which status a meter model refreshes.
+    /// </summary>
+    public enum StatusInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// FFT regression range.
+    /// </summary>
+    public enum FftRegressionRange
+    {
+    }
+}

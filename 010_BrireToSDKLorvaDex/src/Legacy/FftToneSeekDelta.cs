@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// FFT tone seek delta.
+    /// </summary>
+    public enum FftToneSeekDelta
+    {
+    }
+}

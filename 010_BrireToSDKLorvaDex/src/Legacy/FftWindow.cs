@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// FFT window.
+    /// </summary>
+    public enum FftWindow
+    {
+    }
+}

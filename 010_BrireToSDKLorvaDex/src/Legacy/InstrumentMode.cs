@@ -1,0 +1,10 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// Instrument mode of a sound level meter record.
+    /// </summary>
+    public enum InstrumentMode
+    {
+        TakeMeasurement = 0
+    }
+}

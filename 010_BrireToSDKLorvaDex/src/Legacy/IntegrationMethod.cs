@@ -1,0 +1,10 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// Integration applied to spectra data.
+    /// </summary>
+    public enum IntegrationMethod
+    {
+        IM_NONE = 0
+    }
+}

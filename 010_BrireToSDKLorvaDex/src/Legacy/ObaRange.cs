@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// Octave band analysis range.
+    /// </summary>
+    public enum ObaRange
+    {
+    }
+}

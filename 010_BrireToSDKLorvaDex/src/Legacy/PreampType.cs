@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// Preamplifier type.
+    /// </summary>
+    public enum PreampType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// Random incidence correction setting.
+    /// </summary>
+    public enum RandomCorrection
+    {
+    }
+}
