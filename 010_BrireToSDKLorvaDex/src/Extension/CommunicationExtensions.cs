@@ -5,6 +5,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
     using System.Net.Sockets;
 
     using BrireTo.SDK.LorvaDex.Core;
+    using BrireTo.SDK.LorvaDex.Sys;
 
     public static class CommunicationExtensions {
         public static IPAddress ToIpAddress(this IPEndPoint ipe) {
@@ -51,13 +52,6 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             return ipe.AddressFamily == AddressFamily.InterNetwork
                        ? ipe.Address.MapToIPv4().ToString()
                        : ipe.Address.MapToIPv6().ToString();
-        }
-
-        /// <summary>
-        /// The addresses that a host name or address text stands for now.
-        /// </summary>
-        public static IPAddress[] GetCurrentIpAddresses(this string hostNameOrAddress) {
-            return Dns.GetHostAddresses(hostNameOrAddress);
         }
     }
 }

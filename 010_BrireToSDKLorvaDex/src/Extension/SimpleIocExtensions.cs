@@ -3,6 +3,8 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
 
     using GalaSoft.MvvmLight.Ioc;
 
+    using BrireTo.SDK.LorvaDex.Sys;
+
 
     public static class SimpleIocExtensions {
         /// <summary>
