@@ -5,7 +5,6 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
 
     using BrireTo.SDK.LorvaDex.Sys;
 
-
     public static class SimpleIocExtensions {
         /// <summary>
         /// Registers T so it resolves through the container's Lazy&lt;T&gt;.
