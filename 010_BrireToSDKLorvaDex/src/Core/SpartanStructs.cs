@@ -49,6 +49,8 @@ namespace BrireTo.SDK.LorvaDex.Core
         public UInt32 Timestamp
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _timestamp; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _timestamp = value; }
         }
 
@@ -178,6 +180,7 @@ namespace BrireTo.SDK.LorvaDex.Core
 
         public ulong TimestampMs
         {
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return _timestampMs; }
             [MethodImpl(MethodImplOptions.NoInlining)] set { _timestampMs = value; }
         }
 

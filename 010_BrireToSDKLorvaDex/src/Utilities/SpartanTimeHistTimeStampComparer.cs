@@ -20,5 +20,20 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public SpartanTimeHistTimeStampComparer()
 		{
 		}
+
+		/// <summary>
+		/// Orders entries by their time in milliseconds: the whole seconds of the timestamp plus the
+		/// milliseconds since midnight where the entry carries them.
+		/// </summary>
+		public int Compare(TimeHistoryEntry_t x, TimeHistoryEntry_t y)
+		{
+			if (ReferenceEquals(x, y))
+				return 0;
+			if (x is null)
+				return -1;
+			if (y is null)
+				return 1;
+			return (x.Timestamp * 1000UL + x.TimestampMs).CompareTo(y.Timestamp * 1000UL + y.TimestampMs);
+		}
 	}
 }
