@@ -17,5 +17,16 @@ namespace BrireTo.SDK.LorvaDex.Utilities {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] void CheckInvokeOnUi(Action action);
         [MethodImpl(MethodImplOptions.NoInlining)] T CheckInvokeOnUi<T>(Func<T> function);
+
+        /// <summary>
+        /// Queues the action on the main (UI) thread; the task completes when it has run.
+        /// </summary>
+        Task BeginInvokeOnMainThread(Action action) => BeginInvokeOnUi(action);
+
+        /// <summary>
+        /// Queues an async action on the main (UI) thread; the task completes when the action's
+        /// own task does.
+        /// </summary>
+        Task BeginInvokeOnMainThread(Func<Task> action) => BeginInvokeOnUi(action).Unwrap();
     }
 }

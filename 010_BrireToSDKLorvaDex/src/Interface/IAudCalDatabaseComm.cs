@@ -1,0 +1,16 @@
+using BrireTo.SDK.LorvaDex.Core;
+
+namespace BrireTo.SDK.LorvaDex.Interface
+{
+    /// <summary>
+    /// One end of an audit/calibration database sync: the meter and its identity.
+    /// </summary>
+    public interface IAudCalDatabaseComm
+    {
+        IMeterModel Meter { get; }
+        string SerialNumber { get; }
+        string HldVersion { get; }
+        string ModelKey { get; }
+        MeterType MeterType { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BrireTo.SDK.LorvaDex.Interface
+{
+    /// <summary>
+    /// An entry with a numeric id.
+    /// </summary>
+    public interface IHasId
+    {
+        int Id { get; }
+    }
+}
