@@ -122,41 +122,31 @@ namespace BrireTo.SDK.LorvaDex.Base
         public string DataFileName
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public string Model
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public string SerialNumber
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public string FwVersion
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public string HwVersion
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         /// <summary>
@@ -166,41 +156,31 @@ namespace BrireTo.SDK.LorvaDex.Base
         public virtual string User
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public virtual string Location
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public virtual string JobDescription
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public virtual string GenInfoNote
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public virtual string FilePath
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public virtual long FileSize
@@ -241,57 +221,43 @@ namespace BrireTo.SDK.LorvaDex.Base
         public int NumEvents
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int NumOverloads
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int UserRow
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int LocationRow
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int JobDescriptionRow
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int NoteRow
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int IssueRow
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         /// <summary>
@@ -309,9 +275,7 @@ namespace BrireTo.SDK.LorvaDex.Base
         public ParseError ParseErrors
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public virtual long LastModifiedTime
@@ -324,121 +288,91 @@ namespace BrireTo.SDK.LorvaDex.Base
         public float[] NFUnderRangeLimitsRms
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float[] NFUnderRangeLimitsPeak
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float[] NFUnderNoiseFloor
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float[] UnderRangeLimitsOctave
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float[] UnderRangeLimitsThirdOctave
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float[] NoiseFloorOctave
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float[] NoiseFloorThirdOctave
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public float NFOverload
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public MeterType MeterType
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public uint PurOptions
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public PTBInfo_t PTBInfo
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public string PreampName
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public uint SequenceId
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public string UniqueFileId
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public int SkipThreshold
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         /// <summary>

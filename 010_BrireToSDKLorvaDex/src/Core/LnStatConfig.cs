@@ -109,6 +109,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         {
             // RaiseAndSetIfChanged raises a change notification only when the new value differs
             // from the old one.
+            get { return _binsPerdB; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._binsPerdB, value, "BinsPerdB"); }
         }
@@ -118,6 +119,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public float BinResolutiondB
         {
+            get { return _binResolutiondB; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._binResolutiondB, value, "BinResolutiondB"); }
         }
@@ -128,6 +130,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public float LowerdB
         {
+            get { return _lowerdB; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._lowerdB, value, "LowerdB"); }
         }
@@ -138,6 +141,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public float UpperdB
         {
+            get { return _upperdB; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._upperdB, value, "UpperdB"); }
         }
@@ -147,6 +151,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public float SpandB
         {
+            get { return _spandB; }
             // SpandB can be set apart from the two limits, so it need not equal UpperdB minus
             // LowerdB.
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -159,6 +164,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public int NumStatBins
         {
+            get { return _numStatBins; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._numStatBins, value, "NumStatBins"); }
         }
@@ -169,6 +175,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public int NumLnStatBins
         {
+            get { return _numLnStatBins; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._numLnStatBins, value, "NumLnStatBins"); }
         }
@@ -183,6 +190,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public int UnderBin
         {
+            get { return _underBin; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._underBin, value, "UnderBin"); }
         }
@@ -193,6 +201,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public int OverBin
         {
+            get { return _overBin; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._overBin, value, "OverBin"); }
         }
@@ -204,6 +213,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public float MinPercent
         {
+            get { return _minPercent; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._minPercent, value, "MinPercent"); }
         }
@@ -214,6 +224,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public float MaxPercent
         {
+            get { return _maxPercent; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._maxPercent, value, "MaxPercent"); }
         }
@@ -224,6 +235,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public int NumSpectra
         {
+            get { return _numSpectra; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.RaiseAndSetIfChanged(ref this._numSpectra, value, "NumSpectra"); }
         }

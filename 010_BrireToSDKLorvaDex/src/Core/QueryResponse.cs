@@ -24,9 +24,9 @@ namespace BrireTo.SDK.LorvaDex.Core
         private LDError _error;
         private string _errorMsg;
 
-        public bool Success { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-        public LDError Error { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-        public string ErrorMsg { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public bool Success { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
+        public LDError Error { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
+        public string ErrorMsg { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected QueryResponse()

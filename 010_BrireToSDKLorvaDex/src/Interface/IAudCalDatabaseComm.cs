@@ -1,4 +1,5 @@
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Legacy;
 
 namespace BrireTo.SDK.LorvaDex.Interface
 {

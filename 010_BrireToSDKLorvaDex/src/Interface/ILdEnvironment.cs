@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Utilities;
 
 namespace BrireTo.SDK.LorvaDex.Interface
 {

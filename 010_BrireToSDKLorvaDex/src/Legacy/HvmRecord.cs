@@ -32,13 +32,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public double LimitLineValue { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public HvmType DeviceType { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public HvmType DeviceType { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public TEDSData TedsData { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public TEDSData TedsData { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public OperatingMode Mode { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public OperatingMode Mode { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public IntervalTimeEnum IntervalTime { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public IntervalTimeEnum IntervalTime { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public AxisGain Gain_X { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
@@ -46,7 +46,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public AxisGain Gain_Z { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public uint Duration { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public uint Duration { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         /// <summary>
         /// Overrides the base size with its own store.
@@ -99,19 +99,19 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public double ExposureLimit { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public List<EditBandData> EditBands { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public List<EditBandData> EditBands { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public List<H1IntervalData> HVMSampleData { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public List<H1IntervalData> HVMSampleData { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public List<DateTime> TimeStamp { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public List<DateTime> TimeStamp { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public List<DateTime> Overloads { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public List<DateTime> Overloads { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public int TimeHistoryIndex { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
         public int NumberOfWraps { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public DateTime MeasStartTime { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public DateTime MeasStartTime { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         private bool nz;
 
@@ -458,17 +458,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public CalCheckRecord CalCheckBefore
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public CalCheckRecord CalCheckAfter
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            get; set;
         }
 
         public bool IsModified
@@ -759,9 +755,9 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public string CalCheck { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public MeterAnnotation OverallNote { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public MeterAnnotation OverallNote { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
-        public List<MeterAnnotation> MeterNotesList { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public List<MeterAnnotation> MeterNotesList { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public bool FullOba { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 

@@ -94,7 +94,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public MeasControls_t MeasProperties
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public int UserPropsVersion
@@ -112,7 +112,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public UserPreferences_t UserProperties
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public int SysPropsVersion
@@ -130,7 +130,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public SystemSettings_t SysProperties
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public SystemMetrics_t SystemMetrics
@@ -147,7 +147,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public long StartTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public override uint RunTimeSeconds { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; set; }
@@ -155,7 +155,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public float RunTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
 
@@ -714,25 +714,25 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public TimeHistoryManager THMngr
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public SessionLog SessionLog
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public IList<IntervalInfo> Intervals
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public IList<EventInfo> Events
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public IList<EventTriggerConfig_t> EventTriggers
@@ -1117,7 +1117,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public Partition P1
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public FftWindow FftWindow
@@ -1147,13 +1147,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public MeasureFft FftOverall
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public IList<MeasureFft> FftHistory
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public uint RunTimer
@@ -1332,7 +1332,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public MarineMammalsSummaryData MarineMammalsSummary
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         /// <summary>
@@ -1381,7 +1381,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public LnStatConfig LnStatConfig
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            get; set;
         }
 
         public SlmLnInfo_t LnInfo

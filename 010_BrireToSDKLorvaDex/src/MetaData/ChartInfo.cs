@@ -21,8 +21,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public JObject ChartData
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

@@ -23,8 +23,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public BlockTag BlockTag
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -35,8 +34,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public IList<ChartInfo> Charts
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

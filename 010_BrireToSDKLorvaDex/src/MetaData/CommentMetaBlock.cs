@@ -25,8 +25,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public BlockTag BlockTag
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private List<MarkerInfo> _markers;
@@ -34,8 +33,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public List<MarkerInfo> Markers
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

@@ -78,8 +78,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int Id
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private EditBandAction _action;
@@ -87,8 +86,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public EditBandAction Action
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -99,8 +97,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public EditBandAction PrevAction
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private int _begin;
@@ -108,8 +105,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int Begin
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private long _beginTime;
@@ -117,8 +113,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public long BeginTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private int _end;
@@ -126,8 +121,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int End
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private long _endTime;
@@ -135,8 +129,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public long EndTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -147,8 +140,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int PrevBegin
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private long _prevBeginTime;
@@ -156,8 +148,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public long PrevBeginTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private int _prevEnd;
@@ -165,8 +156,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int PrevEnd
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private long _prevEndTime;
@@ -174,8 +164,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public long PrevEndTime
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private float _offset;
@@ -183,8 +172,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public float Offset
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private float _prevOffset;
@@ -192,8 +180,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public float PrevOffset
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -204,8 +191,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public bool LastBand
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

@@ -23,8 +23,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public BlockTag BlockTag
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -35,8 +34,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public SortedList<int, EditBandInfo> EditBands
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -47,8 +45,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public bool EndAdjusted
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

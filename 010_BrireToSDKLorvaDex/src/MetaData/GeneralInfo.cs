@@ -24,8 +24,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string User
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private string _location;
@@ -33,8 +32,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string Location
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private string _jobDescription;
@@ -42,8 +40,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string JobDescription
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private string _note;
@@ -51,8 +48,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string Note
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

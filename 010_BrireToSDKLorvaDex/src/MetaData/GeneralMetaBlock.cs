@@ -21,8 +21,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public BlockTag BlockTag
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private GeneralInfo _generalInfo;
@@ -30,8 +29,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public GeneralInfo GeneralInfo
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

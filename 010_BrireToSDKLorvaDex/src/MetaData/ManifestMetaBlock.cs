@@ -25,8 +25,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public BlockTag BlockTag
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -37,8 +36,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public long EndOfMeterDataPos
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -49,8 +47,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public long NextMetaBlockPos
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private string _version;
@@ -58,8 +55,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string Version
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -70,8 +66,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public IList<MetaBlockInfo> BlockList
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

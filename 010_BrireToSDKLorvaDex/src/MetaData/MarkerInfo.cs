@@ -52,8 +52,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string Content
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private int _row;
@@ -61,8 +60,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int Row
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private int _column;
@@ -70,8 +68,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public int Column
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -82,8 +79,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public uint UnixTimeStamp
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         /// <summary>
@@ -94,8 +90,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public ulong UnixTimeStampMs
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
 
         private string _worksheet;
@@ -103,8 +98,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public string Worksheet
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set 
-            { }
+            get; set;
         }
     }
 }

@@ -46,7 +46,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		private readonly IBuildConstants _buildConstants;
 
 		[ExcludeFromCodeCoverage]
-		public bool InManufacturing { set { } }
+		public bool InManufacturing { get; set; }
 
 		[ExcludeFromCodeCoverage]
 		public bool InEngineering { set { } }
@@ -76,13 +76,13 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public bool SkipPreBoot { get; private set; }
 
 		[ExcludeFromCodeCoverage]
-		public bool ShowRecalcSection { set { } }
+		public bool ShowRecalcSection { get; set; }
 
 		[ExcludeFromCodeCoverage]
-		public ServiceToggle EnableConnService { set { } }
+		public ServiceToggle EnableConnService { get; set; }
 
 		[ExcludeFromCodeCoverage]
-		public ServiceToggle EnableAutomationService { set { } }
+		public ServiceToggle EnableAutomationService { get; set; }
 
 		[ExcludeFromCodeCoverage]
 		public bool AllowPoleAutoDownload { set { } }
