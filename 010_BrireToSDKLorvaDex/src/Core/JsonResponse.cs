@@ -10,7 +10,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     public class JsonResponse : RawResponse, IJsonResponse
     {
         private JToken _json;
-        public JToken Json { [MethodImpl(MethodImplOptions.NoInlining)]get; set; }
+        public JToken Json { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public JsonResponse()

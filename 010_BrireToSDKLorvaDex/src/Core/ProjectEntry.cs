@@ -21,7 +21,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         private bool _isExpanded;
 
-        public int Id { [MethodImpl(MethodImplOptions.NoInlining)]get; set; }
+        public int Id { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
         public int ParentId { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
         public string Name { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
         public bool IsExpanded { [MethodImpl(MethodImplOptions.NoInlining)]set { } }

@@ -9,7 +9,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     public class RawResponse : QueryResponse, IRawResponse
     {
         private byte[] _data;
-        public byte[] Data { [MethodImpl(MethodImplOptions.NoInlining)]get; set; }
+        public byte[] Data { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         /// <summary>
         /// Has only a getter, so callers read whether a payload is present without setting it.
