@@ -408,5 +408,39 @@ namespace BrireTo.SDK.LorvaDex.Base
         public virtual void SetPreampName()
         {
         }
+
+        /// <summary>
+        /// A record stays active until it is removed from its project.
+        /// </summary>
+        public bool IsActive { get; set; } = true;
+
+        public long Time_Start => StartTimeSeconds;
+
+        public string ModelName => Model;
+
+        public virtual float Leq { get; set; }
+
+        public int DeviceFileId { get; set; }
+
+        /// <summary>
+        /// The event settings the file holds for the measurement as a whole.
+        /// </summary>
+        public EventInfo Event { get; set; } = new EventInfo();
+
+        public EventInfo GetEvent() => Event;
+
+        public SoundRecord SoundRecord { get; set; }
+
+        public uint CalBits { get; set; }
+
+        public System.DateTime? DateRecord { get; set; }
+
+        public FirmwareInfo FWRecord { get; set; }
+
+        public RecordHeaderInfo HeaderRecord { get; set; }
+
+        public int SealState { get; set; }
+
+        public uint SealStateFlags { get; set; }
     }
 }
