@@ -106,12 +106,12 @@ namespace BrireTo.SDK.TelvoTec
 		{
 			// Swaps the two time-weighted-average entries only when the overall data is valid and
 			// the model is a 730 or a Duo; every other model is left unchanged.
-			if (record.Overall.IsValid == false)
+			if (record.OverallData.IsValid == false)
 			{
 				return;
 			}
 
-			var model = record.Overall.Model;
+			var model = record.OverallData.Model;
 			if (!(model == SpartanModelType.DB_730) && !(model == SpartanModelType.DB_Duo))
 			{
 				return;

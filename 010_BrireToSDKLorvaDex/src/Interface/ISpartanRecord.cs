@@ -20,12 +20,6 @@ namespace BrireTo.SDK.LorvaDex.Interface
 
         OverallDataSpartan_t OverallData { get; set; }
 
-        /// <summary>
-        /// Overall data as the parsers check it: whether it was read completely and which model
-        /// wrote it.
-        /// </summary>
-        OverallDataSpartan_t Overall { get; }
-
         LnStatConfig LnStatConfig { get; set; }
 
         IList<TimeHistoryEntry_t> TimeHistory { get; set; }

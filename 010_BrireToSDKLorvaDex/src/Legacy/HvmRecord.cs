@@ -838,5 +838,17 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         protected override void Dispose(bool disposing)
         {
         }
+
+        /// <summary>
+        /// The time of a sample interval in seconds since the Unix epoch; 0 for an entry the
+        /// record does not hold.
+        /// </summary>
+        public override long GetTimeHistoryTimestamp(int entryNum)
+        {
+            var samples = HVMSampleData;
+            return samples != null && entryNum >= 0 && entryNum < samples.Count
+                ? new DateTimeOffset(samples[entryNum].Time).ToUnixTimeSeconds()
+                : 0;
+        }
     }
 }

@@ -1768,5 +1768,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         }
 
         #endregion
+
+        /// <summary>
+        /// The timestamp of a time-history entry; 0 for an entry the record does not hold.
+        /// </summary>
+        public override long GetTimeHistoryTimestamp(int entryNum)
+        {
+            return THMngr?.GetTimestamp(entryNum) ?? 0;
+        }
     }
 }

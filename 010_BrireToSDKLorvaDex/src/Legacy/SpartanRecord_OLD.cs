@@ -926,5 +926,14 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         {
         }
         #endregion
+
+        /// <summary>
+        /// The timestamp of a time-history entry in seconds; 0 for an entry the record does not
+        /// hold.
+        /// </summary>
+        public override long GetTimeHistoryTimestamp(int entryNum)
+        {
+            return _timeHistory != null && entryNum >= 0 && entryNum < _timeHistory.Count ? _timeHistory[entryNum].Timestamp : 0;
+        }
     }
 }

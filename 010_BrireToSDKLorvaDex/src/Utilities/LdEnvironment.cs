@@ -143,5 +143,23 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
 		[ExcludeFromCodeCoverage]
 		public void CreateDirectory(string path) { }
+
+		/// <summary>
+		/// A debug run is a development run.
+		/// </summary>
+		public AppModeType AppMode => Debug ? AppModeType.Development : AppModeType.Release;
+
+		public bool IsClone { get; set; }
+
+		/// <summary>
+		/// The application's folder under the user's local application data.
+		/// </summary>
+		public string LocalDataFolder => System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+			System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "BrireTo");
+
+		/// <summary>
+		/// Root of the application's own settings, inside its local data folder.
+		/// </summary>
+		public string LocalAppSoftware => System.IO.Path.Combine(LocalDataFolder, "Settings");
 	}
 }

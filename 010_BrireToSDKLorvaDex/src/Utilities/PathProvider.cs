@@ -45,6 +45,11 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// </summary>
         public string VersionedFileIndexName => "fileIndex.xml";
 
+        /// <summary>
+        /// The machine's shared program data folder.
+        /// </summary>
+        public string MasterLibPath => Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+
         #endregion IPathProvider
 
         #region "Protected"

@@ -20,5 +20,28 @@ namespace BrireTo.SDK.LorvaDex.Utilities
             _tmsMonth = (int) ((uint) tmsValue >> 5) & 0x0f;
             _tmsDay = (int) ((uint) tmsValue & 0x1f);
         }
+
+        /// <summary>
+        /// Orders records by the day their TMS column holds (month, then day), then by timestamp.
+        /// </summary>
+        public int Compare(TimeHistoryRecord x, TimeHistoryRecord y)
+        {
+            if (ReferenceEquals(x, y))
+                return 0;
+            if (x is null)
+                return -1;
+            if (y is null)
+                return 1;
+            var byDay = DayOf(x).CompareTo(DayOf(y));
+            return byDay != 0 ? byDay : x.Timestamp.CompareTo(y.Timestamp);
+        }
+
+        private int DayOf(TimeHistoryRecord record)
+        {
+            if (TmsIndex < 0 || TmsIndex >= record.Count)
+                return 0;
+            var tms = (uint) record[TmsIndex];
+            return (int) (((tms >> 5) & 0x0f) * 32 + (tms & 0x1f));
+        }
     }
 }
