@@ -175,6 +175,8 @@ namespace BrireTo.SDK.LorvaDex.Core
         public UInt32 Timestamp
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _timestamp; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _timestamp = value; }
         }
 
