@@ -8,6 +8,10 @@ namespace BrireTo.SDK.LorvaDex.Archive
     /// </summary>
     public class MfcArchive : Archive
     {
+        public MfcArchive(System.IO.Stream stream, ArchiveOp op) : base(stream, op)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void Read(out decimal d)
         {

@@ -10,6 +10,10 @@ namespace BrireTo.SDK.LorvaDex.Core
         Default = 2,
         Tooltip = 3,
         ConnectionString = 4,
-        ScientificUnits = 5
+        ScientificUnits = 5,
+        /// <summary>
+        /// The member's own name.
+        /// </summary>
+        Name = 6
     }
 }

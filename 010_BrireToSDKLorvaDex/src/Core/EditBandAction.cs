@@ -7,6 +7,14 @@ namespace BrireTo.SDK.LorvaDex.Core
     {
         Offset,
         Exclude,
-        Remove
+        Remove,
+        /// <summary>
+        /// A band newly added.
+        /// </summary>
+        Add,
+        /// <summary>
+        /// No action yet.
+        /// </summary>
+        None
     }
 }

@@ -8,7 +8,13 @@ namespace BrireTo.SDK.LorvaDex.Core
         Success = 0,
         Error = 1,
         NoData = 2,
-        VersionMismatch = 3
+        VersionMismatch = 3,
+        /// <summary>
+        /// A response that carries a message in place of a result.
+        /// </summary>
+        MESSAGE = 4,
+        NONE = Success,
+        NoError = Success
     }
 
     /// <summary>

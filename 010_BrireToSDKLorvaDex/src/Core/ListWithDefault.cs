@@ -10,6 +10,13 @@ namespace BrireTo.SDK.LorvaDex.Core
         List<T> _internal = new List<T>();
         readonly T _defaultValue = default(T);
 
+        /// <summary>
+        /// Reads past the end give default(T).
+        /// </summary>
+        public ListWithDefault()
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ListWithDefault(T defaultValue) : base()
         {

@@ -16,6 +16,8 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public bool HasData { [MethodImpl(MethodImplOptions.NoInlining)]get; }
 
+        public object ResponseContent { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RawResponse()
         {

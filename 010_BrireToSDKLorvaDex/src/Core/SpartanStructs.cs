@@ -17,6 +17,10 @@ namespace BrireTo.SDK.LorvaDex.Core
         public bool Visible;
         public MeterType[] MeterTypes;
         public string Version;
+        /// <summary>
+        /// Which text of the member the alternate stands for.
+        /// </summary>
+        public DisplayStringType DisplayStringType;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public EnumAlternateAttribute(string version = "0.0", int value = 0, bool visible = true, params MeterType[] meterTypes)

@@ -12,6 +12,19 @@ namespace BrireTo.SDK.LorvaDex.Core
     /// </summary>
     public class TaldeFen
     {
+        /// <summary>
+        /// How numbers are written: dec_dig is the count of digits after the decimal point.
+        /// </summary>
+        public class ConvertOptions
+        {
+            public int dec_dig = 1;
+        }
+
+        /// <summary>
+        /// Each converter has its own options.
+        /// </summary>
+        public ConvertOptions DefaultOptions { get; } = new ConvertOptions();
+
         //from LD830.cpp
         public static readonly float MetersToFeet = 3.281f;
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using BrireTo.SDK.LorvaDex.Legacy;
 using ReactiveUI;
 
 namespace BrireTo.SDK.LorvaDex.Core
@@ -8,7 +9,9 @@ namespace BrireTo.SDK.LorvaDex.Core
     /// </summary>
     public class TcpDevice : LDDeviceNode
     {
-
+        public TcpDevice(string sn, MeterType type) : base(sn, type)
+        {
+        }
 
         /// <summary>
         /// Write-only property. No getter is declared, so the value cannot be read back through

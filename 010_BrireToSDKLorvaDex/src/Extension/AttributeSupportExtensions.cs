@@ -18,7 +18,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             // their input order.
             return from prop in query
                    orderby prop.GetCustomAttribute<T>(true) is ColumnOrderAttribute attr
-                               ? attr.Order
+                               ? attr.Column
                                : 0
                    select prop;
         }

@@ -11,5 +11,10 @@ namespace BrireTo.SDK.LorvaDex.Interface
         /// True when the response holds a payload.
         /// </summary>
         bool HasData { get; }
+
+        /// <summary>
+        /// The reply as the connection returned it: text for a raw result.
+        /// </summary>
+        object ResponseContent { get; set; }
     }
 }

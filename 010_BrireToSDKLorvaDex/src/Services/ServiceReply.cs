@@ -205,19 +205,13 @@ namespace BrireTo.SDK.LorvaDex.Services
         public string DocRoot
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-                { }
-            }
+            get; set;
         }
 
         public Dictionary<ManualType, VersionedFileEntry> Docs
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-                { }
-            }
+            get; set;
         }
 
         public Dictionary<FirmwareType, VersionedFileEntry> Firmware

@@ -1,6 +1,7 @@
 namespace BrireTo.SDK.LorvaDex.Utilities
 {
     using System.Runtime.CompilerServices;
+    using Manifest = BrireTo.SDK.LorvaDex.Core.ManifestBlockSpartan_t;
 
     public static class FileBundler
     {

@@ -17,6 +17,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// Means a read was not attempted, which is different from Failure.
         /// </summary>
         Precondition = 3,            // A precondition to read the file wasn't met
+        None = 4,                    // no cause: a plain progress report
     }
     #endregion
     #region File{Read,Write,}Event Definitions

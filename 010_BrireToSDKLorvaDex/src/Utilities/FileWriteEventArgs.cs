@@ -6,5 +6,14 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// A long, so written totals can go past 2 GB.
         /// </summary>
         public long Written { get; set; }
+
+        /// <summary>
+        /// The bytes of one write: Count bytes of Buffer from Offset.
+        /// </summary>
+        public byte[] Buffer { get; set; }
+
+        public int Offset { get; set; }
+
+        public int Count { get; set; }
     }
 }

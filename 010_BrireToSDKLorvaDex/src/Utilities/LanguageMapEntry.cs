@@ -28,7 +28,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		private int m_longest;
 
 		[ExcludeFromCodeCoverage]
-		public Dictionary<string, string> Translations { set { } }
+		public Dictionary<string, string> Translations { get; set; }
 
 		[ExcludeFromCodeCoverage]
 		public Dictionary<string, IDataStore> Files { set { } }

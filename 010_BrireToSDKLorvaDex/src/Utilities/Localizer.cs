@@ -44,6 +44,29 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// <param name="dataStoreProvider">The data store provider.</param>
         public Localizer(IDataStoreProvider dataStoreProvider)
         {
+            s_current = this;
+        }
+
+        /// <summary>
+        /// The localizer in use: the one created last.
+        /// </summary>
+        private static Localizer s_current;
+
+        /// <summary>
+        /// The text in the current UI language where the language map holds it, else the text as
+        /// given.
+        /// </summary>
+        public static string Localize(string text)
+        {
+            var map = s_current?._languageMap;
+            if (text == null || map == null)
+            {
+                return text;
+            }
+            var lang = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            return map.TryGetValue(lang, out var entry) && entry?.Translations != null && entry.Translations.TryGetValue(text, out var translated)
+                ? translated
+                : text;
         }
 
         /// <summary>

@@ -11,6 +11,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 	/// </summary>
 	public class LoggingOption : EnumValueSelection<LogType>
 	{
+		public LoggingOption(LogType value) : base(value)
+		{
+		}
+
 		public EnumValueSelection<LogLevel> Level { get; set; }
 	}
 }

@@ -61,7 +61,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                 }
                 else
                 {
-                    if ( waitRule != MutexWaitRule.WaitForAvailable )
+                    if ( waitRule != MutexWaitRule.Always )
                     {
                         // The returned lock has Acquired false and a Dispose that does nothing, so
                         // callers must check Acquired.
