@@ -176,7 +176,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                 }
 
                 // Keys are ordered as strings, so "10" sorts before "2".
-                var positions = from entry in responseJson
+                var positions = from System.Collections.Generic.KeyValuePair<string, JToken> entry in responseJson
                                 where int.TryParse(entry.Key, out _)
                                 orderby entry.Key ascending
                                 select entry;

@@ -118,10 +118,7 @@ namespace BrireTo.SDK.LorvaDex.Services
         public string FileName
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set
-            {
-                { }
-            }
+            get; set;
         }
 
         /// <summary>
