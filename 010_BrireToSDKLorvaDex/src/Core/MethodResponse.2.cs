@@ -12,16 +12,16 @@ namespace BrireTo.SDK.LorvaDex.Core
         private AudCalErrorCode _errorCode;
         private T _data;
 
-        public string ErrorMessage { get { return _errorMessage; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public string ErrorMessage { get { return _errorMessage; } [MethodImpl(MethodImplOptions.NoInlining)] private set { _errorMessage = value; } }
 
         /// <summary>
         /// Returns true if Error Code is AudCalErrorCode.NoError
         /// </summary>
         public bool IsSuccess => _errorCode == AudCalErrorCode.NoError;
 
-        public AudCalErrorCode ErrorCode { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
+        public AudCalErrorCode ErrorCode { get { return _errorCode; } [MethodImpl(MethodImplOptions.NoInlining)]set { _errorCode = value; } }
 
-        public T Data { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
+        public T Data { get { return _data; } [MethodImpl(MethodImplOptions.NoInlining)]set { _data = value; } }
 
         /// <summary>
         /// Chaining to this() sets every field to its default before the body runs, which a struct
@@ -30,11 +30,14 @@ namespace BrireTo.SDK.LorvaDex.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MethodResponse(AudCalErrorCode errorCode, string errorMessage) : this()
         {
+            _errorCode = errorCode;
+            _errorMessage = errorMessage;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public MethodResponse(AudCalErrorCode errorCode, string errorMessage, T data) : this()
+        public MethodResponse(AudCalErrorCode errorCode, string errorMessage, T data) : this(errorCode, errorMessage)
         {
+            _data = data;
         }
 
         /// <summary>
@@ -43,6 +46,10 @@ namespace BrireTo.SDK.LorvaDex.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AppendErrorMessage(string message)
         {
+            if (!string.IsNullOrEmpty(message))
+            {
+                _errorMessage += " " + message;
+            }
         }
     }
 }
