@@ -1,3 +1,5 @@
+using System;
+
 namespace BrireTo.SDK.LorvaDex.Interface
 {
     /// <summary>
@@ -9,6 +11,21 @@ namespace BrireTo.SDK.LorvaDex.Interface
         /// The main data store.
         /// </summary>
         IDataStore DataStore { get; }
+
+        /// <summary>
+        /// The store of the downloaded projects.
+        /// </summary>
+        IDataStore ProjectStore { get; }
+
+        /// <summary>
+        /// The store of the selected meter ids.
+        /// </summary>
+        IDataStore SelectedStore { get; }
+
+        /// <summary>
+        /// The store of the meters' download policies.
+        /// </summary>
+        IDataStore DownloadStore { get; }
 
         IDataStore CreateDefaultDataStore();
 
@@ -25,5 +42,10 @@ namespace BrireTo.SDK.LorvaDex.Interface
         IDataStore GetApiDataStore(string path);
 
         IPathProvider GetPathProvider();
+
+        /// <summary>
+        /// Applies <paramref name="change"/> to the main data store and writes it.
+        /// </summary>
+        void Commit(Action<IDataStore> change);
     }
 }
