@@ -109,6 +109,32 @@ namespace BrireTo.SDK.LorvaDex.Base
         private readonly IList<string> _issues;
 
         /// <summary>
+        /// Metric table of the records that have a single measurement mode (mode 0): it maps a
+        /// metric name to a function that reads that metric from any ILDRecord. Records with modes
+        /// of their own (SlmRecord, HvmRecord) keep their own table under the same name.
+        /// </summary>
+        private static readonly Dictionary<int, Dictionary<string, System.Func<ILDRecord, float>>> _metricLookup =
+            new Dictionary<int, Dictionary<string, System.Func<ILDRecord, float>>>
+            {
+                {
+                    0, new Dictionary<string, System.Func<ILDRecord, float>>
+                    {
+                        { "Leq", record => record.Leq },
+                        { "Metric1Level", record => record.Metric1Level }
+                    }
+                }
+            };
+
+        /// <summary>
+        /// Returns the shared dictionary itself, not a copy.
+        /// </summary>
+        public static Dictionary<int, Dictionary<string, System.Func<ILDRecord, float>>> MetricLookup
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get { return _metricLookup; }
+        }
+
+        /// <summary>
         /// Each concrete record must supply this flag, because the base class gives no default.
         /// </summary>
         public abstract bool TmsEnabled { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }

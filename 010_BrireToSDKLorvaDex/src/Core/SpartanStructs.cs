@@ -169,6 +169,56 @@ namespace BrireTo.SDK.LorvaDex.Core
         public Single offset = 0;
         #endregion
 
+        #region Record Active, block-file names
+
+        // Seconds the entry covers
+        public UInt32 runLength = 0;
+
+        // Ln levels of the entry
+        public Single LYN22 = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single LYN57 = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single LYN85 = SPLConstants.INVALID_MEAS_FLOAT;
+
+        // Time weighted averages at high, medium and low resolution
+        public Single HI_RES = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single MED_RES = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single LOW_RES = SPLConstants.INVALID_MEAS_FLOAT;
+
+        public Single TWA_DOSE = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single PEL_DOSE = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single BACKGROUND = SPLConstants.INVALID_MEAS_FLOAT;
+        public Single PSPL = SPLConstants.INVALID_MEAS_FLOAT;
+
+        /// <summary>
+        /// Start of the entry in seconds: the entry's timestamp.
+        /// </summary>
+        public UInt32 startTime => Timestamp;
+
+        // The same metrics under the names the block files use; each reads the field above.
+        public Single LAeq => Laeq;
+        public Single LZeq => Lzeq;
+        public Single LCeq => Lceq;
+        public Single LAPK => Lapk;
+        public Single LCPK => Lcpk;
+        public Single LZPK => Lzpk;
+
+        /// <summary>
+        /// Slow A level of the entry: the highest slow A level the entry logged.
+        /// </summary>
+        public Single LAS => LasMax;
+
+        /// <summary>
+        /// Fast C level of the entry: the highest fast C level the entry logged.
+        /// </summary>
+        public Single LCF => LcfMax;
+
+        /// <summary>
+        /// Fast Z level of the entry: the highest fast Z level the entry logged.
+        /// </summary>
+        public Single LZF => LzfMax;
+
+        #endregion
+
         #endregion
 
         #region Properties

@@ -17,6 +17,25 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
         /// </summary>
         public static readonly Regex InvalidNamePattern = new Regex(@"\\|\,|\!|\@|\#|\$|\%|\?|\*|\.");
 
+        /// <summary>
+        /// Marks text cut short.
+        /// </summary>
+        private const string Ellipsis = "...";
+
+        /// <summary>
+        /// The text itself when it has at most maxLength characters; otherwise its start followed by
+        /// "...", maxLength characters in all (only the start when maxLength leaves no room for the
+        /// dots).
+        /// </summary>
+        public static string TruncateWithEllipsis(this string text, int maxLength) {
+            if (text == null || maxLength < 0 || text.Length <= maxLength) {
+                return text;
+            }
+            return maxLength <= Ellipsis.Length
+                ? text.Substring(0, maxLength)
+                : text.Substring(0, maxLength - Ellipsis.Length) + Ellipsis;
+        }
+
         public static void SplitVersionString(
             this string version,
             out uint major,
