@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using BrireTo.SDK.MimeMex;
+using BrireTo.SDK.MimeMex.Properties;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 
@@ -49,7 +49,7 @@ namespace BrireTo.SDK.VelnoVia
 	/// Approval state of a single record, built for display by Validate from the record handed to
 	/// the constructor.
 	/// </summary>
-	public class AgencyApprovalInfo : IAgencyApprovalInfo
+	public partial class AgencyApprovalInfo : IAgencyApprovalInfo
 	{
 		public const  uint       _ptbParseErrorMask = 0x0080_0000;
 

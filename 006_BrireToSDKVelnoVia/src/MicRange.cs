@@ -1,8 +1,5 @@
 using BrireTo.SDK.LorvaDex;
-using BrireTo.SDK.LorvaDex.Data.Measurement2;
 using BrireTo.SDK.LorvaDex.Exceptions;
-using BrireTo.SDK.LorvaDex.Class;
-using BrireTo.SDK.LorvaDex.Calibration;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 

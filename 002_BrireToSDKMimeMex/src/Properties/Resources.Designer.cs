@@ -976,5 +976,47 @@ namespace BrireTo.SDK.MimeMex.Properties {
                 return ResourceManager.GetString("GIDS_average", resourceCulture);
             }
         }
+        
+        public static string GIDS_failParseError {
+            get {
+                return ResourceManager.GetString("GIDS_failParseError", resourceCulture);
+            }
+        }
+        
+        public static string GIDS_POST_CALIBRATION {
+            get {
+                return ResourceManager.GetString("GIDS_POST_CALIBRATION", resourceCulture);
+            }
+        }
+        
+        public static string GIDS_PRE_CALIBRATION {
+            get {
+                return ResourceManager.GetString("GIDS_PRE_CALIBRATION", resourceCulture);
+            }
+        }
+        
+        public static string MicInfo_Polarization_0V {
+            get {
+                return ResourceManager.GetString("MicInfo_Polarization_0V", resourceCulture);
+            }
+        }
+        
+        public static string MicInfo_Polarization_200V {
+            get {
+                return ResourceManager.GetString("MicInfo_Polarization_200V", resourceCulture);
+            }
+        }
+        
+        public static string MicInfo_Polarization_None {
+            get {
+                return ResourceManager.GetString("MicInfo_Polarization_None", resourceCulture);
+            }
+        }
+        
+        public static string MicInfo_Unknown {
+            get {
+                return ResourceManager.GetString("MicInfo_Unknown", resourceCulture);
+            }
+        }
     }
 }

@@ -459,7 +459,7 @@ namespace BrireTo.SDK.LorvaDex.Base
 
         public uint CalBits { get; set; }
 
-        public System.DateTime? DateRecord { get; set; }
+        public uint? DateRecord { get; set; }
 
         public FirmwareInfo FWRecord { get; set; }
 

@@ -159,9 +159,9 @@ namespace BrireTo.SDK.LorvaDex.Interface
         uint CalBits { get; }
 
         /// <summary>
-        /// Date and time of the last calibration, if the record holds one.
+        /// Meter time (seconds) of the last calibration, if the record holds one.
         /// </summary>
-        DateTime? DateRecord { get; }
+        uint? DateRecord { get; }
 
         FirmwareInfo FWRecord { get; }
 

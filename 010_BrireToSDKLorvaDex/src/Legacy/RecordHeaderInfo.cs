@@ -3,11 +3,11 @@ using System;
 namespace BrireTo.SDK.LorvaDex.Legacy
 {
     /// <summary>
-    /// Header of a record: the meter clock when the record was written, if it was set.
+    /// Header of a record: the meter clock (seconds) when the record was written, if it was set.
     /// </summary>
     [Serializable]
     public class RecordHeaderInfo
     {
-        public DateTime? CurrentDateTime { get; set; }
+        public uint? CurrentDateTime { get; set; }
     }
 }

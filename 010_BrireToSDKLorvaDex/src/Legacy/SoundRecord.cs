@@ -9,7 +9,7 @@ using BrireTo.SDK.LorvaDex.Interface;
 namespace BrireTo.SDK.LorvaDex.Legacy
 {
     [Serializable]
-    public class SoundRecord : IArchive
+    public partial class SoundRecord : IArchive
     {
         private int numSamples;
         private int type;
