@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BrireTo.SDK.LorvaDex.Legacy;
 
 namespace BrireTo.SDK.TelvoTec
@@ -12,5 +13,9 @@ namespace BrireTo.SDK.TelvoTec
         public string token;
         public int audioRecord;
         public bool valid;
+        /// <summary>
+        /// Positions of the audio blocks found, in file order.
+        /// </summary>
+        public IList<long> AudioBlockOffsets;
     }
 }

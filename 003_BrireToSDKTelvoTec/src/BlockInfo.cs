@@ -41,5 +41,13 @@ namespace BrireTo.SDK.TelvoTec
         /// start + block length
         /// </summary>
         public long boundary;
+        /// <summary>
+        /// position of the block header in the record's bytes
+        /// </summary>
+        public long pos;
+        /// <summary>
+        /// 16-bit tag of a legacy block header
+        /// </summary>
+        public ushort tag;
     }
 }

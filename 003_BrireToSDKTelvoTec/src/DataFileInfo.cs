@@ -10,6 +10,11 @@ namespace BrireTo.SDK.TelvoTec
         public long DataStart
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ao;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 ao = value;
@@ -20,6 +25,11 @@ namespace BrireTo.SDK.TelvoTec
         public int BadRecordCount
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ap;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 ap = value;
@@ -29,6 +39,11 @@ namespace BrireTo.SDK.TelvoTec
         IList<IDataRecordInfo> aq;
         public IList<IDataRecordInfo> RecordList
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return aq;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {

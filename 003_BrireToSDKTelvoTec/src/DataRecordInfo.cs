@@ -10,6 +10,11 @@ namespace BrireTo.SDK.TelvoTec
         public string Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return _name;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _name = value;
@@ -20,6 +25,11 @@ namespace BrireTo.SDK.TelvoTec
         public int Index
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ar;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 ar = value;
@@ -28,6 +38,11 @@ namespace BrireTo.SDK.TelvoTec
         long at;
         public long StartPos
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return at;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -39,6 +54,11 @@ namespace BrireTo.SDK.TelvoTec
         public long EndPos
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return au;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 au = value;
@@ -49,6 +69,11 @@ namespace BrireTo.SDK.TelvoTec
         public int Length
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return av;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 av = value;
@@ -58,6 +83,11 @@ namespace BrireTo.SDK.TelvoTec
         ILDRecord aw;
         public ILDRecord Record
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return aw;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 
-using BrireTo.SDK.LDStrings_Std;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.TelvoTec.Helper;

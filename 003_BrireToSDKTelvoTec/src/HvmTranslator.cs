@@ -1,18 +1,17 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using BrireTo.SDK.LDStrings_Std;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.TelvoTec.Base;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MetaData;
-using BrireTo.SDK.LorvaDex.Helper;
 using BrireTo.SDK.TelvoTec.Helper;
+using BrireTo.SDK.TelvoTec.Interface;
 
 namespace BrireTo.SDK.TelvoTec
 {
-    public class HvmTranslator : TranslatorBase, ILDTranslator, IHvmTranslator
+    public partial class HvmTranslator : TranslatorBase, ILDTranslator, IHvmTranslator
     {
         readonly float _meterMinFloatValue;
         public float MeterMinFloatValue

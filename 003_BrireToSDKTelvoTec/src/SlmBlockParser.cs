@@ -4,16 +4,14 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-using BrireTo.SDK.LDStrings_Std;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MetaData;
-using BrireTo.SDK.LorvaDex.Helper;
 using BrireTo.SDK.TelvoTec.Helper;
 using static BrireTo.SDK.TelvoTec.Helper.IOHelper;
 namespace BrireTo.SDK.TelvoTec
 {
-    public class SlmBlockParser
+    public partial class SlmBlockParser
     {
         readonly bool _limitFor32Bit;
 
@@ -51,7 +49,7 @@ namespace BrireTo.SDK.TelvoTec
             dataRec.MaxCaLevel = systemSettings.MaxCaLevel;
             dataRec.DoseNoDisplay = systemSettings.DoseNoDisplay;
 
-            if (dataRec.Model == MachineModel.SLM_2245)
+            if (dataRec.MachineModel == MachineModel.SLM_2245)
             {
                 dataRec.SoundMass = systemSettings.SoundMass == 1;
             }
@@ -95,7 +93,7 @@ namespace BrireTo.SDK.TelvoTec
             dataRec.RemoteType = preferences.RemoteType;
 
             if (dataRec.RemoteType >= (int)RemoteTypeEnum.MIC_D)
-                dataRec.ExtMicCap = preferences.Microphone;
+                dataRec.ExtMicCap = (MeterMicCap)preferences.Microphone;
             else
                 dataRec.ExtMicCap = (MeterMicCap)preferences.Microphone;
 
@@ -117,7 +115,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         void CorrectControlsForModel(SlmRecord dataRec, ref MeasControls_t controls)
         {
-            if (dataRec.Model == MachineModel.SLM_2245)
+            if (dataRec.MachineModel == MachineModel.SLM_2245)
             {
                 controls.ShortDoseTime = (int)(6.25 * controls.ShortDoseTime * 16.0 / 10.0);
                 controls.LongDoseTime = (int)(6.25 * controls.LongDoseTime * 16.0 / 10.0);
@@ -276,7 +274,7 @@ namespace BrireTo.SDK.TelvoTec
 
             int currRec = dataRec.BlockCount + 1;
 
-            DateTime currTime = dataRec.StartTime;
+            DateTime currTime = dataRec.StartDateTime;
 
             // starting time of record ? use new calculation
             if (currRec == dataRec.StartHistory)
@@ -335,7 +333,7 @@ namespace BrireTo.SDK.TelvoTec
 
             int currRec = dataRec.BlockCount + 1;
 
-            DateTime currTime = dataRec.StartTime;
+            DateTime currTime = dataRec.StartDateTime;
             // starting time of record ? use new calculation
             if (currRec == dataRec.StartHistory)
             {
@@ -658,7 +656,7 @@ namespace BrireTo.SDK.TelvoTec
             else
             { // write out the spectra
 
-                var spInfo = new SpectrumInfo(spectra, dataRec.StartTime, dataRec.fftIntegration);
+                var spInfo = new SpectrumInfo(spectra, dataRec.StartDateTime, dataRec.fftIntegration);
                 if (dataRec.IncludeSpectralData)
                 {
                     if (dataRec.MapStart == 0)
@@ -704,7 +702,7 @@ namespace BrireTo.SDK.TelvoTec
             }
             else
             { // write out the spectra
-                SpectrumInfo spInfo = new SpectrumInfo(spectra, dataRec.StartTime, dataRec.fftIntegration);
+                SpectrumInfo spInfo = new SpectrumInfo(spectra, dataRec.StartDateTime, dataRec.fftIntegration);
                 if (dataRec.IncludeSpectralData)
                     dataRec.AddBlock(spInfo.HistoryRecordInfo);
             }
@@ -943,7 +941,7 @@ namespace BrireTo.SDK.TelvoTec
             MetaBlockInfo m = null;
             if (unique)
             {
-                m = dataRec.GetBlock(MetaBlockInfo.BlockLevel, (mbi) => mbi.MetaBlockOffset == fs.Position - BLK_SIZE);
+                m = dataRec.GetBlock(MetaBlockInfo.BlockLevel, (mbi) => mbi.Offset == fs.Position - BLK_SIZE);
                 if (m != null) return;
             }
             m = new MetaBlockInfo(dataRec.ManufacturingRecord.Manifest);
@@ -1047,10 +1045,7 @@ namespace BrireTo.SDK.TelvoTec
             Det.MaxTime = lev.MaxTime;
             Det.MinTime = lev.MinTime;
 
-            foreach (var time in lev.OverTimes)
-            {
-                Det.OverTimes.Add(time);
-            }
+            Det.OverTimes = (uint[])lev.OverTimes.Clone();
             
         }
 

@@ -16,7 +16,7 @@ using Newtonsoft.Json;
 
 namespace BrireTo.SDK.TelvoTec
 {
-	public class SlmTranslator : TranslatorBase, ILDTranslator, ISlmTranslator
+	public partial class SlmTranslator : TranslatorBase, ILDTranslator, ISlmTranslator
 	{
 		#region Private Members
 
@@ -268,12 +268,12 @@ namespace BrireTo.SDK.TelvoTec
 				// tag; newer blocks begin with a full 64-bit tag.
 				if (rec.RecordType == RecordType_t.RT_LEGACY_SLM)
 				{
-					var mappedTAR = BitConverter.ToUInt16(Record.PageData, currentPos + FileUtilities.Tag_Offset);
+					var mappedTAR = BitConverter.ToUInt16(rec.PageData, currentPos + FileUtilities.Tag_Offset);
 					mappedTag = BlockHeader.MapTagBackwardsFromTar(mappedTAR);
 				}
 				else
 				{
-					mappedTag = (BlockTag)BitConverter.ToUInt64(Record.PageData, currentPos);
+					mappedTag = (BlockTag)BitConverter.ToUInt64(rec.PageData, currentPos);
 				}
 
 				var num = mappedTag.ToUInt64();
@@ -347,7 +347,7 @@ namespace BrireTo.SDK.TelvoTec
 				// from the 64-bit word that follows the tag.
 				var num2 = (int)(rec.RecordType == RecordType_t.RT_LEGACY_SLM
 					? FileUtilities.BlockHeaderSize
-					: BitConverter.ToUInt64(Record.PageData, currentPos + tagSize).ToInt32());
+					: BitConverter.ToUInt64(rec.PageData, currentPos + tagSize).ToInt32());
 				// A zero or negative length would stop the walk from moving forward, and for newer
 				// records a length past the record end would overrun it, so both throw.
 				if (num2 <= 0 ||
@@ -378,7 +378,7 @@ namespace BrireTo.SDK.TelvoTec
 			var blockFooterSize = FileUtilities.BlockFooterSize;
 			// Throws if the record has more than one events block; with none, the Data access
 			// fails on null.
-			var data = slmRec.MetaBlockList.SingleOrDefault(metaB => metaB.Tag_ == BlockTag.DMT_Events)
+			var data = slmRec.MetaBlockList.SingleOrDefault(metaB => metaB.BlockTag == BlockTag.DMT_Events)
 				.Data;
 			// The first block offset covers the record header, one block header and footer, and
 			// 128 bytes.
@@ -388,17 +388,17 @@ namespace BrireTo.SDK.TelvoTec
 			var pageData = slmRec.PageData;
 			foreach (var metaBlock in slmRec.MetaBlockList)
 			{
-				var dataItemLength = (int)metaBlock.DataItemLength;
+				var dataItemLength = (int)metaBlock.Length;
 				byte[] array2;
-				switch (metaBlock.Tag_)
+				switch (metaBlock.BlockTag)
 				{
 					case BlockTag.MTB_System:
 					case BlockTag.MTB_User:
 					case BlockTag.MT_SystemSettings:
 					case BlockTag.MT_UserSettings:
-						dataItemLength = (int)metaBlock.DataItemLength;
+						dataItemLength = (int)metaBlock.Length;
 						array2 = new byte[dataItemLength];
-						Array.ConstrainedCopy(pageData, (int)metaBlock.StartOffset, array2, 0, dataItemLength);
+						Array.ConstrainedCopy(pageData, (int)metaBlock.Offset, array2, 0, dataItemLength);
 						break;
 					default:
 						// Every other block is moved to the running offset, which then grows by
@@ -434,7 +434,7 @@ namespace BrireTo.SDK.TelvoTec
 			foreach (var metaBlock2 in slmRec.MetaBlockList)
 			{
 				byte[] array6;
-				switch (metaBlock2.Tag_)
+				switch (metaBlock2.BlockTag)
 				{
 					case BlockTag.MT_RawMeasHist:
 						break;
@@ -444,9 +444,9 @@ namespace BrireTo.SDK.TelvoTec
 					case BlockTag.MTB_User:
 					case BlockTag.MT_SystemSettings:
 					case BlockTag.MT_UserSettings:
-						array6 = new byte[(int)metaBlock2.DataItemLength];
-						Array.ConstrainedCopy(pageData, (int)metaBlock2.StartOffset, array6, 0,
-							(int)metaBlock2.DataItemLength);
+						array6 = new byte[(int)metaBlock2.Length];
+						Array.ConstrainedCopy(pageData, (int)metaBlock2.Offset, array6, 0,
+							(int)metaBlock2.Length);
 						Array.ConstrainedCopy(array6, 0, array3, num2, array6.Length);
 						num2 += array6.Length;
 						break;
@@ -455,7 +455,7 @@ namespace BrireTo.SDK.TelvoTec
 						Array.ConstrainedCopy(array6, 0, array3, num2, array6.Length);
 						num2 += array6.Length;
 						var array7 = new byte[32];
-						var bytes2 = metaBlock2.Tag_.ToUInt64().ConvertTo<byte>();
+						var bytes2 = metaBlock2.BlockTag.ToUInt64().ConvertTo<byte>();
 						var bytes3 = ((ulong)array6.Length).ConvertTo<byte>();
 						var array8 = new byte[9] { 3, 0, 245, 1, 4, 0, 245, 1, 2 };
 						// num3 is never advanced, so every block in this loop gets the same next

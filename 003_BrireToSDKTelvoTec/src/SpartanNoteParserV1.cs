@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using BrireTo.SDK.LorvaDex.Extensions;
-using BrireTo.SDK.LorvaDex.Extensions.LDCommon.Extensions;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MetaData;
 

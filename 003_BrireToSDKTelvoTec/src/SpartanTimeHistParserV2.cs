@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Exceptions;
 using BrireTo.SDK.LorvaDex.Extensions;
-using BrireTo.SDK.LorvaDex.Extensions.LDCommon.Extensions;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MetaData;
 

@@ -18,7 +18,7 @@ namespace BrireTo.SDK.TelvoTec
 	/// Translator for Spartan files. Apart from DataRecords, its public properties only accept
 	/// values, and setting them does not change the stored fields.
 	/// </summary>
-	public class SpartanTranslator : TranslatorBase, ISpartanTranslator, ILDTranslator
+	public partial class SpartanTranslator : TranslatorBase, ISpartanTranslator, ILDTranslator
 	{
 		private readonly IDataFileInfo _dataRecords;
 

@@ -10,7 +10,7 @@ namespace BrireTo.SDK.TelvoTec.Base
     /// <summary>
     /// This is the base class providing core functionality for translators
     /// </summary>
-    public abstract class TranslatorBase : ILDTranslator
+    public abstract partial class TranslatorBase : ILDTranslator
     {
         /// <summary>
         /// Translates a whole file in one call, returning the service status together with the

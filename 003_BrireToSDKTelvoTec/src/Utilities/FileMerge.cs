@@ -10,10 +10,10 @@ namespace BrireTo.SDK.TelvoTec.Utilities
     using Interface;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
-    using LDCommonStd.Core;
-    using LDCommonStd.Interface;
-    using LDCommonStd.Legacy;
-    using LDCommonStd.Services;
+    using BrireTo.SDK.LorvaDex.Core;
+    using BrireTo.SDK.LorvaDex.Interface;
+    using BrireTo.SDK.LorvaDex.Legacy;
+    using BrireTo.SDK.LorvaDex.Services;
 
     public partial class M730FileMerge : FileMergeBase, IM730FileMerge
     {
@@ -59,10 +59,10 @@ namespace BrireTo.SDK.TelvoTec.Utilities
                 // Input 1 notes are appended before input 2 notes, so note order follows argument
                 // order here rather than time order.
                 if (this.InRecord1.Notes != null)
-                    this.MergeRecord.Notes.AddRange(this.InRecord1.Notes.Messages);
+                    this.MergeRecord.Notes.AddRange(this.InRecord1.Notes);
 
                 if (this.InRecord2.Notes != null)
-                    this.MergeRecord.Notes.AddRange(this.InRecord2.Notes.Messages);
+                    this.MergeRecord.Notes.AddRange(this.InRecord2.Notes);
                 await this.FileStreamContents(outStream).ConfigureAwait(false);
                 // In1First is never set in this method, so it keeps whatever value it already had,
                 // false for a fresh instance.
@@ -96,7 +96,7 @@ namespace BrireTo.SDK.TelvoTec.Utilities
             // Both casts assume each translation has at least one record carrying LnDataSpartan_t
             // data; an empty record list throws here. Equal start samples make In1First false, so
             // input 2 is treated as first.
-            this.In1First = ((LnDataSpartan_t)(this.Translate1.FileTranslation.Records.FirstOrDefault()).DataRecords.LnData).MeasStartSample < ((LnDataSpartan_t)(this.Translate2.FileTranslation.Records.FirstOrDefault()).DataRecords.LnData).MeasStartSample;
+            this.In1First = ((LnDataSpartan_t)(this.Translate1.FileTranslation.Records.FirstOrDefault()).LnData).MeasStartSample < ((LnDataSpartan_t)(this.Translate2.FileTranslation.Records.FirstOrDefault()).LnData).MeasStartSample;
 
             this.InRecord1 = (SpartanRecord)this.Translate1.FileTranslation.Records.FirstOrDefault();
             this.InRecord2 = (SpartanRecord)this.Translate2.FileTranslation.Records.FirstOrDefault();
@@ -115,9 +115,9 @@ namespace BrireTo.SDK.TelvoTec.Utilities
                 else
                     await WriteSecondRecordToMergedFile(outStream).ConfigureAwait(false);
                 if(this.InRecord1.Notes != null)
-                    this.MergeRecord.Notes.AddRange(this.InRecord1.Notes.Messages);
+                    this.MergeRecord.Notes.AddRange(this.InRecord1.Notes);
                 if(this.InRecord2.Notes != null)
-                    this.MergeRecord.Notes.AddRange(this.InRecord2.Notes.Messages);
+                    this.MergeRecord.Notes.AddRange(this.InRecord2.Notes);
                 await this.FileStreamContents(outStream).ConfigureAwait(false);
                 await this.WriteAudioFileData(outStream, this.In1First, mergeFile).ConfigureAwait(false);
                 await this.WriteDownloadedFileData(outStream).ConfigureAwait(false);

@@ -1,7 +1,7 @@
 namespace BrireTo.SDK.TelvoTec.Utilities
 {
     using System.IO;
-    using LDCommonStd.Core;
+    using BrireTo.SDK.LorvaDex.Core;
 
     /// <summary>
     /// Helpers for appending manifest, post-calibration, sound recording and raw file data blocks

@@ -10,12 +10,13 @@ namespace BrireTo.SDK.LorvaDex.Core
     /// </summary>
     [Serializable]
     [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
-    public struct OverallDataSpartan_t : ISupportByteArrayConversion
+    public partial struct OverallDataSpartan_t : ISupportByteArrayConversion
     {
         public uint startTime;
         public uint stopTime;
         public uint runTime;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public string TimeZone;
+        public SpartanModelType Model;  // model the measurement was taken with
     }
 }

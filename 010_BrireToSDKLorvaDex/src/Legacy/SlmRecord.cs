@@ -15,7 +15,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
     /// included; adding a field of a non-serializable type breaks that path.
     /// </summary>
     [Serializable]
-    public class SlmRecord : LDRecordBase, ISlmRecord, ILDRecordWithMetaRecord<MetaDataRecord>, ILDRecord, IArchive
+    public partial class SlmRecord : LDRecordBase, ISlmRecord, ILDRecordWithMetaRecord<MetaDataRecord>, ILDRecord, IArchive
     {
         #region fields
 

@@ -108,6 +108,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 36)]
         public Detector_t[] third;
+
+        /// <summary>
+        /// Simple view of the A and B channels and the seal level, expanded from the level tables.
+        /// </summary>
+        public LevelStats_t MaxA;
+        public LevelStats_t MaxB;
+        public LevelStats_t SealLevel;
     }
     #endregion
 }

@@ -9,7 +9,7 @@ namespace BrireTo.SDK.LorvaDex.MetaData
     /// <summary>
     /// Directory entry for one metadata block: its tag, file offset, length and extra text.
     /// </summary>
-    public class MetaBlockInfo : IMetaBlock, IMetaBlockInfo
+    public partial class MetaBlockInfo : IMetaBlock, IMetaBlockInfo
     {
         private BlockTag _blockTag;
         private long _offset;

@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.InteropServices;
+using BrireTo.SDK.LorvaDex.Interface;
+namespace BrireTo.SDK.LorvaDex.Legacy
+{
+    /// <summary>
+    /// Second room acoustics T block of a sound level meter record, kept whole on the record. No
+    /// reader in the tree looks into it, so it declares no fields.
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct RAT2_t : ISupportByteArrayConversion
+    {
+    }
+}
