@@ -1,10 +1,7 @@
 using System.Runtime.CompilerServices;
-using BrireTo.SDK.LorvaDex.Configuration;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.LorvaDex.Licensing;
 using BrireTo.SDK.LorvaDex.Services;
-using BrireTo.SDK.TelvoTec.Infrastructure;
 using BrireTo.SDK.TelvoTec.Interface;
 using ServiceLocator = BrireTo.SDK.TelvoTec.Core.ServiceLocator;
 

@@ -1,10 +1,8 @@
 using System.Runtime.CompilerServices;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.TelvoTec;
 using BrireTo.SDK.TelvoTec.Core;
-using BrireTo.SDK.TelvoTec.Hvm;
 using BrireTo.SDK.TelvoTec.Interface;
-using BrireTo.SDK.TelvoTec.Slm;
-using BrireTo.SDK.TelvoTec.Spartan;
 using ServiceLocator = BrireTo.SDK.TelvoTec.Core.ServiceLocator;
 
 namespace BrireTo.SDK.LDTranslateManagerStd
@@ -31,7 +29,7 @@ namespace BrireTo.SDK.LDTranslateManagerStd
             var cmpMapper = ServiceLocator.Instance.Get<ICompanyMapper>();
             var jobMapper = ServiceLocator.Instance.Get<IJobMapper>();
 
-            return new HvmManager(jobMapper, cmpMapper);
+            return new HvmTranslator(jobMapper, cmpMapper);
         }
         /// <summary>
         /// Only the sound-level reader takes the measurement history limit; it passes it straight
@@ -43,7 +41,7 @@ namespace BrireTo.SDK.LDTranslateManagerStd
             var cmpMapper = ServiceLocator.Instance.Get<ICompanyMapper>();
             var jobMapper = ServiceLocator.Instance.Get<IJobMapper>();
 
-            return new SlmManager(jobMapper, cmpMapper, limitMeasHist);
+            return new SlmTranslator(jobMapper, cmpMapper, limitMeasHist);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ISpartanTranslator GetSpartanTranslator()
@@ -51,7 +49,7 @@ namespace BrireTo.SDK.LDTranslateManagerStd
             var cmpMapper = ServiceLocator.Instance.Get<ICompanyMapper>();
             var jobMapper = ServiceLocator.Instance.Get<IJobMapper>();
 
-            return new SpartanManager(jobMapper, cmpMapper);
+            return new SpartanTranslator(jobMapper, cmpMapper);
         }
     }
 }
