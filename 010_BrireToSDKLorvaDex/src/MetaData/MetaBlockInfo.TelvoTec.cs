@@ -14,11 +14,12 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public const int BlockLevel = 0;
 
         /// <summary>
-        /// Entry for the manifest block: its tag and version, not placed in the file yet.
+        /// Entry for the manifest block, carrying the manifest's version; not placed in the file
+        /// yet.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MetaBlockInfo(ManifestMetaBlock manifest)
-            : this(manifest?.BlockTag ?? BlockTag.MT_Manifest)
+            : this(BlockTag.MT_Manifest)
         {
             ExtraInfo = manifest?.Version;
         }
