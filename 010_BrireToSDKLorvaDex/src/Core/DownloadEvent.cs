@@ -11,5 +11,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         ManualOnly  =   1,
         [DisplayString("", DisplayStringType.DisplayString, Name = "On Connect")]
         Automatic   =   2,
+        [DisplayString("", DisplayStringType.DisplayString, Name = "None")]
+        None        =   3,
     }
 }

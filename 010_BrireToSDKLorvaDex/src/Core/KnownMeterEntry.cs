@@ -12,7 +12,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     /// number are written as "ip", "port" and "sn", the fields the list reader checks. Values
     /// worked out at run time (monitoring, redundancy, derived labels) are not saved.
     /// </summary>
-    public class KnownMeterEntry
+    public partial class KnownMeterEntry
     {
         /// <summary>
         /// Port of the meter's TCP server when nothing else is configured.

@@ -8,7 +8,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     /// Serializable covers every field, so any field added later must also be serializable.
     /// </summary>
     [Serializable]
-    public class ProjectEntry : IHasId
+    public partial class ProjectEntry : IHasId
     {
         private int _id;
         /// <summary>
@@ -23,7 +23,7 @@ namespace BrireTo.SDK.LorvaDex.Core
 
         public int Id { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
         public int ParentId { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
-        public string Name { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
+        public string Name { get => _name; [MethodImpl(MethodImplOptions.NoInlining)]set { } }
         public bool IsExpanded { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,7 +11,7 @@ namespace BrireTo.SDK.LorvaDex.Interface
     /// written as a whole; as a meter database it holds the known-meter entries parsed from it,
     /// the hidden and selected meter ids and records kept by id.
     /// </summary>
-    public interface IDataStore
+    public partial interface IDataStore
     {
         #region File store
 

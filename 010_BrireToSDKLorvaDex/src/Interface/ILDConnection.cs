@@ -10,7 +10,7 @@ namespace BrireTo.SDK.LorvaDex.Interface
     /// <summary>
     /// A connection to one meter: who it is and the HTTP-style requests it carries.
     /// </summary>
-    public interface ILDConnection : IDisposable
+    public partial interface ILDConnection : IDisposable
     {
         string Label { get; }
         string SerialNumber { get; }

@@ -7,7 +7,7 @@ namespace BrireTo.SDK.LorvaDex.Interface
     /// Persistent options store. Values live under KeyRootPath\KeyBasePath\subKey\name and
     /// OptionsChanged reports changes made from outside.
     /// </summary>
-    public interface IPersistenceManager
+    public partial interface IPersistenceManager
     {
         event EventHandler<OptionChangeType> OptionsChanged;
 

@@ -26,7 +26,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
     /// The file holds either the JSON list of known-meter entries, or an object whose "meters"
     /// list sits next to the "hidden" and "selected" ids and the "records" kept by type and id.
     /// </summary>
-    public class DataStore : IDataStore, IDisposable
+    public partial class DataStore : IDataStore, IDisposable
     {
         private bool _isDisposed;
         private FileSystemWatcher _watcher;

@@ -275,6 +275,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
         public KnownMeterEntry Entry
         {
+            get => this._entry;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => 
                 this._entry = value;

@@ -6,7 +6,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
     /// <summary>
     /// Links a record that was found to duplicate another, by their two ids.
     /// </summary>
-    public class DuplicateResolutionEventArgs : EventArgs
+    public partial class DuplicateResolutionEventArgs : EventArgs
     {
         private int _originalId;
         private int _duplicateId;

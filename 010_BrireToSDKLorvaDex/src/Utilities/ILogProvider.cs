@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace BrireTo.SDK.LorvaDex.Utilities {
-    public interface ILogFile {
+    public partial interface ILogFile {
         /// <summary>
         /// The Func overload takes a delegate, so building the message can be left to the log.
         /// </summary>

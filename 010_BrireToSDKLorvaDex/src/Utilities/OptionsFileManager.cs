@@ -13,7 +13,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
     /// Holds the whole options JSON in memory, writes it back in full on each change, and raises
     /// OptionsChanged when the store changes from outside.
     /// </summary>
-    public class OptionsFileManager : IPersistenceManager, IDisposable
+    public partial class OptionsFileManager : IPersistenceManager, IDisposable
     {
         private JObject _data;
         private IDataStore _dataStore;
