@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using BrireTo.SDK.BraviRa.Models;
 using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LorvaDex.Interface;
 

@@ -1,4 +1,5 @@
 using BrireTo.SDK.BraviRa.Models;
+using BrireTo.SDK.LorvaDex.Core;
 
 namespace BrireTo.SDK.BraviRa.Interface
 {
@@ -34,13 +35,8 @@ namespace BrireTo.SDK.BraviRa.Interface
         string Command { get; }
 
         /// <summary>
-        /// Device the daemon serves (its device path).
+        /// The meter the daemon serves.
         /// </summary>
-        string DeviceString { get; }
-
-        /// <summary>
-        /// Protocol the device speaks ("LD" or "LDLEG").
-        /// </summary>
-        string ProtocolType { get; }
+        KnownMeterEntry Entry { get; }
     }
 }

@@ -3,7 +3,6 @@ namespace BrireTo.SDK.BraviRa.Monitors
     using BrireTo.SDK.LorvaDex.Core;
     using BrireTo.SDK.LorvaDex.Interface;
     using BrireTo.SDK.LorvaDex.Utilities;
-    using BrireTo.SDK.BraviRa.Factories;
     using BrireTo.SDK.BraviRa.Interface;
     using BrireTo.SDK.BraviRa.Utilities;
     using NeoSmart.AsyncLock;
@@ -37,7 +36,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
 
         private IDaemonFactory _daemonFactory;
 
-        public LDCommonStd.Legacy.ConnectionType ConnectionType { get; }
+        public global::BrireTo.SDK.LorvaDex.Legacy.ConnectionType ConnectionType { get; }
 
         private static bool _shuttingDown;
         public static bool ShuttingDown
@@ -48,7 +47,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             }
         }
 
-        public LDCommonStd.Core.LogType Logging { get; }
+        public global::BrireTo.SDK.LorvaDex.Core.LogType Logging { get; }
 
         public LocalMonitor(KnownMeterManager devMan, IDeviceDetector detector, IDaemonFactory daemonFactory, bool showHLD = false)
         {
@@ -56,7 +55,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             _detectorLock = new AsyncLock();
             _showHLD = showHLD;
             _deviceManager = devMan;
-            _options = LDCommonStd.Core.BrireTo.Instance.Persistence;
+            _options = global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.Persistence;
             _daemonFactory = daemonFactory;
 
             _detector = detector;
@@ -110,7 +109,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
 
         private void _detector_Detached(object sender, DeviceDetectionEventArgs e)
         {
-            LostDevice(e.Device);
+            LostDevice(e.Entry);
         }
 
         private async void _detector_Attached(object sender, DeviceDetectionEventArgs e)
@@ -118,9 +117,9 @@ namespace BrireTo.SDK.BraviRa.Monitors
             // Boot mode holds only for product id 8423 on a monitor whose ConnectionType is LD.
             // Such a device is told to switch to its application after it starts, and is then
             // dropped here.
-            bool inBootMode = e.Device.ProductId == "8423" && this.ConnectionType == LDCommonStd.Legacy.ConnectionType.LD;
+            bool inBootMode = e.Entry.ProductId == "8423" && this.ConnectionType == global::BrireTo.SDK.LorvaDex.Legacy.ConnectionType.LD;
 
-            var entry = e.Device;
+            var entry = e.Entry;
             var key = entry.DeviceString;
 
             try
@@ -142,19 +141,19 @@ namespace BrireTo.SDK.BraviRa.Monitors
                         App.LegacyMappingManager.InjectNewDevice(entry);
                     }
 
-                    await LDCommonStd.Core.BrireTo.Instance.KnownMeterManager.AddOrUpdateAsync(entry);
+                    await global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.KnownMeterManager.AddOrUpdateAsync(entry);
 
                     switch (entry.ProtocolType)
                     {
                         case "LDLEG":
-                            conn = _daemonFactory.GetConnection(entry, GetConnectionType(entry));
+                            conn = await TryGetConnectionAsync(entry, GetConnectionType(entry));
                             // Only legacy connections carry the authRequired flag. LD connections
                             // come from TryGetConnectionAsync, which does not take the flag.
                             conn.Properties.Add("authRequired", authRequired);
                             break;
                         case "LD":
                             // this routine will add it to foundDevices if not already existing, we need to only take action if it's actually new
-                            conn = await _daemonFactory.TryGetConnectionAsync(entry, GetConnectionType(entry));
+                            conn = await TryGetConnectionAsync(entry, GetConnectionType(entry));
                             break;
                         default:
                             // Any other protocol type throws here, and the catch at the end of the
@@ -171,7 +170,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 await conn.StartMonitorAsync((a, b) =>
                 {
                     conn.UpdateConnectTime(DateTime.Now);
-                    LDCommonStd.Core.BrireTo.Instance.ConnectionsManager.AddOrUpdateConnection(conn);
+                    global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.ConnectionsManager.AddOrUpdateConnection(conn);
                     DeviceFound?.Invoke(a, b);
 
                     // Removing the handler before adding it keeps exactly one subscription, even
@@ -191,9 +190,9 @@ namespace BrireTo.SDK.BraviRa.Monitors
                     {
                         // Keys in both collections are the hash of DeviceString, so the removal
                         // must use the same hashing.
-                        this._foundDevices.Remove(e.Device.DeviceString.GetHashCode());
-                        this._toProcess.Remove(e.Device.DeviceString.GetHashCode());
-                        this.LostDevice(e.Device);
+                        this._foundDevices.Remove(e.Entry.DeviceString.GetHashCode());
+                        this._toProcess.Remove(e.Entry.DeviceString.GetHashCode());
+                        this.LostDevice(e.Entry);
                     }
                 }
             }
@@ -211,7 +210,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
         {
             using (await _lock.LockAsync())
             {
-                LDCommonStd.Core.BrireTo.Instance.Persistence.RemoveDevice((sender as IDaemonConnection).BackingFile);
+                global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.Persistence.RemoveDevice((sender as IDaemonConnection).BackingFile);
             }
         }
 
@@ -235,7 +234,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             // does not block other attaches.
             await connection.StopMonitorAsync();
 
-            LDCommonStd.Core.BrireTo.Instance.ConnectionsManager.RemoveFirstConnection(connection);
+            global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.ConnectionsManager.RemoveFirstConnection(connection);
 
             DeviceLost?.Invoke(this, new ConnectionEventArgs(connection));
         }

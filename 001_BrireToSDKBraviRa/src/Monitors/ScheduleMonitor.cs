@@ -38,14 +38,14 @@ namespace BrireTo.SDK.BraviRa.Monitors
             _deviceQuery = deviceInfoQueryService;
             _logProvider = logProvider;
             _log = _logProvider.CreateLog("ScheduleMonitorLog.txt");
-            _options = LDCommonStd.Core.BrireTo.Instance.Persistence;
+            _options = global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.Persistence;
             SetupAlarmClock();
             _options.OptionsChanged += _options_OptionsChanged;
         }
 
-        void _options_OptionsChanged(object sender, LDCommonStd.Core.OptionChangeType e)
+        void _options_OptionsChanged(object sender, global::BrireTo.SDK.LorvaDex.Core.OptionChangeType e)
         {
-            if (e == LDCommonStd.Core.OptionChangeType.TRIGGER_TIME)
+            if (e == global::BrireTo.SDK.LorvaDex.Core.OptionChangeType.TRIGGER_TIME)
             {
                 SetupAlarmClock();
             }
@@ -136,12 +136,12 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 {
                     // Only LDLEG monitors do the sync. Every one of them walks the full list of
                     // connections, so two LDLEG monitors would each correct every connection.
-                    if (monitor.ConnectionType != LDCommonStd.Legacy.ConnectionType.LDLEG)
+                    if (monitor.ConnectionType != global::BrireTo.SDK.LorvaDex.Legacy.ConnectionType.LDLEG)
                     {
                         return;
                     }
                     await _deviceQuery.ConductQueryAsync();
-                    foreach (var connection in LDCommonStd.Core.BrireTo.Instance.ConnectionsManager.Connections())
+                    foreach (var connection in global::BrireTo.SDK.LorvaDex.Core.BrireTo.Instance.ConnectionsManager.Connections())
                     {
                         try
                         {

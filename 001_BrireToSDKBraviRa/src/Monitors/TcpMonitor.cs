@@ -9,9 +9,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
     using BraviRa.Legacy;
     using BraviRa.Models;
     using BraviRa.Utilities;
-    using Releases;
     using Models;
-    using Monitoring;
     using Monitors;
     using Newtonsoft.Json.Linq;
     using System;
@@ -68,7 +66,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             _networkInfo = networkInfo;
             _deviceQuery = deviceQuery;
             _deviceManager = devMan;
-            _deviceManager.Devices.ForEach(d =>
+            _deviceManager.Items.ForEach(d =>
             {
                 if (d.IpAddress.ToUpperInvariant().Contains(".RELAY.METERHUB.EXAMPLE"))
                     _monitoredEndPoints.Add(new EndpointEntry()
@@ -97,11 +95,11 @@ namespace BrireTo.SDK.BraviRa.Monitors
             _deviceManager.NicknameChanged += _deviceManager_NicknameChanged;
             _deviceManager.MacChanged += UpdateTcpListAndPing;
             _deviceManager.IpAddressChanged += UpdateTcpList;
-            _options = _deviceManager.Options;
+            _options = _deviceManager.PersistenceManager;
             _options.OptionsChanged += _options_OptionsChanged;
             // Trigger time is kept as minutes since midnight. For example, 07:30 gives 7 * 60 + 30
             // = 450. Seconds are dropped.
-            _triggerTimeTotalMinutes = _options.TriggerTime.Hours * 60 + _options.TriggerTime.Minutes;
+            _triggerTimeTotalMinutes = TimeSpan.Parse(_options.TriggerTime).Hours * 60 + TimeSpan.Parse(_options.TriggerTime).Minutes;
             NetworkChange.NetworkAddressChanged += NetworkChange_NetworkAddressChanged;
         }
 
@@ -109,7 +107,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
         {
             // Only trigger-time changes are recomputed here; other option changes are ignored.
             if (e == OptionChangeType.TRIGGERTIME)
-                _triggerTimeTotalMinutes = _options.TriggerTime.Hours * 60 + _options.TriggerTime.Minutes;
+                _triggerTimeTotalMinutes = TimeSpan.Parse(_options.TriggerTime).Hours * 60 + TimeSpan.Parse(_options.TriggerTime).Minutes;
         }
 
         private void _deviceManager_FirstDetectionToday(object sender, KnownMeterEntry e)
@@ -153,7 +151,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
         {
             // Distinct subnets of all known devices that have an address. Devices with a null
             // address are skipped so GetSubnet is never given null.
-            var subnets = _deviceManager.Devices.Where(d => d.IpAddress != null).Select(it => GetSubnet(it.IpAddress)).ToHashSet();
+            var subnets = _deviceManager.Items.Where(d => d.IpAddress != null).Select(it => GetSubnet(it.IpAddress)).ToHashSet();
             // Every endpoint is checked against every subnet. Relay endpoints are compared by
             // their resolved address, because the relay hostname itself has no subnet.
             subnets.ForEach(subnet => _monitoredEndPoints.ForEach(endPoint =>
@@ -401,7 +399,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 FireAndForget.Execute(() => this.DeviceFound(this, new ConnectionEventArgs()
                 {
                     EventType = ConnectionEventType.NetworkDeviceFound,
-                    Message = $"Found device {endpoint.Device.MeterInfo.Nickname}",
+                    Message = $"Found device {endpoint.Device.Nickname}",
                     EndPoint = endpoint,
                     DeviceType = type,
                     IsSSLCapable = sslCapable,

@@ -8,10 +8,8 @@ using BrireTo.SDK.BraviRa.Interface;
 using BrireTo.SDK.BraviRa.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BrireTo.SDK.BraviRa.Base;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LorvaDex.Core;
-using BrireTo.SDK.LorvaDex.Commands;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Messaging;
 
@@ -41,7 +39,7 @@ namespace BrireTo.SDK.BraviRa.Services
         public LogType Logging { set => _logging = value; }
         public bool Listening { set => _aggregator.Listening = value; }
 
-        public ConnectionService(LDCommonStd.Utilities.ILogProvider logProvider)
+        public ConnectionService(global::BrireTo.SDK.LorvaDex.Utilities.ILogProvider logProvider)
         {
             _aggregator = new ConnectionAggregator(logProvider);
         }
@@ -56,7 +54,7 @@ namespace BrireTo.SDK.BraviRa.Services
             _connectionServer = serverConnection;
             _connectionServer.Connected += _connectionServer_Connected;
             _connectionServer.Disconnected += ConnectionServer_Disconnected;
-            _connectionServer.MessageReceived += Server_MessageReceived; 
+            _connectionServer.Received += Server_MessageReceived; 
             
             AddChannel(_connectionServer);
 
@@ -202,14 +200,14 @@ namespace BrireTo.SDK.BraviRa.Services
             else
                 beacon.Meter.Update(m);
 
-            var knownMeter = LDCommonStd.Models.KnownMeters.Instance.Lookup(beacon.Meter);
+            var knownMeter = global::BrireTo.SDK.LorvaDex.Models.KnownMeters.Instance.Lookup(beacon.Meter);
 
             if (knownMeter == null)
             { 
                 // A meter with no known entry is added and marked for download, and only
                 // Discovered is raised; Resolve is not called for it.
                 var k = new KnownMeterEntry(beacon.Meter);
-                LDCommonStd.Models.KnownMeters.Instance.Add(k);
+                global::BrireTo.SDK.LorvaDex.Models.KnownMeters.Instance.Add(k);
                 beacon.UseInDownload = true;
 
                 Discovered?.Invoke(this, k);
@@ -276,7 +274,7 @@ namespace BrireTo.SDK.BraviRa.Services
             string fileName = "KnownMeters.json";
 
             // Writes to a relative file name, so the file lands in the current working directory.
-            KnownMeterCollection.Serialize(LDCommonStd.Models.KnownMeters.Instance, Log, fileName);
+            KnownMeterCollection.Serialize(global::BrireTo.SDK.LorvaDex.Models.KnownMeters.Instance, Log, fileName);
         }
 
         public void Export(JObject request)

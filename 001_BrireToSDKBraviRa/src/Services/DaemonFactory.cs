@@ -4,12 +4,9 @@ using System.Threading.Tasks;
 
 using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.BraviRa.Models;
-using BrireTo.SDK.BraviRa.Base;
 using BrireTo.SDK.BraviRa.Interface;
-using BrireTo.SDK.LorvaDex.Commands;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LorvaDex.Core;
-using CommandCode = BrireTo.SDK.LorvaDex.Commands.CommandCode;
 
 namespace BrireTo.SDK.BraviRa.Services
 {

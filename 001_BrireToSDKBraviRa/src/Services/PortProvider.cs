@@ -8,7 +8,7 @@ using BrireTo.SDK.LorvaDex.Interface;
 
 namespace BrireTo.SDK.BraviRa.Services
 {
-    public class PortProvider : IPortProvider
+    public partial class PortProvider : IPortProvider
     {
         /// <summary>
         /// Ports are stored as offsets from _basePort. For example, with base 40000, offset 3 is

@@ -16,7 +16,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 	/// Queries a meter over HTTP for its build, type and properties; every failure is turned into
 	/// null or MeterType.Unknown instead of an exception.
 	/// </summary>
-	public class DeviceInfoQueryService : IDeviceInfoQueryService
+	public partial class DeviceInfoQueryService : IDeviceInfoQueryService
 	{
 		/// <summary>
 		/// Keyed by command name ("build" or the value of the reply's "command" field); a later

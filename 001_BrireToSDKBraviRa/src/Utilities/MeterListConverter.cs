@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrireTo.SDK.LorvaDex.Legacy;
-using BrireTo.SDK.LorvaDex.ProgramConstants;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LorvaDex.Interface;
@@ -10,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.IO;
 using BrireTo.SDK.BraviRa.Net;
-using BrireTo.SDK.LorvaDex.Logging;
 using System.Net;
 using System.Text.RegularExpressions;
 
@@ -174,7 +172,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                         HttpResponse response = null;
                         // The response is disposed straight away, so only its status and
                         // AcceptData are read afterwards.
-                        using (response = Start<Base>(_storeProvider.StartProcess, null).GetMeterTypeResponse(serial)) { }
+                        using (response = Start<Base>(_startProcess, null).GetMeterTypeResponse(serial)) { }
 
                         // Without remote type information the file is skipped, and no entry is
                         // written.

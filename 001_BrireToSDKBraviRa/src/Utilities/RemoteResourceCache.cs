@@ -18,7 +18,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
     /// Downloads and unpacks the legacy resource package for a meter's firmware version, one
     /// download at a time.
     /// </summary>
-    public class RemoteResourceCache : IRemoteResourceCache
+    public partial class RemoteResourceCache : IRemoteResourceCache
     {
         private string _localVersion;
         private string _resourceRoot;
@@ -187,7 +187,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                             _legacyThresholds.Add(MeterType.GLOBALLOG, "3.10.40999");
                             _legacyThresholds.Add(MeterType.RECORDER, "3.10.40723");
                             _legacyThresholds.Add(MeterType.SPYDER, "3.0.0");
-                            _legacyThresholds.Add(MeterType.LeGacy, "2.60.00000");
+                            _legacyThresholds.Add(MeterType.Legacy, "2.60.00000");
                             _legacyThresholds.Add(MeterType.GLOBALPEAK, "3.10.40097");
                             tcs.SetResult(null);
                         }

@@ -79,6 +79,17 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         }
 
         /// <summary>
+        /// Runs <paramref name="action"/> for each item, in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (T item in items)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
         /// The token as a boolean; false when it is missing or not a boolean.
         /// </summary>
         public static bool AsBool(this JToken token)
