@@ -302,9 +302,18 @@ namespace BrireTo.SDK.BraviRa.Utilities
                     return;
                 }
                 JToken id = message[ChannelMessage.MESSAGE_ID];
-                if (id != null && id.Type == JTokenType.Integer && _awaitingResponse.ContainsKey(id.Value<uint>()))
+                if (id != null && id.Type == JTokenType.Integer && id.Value<long>() >= 0 && id.Value<long>() <= uint.MaxValue
+                    && _awaitingResponse.ContainsKey(id.Value<uint>()))
                 {
-                    ProcessMessageAsResponse(message);
+                    try
+                    {
+                        ProcessMessageAsResponse(message);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A malformed answer must not end the read loop; its request times out.
+                        System.Diagnostics.Trace.TraceWarning("JsonTcpClient could not read an answer: {0}", ex.Message);
+                    }
                     return;
                 }
                 receivers = new List<TaskCompletionSource<JObject>>(_receivers);
@@ -314,7 +323,15 @@ namespace BrireTo.SDK.BraviRa.Utilities
             {
                 receiver.TrySetResult(message);
             }
-            Received?.Invoke(this, message);
+            try
+            {
+                Received?.Invoke(this, message);
+            }
+            catch (Exception ex)
+            {
+                // A failing handler must not end the read loop.
+                System.Diagnostics.Trace.TraceError("JsonTcpClient message handler failed: {0}", ex);
+            }
         }
 
         private async Task PingLoopAsync(int generation)
