@@ -219,5 +219,79 @@ namespace BrireTo.SDK.TeldeVex
 
         #endregion
 
+        #region Async members
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async Task<List<TEntity>> GetWhere(Expression<Func<TEntity, bool>> predicate)
+        {
+            await ReadyAsync();
+
+            return await _db.Table<TEntity>().Where(predicate).ToListAsync();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async Task<TEntity> GetFirstOrNullWhere(Expression<Func<TEntity, bool>> predicate)
+        {
+            await ReadyAsync();
+
+            return await _db.Table<TEntity>().Where(predicate).FirstOrDefaultAsync();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Task<List<TEntity>> GetAllAsync() => Get();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async Task<int> SaveAsync(TEntity entity)
+        {
+            await ReadyAsync();
+
+            // Every column is written, the key included, so a row with the same key is replaced.
+            return await _db.InsertOrReplaceAsync(entity);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Task<int> UpdateAsync(TEntity entity) => Update(entity);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async Task<int> UpdateRowsAsync(IEnumerable<TEntity> entities)
+        {
+            await ReadyAsync();
+
+            return await _db.UpdateAllAsync(entities);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Task<int> DeleteAsync(TEntity entity) => Delete(entity);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async Task<int> DeleteAsync(object primaryKey)
+        {
+            await ReadyAsync();
+
+            return await _db.DeleteAsync<TEntity>(primaryKey);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async Task<int> DeleteWhereAsync(Expression<Func<TEntity, bool>> predicate)
+        {
+            await ReadyAsync();
+
+            return await _db.Table<TEntity>().DeleteAsync(predicate);
+        }
+
+        /// <summary>
+        /// Waits for the table set-up started by the constructor, or runs it when the repository was
+        /// built without it.
+        /// </summary>
+        private async Task ReadyAsync()
+        {
+            if (Initialized != null)
+                await Initialized;
+            else if (_db == null)
+                await InitAsync();
+        }
+
+        #endregion
+
     }
 }

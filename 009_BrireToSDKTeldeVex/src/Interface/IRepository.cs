@@ -54,5 +54,50 @@ namespace BrireTo.SDK.TeldeVex.Interface
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<int> Delete(IEnumerable<TEntity> entities);
+
+        /// <summary>
+        /// All rows matching the predicate.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<List<TEntity>> GetWhere(Expression<Func<TEntity, bool>> predicate);
+
+        /// <summary>
+        /// The first row matching the predicate, or null when none matches.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<TEntity> GetFirstOrNullWhere(Expression<Func<TEntity, bool>> predicate);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<List<TEntity>> GetAllAsync();
+
+        /// <summary>
+        /// Inserts the entity, or replaces the row that has its key.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> SaveAsync(TEntity entity);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> UpdateAsync(TEntity entity);
+
+        /// <summary>
+        /// Updates the rows of all the entities in one transaction.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> UpdateRowsAsync(IEnumerable<TEntity> entities);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> DeleteAsync(TEntity entity);
+
+        /// <summary>
+        /// Deletes the row with the given primary key.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> DeleteAsync(object primaryKey);
+
+        /// <summary>
+        /// Deletes every row matching the predicate.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> DeleteWhereAsync(Expression<Func<TEntity, bool>> predicate);
     }
 }
