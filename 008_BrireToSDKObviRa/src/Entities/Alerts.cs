@@ -10,12 +10,14 @@ namespace BrireTo.SDK.ObviRa.Entities
         private string _scheduleId;
         public string ScheduleId
         {
+            get => _scheduleId;
             set => _scheduleId = value;
         }
 
         private string _userId;
         public string UserId
         {
+            get => _userId;
             set => _userId = value;
 
         }

@@ -11,6 +11,7 @@ namespace BrireTo.SDK.ObviRa.Entities
         [SQLite.PrimaryKey, SQLite.AutoIncrement]
         public int Id
         {
+            get => _id;
             set => _id = value;
 
         }
@@ -19,6 +20,6 @@ namespace BrireTo.SDK.ObviRa.Entities
         /// IdStr is not stored in the table.
         /// </summary>
         [SQLite.Ignore]
-        public string IdStr { get; }
+        public string IdStr => _id.ToString();
     }
 }

@@ -16,7 +16,7 @@ using BrireTo.SDK.ObviRa.Base;
 using BrireTo.SDK.ObviRa.Entities;
 using BrireTo.SDK.LDTranslateManagerStd;
 using GalaSoft.MvvmLight.Ioc;
-using BrireTo.SDK.LorvaDex.Repository;
+using BrireTo.SDK.ObviRa.Repository;
 using NeoSmart.AsyncLock;
 using Newtonsoft.Json.Linq;
 
@@ -51,7 +51,7 @@ namespace BrireTo.SDK.ObviRa.Models {
     /// 
     /// Use this class for all file management on the device.
     /// </summary>
-    public class FileManagerModel {
+    public partial class FileManagerModel {
 
         #region Fields
 
@@ -89,7 +89,7 @@ namespace BrireTo.SDK.ObviRa.Models {
         public FileManagerModel(IRepositoryProvider repositoryProvider, IPathProvider pathProvider, IPersistenceManager options = null, ILogProvider logProvider = null) {
             _repositoryProvider = repositoryProvider;
             _pathProvider = pathProvider;
-            _options = options ?? PersistenceManager.Instance;
+            _options = options ?? SimpleIoc.Default.GetInstance<IPersistenceManager>();
             // A stored list of extensions takes precedence over the built-in defaults.
             _extList = _options.Get<string[]>(nameof(AppConstants.ListedFileExtensionsKey)) 
                 ?? AppConstants.ListedFileExtensions.ToArray();
@@ -101,7 +101,7 @@ namespace BrireTo.SDK.ObviRa.Models {
             _transMgr = TranslateManager.Instance;
 
             // Logging setup.
-            _generalLog = logProvider ?? LogProvider.Instance;
+            _generalLog = logProvider ?? LDApp.Instance.LogProvider;
             _log = _generalLog.GetLogger(nameof(FileManagerModel));
             // The auto-delete settings are read once here and re-read on every options change
             // through the handler below.
@@ -226,8 +226,8 @@ namespace BrireTo.SDK.ObviRa.Models {
         /// </summary>
         /// <returns>The all not found files.</returns>
         public async Task RemoveAllNotFoundFiles() {
-            // This is a raw SQL condition and removes every row still flagged as not existing.
-            await _nodes.DeleteWhere("FileExists = 0");
+            // This removes every row still flagged as not existing.
+            await _nodes.DeleteWhereAsync(fs => !fs.FileExists);
         }
 
         /// <summary>
@@ -435,9 +435,9 @@ namespace BrireTo.SDK.ObviRa.Models {
                     // kept.
                     file.Delete();
                     await _repositoryProvider.FetchResultFileSummaryRepository().DeleteAsync(fileSummary.Id);
-                    // The index rows are removed with a raw SQL condition on FileID using the
+                    // The index rows are removed by a condition on FileID using the
                     // summary Id.
-                    await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync($"FileID = {fileSummary.Id}");
+                    await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync(r => r.FileID == fileSummary.Id);
                     _log.Trace($"Deleted {name} and table entry");
                     return 1;
                 } catch (Exception ex) {
@@ -488,7 +488,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                             if (_localAutoDeleteEnabled && fileDeletionAllowed) {
                                 file.Delete();
                                 await _repositoryProvider.FetchResultFileSummaryRepository().DeleteAsync(fileSummary.Id);
-                                await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync($"FileID = {fileSummary.Id}");
+                                await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync(r => r.FileID == fileSummary.Id);
                                 await _repositoryProvider.FetchResultFileAutoDeleteRepository().DeleteAsync(fileSummary.Id);
                                 _log.Trace($"Deleted {name}");
                                 return 1;
@@ -527,7 +527,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                             if (fileDeletionAllowed && (now - fileSummary.Created).TotalDays > days) {
                                 file.Delete();
                                 await _repositoryProvider.FetchResultFileSummaryRepository().DeleteAsync(fileSummary.Id);
-                                await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync($"FileID = {fileSummary.Id}");
+                                await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync(r => r.FileID == fileSummary.Id);
 
                                 // Update the database to remove the old location from the auto delete records.
                                 var oldPath = file.FullName;
@@ -581,7 +581,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                             if (fileDeletionAllowed && autodelete.OldPath != oldPath) {
                                 file.Delete();
                                 await _repositoryProvider.FetchResultFileSummaryRepository().DeleteAsync(fileSummary.Id);
-                                await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync($"FileID = {fileSummary.Id}");
+                                await _repositoryProvider.FetchResultFileIndexRepository().DeleteWhereAsync(r => r.FileID == fileSummary.Id);
                                 // The auto-delete row is kept and updated with the previous
                                 // location. The summary and index rows are deleted.
                                 autodelete.OldPath = oldPath;

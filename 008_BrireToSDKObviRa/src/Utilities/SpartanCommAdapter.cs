@@ -14,7 +14,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Concurrency;
 using BrireTo.SDK.LorvaDex.Core;
-using BrireTo.SDK.LorvaDex.DSPCommands;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.ObviRa.Interface;
@@ -79,6 +78,7 @@ namespace BrireTo.SDK.ObviRa.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SpartanCommAdapter(IMeterModel model)
         {
+            Model = model;
             // Registration with the model runs only when the adapter is activated; until then
             // MyModel has no backing helper.
             this.WhenActivated(d => RegisterWithModel(d));
@@ -119,14 +119,14 @@ namespace BrireTo.SDK.ObviRa.Utilities
 
         private readonly int TIMEOUT_FOR_SETTINGS_KICKOUT;
 
-        private async Task<JsonResponse> DoNuiCommand(string command, CancellationToken ct)
+        private async Task<JsonResponse> DoNuiCommand(NetCommand command, CancellationToken ct)
         {
             if (IsDisposed)
             {
                 throw new ObjectDisposedException("This Comm adapter was disposed.");
             }
 
-            var result = await Model.NetComm.SendCommand(command, ct);
+            var result = await MyModel.NetComm.SendCommand(command, ct);
 
             return result;
         }
@@ -140,8 +140,8 @@ namespace BrireTo.SDK.ObviRa.Utilities
             try
             {
                 var result = await DoNuiCommand(command, new CancellationToken());
-                var output = JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(result.json_data));
-                return (result.cmd_passed, output);
+                var output = JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(result.Json));
+                return (result.Success, output);
             }
             catch (Exception e)
             {
@@ -154,15 +154,15 @@ namespace BrireTo.SDK.ObviRa.Utilities
         /// </summary>
         public async Task<JsonResponse> GetResponse(string command, bool doPost = false)
         {
-            var result = await Model.NetComm.SendCommand(command, new CancellationToken());
+            var result = await MyModel.NetComm.SendCommand(command, new CancellationToken());
             return result;
 
         }
 
         public async Task<RawResponse> GetRawResponse(string command, bool doPost = false)
         {
-            var result = await Model.NetComm.SendCommand(command, new CancellationToken());
-            var output = JsonConvert.DeserializeObject<RawResponse>(JsonConvert.SerializeObject(result.json_data));
+            var result = await MyModel.NetComm.SendCommand(command, new CancellationToken());
+            var output = JsonConvert.DeserializeObject<RawResponse>(JsonConvert.SerializeObject(result.Json));
             return output;
         }
 
@@ -180,11 +180,11 @@ namespace BrireTo.SDK.ObviRa.Utilities
             var result = await DoNuiCommand(command, new CancellationToken());
             if (doPost)
             {
-                return (string)result.json_data;
+                return (string)result.Json;
             }
             else
             {
-                return (string)result.json_data;
+                return (string)result.Json;
             }
         }
 
@@ -196,7 +196,7 @@ namespace BrireTo.SDK.ObviRa.Utilities
         {
             using (var request = new GetFileCommand(filename, offset, blockSize))
             {
-                var result = await Model.NetComm.SendCommand(request, new CancellationToken());
+                var result = await MyModel.NetComm.SendCommand(request, new CancellationToken());
 
                 // Above calls should throw if they don't execute, so it is safe to dereference the result
                 return result.Data;
@@ -214,7 +214,7 @@ namespace BrireTo.SDK.ObviRa.Utilities
 
             var settings = await DoNuiCommand(CommConstants.GET_SETTINGS, new CancellationToken());
 
-            var workingSettings = (JObject)settings.json_data;
+            var workingSettings = (JObject)settings.Json;
 
             // The filter does not depend on x, so it keeps either every write-only key or none,
             // based on the firmware version compared with "0.5.00".
@@ -241,7 +241,7 @@ namespace BrireTo.SDK.ObviRa.Utilities
 
             var settings = await DoNuiCommand(CommConstants.GET_SETTINGS, new CancellationToken());
 
-            var workingSettings = (JObject)settings.json_data;
+            var workingSettings = (JObject)settings.Json;
 
             var settingsToRemove = writeOnlySettings.Where(x => MyModel.MemMapStatic.FWversion < "0.5.00").ToArray();
 
@@ -266,8 +266,8 @@ namespace BrireTo.SDK.ObviRa.Utilities
         /// </summary>
         public async Task<HashSet<string>> GetWriteOnlySettings()
         {
-            var all = (await GetResponse(CommConstants.GET_SETTINGS)).json_data;
-            var rw = (await GetResponse(CommConstants.GET_SETTINGS_RW)).json_data;
+            var all = (await GetResponse(CommConstants.GET_SETTINGS)).Json;
+            var rw = (await GetResponse(CommConstants.GET_SETTINGS_RW)).Json;
 
             var result = new HashSet<string>();
             // Each token is cast to JProperty, so json_data must be a JSON object; any other shape

@@ -13,7 +13,7 @@ namespace BrireTo.SDK.LorvaDex.MVVM
     /// Base view model joining ReactiveUI activation with MVVM Light messaging and cleanup.
     /// </summary>
     [DataContract]
-    public abstract class ReactiveObservableBase : ReactiveObject, IActivatableReactiveObject, ICleanup, IDisposable
+    public abstract partial class ReactiveObservableBase : ReactiveObject, IActivatableReactiveObject, ICleanup, IDisposable
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected ReactiveObservableBase()

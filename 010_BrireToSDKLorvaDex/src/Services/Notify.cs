@@ -21,12 +21,17 @@ namespace BrireTo.SDK.LorvaDex.Services
         /// </summary>
         public IObservable<Exception> Errors => _errors.AsObservable();
 
-        public void SendError(Exception error)
+        /// <summary>
+        /// Sends the error on; <paramref name="writeLog"/> false leaves it out of the application's
+        /// log, for a caller that has logged it already.
+        /// </summary>
+        public void SendError(Exception error, bool writeLog = true)
         {
             if (error == null)
                 return;
 
-            LDApp.Instance.LogProvider?.GetLog(LogType.GeneralLog).Error(error);
+            if (writeLog)
+                LDApp.Instance.LogProvider?.GetLog(LogType.GeneralLog).Error(error);
             _errors.OnNext(error);
         }
     }
