@@ -16,6 +16,7 @@ using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.VelnoVia;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.ObviRa.Gateway;
+using BrireTo.SDK.LDTranslateManagerStd;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 
@@ -131,7 +132,7 @@ namespace BrireTo.SDK.ObviRa.Base
         {
             // The log is created first because the property helpers below and the background
             // initialization both write to it.
-            _log = logProvider.CreateLog(GetType().Name);
+            _log = CreateModelLog(logProvider);
 
             // HasFiles is derived from FileCount, so set FileCount rather than trying to raise
             // HasFiles directly. A count of zero or below reads as no files.
@@ -522,7 +523,7 @@ namespace BrireTo.SDK.ObviRa.Base
         {
             SendCommandToHldAsync(command, (data, err) =>
             {
-                if (err != LDError.NONE)
+                if (err != LDError.Success)
                 {
                     failCallback?.Invoke(err, $@"{command} failed in GetJSONAsync.ResponseCallback");
                     return;
@@ -537,7 +538,7 @@ namespace BrireTo.SDK.ObviRa.Base
                 }
                 else
                 {
-                    failCallback?.Invoke(LDError.MeterError, $@"{command} failed in GetJSONAsync.ResponseCallback");
+                    failCallback?.Invoke(LDError.HttpLdKeyNotFound, $@"{command} failed in GetJSONAsync.ResponseCallback");
                 }
             });
         }
@@ -597,7 +598,7 @@ namespace BrireTo.SDK.ObviRa.Base
                                 // assigned, alongside the error code.
                                 byteArray = ReadEntireContent(response);
                                 response.Close();
-                                responseCallback(byteArray, LDError.NONE);
+                                responseCallback(byteArray, LDError.Success);
                                 return;
                             }
                             catch (ObjectDisposedException)
@@ -622,7 +623,7 @@ namespace BrireTo.SDK.ObviRa.Base
                                     _log.LogError($"Exception receiving http response from HLD: {ex1.Message}");
                                 }
                             }
-                            responseCallback(byteArray, LDError.RECEIVE_ERROR);
+                            responseCallback(byteArray, LDError.HttpLdNoResponse);
                         }, null);
                         return;
                     }
@@ -644,7 +645,7 @@ namespace BrireTo.SDK.ObviRa.Base
                     }
                     // This is reached only when the request stream could not be written and the
                     // exception was not a socket error.
-                    responseCallback(byteArray, LDError.SEND_ERROR);
+                    responseCallback(byteArray, LDError.SBCTCPErrorSocketLost);
                 }, null);
             }
             catch (InvalidOperationException)
@@ -662,7 +663,7 @@ namespace BrireTo.SDK.ObviRa.Base
                 {
                     _log.LogError($"Exception receiving http response from HLD: {ex.Message}");
                 }
-                responseCallback(byteArray, LDError.RECEIVE_ERROR);
+                responseCallback(byteArray, LDError.HttpLdNoResponse);
             }
         }
 

@@ -2,9 +2,7 @@ using GalaSoft.MvvmLight.Ioc;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.BraviRa.Base;
 using BrireTo.SDK.BraviRa.Interface;
-using BrireTo.SDK.BraviRa.Service;
 using BrireTo.SDK.VelnoVia.Core;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.ObviRa.Utilities;
@@ -175,7 +173,7 @@ namespace BrireTo.SDK.ObviRa.Base
         /// <param name="notificationMessage"></param>
         private void ProcessMessage(MessagePayload notificationMessage)
         {
-            string msgkey = notificationMessage.MessageKey;
+            string msgkey = notificationMessage.MessageName;
 
             switch (msgkey)
             {
@@ -183,18 +181,18 @@ namespace BrireTo.SDK.ObviRa.Base
                     // Only the OnMeterReadError payload sets the SD-card error flag; other error
                     // payloads are ignored. The payload is cast to string, so a non-string payload
                     // throws here.
-                    if (MessageKeys.OnMeterReadError.Equals((string)notificationMessage.MessagePayloadData))
+                    if (MessageKeys.OnMeterReadError.Equals((string)notificationMessage.Target))
                     {
-                        Log.D($"<<<<<<<<<<<<<<<SETTING IS SD CARD IN ERROR from MessageKeys.OnMeterReadError");
+                        _log.Debug($"<<<<<<<<<<<<<<<SETTING IS SD CARD IN ERROR from MessageKeys.OnMeterReadError");
                         // Nothing in this class sets the flag back to false.
                         IsSdCardInError = true;
                     }
                     break;
                 case (ConnectionMessageKeys.OnReportDetail):
                     // The meter is capable of telling why it may need a reboot
-                    if (MessageKeys.OnMeterMayNeedReboot.Equals((string)notificationMessage.MessagePayloadData))
+                    if (MessageKeys.OnMeterMayNeedReboot.Equals((string)notificationMessage.Target))
                     {
-                        Log.D($"<<<<<<<<<<<<<<<SETTING IS SD CARD IN ERROR from MessageKeys.OnMeterMayNeedReboot");
+                        _log.Debug($"<<<<<<<<<<<<<<<SETTING IS SD CARD IN ERROR from MessageKeys.OnMeterMayNeedReboot");
                     }
                     break;
             }

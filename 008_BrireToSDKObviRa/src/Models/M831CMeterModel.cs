@@ -11,30 +11,18 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Command = BrireTo.SDK.LorvaDex.Core.Command;
-using Device = BrireTo.SDK.LorvaDex.Core.Device;
 using DownloadCause = BrireTo.SDK.LorvaDex.Core.DownloadCause;
-using Library = BrireTo.SDK.LorvaDex.Core.Library;
-using Record = BrireTo.SDK.LorvaDex.Core.Record;
 using Security = BrireTo.SDK.LorvaDex.Core.Security;
-using UpdateCause = BrireTo.SDK.LorvaDex.Core.UpdateCause;
 using FileNode = BrireTo.SDK.LorvaDex.Core.FileNode;
 using BrireTo.SDK.ObviRa.Entities;
-using Void2 = BrireTo.SDK.LorvaDex.Core.Void2;
 using Newtonsoft.Json;
 using Advanced = BrireTo.SDK.LorvaDex.Core.Advanced;
 using BrireTo.SDK.ObviRa.Utilities;
 using BrireTo.SDK.VelnoVia.Firmware;
 using System.Diagnostics.CodeAnalysis;
-using BrireTo.SDK.ObviRa.Accessory;
-using BrireTo.SDK.ObviRa.Utilities.MeterSetupLoader;
-using BrireTo.SDK.ObviRa.Statics;
-using BrireTo.SDK.LorvaDex.Converters;
 using System.Reactive.Linq;
 using ReactiveUI;
-using SaveSignal = BrireTo.SDK.ObviRa.Statics.SwapOutExchangeFilters.SaveSignal;
-using FileFindFilter = BrireTo.SDK.ObviRa.Utilities.FileFindFilter;
 using Notify = BrireTo.SDK.LorvaDex.Services.Notify;
-using Utype = BrireTo.SDK.LorvaDex.Utilities.Utype;
 using BrireTo.SDK.TeldeVex.Interface;
 #endregion
 
@@ -154,11 +142,10 @@ namespace BrireTo.SDK.ObviRa.Models {
                         break;
                     case UseCase r when r == UseCase.ClearReports:
                         try {
-                            // When the delete of stored results reports an error or a response
-                            // other than Ok, the B91 command is written to the connection as a
-                            // second step.
+                            // When the delete of stored results does not succeed, the B91 command
+                            // is written to the connection as a second step.
                             JsonResponse j0 = await TurboDelete(FileType.Results);
-                            if ( j0.Error || j0.Response != MeterResponse.Ok )
+                            if ( !j0.Success )
                                 await this.DoConnectionWriteAsync( Command.B91() );
                         }
                         catch ( Exception e ) {

@@ -10,6 +10,7 @@ using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.BraviRa.Models;
 using BrireTo.SDK.ObviRa.Base;
+using BrireTo.SDK.ObviRa.Connection;
 using BrireTo.SDK.ObviRa.Interface;
 
 namespace BrireTo.SDK.ObviRa.Models
@@ -110,7 +111,7 @@ namespace BrireTo.SDK.ObviRa.Models
         public new static async Task<IMeterModel> CreateAsync(int port = -1, string serialNumber = "SN", ILogProvider logProvider = null)
         {
             logProvider?.Debug("--   NewMeterModel.CreateAsync(...)");
-            var connection = new Connection(port);
+            var connection = new TcpConnection(port);
 
             var meter = new NewMeterModel()
             {
