@@ -554,7 +554,6 @@ namespace BrireTo.SDK.ObviRa.Base
                 var data = block.Data ?? Array.Empty<byte>();
                 await dest.WriteAsync(data, 0, data.Length);
                 offset += data.Length;
-                OnUpdateProgress(this, new ProgressEventArgs((int)Math.Min(int.MaxValue, offset)));
                 if (data.Length < MAX_BLOCK_SIZE)
                 {
                     complete = true;

@@ -11,6 +11,7 @@ using Newtonsoft.Json.Linq;
 using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
+using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.ObviRa.Connection;
 using BrireTo.SDK.ObviRa.Gateway;

@@ -682,8 +682,8 @@ namespace BrireTo.SDK.ObviRa.Base
             var h = UpdateProgress;
             // The percentage is computed in double before truncating to int. For example, 50 of
             // 200 gives 25.0 and is reported as 25, and 199 of 200 gives 99.5 and is reported as
-            // 99. MaximumValue must be non-zero for a meaningful value.
-            var percent = (double)e.Value / e.MaximumValue * 100;
+            // 99. Total must be non-zero for a meaningful value.
+            var percent = (double)e.Count / e.Total * 100;
 
             // While a download cancel is pending, every progress report is forced to 100 so that
             // progress displays close out.

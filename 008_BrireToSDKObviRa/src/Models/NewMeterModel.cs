@@ -19,7 +19,7 @@ namespace BrireTo.SDK.ObviRa.Models
     /// Meter model created over a port. It subscribes to activation and agency changes and releases
     /// them on disposal.
     /// </summary>
-    public class NewMeterModel : MeterModelBase, INewMeterModel
+    public partial class NewMeterModel : MeterModelBase, INewMeterModel
     {
         #region Fields
 

@@ -54,6 +54,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
         public int Count
         {
+            get => this._count;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => 
                 this._count = value;
@@ -61,6 +62,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
         public int Total
         {
+            get => this._total;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => 
                 this._total = value;
