@@ -10,7 +10,7 @@ using BrireTo.SDK.LorvaDex.Utilities;
 using System.IO;
 using BrireTo.SDK.MimeMex;
 using ReactiveUI;
-//TMP using BrireTo.SDK.LDDialogServiceStd;
+using BrireTo.SDK.LDDialogServiceStd;
 using System.Runtime.CompilerServices;
 using BrireTo.SDK.ObviRa.Base;
 using BrireTo.SDK.ObviRa.Entities;
