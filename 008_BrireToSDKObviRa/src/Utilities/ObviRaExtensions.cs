@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -29,6 +31,12 @@ namespace BrireTo.SDK.ObviRa
                 return null;
             }
         }
+
+        /// <summary>
+        /// The keys, in their order, that the dictionary holds.
+        /// </summary>
+        public static IEnumerable<TKey> IntersectKeys<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IEnumerable<TKey> keys) =>
+            keys.Where(dictionary.ContainsKey);
 
         /// <summary>
         /// The meter error that stands for the socket error.
