@@ -29,5 +29,23 @@ namespace DrariTec.Utilities
             { ImageId.Nl62, "default_NL328x.png" },
             { ImageId.Emulating, "emulating.png" }
         };
+
+        /// <summary>
+        /// The image file of an image id; an id with no image of its own shows none.
+        /// </summary>
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value is ImageId id && ImageMapping.TryGetValue(id, out var file) ? file : null;
+        }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            foreach (var pair in ImageMapping)
+            {
+                if (pair.Value == value as string)
+                    return pair.Key;
+            }
+            return null;
+        }
     }
 }
