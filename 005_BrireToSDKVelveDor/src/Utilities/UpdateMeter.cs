@@ -7,13 +7,9 @@ using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
-using BrireTo.SDK.VelveDor.ViewModels.Files;
 using BrireTo.SDK.VelveDor.Interface;
-using BrireTo.SDK.VelveDor.ViewModels.FileManagement.Strategies;
-using BrireTo.SDK.LorvaDex.File.Interface;
 using Humanizer;
 using BrireTo.SDK.VelveDor.ViewModels;
-using BrireTo.SDK.LorvaDex.File;
 
 
 namespace BrireTo.SDK.VelveDor.Utilities {

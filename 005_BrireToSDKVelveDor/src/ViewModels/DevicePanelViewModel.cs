@@ -19,7 +19,6 @@ using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.VelveDor.Base;
-using BrireTo.SDK.VelveDor.Events;
 using BrireTo.SDK.VelveDor.Extensions;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;

@@ -12,7 +12,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 	using BrireTo.SDK.LorvaDex.Core;
 	using BrireTo.SDK.LorvaDex.Extensions;
 	using BrireTo.SDK.LorvaDex.Interface;
-	using BrireTo.SDK.ObviRa.Enum;
 	using BrireTo.SDK.ObviRa.Interface;
 	using BrireTo.SDK.VelveDor.Interface;
 	using BrireTo.SDK.VelveDor.Utilities;
@@ -21,7 +20,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 	using Newtonsoft.Json.Linq;
 
 	using ReactiveUI;
-	using BrireTo.SDK.BraviRa.Interfaces;
 
 	public class Mx21MeterViewModel : M730MeterViewModel, IMx21MeterViewModel
 	{

@@ -27,7 +27,7 @@ namespace BrireTo.SDK.LorvaDex.Interface
     /// authentication, disposal and agency support, so an implementer must satisfy all of these
     /// interfaces together and callers may hold it through any one of them.
     /// </summary>
-    public interface IMeterModel : IActivatableViewModel, IMeterProperties, IAsyncInitialization, IAuthentication, IDisposable, IMeter, IAgencySupport {
+    public partial interface IMeterModel : IActivatableViewModel, IMeterProperties, IAsyncInitialization, IAuthentication, IDisposable, IMeter, IAgencySupport {
         ILDConnection Connection
         {
             // NoInlining on an interface accessor has no effect on its own; it shapes only the JIT

@@ -18,6 +18,7 @@ namespace BrireTo.SDK.LDDialogServiceStd
     {
         None = 0,
         Error = 16,
+        Hand = 16,
         Question = 32,
         Warning = 48,
         Information = 64

@@ -3,7 +3,7 @@ namespace LDStrings
     /// <summary>
     /// Dialog and message texts. Display texts; the text of each key is the key's name.
     /// </summary>
-    public static class Resources
+    public static partial class Resources
     {
         public static string Close_Word => nameof(Close_Word);
 

@@ -36,7 +36,7 @@ namespace BrireTo.SDK.LorvaDex.MVVM
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get;
-        }
+        } = new ViewModelActivator();
 
         /// <summary>
         /// Kept out of serialization so a messenger is never written out with view-model state.

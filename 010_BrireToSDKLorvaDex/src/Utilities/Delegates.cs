@@ -12,7 +12,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
     /// Progress report for long operations; all values are fixed at construction or through the
     /// setters.
     /// </summary>
-    public class ProgressEventArgs : EventArgs
+    public partial class ProgressEventArgs : EventArgs
     {
         private string _message;
         private int _percent;

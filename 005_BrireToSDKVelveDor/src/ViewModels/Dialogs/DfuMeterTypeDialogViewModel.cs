@@ -11,7 +11,7 @@ using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.DalvaTor.Interface;
+using BrireTo.SDK.LDDialogServiceStd.Interface;
 using BrireTo.SDK.VelveDor.Interface;
 using ReactiveUI;
 

@@ -5,7 +5,7 @@ using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.MVVM;
-using BrireTo.SDK.DalvaTor.Interface;
+using BrireTo.SDK.LDDialogServiceStd.Interface;
 using ReactiveUI;
 
 namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using Humanizer;
-using BrireTo.SDK.LorvaDex.Concurrent;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MVVM;
@@ -17,7 +16,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using ReactiveUI;
-using static BrireTo.SDK.MimeMex.Resources;
+using static BrireTo.SDK.MimeMex.Properties.Resources;
 
 namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 {

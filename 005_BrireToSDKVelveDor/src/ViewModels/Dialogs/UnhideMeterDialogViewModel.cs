@@ -10,7 +10,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using static BrireTo.SDK.MimeMex.Resources;
+using static BrireTo.SDK.MimeMex.Properties.Resources;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Linq;

@@ -7,6 +7,7 @@ using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.DalvaTor.Interface;
 using BrireTo.SDK.DalvaTor.ViewModels;
+using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using Newtonsoft.Json.Linq;
 using Splat;
