@@ -23,7 +23,6 @@ using BrireTo.SDK.LorvaDex.Models;
 using BrireTo.SDK.LorvaDex.Utilities;
 using ReactiveUI;
 using BrireTo.SDK.LDDialogServiceStd.Core;
-using BrireTo.SDK.VelveDor.Extensions;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
@@ -36,7 +35,7 @@ namespace BrireTo.SDK.VelveDor.Base {
     /// and add-on update availability and progress, and the subscriptions and commands that drive
     /// them. Derived meters provide time handling and run-state control.
     /// </summary>
-    public abstract class MeterViewModelBase : TabViewModelBase, IMeterViewModel
+    public abstract partial class MeterViewModelBase : TabViewModelBase, IMeterViewModel
     {
         #region Fields
         /// <summary>
@@ -426,6 +425,7 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public UpdateProgressStage UpdateStage
         {
+            get => _updateStage;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _updateStage = value;
         }
@@ -450,6 +450,7 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public bool IsUpdateInProgress
         {
+            get => _isUpdateInProgress;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _isUpdateInProgress = value;
         }
@@ -710,6 +711,7 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public Agency Agency
         {
+            get => _agency;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _agency = value;
         }
@@ -795,6 +797,7 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public IMeterModel Model
         {
+            get => _model;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _model = value;
         }
@@ -860,6 +863,7 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public string ClassAndKey
         {
+            get => _classAndKey;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _classAndKey = value;
         }
@@ -890,6 +894,7 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public int UpdateBarTicker
         {
+            get => _updateBarTicker;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _updateBarTicker = value;
         }

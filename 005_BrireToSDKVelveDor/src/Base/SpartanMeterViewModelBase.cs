@@ -338,13 +338,13 @@ namespace BrireTo.SDK.VelveDor.Base
             set => _calHistoryUpdatedOnActive = value;
         }
 
-        public override string InfoPanelColor
+        public string InfoPanelColor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _infoPanelColor = value;
         }
 
-        public override int InfoPanelInterval
+        public int InfoPanelInterval
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _infoPanelInterval = value;
@@ -1523,8 +1523,9 @@ namespace BrireTo.SDK.VelveDor.Base
             set => _mfgDate = value;
         }
 
-        public string SerialNumber
+        public override string SerialNumber
         {
+            get => _serial;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _serial = value;
         }
@@ -1715,7 +1716,7 @@ namespace BrireTo.SDK.VelveDor.Base
             // Returns null when the underlying model does not implement ISpartanMeterModel, so
             // callers must check for null before use.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => _model as ISpartanMeterModel;
+            get => Model as ISpartanMeterModel;
         }
 
         public UpdateType LastUpdateType

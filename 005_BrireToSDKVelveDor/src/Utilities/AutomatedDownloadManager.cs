@@ -92,7 +92,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
       int id = viewModel.ConnectionId;
       if (collection.ContainsKey(id)) return;
 
-      var manager = new FileManagerViewModel()
+      var manager = new FileManagerViewModel(_options.Provider, viewModel)
       {
         ConnectionDescriptor = viewModel
       };

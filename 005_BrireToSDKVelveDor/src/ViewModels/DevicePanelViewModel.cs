@@ -19,7 +19,6 @@ using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.VelveDor.Base;
-using BrireTo.SDK.VelveDor.Extensions;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
@@ -40,6 +39,8 @@ using AsyncLock = NeoSmart.AsyncLock.AsyncLock;
 
 namespace BrireTo.SDK.VelveDor.ViewModels
 {
+	using LDStrings = global::LDStrings.Resources;
+
 	public partial class DevicePanelViewModel
 		: ReactiveObservableBase, IDeviceContainer, IShowMessage
 	{
@@ -359,6 +360,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		}
 		public ObservableCollection<CollectionTabViewModel> TabHeaderList
 		{
+			get => _tabHeaderList;
 			set
 			{
 				if (_tabHeaderList != value)
@@ -371,6 +373,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		public ObservableCollection<ITabViewModel> FlatTabHeaderList
 		{
+			get => _flatTabHeaderList;
 			set
 			{
 				if (_flatTabHeaderList != value)
@@ -798,7 +801,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				}
 				catch (Exception ex)
 				{
-					_logProvider.Log(ex);
+					_logProvider.Log.Log(ex);
 				}
 
 				if (isMeterMoved)
@@ -1099,7 +1102,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					Button = LDMessageBoxButton.OK,
 					Image = LDMessageBoxImage.Information,
 					Message = string.Format(LDStrings.strOldMeterMovedToNotInProject,
-						e.OriginalEntry.Name, dupParent?.Name)
+						e.OriginalEntry.Label, dupParent?.Name)
 				};
 				await this.DialogAsync(dlgVM);
 			});
@@ -1375,7 +1378,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 							 catch (Exception ex)
 							 {
 								 string strErr = LDStrings.strMsgDeleteProjectError + "\r" + ex.Message;
-								 _logProvider.Log(strErr);
+								 _logProvider.Log.Log(strErr);
 							 }
 
 							 _remoteResourceCache?.Invalidate();
@@ -1827,16 +1830,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		/// </summary>
 		void _options_OptionsChanged(object sender, OptionChangeType e)
 		{
-			switch (e)
+			// Only StatusInterval changes are handled. Passing true lets SetDoStatusUpdates
+			// decide from the platform rules.
+			if (e == OptionChangeType.StatusInterval)
 			{
-				// Only StatusInterval changes are handled. Passing true lets SetDoStatusUpdates
-				// decide from the platform rules.
-				case OptionChangeType.StatusInterval:
-					{
-						this.StatusInterval = Options.StatusInterval;
-						this.SetDoStatusUpdates(true);
-						break;
-					}
+				this.StatusInterval = Options.StatusInterval;
+				this.SetDoStatusUpdates(true);
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     /// <summary>
     /// Lifecycle for this meter model; shared meter behaviour comes from the base class.
     /// </summary>
-    public class M730MeterViewModel : SpartanMeterViewModelBase, IM730MeterViewModel
+    public partial class M730MeterViewModel : SpartanMeterViewModelBase, IM730MeterViewModel
     {
         #region Private Members
 
@@ -51,7 +51,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         {
             get => _isDisposed;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected set => _isDisposed = value;
+            set => _isDisposed = value;
         }
 
         #endregion

@@ -2,7 +2,7 @@ using System;
 
 namespace BrireTo.SDK.LorvaDex.Utilities
 {
-    public class FileEventArgs : EventArgs
+    public partial class FileEventArgs : EventArgs
     {
         public long Position { get; set; }
         public long Size { get; set; }

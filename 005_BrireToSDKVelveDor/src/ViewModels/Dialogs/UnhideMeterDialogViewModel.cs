@@ -91,12 +91,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         // These properties are specific to implementing ICustomDialogViewModel
         public bool? Result
         {
+            get => _result;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _result, value);
         }
 
         public bool IsModal
         {
+            get => _isModal;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _isModal, value);
         }

@@ -63,8 +63,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         public double UpdateProgressSpeed => _updateProgressSpeed.Value;
 
 
-        public bool? Result { set => _result = value; }
-        public bool IsModal { set => _isModal = value; }
+        public bool? Result { get => _result; set => _result = value; }
+        public bool IsModal { get => _isModal; set => _isModal = value; }
         public Action RequestClose { set => _requestClose = value; }
 
         private bool? _result;

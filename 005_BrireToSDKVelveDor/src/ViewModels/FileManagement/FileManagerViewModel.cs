@@ -17,6 +17,7 @@ using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LDDialogServiceStd.Core;
 using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.LDTranslateManagerStd;
+using BrireTo.SDK.VelveDor.Conversion;
 using BrireTo.SDK.VelveDor.Interface;
 using Microsoft.Win32.SafeHandles;
 using NeoSmart.AsyncLock;
@@ -482,7 +483,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 						// flags combined above.
 						var doExport = this._fileManagerModel.ExportedFileType != FileManagerModel.ExportFileTypes.None;
 						var runningG4 = VMLocator.G4Manager.HasInstances;
-						this._fileManagerModel.ConvertingG4.Set(true);
+						this.ConvertingG4.Set(true);
 						await g4Format.ExportToFileAsync(exportTypes, true, this._fileManagerModel.TranslateManager?.ActiveLanguage.Strings, runningG4, launchTime, serial, doExport, g4FileInfo);
 					}
 					catch (Exception ex)
@@ -519,8 +520,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 			fileNode.ByteCount = stream.ByteCount;
 			fileNode.Downloading = stream.Downloading;
 			fileNode.Writing = stream.Writing;
-			fileNode.ChunkBytesWritten = e.CountInBuffer;
-			fileNode.TotalBytesReceived = e.TargetFileBytes;
+			fileNode.ChunkBytesWritten = e.Count;
+			fileNode.TotalBytesReceived = e.Written;
 
 			this.invokePost(new MessagePayload(this, "FileMgrDownloadProgress", new
 			{

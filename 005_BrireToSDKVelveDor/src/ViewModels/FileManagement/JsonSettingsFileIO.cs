@@ -18,7 +18,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
     /// Opens and saves settings files as JSON through the shared file dialog service, starting in
     /// the setup root and filtering on one extension.
     /// </summary>
-    public class JsonSettingsFileIO : ISettingsFileIO
+    public partial class JsonSettingsFileIO : ISettingsFileIO
     {
         #region Properties
 

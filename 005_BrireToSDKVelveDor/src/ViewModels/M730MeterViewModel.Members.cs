@@ -1,0 +1,16 @@
+using System.Threading.Tasks;
+
+namespace BrireTo.SDK.VelveDor.ViewModels
+{
+    public partial class M730MeterViewModel
+    {
+        /// <summary>
+        /// The model 730 shows its alert state in the colours all Spartans use.
+        /// </summary>
+        protected override Task SetAlertStateColor()
+        {
+            ApplyAlertStateColor();
+            return Task.CompletedTask;
+        }
+    }
+}
