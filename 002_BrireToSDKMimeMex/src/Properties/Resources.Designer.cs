@@ -1018,5 +1018,29 @@ namespace BrireTo.SDK.MimeMex.Properties {
                 return ResourceManager.GetString("MicInfo_Unknown", resourceCulture);
             }
         }
+        
+        public static string DialogText_BeginPushSettingsStatusBoxMessage {
+            get {
+                return ResourceManager.GetString("DialogText_BeginPushSettingsStatusBoxMessage", resourceCulture);
+            }
+        }
+        
+        public static string DialogText_PushingSettings {
+            get {
+                return ResourceManager.GetString("DialogText_PushingSettings", resourceCulture);
+            }
+        }
+        
+        public static string DialogText_PushSettingsDone {
+            get {
+                return ResourceManager.GetString("DialogText_PushSettingsDone", resourceCulture);
+            }
+        }
+        
+        public static string SecondaryOne {
+            get {
+                return ResourceManager.GetString("SecondaryOne", resourceCulture);
+            }
+        }
     }
 }

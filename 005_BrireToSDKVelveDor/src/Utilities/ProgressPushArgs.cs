@@ -5,7 +5,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
   /// <summary>
   /// This tells whether progress should be shown.
   /// </summary>
-  public class ProgressPushArgs : EventArgs
+  public partial class ProgressPushArgs : EventArgs
   {
     public bool IsVisible { set => _isVisible = value; }
     private bool _isVisible;

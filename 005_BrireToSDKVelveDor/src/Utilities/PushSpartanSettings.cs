@@ -18,7 +18,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
     /// Pushes settings from a saved JSON file into the first compatible Spartan meter in a list and
     /// reports each step through SendMessage.
     /// </summary>
-    public class PushSpartanSettings 
+    public partial class PushSpartanSettings 
     {
         public delegate void UpdateHandler(PushSpartanSettings push, SettingsPushArgs e);
         public delegate void UpdateHandlerBar(PushSpartanSettings push, ProgressPushArgs e);

@@ -5,7 +5,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
   /// <summary>
   /// This carries a message about a settings push.
   /// </summary>
-  public class SettingsPushArgs : EventArgs
+  public partial class SettingsPushArgs : EventArgs
   {
     public string Message { set => _message = value; }
     private string _message;

@@ -31,8 +31,8 @@ namespace BrireTo.SDK.VelveDor.Utilities
 
         public void OnNext(T value) {
             // _current starts at 0, so a ticker value of 0 posts nothing until it moves.
-            if (_current != _mvm.ProgressTicker) {
-                _current = _mvm.ProgressTicker;
+            if (_current != _mvm.UpdateBarTicker) {
+                _current = _mvm.UpdateBarTicker;
                 if (_showDebug) {
                     DebugUtil.WriteLine("OnNext: " + _name);
                     DebugUtil.WriteLine(_mvm.UpdateStage);

@@ -1537,7 +1537,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					 {
 						 // ToList takes a snapshot because the loop removes items from
 						 // _copyOfHiddenMeterList.
-						 foreach (var item in this._copyOfHiddenMeterList.Where(m => ofvm.MeterList.Contains(m.AsDisplayPath())).ToList())
+						 foreach (var item in this._copyOfHiddenMeterList.Where(m => (ofvm.SelectedItems ?? new List<KnownMeterEntry>()).Select(s => s.AsDisplayPath()).Contains(m.AsDisplayPath())).ToList())
 						 {
 							 // Single requires exactly one NotInProject tab when the meter has no
 							 // project parent.
@@ -1606,7 +1606,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this._pushSettingsCommand = new RelayCommand<MeterViewModelBase>(
 				 async meter =>
 				 {
-					 _pushSettingsToAllDlgVM = new PushSettingsDialogViewModel(LDEnvironment);
+					 _pushSettingsToAllDlgVM = new PushSettingsDialogViewModel();
 					 await _dispatcherHelper.BeginInvokeOnMainThread(async () =>
 					 {
 						 await IoC.UserDialog.ShowPushSettingsToAllMetersDialog(_pushSettingsToAllDlgVM);

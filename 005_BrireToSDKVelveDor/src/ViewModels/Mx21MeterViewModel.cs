@@ -12,6 +12,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 	using BrireTo.SDK.LorvaDex.Core;
 	using BrireTo.SDK.LorvaDex.Extensions;
 	using BrireTo.SDK.LorvaDex.Interface;
+	using BrireTo.SDK.ObviRa.Base;
 	using BrireTo.SDK.ObviRa.Interface;
 	using BrireTo.SDK.VelveDor.Interface;
 	using BrireTo.SDK.VelveDor.Utilities;
@@ -21,7 +22,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 	using ReactiveUI;
 
-	public class Mx21MeterViewModel : M730MeterViewModel, IMx21MeterViewModel
+	public partial class Mx21MeterViewModel : M730MeterViewModel, IMx21MeterViewModel
 	{
 		private readonly Task _initialization;
 		private bool _isDisposed;
@@ -137,13 +138,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 			SetModelCommand = ReactiveCommand.CreateFromObservable(
 				(object m) => {
-					return LDSpartanDatabase.InsertOrUpdateAsync(m as Core.MeterModel).ToObservable();
+					return LDSpartanDatabase.InsertOrUpdateAsync(m as MeterModelBase).ToObservable();
 				},
 				null, RxApp.TaskpoolScheduler);
 
 			SaveModelCommand = ReactiveCommand.CreateFromObservable(
 				() => {
-					return LDSpartanDatabase.InsertOrUpdateAsync(MyModel as Core.MeterModel).ToObservable();
+					return LDSpartanDatabase.InsertOrUpdateAsync(MyModel as MeterModelBase).ToObservable();
 				});
 
 			// The busy dialog follows the connecting command's IsExecuting state; this awaits for
@@ -188,7 +189,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				// Yielding to the main scheduler lets the current notification finish before the
 				// download begins on the UI thread.
 				await RxApp.MainThreadScheduler.Yield();
-				await DownloadUpdates((MeterModel)MyModel, false).ConfigureAwait(Constants.CAPTURE_CONTEXT);
+				await DownloadUpdates((MeterModelBase)MyModel, false).ConfigureAwait(Constants.CAPTURE_CONTEXT);
 			}
 			else
 			{
@@ -217,7 +218,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			if (!valid && y)
 			{
 				var invalidReason = GetInvalidReason();
-				var sdcardErrorDialogViewModel = new SdCardErrorDialogViewModel(this, invalidReason);
+				var sdcardErrorDialogViewModel = new SdCardErrorDialogViewModel(this) { SdCardError = invalidReason };
 
 				var result = await Sys.DialogService.MessageHandle(sdcardErrorDialogViewModel,
 					null,
@@ -243,7 +244,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				if (!valid && Device != null)
 				{
 					var invalidReason = GetInvalidReason();
-					var sdcardErrorDialogViewModel = new SdCardErrorDialogViewModel(this, invalidReason);
+					var sdcardErrorDialogViewModel = new SdCardErrorDialogViewModel(this) { SdCardError = invalidReason };
 
 					var result = await Sys.DialogService.MessageHandle(sdcardErrorDialogViewModel,
 						null,

@@ -7,6 +7,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     {
         Unknown = 0,
         Manual,
-        Automatic
+        Automatic,
+        None = Unknown
     }
 }

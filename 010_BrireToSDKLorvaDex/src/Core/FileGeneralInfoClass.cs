@@ -6,7 +6,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     /// <summary>
     /// Metadata for a recording file; fields left unset stay null, false or 0.
     /// </summary>
-    public class FileGeneralInfoClass
+    public partial class FileGeneralInfoClass
     {
         private string _model;
         private string _serialNumber;

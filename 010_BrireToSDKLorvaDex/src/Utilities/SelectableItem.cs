@@ -5,7 +5,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
     /// <summary>
     /// Each setter raises a change notification only when the value really changes.
     /// </summary>
-    public class SelectableItem : ReactiveObject
+    public partial class SelectableItem : ReactiveObject
     {
         int _id;
         public int Id

@@ -70,9 +70,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             // when any item's IsSelected changes, not just on add or remove.
             var canOk = this._availableMeterTypes
                 .ToObservableChangeSet()
-                .AutoRefresh(m => m.IsSelected)
+                .AutoRefresh(m => m.Selected)
                 .ToCollection()
-                .Select(availableMeterTypes => availableMeterTypes.Any(m => m.IsSelected));
+                .Select(availableMeterTypes => availableMeterTypes.Any(m => m.Selected));
 
             this.ImportCommand = ReactiveCommand.Create(
                 () => { this.DialogResult = true; },
@@ -100,7 +100,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                     this._availableMeterTypes.Add(new SelectableMeterType
                     {
                         Type = type,
-                        IsSelected = false,
+                        Selected = false,
                     });
                 }
             }

@@ -215,8 +215,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             // than the event sender.
             Pusher = new PushSpartanSettings();
 
-            Pusher.UpdatePushProgression += (sender, e) => OnUpdateProgress(Pusher, e);
-            Pusher.UpdatePushProgressBar += (sender, e) => OnUpdateProgressBar(Pusher, e);
+            Pusher.SendMessage += (sender, e) => OnUpdateProgress(Pusher, e);
+            Pusher.SendProgress += (sender, e) => OnUpdateProgressBar(Pusher, e);
 
             // Nothing awaits this task, so PushToMeters returns at once. The StatusMessage
             // assignments inside it are the only report of how the push ended.
@@ -230,7 +230,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
                 StatusMessage = message;
 
-                _settingsFileInteractions = new JsonSettingsFileIO();
+                _settingsFileInteractions = new JsonSettingsFileIO(System.IO.Path.GetDirectoryName(_selectedPathFileName), "Settings", "jset");
                 // The file must be read and pruned before the push, because FileContents is what
                 // gets sent below.
                 await _settingsFileInteractions.GetFileContentsFromPath(_selectedPathFileName).PruneFileForFreeStandingClassicSettingsPathAsync().ConfigureAwait(false);
@@ -248,7 +248,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                     sendingList.ReverseList(); // Put the Spartan first inside the list so when the ok is received it pops off right away
                 }
 
-                bool pushToMetersResult = await Pusher.PushSpartanSettingsAsync(sendingList, _settingsFileInteractions.FileContents, Send).ConfigureAwait(false);
+                bool pushToMetersResult = await Pusher.PushSpartanSettingsAsync(sendingList, _settingsFileInteractions, Model == MeterType.Mx21).ConfigureAwait(false);
 
                 // Now these settings are no longer needed. Lets reduce the chance of confusion and disalow another push with stale data by deselecting the file and meter.
 

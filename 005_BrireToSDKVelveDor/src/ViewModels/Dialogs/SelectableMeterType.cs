@@ -18,6 +18,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
         public bool Selected
         {
+            get => _selected;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _selected, value);
         }

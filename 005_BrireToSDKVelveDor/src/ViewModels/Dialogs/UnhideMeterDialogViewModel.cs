@@ -118,6 +118,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         // And implement the returned items
         public List<KnownMeterEntry>? SelectedItems
         {
+            get => _selectedItems;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _selectedItems, value);
         }

@@ -354,7 +354,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 			catch (Exception ex)
 			{
 				var CR = CommonResources.CarriageReturn;
-				LogHost.Default.Error(() => $"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(CreateMetaFile)}: ({ex.GetType().Name}):" +
+				LogHost.Default.Error($"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(CreateMetaFile)}: ({ex.GetType().Name}):" +
 					$"{CR}{ex.Message}{CR}{ex.StackTrace}");
 			}
 		}
@@ -488,7 +488,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 					}
 					catch (Exception ex)
 					{
-						LogHost.Default.Error(() => $"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(this.Stream_Closed)}{CR}{ex.GetType().Name}:{CR}{ex.Message}{CR}{ex.StackTrace}");
+						LogHost.Default.Error($"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(this.Stream_Closed)}{CR}{ex.GetType().Name}:{CR}{ex.Message}{CR}{ex.StackTrace}");
 					}
 				});
 			}
