@@ -10,15 +10,11 @@ using Humanizer;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Extensions;
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.LorvaDex.Lib;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.LorvaDex.Views;
-using BrireTo.SDK.BraviRa.Lib;
 using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LDDialogServiceStd.Core;
 using BrireTo.SDK.ObviRa.Base;
 using BrireTo.SDK.ObviRa.Interface;
-using BrireTo.SDK.ObviRa.Meter;
 using BrireTo.SDK.MimeMex;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
@@ -342,13 +338,13 @@ namespace BrireTo.SDK.VelveDor.Base
             set => _calHistoryUpdatedOnActive = value;
         }
 
-        public override string InfoPanelColor
+        public string InfoPanelColor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _infoPanelColor = value;
         }
 
-        public override int InfoPanelInterval
+        public int InfoPanelInterval
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _infoPanelInterval = value;
@@ -1527,8 +1523,9 @@ namespace BrireTo.SDK.VelveDor.Base
             set => _mfgDate = value;
         }
 
-        public string SerialNumber
+        public override string SerialNumber
         {
+            get => _serial;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _serial = value;
         }
@@ -1719,7 +1716,7 @@ namespace BrireTo.SDK.VelveDor.Base
             // Returns null when the underlying model does not implement ISpartanMeterModel, so
             // callers must check for null before use.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => _model as ISpartanMeterModel;
+            get => Model as ISpartanMeterModel;
         }
 
         public UpdateType LastUpdateType

@@ -6,15 +6,9 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Core;
-using BrireTo.SDK.LorvaDex.Enums;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.BraviRa.Core;
-using BrireTo.SDK.BraviRa.Enums;
 using BrireTo.SDK.BraviRa.Utilities;
-using BrireTo.SDK.MimeMex.Resources;
-using BrireTo.SDK.VelveDor.Context;
-using BrireTo.SDK.VelveDor.Helpers;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using Newtonsoft.Json.Linq;
@@ -98,7 +92,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
       int id = viewModel.ConnectionId;
       if (collection.ContainsKey(id)) return;
 
-      var manager = new FileManagerViewModel()
+      var manager = new FileManagerViewModel(_options.Provider, viewModel)
       {
         ConnectionDescriptor = viewModel
       };

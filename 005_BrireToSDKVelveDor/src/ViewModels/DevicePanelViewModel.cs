@@ -19,8 +19,6 @@ using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.VelveDor.Base;
-using BrireTo.SDK.VelveDor.Events;
-using BrireTo.SDK.VelveDor.Extensions;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
@@ -41,6 +39,8 @@ using AsyncLock = NeoSmart.AsyncLock.AsyncLock;
 
 namespace BrireTo.SDK.VelveDor.ViewModels
 {
+	using LDStrings = global::LDStrings.Resources;
+
 	public partial class DevicePanelViewModel
 		: ReactiveObservableBase, IDeviceContainer, IShowMessage
 	{
@@ -360,6 +360,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		}
 		public ObservableCollection<CollectionTabViewModel> TabHeaderList
 		{
+			get => _tabHeaderList;
 			set
 			{
 				if (_tabHeaderList != value)
@@ -372,6 +373,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		public ObservableCollection<ITabViewModel> FlatTabHeaderList
 		{
+			get => _flatTabHeaderList;
 			set
 			{
 				if (_flatTabHeaderList != value)
@@ -799,7 +801,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				}
 				catch (Exception ex)
 				{
-					_logProvider.Log(ex);
+					_logProvider.Log.Log(ex);
 				}
 
 				if (isMeterMoved)
@@ -1100,7 +1102,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					Button = LDMessageBoxButton.OK,
 					Image = LDMessageBoxImage.Information,
 					Message = string.Format(LDStrings.strOldMeterMovedToNotInProject,
-						e.OriginalEntry.Name, dupParent?.Name)
+						e.OriginalEntry.Label, dupParent?.Name)
 				};
 				await this.DialogAsync(dlgVM);
 			});
@@ -1376,7 +1378,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 							 catch (Exception ex)
 							 {
 								 string strErr = LDStrings.strMsgDeleteProjectError + "\r" + ex.Message;
-								 _logProvider.Log(strErr);
+								 _logProvider.Log.Log(strErr);
 							 }
 
 							 _remoteResourceCache?.Invalidate();
@@ -1535,7 +1537,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					 {
 						 // ToList takes a snapshot because the loop removes items from
 						 // _copyOfHiddenMeterList.
-						 foreach (var item in this._copyOfHiddenMeterList.Where(m => ofvm.MeterList.Contains(m.AsDisplayPath())).ToList())
+						 foreach (var item in this._copyOfHiddenMeterList.Where(m => (ofvm.SelectedItems ?? new List<KnownMeterEntry>()).Select(s => s.AsDisplayPath()).Contains(m.AsDisplayPath())).ToList())
 						 {
 							 // Single requires exactly one NotInProject tab when the meter has no
 							 // project parent.
@@ -1604,7 +1606,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this._pushSettingsCommand = new RelayCommand<MeterViewModelBase>(
 				 async meter =>
 				 {
-					 _pushSettingsToAllDlgVM = new PushSettingsDialogViewModel(LDEnvironment);
+					 _pushSettingsToAllDlgVM = new PushSettingsDialogViewModel();
 					 await _dispatcherHelper.BeginInvokeOnMainThread(async () =>
 					 {
 						 await IoC.UserDialog.ShowPushSettingsToAllMetersDialog(_pushSettingsToAllDlgVM);
@@ -1828,16 +1830,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		/// </summary>
 		void _options_OptionsChanged(object sender, OptionChangeType e)
 		{
-			switch (e)
+			// Only StatusInterval changes are handled. Passing true lets SetDoStatusUpdates
+			// decide from the platform rules.
+			if (e == OptionChangeType.StatusInterval)
 			{
-				// Only StatusInterval changes are handled. Passing true lets SetDoStatusUpdates
-				// decide from the platform rules.
-				case OptionChangeType.StatusInterval:
-					{
-						this.StatusInterval = Options.StatusInterval;
-						this.SetDoStatusUpdates(true);
-						break;
-					}
+				this.StatusInterval = Options.StatusInterval;
+				this.SetDoStatusUpdates(true);
 			}
 		}
 

@@ -1,24 +1,16 @@
 using BrireTo.SDK.LorvaDex;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.MimeMex;
-using BrireTo.SDK.BraviRa.Core;
-using BrireTo.SDK.BraviRa.Exceptions;
-using BrireTo.SDK.BraviRa.Extensions;
-using BrireTo.SDK.BraviRa.Models.Core;
 using BrireTo.SDK.VelveDor.Base;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
-using BrireTo.SDK.VelveDor.ViewModels.Others;
 using BrireTo.SDK.VelveDor.Update;
 using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using BrireTo.SDK.MimeMex.Extensions;
-using BrireTo.SDK.LDTranslateManager;
 using BrireTo.SDK.TelvoTec;
-using BrireTo.SDK.VelveDor.Common.KeyGeneration;
 using Newtonsoft.Json.Linq;
 using NodaTime;
 using ReactiveUI;
@@ -31,7 +23,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     /// <summary>
     /// Lifecycle for this meter model; shared meter behaviour comes from the base class.
     /// </summary>
-    public class M730MeterViewModel : SpartanMeterViewModelBase, IM730MeterViewModel
+    public partial class M730MeterViewModel : SpartanMeterViewModelBase, IM730MeterViewModel
     {
         #region Private Members
 
@@ -59,7 +51,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         {
             get => _isDisposed;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected set => _isDisposed = value;
+            set => _isDisposed = value;
         }
 
         #endregion

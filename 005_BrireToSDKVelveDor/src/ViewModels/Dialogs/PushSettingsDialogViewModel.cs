@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using Humanizer;
-using BrireTo.SDK.LorvaDex.Concurrent;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MVVM;
@@ -17,7 +16,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using ReactiveUI;
-using static BrireTo.SDK.MimeMex.Resources;
+using static BrireTo.SDK.MimeMex.Properties.Resources;
 
 namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 {
@@ -137,12 +136,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         // These properties are specific to implementing ICustomDialogViewModel
         public bool? Result
         {
+            get => _result;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _result, value);
         }
 
         public bool IsModal
         {
+            get => _isModal;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _isModal, value);
         }
@@ -214,8 +215,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             // than the event sender.
             Pusher = new PushSpartanSettings();
 
-            Pusher.UpdatePushProgression += (sender, e) => OnUpdateProgress(Pusher, e);
-            Pusher.UpdatePushProgressBar += (sender, e) => OnUpdateProgressBar(Pusher, e);
+            Pusher.SendMessage += (sender, e) => OnUpdateProgress(Pusher, e);
+            Pusher.SendProgress += (sender, e) => OnUpdateProgressBar(Pusher, e);
 
             // Nothing awaits this task, so PushToMeters returns at once. The StatusMessage
             // assignments inside it are the only report of how the push ended.
@@ -229,7 +230,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
                 StatusMessage = message;
 
-                _settingsFileInteractions = new JsonSettingsFileIO();
+                _settingsFileInteractions = new JsonSettingsFileIO(System.IO.Path.GetDirectoryName(_selectedPathFileName), "Settings", "jset");
                 // The file must be read and pruned before the push, because FileContents is what
                 // gets sent below.
                 await _settingsFileInteractions.GetFileContentsFromPath(_selectedPathFileName).PruneFileForFreeStandingClassicSettingsPathAsync().ConfigureAwait(false);
@@ -247,7 +248,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                     sendingList.ReverseList(); // Put the Spartan first inside the list so when the ok is received it pops off right away
                 }
 
-                bool pushToMetersResult = await Pusher.PushSpartanSettingsAsync(sendingList, _settingsFileInteractions.FileContents, Send).ConfigureAwait(false);
+                bool pushToMetersResult = await Pusher.PushSpartanSettingsAsync(sendingList, _settingsFileInteractions, Model == MeterType.Mx21).ConfigureAwait(false);
 
                 // Now these settings are no longer needed. Lets reduce the chance of confusion and disalow another push with stale data by deselecting the file and meter.
 

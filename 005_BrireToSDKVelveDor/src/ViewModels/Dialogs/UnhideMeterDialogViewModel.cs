@@ -10,7 +10,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using static BrireTo.SDK.MimeMex.Resources;
+using static BrireTo.SDK.MimeMex.Properties.Resources;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -91,12 +91,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         // These properties are specific to implementing ICustomDialogViewModel
         public bool? Result
         {
+            get => _result;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _result, value);
         }
 
         public bool IsModal
         {
+            get => _isModal;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _isModal, value);
         }
@@ -116,6 +118,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         // And implement the returned items
         public List<KnownMeterEntry>? SelectedItems
         {
+            get => _selectedItems;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _selectedItems, value);
         }

@@ -4,12 +4,8 @@ using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.MVVM;
-using BrireTo.SDK.LorvaDex.MVVM.Message;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.BraviRa.Core;
-using BrireTo.SDK.DalvaTor.Interface;
-using BrireTo.SDK.MimeMex.Resources;
-using BrireTo.SDK.VelveDor.Context;
+using BrireTo.SDK.LDDialogServiceStd.Interface;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using NeoSmart.AsyncLock;
@@ -67,8 +63,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         public double UpdateProgressSpeed => _updateProgressSpeed.Value;
 
 
-        public bool? Result { set => _result = value; }
-        public bool IsModal { set => _isModal = value; }
+        public bool? Result { get => _result; set => _result = value; }
+        public bool IsModal { get => _isModal; set => _isModal = value; }
         public Action RequestClose { set => _requestClose = value; }
 
         private bool? _result;

@@ -13,20 +13,17 @@ using BrireTo.SDK.LorvaDex.Extensions;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MVVM;
-using BrireTo.SDK.LorvaDex.SpartanUtil;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LDDialogServiceStd.Core;
 using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.LDTranslateManagerStd;
-using BrireTo.SDK.VelveDor.Classes;
+using BrireTo.SDK.VelveDor.Conversion;
 using BrireTo.SDK.VelveDor.Interface;
-using BrireTo.StringsResources;
 using Microsoft.Win32.SafeHandles;
 using NeoSmart.AsyncLock;
 using NodaTime;
 using SQLite;
 using System.Runtime.CompilerServices;
-using Exceptions;
 using BrireTo.SDK.LorvaDex.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -357,7 +354,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 			catch (Exception ex)
 			{
 				var CR = CommonResources.CarriageReturn;
-				LogHost.Default.Error(() => $"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(CreateMetaFile)}: ({ex.GetType().Name}):" +
+				LogHost.Default.Error($"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(CreateMetaFile)}: ({ex.GetType().Name}):" +
 					$"{CR}{ex.Message}{CR}{ex.StackTrace}");
 			}
 		}
@@ -486,12 +483,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 						// flags combined above.
 						var doExport = this._fileManagerModel.ExportedFileType != FileManagerModel.ExportFileTypes.None;
 						var runningG4 = VMLocator.G4Manager.HasInstances;
-						this._fileManagerModel.ConvertingG4.Set(true);
+						this.ConvertingG4.Set(true);
 						await g4Format.ExportToFileAsync(exportTypes, true, this._fileManagerModel.TranslateManager?.ActiveLanguage.Strings, runningG4, launchTime, serial, doExport, g4FileInfo);
 					}
 					catch (Exception ex)
 					{
-						LogHost.Default.Error(() => $"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(this.Stream_Closed)}{CR}{ex.GetType().Name}:{CR}{ex.Message}{CR}{ex.StackTrace}");
+						LogHost.Default.Error($"Unhandled exception in {nameof(FileManagerViewModel)}.{nameof(this.Stream_Closed)}{CR}{ex.GetType().Name}:{CR}{ex.Message}{CR}{ex.StackTrace}");
 					}
 				});
 			}
@@ -523,8 +520,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 			fileNode.ByteCount = stream.ByteCount;
 			fileNode.Downloading = stream.Downloading;
 			fileNode.Writing = stream.Writing;
-			fileNode.ChunkBytesWritten = e.CountInBuffer;
-			fileNode.TotalBytesReceived = e.TargetFileBytes;
+			fileNode.ChunkBytesWritten = e.Count;
+			fileNode.TotalBytesReceived = e.Written;
 
 			this.invokePost(new MessagePayload(this, "FileMgrDownloadProgress", new
 			{

@@ -7,6 +7,7 @@ using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.DalvaTor.Interface;
 using BrireTo.SDK.DalvaTor.ViewModels;
+using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using Newtonsoft.Json.Linq;
 using Splat;
@@ -17,7 +18,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
     /// Opens and saves settings files as JSON through the shared file dialog service, starting in
     /// the setup root and filtering on one extension.
     /// </summary>
-    public class JsonSettingsFileIO : ISettingsFileIO
+    public partial class JsonSettingsFileIO : ISettingsFileIO
     {
         #region Properties
 
