@@ -1,15 +1,12 @@
 using System;
 using System.Threading;
 using GalaSoft.MvvmLight.Ioc;
-using GalaSoft.MvvmLight.Threading;
 using BrireTo.Models;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LDDialogServiceStd;
-using BrireTo.SDK.TeldeVex.Concrete;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Connection;
-using DrariTec.CorrospondingInterfaces;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
 using DrariTec.Views;

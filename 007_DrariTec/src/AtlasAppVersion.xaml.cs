@@ -1,7 +1,6 @@
 using System;
 using BrireTo.SDK.LorvaDex;
 using BrireTo.SDK.LorvaDex.Interface;
-using DrariTec.CorrospondingInterfaces;
 using Xamarin.Forms;
 
 namespace DrariTec

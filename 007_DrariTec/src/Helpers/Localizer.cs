@@ -149,5 +149,15 @@ namespace DrariTec.Helpers
         string text;
 
         public string Text { set { text = value; } }
+
+        /// <summary>
+        /// The text in the current language from the SDK's string table, else the text itself.
+        /// </summary>
+        public object ProvideValue(IServiceProvider serviceProvider)
+        {
+            if (text == null)
+                return string.Empty;
+            return BrireTo.SDK.MimeMex.Properties.Resources.ResourceManager.GetString(text, System.Globalization.CultureInfo.CurrentUICulture) ?? text;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using BrireTo.SDK.LorvaDex.Base;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.LorvaDex.Utilities.Graph;
 using Xamarin.Forms;
 
 namespace DrariTec.Utilities

@@ -1,5 +1,3 @@
-using BrireTo.SDK.LorvaDex.Interfaces;
-using BrireTo.SDK.VelveDor.Services;
 using Xamarin.Forms;
 using BrireTo.SDK.VelveDor.ViewModels;
 using LDDialogServiceXF;

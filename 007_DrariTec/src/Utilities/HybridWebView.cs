@@ -80,6 +80,16 @@ namespace DrariTec.Utilities
 
             }
 
+            /// <summary>
+            /// Hands the script to the web view while it is still alive.
+            /// </summary>
+            protected override System.Threading.Tasks.Task EvaluateScript(string script)
+            {
+                if (refHybridWebView.TryGetTarget(out var view))
+                    view.ExecuteJavascript(script);
+                return System.Threading.Tasks.Task.CompletedTask;
+            }
+
         }
 
      

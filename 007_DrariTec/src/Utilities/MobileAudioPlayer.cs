@@ -8,6 +8,13 @@ namespace DrariTec.Utilities
     public class MobileAudioPlayer : AudioPlayer
     {
         /// <summary>
+        /// The phone's own player plays the sound; the position is read from it in seconds.
+        /// </summary>
+        private new readonly ISimpleAudioPlayer _player = CrossSimpleAudioPlayer.Current;
+        private bool _isConnected;
+        private double _position;
+
+        /// <summary>
         /// Polls the playback position once a second. The timer keeps running for as long as the
         /// callback returns true, which it always does.
         /// </summary>
@@ -55,6 +62,32 @@ namespace DrariTec.Utilities
         protected override void Started()
         {
             _player.Play();
+        }
+
+        public override bool Load(byte[] buffer)
+        {
+            return buffer != null && Load(new System.IO.MemoryStream(buffer));
+        }
+
+        /// <summary>
+        /// Hands the sound to the phone's player; the position is followed once it is loaded.
+        /// </summary>
+        public override bool Load(System.IO.Stream source)
+        {
+            _isConnected = source != null && _player.Load(source);
+            _position = 0;
+            return _isConnected;
+        }
+
+        /// <summary>
+        /// Keeps the new position and tells the listeners when it moved.
+        /// </summary>
+        private void OnPositionChange(ref double position, double value)
+        {
+            if (position == value)
+                return;
+            position = value;
+            UpdateTimes(new TimeUpdateEventArgs(value));
         }
     }
 }

@@ -1,7 +1,5 @@
 using BrireTo.SDK.LorvaDex.Interface;
-using BrireTo.SDK.VelveDor.Abstract;
 using GalaSoft.MvvmLight.Views;
-using Main;
 using Xamarin.Forms;
 using System;
 using System.Collections.Generic;
@@ -111,9 +109,9 @@ namespace DrariTec.Utilities
                 }
             }
 
-            // Each call builds a new page through its parameterless constructor. The push is not
-            // awaited.
-            _navigation.PushAsync((Page)Activator.CreateInstance(pageType));
+            // Each call builds a new page, its constructor's arguments taken from the container. The
+            // push is not awaited.
+            _navigation.PushAsync(CreatePage(pageType));
         }
 
         /// <summary>
@@ -163,6 +161,27 @@ namespace DrariTec.Utilities
         public NavigationService()
         {
             _pagesByKey = new Dictionary<string, Type>();
+        }
+
+        private readonly GalaSoft.MvvmLight.Ioc.SimpleIoc _container;
+
+        /// <summary>
+        /// A navigation service whose pages get what their constructors take (a view model) from
+        /// the container.
+        /// </summary>
+        public NavigationService(GalaSoft.MvvmLight.Ioc.SimpleIoc container) : this()
+        {
+            _container = container;
+        }
+
+        /// <summary>
+        /// A page of the type; each constructor parameter is resolved from the container.
+        /// </summary>
+        private Page CreatePage(Type pageType)
+        {
+            var constructor = pageType.GetConstructors().OrderBy(c => c.GetParameters().Length).First();
+            var arguments = constructor.GetParameters().Select(p => _container.GetInstance(p.ParameterType)).ToArray();
+            return (Page)constructor.Invoke(arguments);
         }
     }
 }

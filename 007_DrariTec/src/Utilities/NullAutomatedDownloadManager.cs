@@ -8,6 +8,11 @@ namespace DrariTec.Utilities
     public class NullAutomatedDownloadManager : IAutomatedDownloadManager
     {
         /// <summary>
+        /// Never raised: nothing is downloaded.
+        /// </summary>
+        public event System.EventHandler<Newtonsoft.Json.Linq.JObject> DownloadProgress { add { } remove { } }
+
+        /// <summary>
         /// Pause this instance.
         /// </summary>
         public void Pause()

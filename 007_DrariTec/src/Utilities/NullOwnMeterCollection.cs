@@ -17,6 +17,11 @@ namespace DrariTec.Utilities
 
         #region IOwnMeterCollection
 
+        /// <summary>
+        /// Never raised: the collection holds no meters.
+        /// </summary>
+        public event System.EventHandler PasswordChanged { add { } remove { } }
+
         public void CloseAll<T>() where T : ILegacyCompliant
         {
         }

@@ -9,6 +9,11 @@ namespace DrariTec.Utilities
     {
         #region IPortProvider implementation
 
+        /// <summary>
+        /// No port is handed out.
+        /// </summary>
+        public ushort GetPort(string channelName) => 0;
+
         public void ReturnPort( ushort port )
         {
         }

@@ -11,6 +11,11 @@ namespace DrariTec.Utilities
 
         #region ISpartanConnectedDeviceHelper implementation
 
+        /// <summary>
+        /// No serial number is asked of a device.
+        /// </summary>
+        public System.Threading.Tasks.Task<bool> RequestDeviceSerialNumber(ILegacyCompliant device) => System.Threading.Tasks.Task.FromResult(false);
+
         public void CancelExpectationOfDfuModeDevice()
         {
         }

@@ -2,8 +2,6 @@ using System;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.LorvaDex.Utilities.Extensions;
-using BrireTo.SDK.LorvaDex.Utilities.Persistence;
 using Plugin.Geolocator;
 using Xamarin.Forms;
 
@@ -12,7 +10,7 @@ namespace DrariTec.Utilities
     /// <summary>
     /// IPersistenceManager that stores nothing: every Set and Delete call returns without effect.
     /// </summary>
-    public class PersistenceManagerMobile : IPersistenceManager
+    public partial class PersistenceManagerMobile : IPersistenceManager
     {
         private string _keyRootPath;
         private string _keyBasePath;
@@ -22,10 +20,10 @@ namespace DrariTec.Utilities
         /// The key paths and manufacturing flag are write-only and only kept in fields; no method
         /// reads them.
         /// </summary>
-        public string KeyRootPath { set => _keyRootPath = value; }
-        public string KeyBasePath { set => _keyBasePath = value; }
-        public string KeyCurrPath { set => _keyCurrPath = value; }
-        public bool InManufacturing { set => _inManufacturing = value; }
+        public string KeyRootPath { get { return _keyRootPath; } set => _keyRootPath = value; }
+        public string KeyBasePath { get { return _keyBasePath; } set => _keyBasePath = value; }
+        public string KeyCurrPath { get { return _keyCurrPath; } set => _keyCurrPath = value; }
+        public bool InManufacturing { get { return _inManufacturing; } set => _inManufacturing = value; }
         private EventHandler<OptionChangeType> _optionsChanged;
         /// <summary>
         /// Handlers can subscribe and unsubscribe, but this class never raises the event.

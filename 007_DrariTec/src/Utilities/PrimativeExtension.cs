@@ -12,5 +12,7 @@ namespace DrariTec.Utilities
         public int Int { set => _value = value; }
         public float Float { set => _value = value; }
         public double Double { set => _value = value; }
+
+        public object ProvideValue(System.IServiceProvider serviceProvider) => _value;
     }
 }

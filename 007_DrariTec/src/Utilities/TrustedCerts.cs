@@ -1,4 +1,3 @@
-using BrireTo.SDK.LorvaDex.Utilities.Persistence;
 using BrireTo.SDK.LorvaDex.Utilities;
 using System.Collections.Generic;
 using System;

@@ -9,6 +9,8 @@ using BrireTo.SDK.VelveDor.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using DrariTec.Utilities;
 using Syncfusion.ListView.XForms;
+using SwipeStartedEventArgs = Syncfusion.ListView.XForms.SwipeStartedEventArgs;
+using SwipeEndedEventArgs = Syncfusion.ListView.XForms.SwipeEndedEventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

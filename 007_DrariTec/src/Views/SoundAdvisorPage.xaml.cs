@@ -1,10 +1,8 @@
 using GalaSoft.MvvmLight.Messaging;
 using BrireTo.SDK.LorvaDex.Utilities;
-using BrireTo.SDK.VelveDor.Services;
 using BrireTo.SDK.VelveDor.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Plugin.Multilingual;
 using LDCultureResources = LDStrings.Localization.LDCultureResources;
 
 namespace DrariTec.Views

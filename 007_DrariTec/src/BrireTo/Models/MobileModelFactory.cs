@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.ObviRa.Binding;
 using BrireTo.SDK.ObviRa.Interface;
-using DrariTec.Parsing;
 
 namespace BrireTo.Models
 {
