@@ -35,7 +35,7 @@ namespace DrariTec.Utilities
         {
             var path = Path(subKey ?? "Settings", key.ToString());
             _values[path] = Convert.ToString(value, CultureInfo.InvariantCulture);
-            _optionsChanged?.Invoke(this, new OptionChangeType(path, value, false));
+            _optionsChanged?.Invoke(this, new OptionChangeType { KeyName = path, ValueChange = true });
         }
 
         public T Get<T>(string valName)
