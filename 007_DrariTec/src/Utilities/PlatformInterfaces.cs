@@ -69,11 +69,4 @@ namespace DrariTec.Utilities
     {
         void OpenPDF(string filePath);
     }
-
-    public enum ImageConnectionState
-    {
-        Connected,
-        Disconnected,
-        Logs
-    }
 }
