@@ -69,4 +69,12 @@ namespace DrariTec.Utilities
     {
         void OpenPDF(string filePath);
     }
+
+    /// <summary>
+    /// Shows a page of the app by its name, as the platform presents pages.
+    /// </summary>
+    public interface IPageService
+    {
+        System.Threading.Tasks.Task PushNewPageAsync(string viewName);
+    }
 }

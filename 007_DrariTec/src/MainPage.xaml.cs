@@ -1,0 +1,40 @@
+using System;
+using GalaSoft.MvvmLight.Views;
+using BrireTo.SDK.VelveDor.ViewModels;
+using DrariTec.Utilities;
+using DrariTec.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DrariTec
+{
+    /// <summary>
+    /// The app's main page: its first tab is a navigation page that shows the device panel and
+    /// leads to the settings and add-meter pages.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MainPage : TabbedPage
+    {
+        private readonly INavigationService _navigationService;
+
+        public MainPage(MainPageViewModel viewModel, DevicePanelViewModelMobile devicePanelViewModel, INavigationService navigationService)
+        {
+            InitializeComponent();
+            BindingContext = devicePanelViewModel;
+            _navigationService = navigationService;
+            (navigationService as NavigationService)?.Initialize(navigation);
+            viewModel.devicePanelViewModel = devicePanelViewModel;
+            viewModel._navigationService = navigationService;
+        }
+
+        void Settings_Clicked(object sender, EventArgs e)
+        {
+            _navigationService.NavigateTo(ViewData.ViewNames.VwSettings);
+        }
+
+        void AddMeter_Clicked(object sender, EventArgs e)
+        {
+            _navigationService.NavigateTo(ViewData.ViewNames.VwAddMeter);
+        }
+    }
+}
