@@ -30,6 +30,7 @@ namespace DrariTec.Views
         public AddMeterPage (DevicePanelViewModel devicePanelViewModel)
 		{
             _devicePanelViewModel = devicePanelViewModel;
+            BindingContext = devicePanelViewModel;
             InitializeComponent();
         }
 

@@ -16,6 +16,7 @@ namespace DrariTec.Views
         public SettingsPage(DevicePanelViewModel devicePanelViewModel)
         {
             _devicePanelViewModel = devicePanelViewModel;
+            BindingContext = devicePanelViewModel;
             InitializeComponent();
         }
         /// <summary>
