@@ -42,5 +42,26 @@ namespace DrariTec
         {
             set => projectItemTemplate = value;
         }
+
+        /// <summary>
+        /// Projects and collections get their own rows; a meter gets the row of its kind: the 831C,
+        /// a Bluetooth meter, else the SLM row.
+        /// </summary>
+        protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
+        {
+            switch (item)
+            {
+                case ProjectTabViewModel _:
+                    return projectItemTemplate;
+                case CollectionTabViewModel _:
+                    return collectionItemTemplate;
+                case M831CMeterViewModel _:
+                    return m831CMeterItemTemplate;
+                case DeviceItemViewModel device when device.ConnectionType == "BLE":
+                    return nullMeterItemTemplate;
+                default:
+                    return sLMLegacyMeterItemTemplate;
+            }
+        }
     }
 }
