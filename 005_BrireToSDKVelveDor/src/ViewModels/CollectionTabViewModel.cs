@@ -16,10 +16,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         private ObservableCollection<ITabViewModel> _meterList = new ObservableCollection<ITabViewModel>();
         private bool _hideInactive;
 
-        public CollectionTabViewModel()
-        {
-        }
-
         public CollectionTabViewModel(int id, string name)
         {
             Id = id;
@@ -102,10 +98,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     /// </summary>
     public class ProjectTabViewModel : CollectionTabViewModel, IProjectViewModel
     {
-        public ProjectTabViewModel()
-        {
-        }
-
         public ProjectTabViewModel(ProjectEntry entry)
             : base(entry?.Id ?? 0, entry?.Name)
         {
