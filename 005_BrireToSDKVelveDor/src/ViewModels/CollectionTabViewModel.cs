@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.VelveDor.Base;
 using BrireTo.SDK.VelveDor.Interface;
 
@@ -105,5 +106,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         }
 
         public EntryRole RoleType { get; } = EntryRole.Project;
+
+        /// <summary>
+        /// The measurement records opened for the project's meters.
+        /// </summary>
+        public ObservableCollection<ILDRecord> Files { get; } = new ObservableCollection<ILDRecord>();
     }
 }
