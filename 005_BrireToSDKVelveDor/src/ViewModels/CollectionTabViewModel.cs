@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.VelveDor.Base;
 using BrireTo.SDK.VelveDor.Interface;
 
@@ -15,10 +16,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     {
         private ObservableCollection<ITabViewModel> _meterList = new ObservableCollection<ITabViewModel>();
         private bool _hideInactive;
-
-        public CollectionTabViewModel()
-        {
-        }
 
         public CollectionTabViewModel(int id, string name)
         {
@@ -102,10 +99,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     /// </summary>
     public class ProjectTabViewModel : CollectionTabViewModel, IProjectViewModel
     {
-        public ProjectTabViewModel()
-        {
-        }
-
         public ProjectTabViewModel(ProjectEntry entry)
             : base(entry?.Id ?? 0, entry?.Name)
         {
@@ -113,5 +106,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         }
 
         public EntryRole RoleType { get; } = EntryRole.Project;
+
+        /// <summary>
+        /// The measurement records opened for the project's meters.
+        /// </summary>
+        public ObservableCollection<ILDRecord> Files { get; } = new ObservableCollection<ILDRecord>();
     }
 }
