@@ -1,10 +1,12 @@
 using System;
 using System.Threading;
 using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Views;
 using BrireTo.Models;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.LDDialogServiceStd;
+using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Connection;
 using DrariTec.Utilities;

@@ -26,7 +26,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
     /// endpoints to MAC-hash keys in _deviceMap, and keeps open connections per MAC hash in
     /// _foundDevices.
     /// </summary>
-    public class TcpMonitor : Interface.IMonitor, IDisposable
+    public partial class TcpMonitor : Interface.IMonitor, IDisposable
     {
         public event EventHandler<ConnectionEventArgs> DeviceFound;
         public event AsyncEventHandler<ConnectionEventArgs> DeviceLost;

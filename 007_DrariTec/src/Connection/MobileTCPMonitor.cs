@@ -11,6 +11,12 @@ namespace DrariTec.Connection
 {
     public class MobileTCPMonitor : TcpMonitor
     {
+        public MobileTCPMonitor(BrireTo.SDK.BraviRa.Utilities.KnownMeterManager devMan, ILogProvider logProvider,
+            BrireTo.SDK.BraviRa.Interface.INetworkStatusInfo networkInfo, BrireTo.SDK.BraviRa.Interface.IDeviceInfoQueryService deviceQuery)
+            : base(devMan, logProvider, networkInfo, deviceQuery)
+        {
+        }
+
         /// <summary>
         /// Scanning for network meters needs location permission. The permission is requested only
         /// when it is not already granted, and the scan runs only if the request is granted.

@@ -6,6 +6,9 @@ namespace DrariTec.Utilities
 {
     public class ChartDataInteropMobile : ChartDataInteropBase
     {
+        public ChartDataInteropMobile(int blockSize) : base(blockSize)
+        {
+        }
 
         /// <summary>
         /// Script calls may come from any thread, so they are run on the UI thread. This assumes

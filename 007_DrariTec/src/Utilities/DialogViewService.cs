@@ -1,6 +1,6 @@
+using BrireTo.SDK.VelveDor.Services;
 using Xamarin.Forms;
 using BrireTo.SDK.VelveDor.ViewModels;
-using LDDialogServiceXF;
 
 namespace DrariTec.Utilities
 {

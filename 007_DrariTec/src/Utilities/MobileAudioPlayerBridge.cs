@@ -41,6 +41,14 @@ namespace DrariTec.Utilities
         /// Raises change notifications for every bound name, including names this class does not
         /// define.
         /// </summary>
+        /// <summary>
+        /// When the player has finished, every bound value is read again.
+        /// </summary>
+        private void _notifyStoppedCommand(object sender, EventArgs e)
+        {
+            _raiseAll();
+        }
+
         private void _raiseAll()
         {
             RaisePropertyChanged("ElapsedTimeString");

@@ -217,7 +217,7 @@ namespace DrariTec.Utilities
             {
                 var resultStr =
                         await BleConnection.SendCommand(
-                            PacketHelpers.WritePacket(Utilities.StringCommand, SettingsDefinitions.GetSettingId(pair.Key), pair.Value.ToString()));
+                            PacketHelpers.WritePacket(PacketCommand.StringCommand, SettingsDefinitions.GetSettingId(pair.Key), pair.Value.ToString()));
 
                 // On the first failed send the loop stops, so the result holds only the keys sent
                 // before it.

@@ -166,6 +166,14 @@ namespace DrariTec.Utilities
         private readonly GalaSoft.MvvmLight.Ioc.SimpleIoc _container;
 
         /// <summary>
+        /// The view model of the page in front.
+        /// </summary>
+        private object GetDataContext()
+        {
+            return _navigation?.CurrentPage?.BindingContext;
+        }
+
+        /// <summary>
         /// A navigation service whose pages get what their constructors take (a view model) from
         /// the container.
         /// </summary>

@@ -74,8 +74,8 @@ namespace DrariTec.Views
 
         private void Show_OnTapped(object sender, EventArgs args)
         {
-            var leftImage = FindByName<Image>("leftImage");
-            var lstView = FindByName<SfListView>("lstView");
+            var leftImage = this.FindByName<Image>("leftImage");
+            var lstView = this.FindByName<SfListView>("lstView");
             if (leftImage != null)
                 leftImage.TranslationX = 0;
             if (lstView != null)
@@ -84,8 +84,8 @@ namespace DrariTec.Views
 
         private void ListView_SwipeStarted(object sender, SwipeStartedEventArgs e)
         {
-            var leftImage = FindByName<Image>("leftImage");
-            var delCommand = FindByName<View>("delCommand");
+            var leftImage = this.FindByName<Image>("leftImage");
+            var delCommand = this.FindByName<View>("delCommand");
             if (e.SwipeDirection == SwipeDirection.Left)
             {
                 if (delCommand != null)
@@ -99,7 +99,7 @@ namespace DrariTec.Views
 
         private void ListView_SwipeEnded(object sender, SwipeEndedEventArgs e)
         {
-            var leftImage = FindByName<Image>("leftImage");
+            var leftImage = this.FindByName<Image>("leftImage");
             if (leftImage != null)
                 leftImage.TranslationX = 0;
             if (e != null)
@@ -122,7 +122,7 @@ namespace DrariTec.Views
         {
             Report.Log(ReportType.Debug, ReportOptions.ConsoleOnly, "Item Delete requested");
 
-            var lstView = FindByName<SfListView>("lstView");
+            var lstView = this.FindByName<SfListView>("lstView");
             if (lstView == null)
                 return;
 

@@ -66,5 +66,22 @@ namespace BrireTo.SDK.LorvaDex.Core
         AuthReqd    =   49,     // from au200.png
         Warning     =   50,     // from warning32.png
 
+        BluetoothConnected      = 51,
+        BluetoothDisconnected   = 52,
+        CalibrationNeeded       = 53,
+        ConnectionProperties    = 54,
+        CorrectRhombus          = 55,
+        CorrectRhombusSelected  = 56,
+        DBSelectRow             = 57,
+        LogInformation          = 58,
+        M711                    = 59,
+        M720                    = 60,
+        M730                    = 61,
+        M876                    = 62,
+        Nl32                    = 63,
+        Nl42                    = 64,
+        Nl62                    = 65,
+        Emulating               = 66,
+
     }
 }

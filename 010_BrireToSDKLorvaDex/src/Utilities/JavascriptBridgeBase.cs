@@ -85,5 +85,15 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
 		[ExcludeFromCodeCoverage]
 		protected JavascriptBridgeBase() { }
+
+		/// <summary>
+		/// A bridge for the view that hosts the scripts.
+		/// </summary>
+		protected JavascriptBridgeBase(object host) : this()
+		{
+			Host = host;
+		}
+
+		protected object Host { get; }
 	}
 }
