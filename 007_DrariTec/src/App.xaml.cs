@@ -5,6 +5,11 @@ using GalaSoft.MvvmLight.Views;
 using BrireTo.Models;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
+using BrireTo.SDK.BraviRa.Interface;
+using BrireTo.SDK.BraviRa.Utilities;
+using BrireTo.SDK.BraviRa.Services;
+using BrireTo.SDK.VelveDor.Interface;
+using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
@@ -110,6 +115,11 @@ namespace DrariTec
                     container.Register<IUpdateManagerFactory>(() => DependencyService.Get<IUpdateManagerFactory>());
                 }
 
+                RegisterServices(container);
+                nav.Configure(ViewData.ViewNames.VwSettings, typeof(SettingsPage));
+                nav.Configure(ViewData.ViewNames.VwAddMeter, typeof(AddMeterPage));
+                nav.Configure(ViewData.ViewNames.VwOpenFiles, typeof(OpenFilesPage));
+
                 var mainPage = container.GetInstance<MainPage>();
 
                 MainPage = mainPage;
@@ -122,6 +132,48 @@ namespace DrariTec
                 AppDebug.Log($"Startup failed ({e.Message})");
                 MainPage = new ContentPage();
             }
+        }
+
+        /// <summary>
+        /// The services the pages and view models take, with the app's own mobile classes where
+        /// it has them, else the SDK's; a service registered earlier (by the platform) is kept.
+        /// </summary>
+        private static void RegisterServices(SimpleIoc container)
+        {
+            void Add<TService>(Func<TService> create) where TService : class
+            {
+                if (!container.IsRegistered<TService>())
+                    container.Register(create);
+            }
+
+            Add<IBuildConstants>(() => DependencyService.Get<IBuildConstants>());
+            Add<ILogProvider>(() => new NullLogProvider());
+            Add<IPersistenceManager>(() => new PersistenceManagerMobile());
+            Add<IDispatcherHelper>(() => new ContextDispatcherHelper(SynchronizationContext.Current));
+            Add<IFileSystemHelper>(() => new NoOpFileSystemHelper());
+            Add<ILdEnvironment>(() => new LdEnvironment(container.GetInstance<IFileSystemHelper>(), container.GetInstance<IBuildConstants>()));
+            Add<IPathProvider>(() => new MetadataOnlyPathProvider());
+            Add<IDataStoreProvider>(() => new DataStoreProvider(container.GetInstance<IPathProvider>(), container.GetInstance<ILdEnvironment>()));
+            Add<IAsyncConditional>(() => new AsyncConditional());
+            Add<ICommonUtilities>(() => new CommonUtilities(container.GetInstance<ILdEnvironment>(), container.GetInstance<ILogProvider>(),
+                container.GetInstance<IDataStoreProvider>(), container.GetInstance<IAsyncConditional>(),
+                container.GetInstance<IDispatcherHelper>(), container.GetInstance<IPersistenceManager>()));
+            Add(() => new KnownMeterReader(container.GetInstance<IPersistenceManager>(), container.GetInstance<IDataStoreProvider>(),
+                container.GetInstance<ILogProvider>()));
+            Add<IConnectionService>(() => new ConnectionService(container.GetInstance<ILogProvider>()));
+            Add<IAutomatedDownloadManager>(() => new NullAutomatedDownloadManager());
+            Add<IPortProvider>(() => new NullPortProvider());
+            Add<IOwnMeterCollection>(() => new NullOwnMeterCollection());
+            Add<IRemoteResourceCache>(() => new RemoteResourceCache(new StartProcess()));
+            Add<ISpartanConnectedDeviceHelper>(() => new NullSpartanConnectedDeviceHelper());
+            Add<DevicePanelViewModelMobile>(() => new DevicePanelViewModelMobile(container.GetInstance<KnownMeterReader>(),
+                container.GetInstance<IConnectionService>(), container.GetInstance<IModelFactory>(), container.GetInstance<INavigationService>(),
+                container.GetInstance<IPersistenceManager>(), container.GetInstance<IAutomatedDownloadManager>(), container.GetInstance<IPortProvider>(),
+                container.GetInstance<IOwnMeterCollection>(), container.GetInstance<IRemoteResourceCache>(),
+                container.GetInstance<ISpartanConnectedDeviceHelper>(), container.GetInstance<ICommonUtilities>()));
+            Add<DevicePanelViewModel>(() => container.GetInstance<DevicePanelViewModelMobile>());
+            Add(() => new MainPage(container.GetInstance<MainPageViewModel>(), container.GetInstance<DevicePanelViewModelMobile>(),
+                container.GetInstance<INavigationService>()));
         }
 
         /// <summary>

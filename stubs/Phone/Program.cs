@@ -25,6 +25,7 @@ namespace Phone
             Trace.Listeners.Add(new TextWriterTraceListener(Console.Error));
             var main = PhoneForms.Init();
             PhoneServices.Register();
+            BrireTo.SDK.LorvaDex.Utilities.GeneralUtilities.PersistenceFolder = System.IO.Path.Combine(PhoneStorage.Root, "DrariTec");
 
             var app = new DrariTec.App();
             Lifecycle(app, "SendStart");

@@ -11,7 +11,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// application data.
         /// </summary>
         public static string PersistenceFolder { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) is string local && local.Length > 0 ? local : Path.GetTempPath(),
             Assembly.GetEntryAssembly()?.GetName().Name ?? "BrireTo");
 
         /// <summary>

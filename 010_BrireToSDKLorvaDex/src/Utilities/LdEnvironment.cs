@@ -142,7 +142,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public IBuildConstants BuildConstants { get; }
 
 		[ExcludeFromCodeCoverage]
-		public void CreateDirectory(string path) { }
+		public void CreateDirectory(string path) { System.IO.Directory.CreateDirectory(path); }
 
 		/// <summary>
 		/// A debug run is a development run.
