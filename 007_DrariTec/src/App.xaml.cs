@@ -161,6 +161,10 @@ namespace DrariTec
             Add(() => new KnownMeterReader(container.GetInstance<IPersistenceManager>(), container.GetInstance<IDataStoreProvider>(),
                 container.GetInstance<ILogProvider>()));
             Add<IConnectionService>(() => new ConnectionService(container.GetInstance<ILogProvider>()));
+            Add(() => new KnownMeterManager(container.GetInstance<IPersistenceManager>(), container.GetInstance<IDataStoreProvider>(),
+                container.GetInstance<ILogProvider>()));
+            Add<INetworkStatusInfo>(() => new NetworkStatusInfo());
+            Add<IDeviceInfoQueryService>(() => new DeviceInfoQueryService());
             Add<IAutomatedDownloadManager>(() => new NullAutomatedDownloadManager());
             Add<IPortProvider>(() => new NullPortProvider());
             Add<IOwnMeterCollection>(() => new NullOwnMeterCollection());
