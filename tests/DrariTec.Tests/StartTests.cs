@@ -14,16 +14,24 @@ namespace DrariTec.Tests
     /// </summary>
     public class StartTests
     {
-        [Fact]
-        public void StartsOnTheMainPageBoundToTheDevicePanelAndLeadsToSettingsAndBack()
+        private readonly Phone.MainThread main;
+        private readonly App app;
+
+        public StartTests()
         {
-            var main = Phone.PhoneForms.Init();
+            GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Reset();
+            main = Phone.PhoneForms.Init();
             Phone.PhoneServices.Register();
             GeneralUtilities.PersistenceFolder = Path.Combine(Path.GetTempPath(), "draritec-start-" + Guid.NewGuid().ToString("N"));
 
-            var app = new App();
+            app = new App();
             Phone.Program.Lifecycle(app, "SendStart");
             main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+        }
+
+        [Fact]
+        public void StartsOnTheMainPageBoundToTheDevicePanelAndLeadsToSettingsAndBack()
+        {
 
             var mainPage = Assert.IsType<MainPage>(app.MainPage);
             Assert.IsType<DevicePanelViewModelMobile>(mainPage.BindingContext);
@@ -40,6 +48,28 @@ namespace DrariTec.Tests
             main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
             Assert.Equal("Meters", navigation.CurrentPage.Title);
             Assert.Throws<InvalidOperationException>(() => screen.Tap("no such button"));
+        }
+
+        [Fact]
+        public void SettingsAddATcpConnectionAndOnlyActiveMetersClearsTheOnesNotFound()
+        {
+            var screen = new Phone.Screen(app);
+            screen.Tap("Settings");
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+            var panel = (DevicePanelViewModelMobile)app.MainPage.BindingContext;
+
+            screen.Pick("connectionPicker", "TCP");
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+            screen.Pick("connectionPicker", "TCP");
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+            Assert.Equal(new[] { "TCP 1", "TCP 2" }, panel.DevicesList.Select(d => d.Name));
+            Assert.Contains(screen.Render(), line => line.Contains("item 1: TCP 2"));
+
+            // No meter answers on this machine, so both monitors are inactive.
+            screen.Toggle("onlyActiveMeters");
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+            Assert.True(panel.UseOnlyActiveMetersMode);
+            Assert.Empty(panel.DevicesList);
         }
     }
 }

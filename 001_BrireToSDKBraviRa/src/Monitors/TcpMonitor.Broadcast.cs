@@ -16,9 +16,18 @@ namespace BrireTo.SDK.BraviRa.Monitors
                    SimpleIoc.Default.GetInstance<Interface.INetworkStatusInfo>(), SimpleIoc.Default.GetInstance<Interface.IDeviceInfoQueryService>())
         {
             Id = id;
-            DeviceFound += (sender, e) => broadcast?.Add(new MessagePayload(this, nameof(DeviceFound), e));
+            DeviceFound += (sender, e) =>
+            {
+                IsFound = true;
+                broadcast?.Add(new MessagePayload(this, nameof(DeviceFound), e));
+            };
         }
 
         public int Id { get; }
+
+        /// <summary>
+        /// Whether this monitor has found a meter.
+        /// </summary>
+        public bool IsFound { get; private set; }
     }
 }

@@ -131,7 +131,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         /// </summary>
         public void ClearInactiveMetersMode()
         {
-            foreach (ConnectionProtocol device in _devicesList.Where(d => d.ConnectionMonitor is MonitorBase monitor && !monitor.IsFound).ToList())
+            foreach (ConnectionProtocol device in _devicesList.Where(d => d.ConnectionMonitor is MonitorBase monitor ? !monitor.IsFound : d.ConnectionMonitor is BrireTo.SDK.BraviRa.Monitors.TcpMonitor tcp && !tcp.IsFound).ToList())
             {
                 _devicesList.Remove(device);
             }
