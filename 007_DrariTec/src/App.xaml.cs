@@ -13,6 +13,7 @@ using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
+using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using DrariTec.Connection;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -176,6 +177,9 @@ namespace DrariTec
                 container.GetInstance<IOwnMeterCollection>(), container.GetInstance<IRemoteResourceCache>(),
                 container.GetInstance<ISpartanConnectedDeviceHelper>(), container.GetInstance<ICommonUtilities>()));
             Add<DevicePanelViewModel>(() => container.GetInstance<DevicePanelViewModelMobile>());
+            Add(() => new ModifyConnectionDialogViewModel());
+            Add(() => new ExistingPlotsViewModel());
+            Add(() => new SpartanFileViewModel());
             Add(() => new MainPage(container.GetInstance<MainPageViewModel>(), container.GetInstance<DevicePanelViewModelMobile>(),
                 container.GetInstance<INavigationService>()));
         }

@@ -251,7 +251,10 @@ namespace Phone
         private (string name, object target, Element owner) Find(string what)
         {
             var all = Targets().Where(t => !string.IsNullOrEmpty(t.name)).ToList();
-            var found = all.FirstOrDefault(t => string.Equals(t.name, what, StringComparison.OrdinalIgnoreCase));
+            // An element's own name counts before a text that reads the same.
+            var found = all.FirstOrDefault(t => t.target is Element e && string.Equals(e.StyleId, what, StringComparison.OrdinalIgnoreCase));
+            if (found.target == null)
+                found = all.FirstOrDefault(t => string.Equals(t.name, what, StringComparison.OrdinalIgnoreCase));
             if (found.target == null)
                 found = all.FirstOrDefault(t => t.name.IndexOf(what, StringComparison.OrdinalIgnoreCase) >= 0);
             if (found.target == null)

@@ -36,25 +36,42 @@ namespace Syncfusion.ListView.XForms
     }
 
     /// <summary>
-    /// The items the list shows, taken from the list's ItemsSource.
+    /// The items the list shows: its own copy of the list's ItemsSource, taken when first asked
+    /// for after the source changed.
     /// </summary>
     public class DataSource
     {
         private readonly SfListView _owner;
+        private IList _items;
+        private object _source;
 
         internal DataSource(SfListView owner)
         {
             _owner = owner;
         }
 
-        public IList DisplayItems { get; internal set; } = new ObservableCollection<object>();
+        public IList DisplayItems
+        {
+            get
+            {
+                var source = _owner.ItemsSource;
+                if (_items == null || (!ReferenceEquals(source, _source) && !ReferenceEquals(source, _items)))
+                {
+                    _source = source;
+                    _items = new ObservableCollection<object>((source ?? new object[0]).Cast<object>());
+                }
+                return _items;
+            }
+        }
 
         /// <summary>
         /// Shows the display items again after they were changed in place.
         /// </summary>
         public void NotifyDataSourceChanged()
         {
-            _owner.ShowDisplayItems();
+            var items = DisplayItems;
+            _owner.ItemsSource = null;
+            _owner.ItemsSource = items;
         }
     }
 
@@ -77,26 +94,6 @@ namespace Syncfusion.ListView.XForms
         {
             SwipeStarted?.Invoke(this, new SwipeStartedEventArgs(index, direction));
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs(index, direction, offset));
-        }
-
-        protected override void OnPropertyChanged(string propertyName = null)
-        {
-            base.OnPropertyChanged(propertyName);
-            if (propertyName == ItemsSourceProperty.PropertyName && !_showing && !ReferenceEquals(ItemsSource, DataSource.DisplayItems))
-            {
-                DataSource.DisplayItems = new ObservableCollection<object>((ItemsSource ?? new object[0]).Cast<object>());
-                ShowDisplayItems();
-            }
-        }
-
-        private bool _showing;
-
-        internal void ShowDisplayItems()
-        {
-            _showing = true;
-            ItemsSource = null;
-            ItemsSource = DataSource.DisplayItems;
-            _showing = false;
         }
     }
 }
