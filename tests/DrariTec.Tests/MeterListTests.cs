@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using BrireTo.SDK.LorvaDex.Utilities;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DrariTec.Tests
+{
+    /// <summary>
+    /// The known-meter list that the device panel reads at start, as its data store keeps it.
+    /// </summary>
+    public class MeterListTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "draritec-meters-" + Guid.NewGuid().ToString("N"));
+
+        public MeterListTests() => Directory.CreateDirectory(_folder);
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        [Fact]
+        public void ReadsTheEntriesSetsAsideBadRowsDropsDuplicatesAndWritesTheRestBack()
+        {
+            var path = Path.Combine(_folder, "meters.json");
+            File.WriteAllText(path, @"[
+                { ""sn"": ""0001234"", ""ip"": ""127.0.0.1"", ""port"": 18001 },
+                { ""ip"": ""127.0.0.2"", ""port"": 18001 },
+                ""not a meter"",
+                { ""sn"": ""0001234"", ""ip"": ""127.0.0.3"", ""port"": 18002 },
+                { ""sn"": ""0005678"", ""ip"": ""127.0.0.4"", ""port"": 18003 }
+            ]");
+
+            var store = new DataStore(path);
+            store.ensureParsingContainsAllKeys(new[] { "sn" });
+            store.AsyncDataSource = File.ReadAllText(path);
+
+            Assert.Equal(3, store.Items.Count);
+            Assert.Equal(new[] { 1, 2 }, store.BadEntries.Select(b => b.Item1).OrderBy(i => i));
+
+            store.Redundancy(useRemovalOnIssue: true);
+            Assert.Equal(new[] { "0001234", "0005678" }, store.Items.Select(i => i.SerialNumber));
+            Assert.Equal("127.0.0.1", store.Items[0].IpAddress);
+
+            var written = JArray.Parse(store.AsJson(includeBadRows: false));
+            Assert.Equal(new[] { "0001234", "0005678" }, written.Select(r => (string)r["sn"]));
+        }
+
+        [Fact]
+        public void SerialNumbersStandForMetersAsNegativeIds()
+        {
+            var id = new MeterUniqueId("LXT0001234").ToInt();
+            Assert.Equal(-1234, id);
+            Assert.True(new MeterUniqueId(id) == new MeterUniqueId("0001234"));
+            Assert.Equal(0, new MeterUniqueId("no digits").ToInt());
+            Assert.False(new MeterUniqueId("1") == null);
+        }
+    }
+}
