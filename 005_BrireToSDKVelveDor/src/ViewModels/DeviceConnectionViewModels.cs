@@ -11,6 +11,7 @@ using BrireTo.SDK.LDDialogServiceStd.Interface;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.ObviRa.Connection;
 using BrireTo.SDK.ObviRa.Protocols;
+using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using GalaSoft.MvvmLight.Command;
 using ReactiveUI;
 
@@ -167,12 +168,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     /// Lists the Bluetooth LE devices (the view fills <see cref="Devices"/> as it finds them) and
     /// lets the user pick one.
     /// </summary>
-    public class BluetoothDeviceDialogViewModel : ReactiveObservableBase, ICustomDialogViewModel
+    public class BluetoothDeviceDialogViewModel : CustomDialogViewModelBase
     {
         private BluetoothConnectionInfo _selectedConnection;
-        private bool? _result;
-        private bool _isModal;
-        private Action _requestClose;
 
         public BluetoothDeviceDialogViewModel(string connectionName)
         {
@@ -201,33 +199,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
         public string SelectedUUID => _selectedConnection?.Uuid;
 
-        public bool? Result
-        {
-            get => _result;
-            set => RaiseAndSetIfChanged(ref _result, value);
-        }
-
-        public bool IsModal
-        {
-            get => _isModal;
-            set => RaiseAndSetIfChanged(ref _isModal, value);
-        }
-
-        public Action RequestClose
-        {
-            get => _requestClose;
-            set => RaiseAndSetIfChanged(ref _requestClose, value);
-        }
-
         public ReactiveCommand<Unit, Unit> OkCommand { get; }
 
         public ReactiveCommand<Unit, Unit> CancelCommand { get; }
-
-        private void Close(bool result)
-        {
-            Result = result;
-            RequestClose?.Invoke();
-        }
     }
 
     /// <summary>
@@ -270,13 +244,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     /// <summary>
     /// Asks for a new name.
     /// </summary>
-    public class RenameDialogViewModel : ReactiveObservableBase, ICustomDialogViewModel
+    public class RenameDialogViewModel : CustomDialogViewModelBase
     {
         private string _title;
         private string _newName;
-        private bool? _result;
-        private bool _isModal;
-        private Action _requestClose;
 
         public RenameDialogViewModel()
         {
@@ -297,32 +268,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             set => RaiseAndSetIfChanged(ref _newName, value);
         }
 
-        public bool? Result
-        {
-            get => _result;
-            set => RaiseAndSetIfChanged(ref _result, value);
-        }
-
-        public bool IsModal
-        {
-            get => _isModal;
-            set => RaiseAndSetIfChanged(ref _isModal, value);
-        }
-
-        public Action RequestClose
-        {
-            get => _requestClose;
-            set => RaiseAndSetIfChanged(ref _requestClose, value);
-        }
-
         public ReactiveCommand<Unit, Unit> OkCommand { get; }
 
         public ReactiveCommand<Unit, Unit> CancelCommand { get; }
-
-        private void Close(bool result)
-        {
-            Result = result;
-            RequestClose?.Invoke();
-        }
     }
 }

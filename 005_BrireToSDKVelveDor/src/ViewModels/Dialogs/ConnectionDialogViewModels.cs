@@ -12,16 +12,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
     /// <summary>
     /// The TCP address of a meter to connect: host, port and how. <see cref="onOk"/> accepts it.
     /// </summary>
-    public class ModifyConnectionDialogViewModel : ReactiveObservableBase, ICustomDialogViewModel
+    public class ModifyConnectionDialogViewModel : CustomDialogViewModelBase
     {
         private string _host;
         private int _port = KnownMeterEntry.DefaultTcpPort;
         private bool? _secure;
         private bool _fixedSite;
         private string _nickname;
-        private bool? _result;
-        private bool _isModal;
-        private Action _requestClose;
 
         /// <summary>
         /// Raised when the user accepted the address.
@@ -62,24 +59,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         {
             get => _nickname;
             set => RaiseAndSetIfChanged(ref _nickname, value);
-        }
-
-        public bool? Result
-        {
-            get => _result;
-            set => RaiseAndSetIfChanged(ref _result, value);
-        }
-
-        public bool IsModal
-        {
-            get => _isModal;
-            set => RaiseAndSetIfChanged(ref _isModal, value);
-        }
-
-        public Action RequestClose
-        {
-            get => _requestClose;
-            set => RaiseAndSetIfChanged(ref _requestClose, value);
         }
 
         /// <summary>

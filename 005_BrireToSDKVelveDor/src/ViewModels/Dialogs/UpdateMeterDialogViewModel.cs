@@ -11,13 +11,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
     /// Asks the user whether to update a meter. The view shows it; <see cref="UpdateCommand"/>
     /// closes it with true, <see cref="CancelCommand"/> with false.
     /// </summary>
-    public class UpdateMeterDialogViewModel : ReactiveObservableBase, ICustomDialogViewModel
+    public class UpdateMeterDialogViewModel : CustomDialogViewModelBase
     {
         private string _title;
         private string _message;
-        private bool? _result;
-        private bool _isModal;
-        private Action _requestClose;
 
         public UpdateMeterDialogViewModel(IMeterViewModel meter)
         {
@@ -49,35 +46,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             set => RaiseAndSetIfChanged(ref _message, value);
         }
 
-        public bool? Result
-        {
-            get => _result;
-            set => RaiseAndSetIfChanged(ref _result, value);
-        }
-
-        public bool IsModal
-        {
-            get => _isModal;
-            set => RaiseAndSetIfChanged(ref _isModal, value);
-        }
-
-        /// <summary>
-        /// Set by the view: closes the dialog's view.
-        /// </summary>
-        public Action RequestClose
-        {
-            get => _requestClose;
-            set => RaiseAndSetIfChanged(ref _requestClose, value);
-        }
-
         public ReactiveCommand<Unit, Unit> UpdateCommand { get; }
 
         public ReactiveCommand<Unit, Unit> CancelCommand { get; }
-
-        private void Close(bool result)
-        {
-            Result = result;
-            RequestClose?.Invoke();
-        }
     }
 }
