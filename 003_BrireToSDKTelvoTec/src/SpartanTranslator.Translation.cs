@@ -176,6 +176,8 @@ namespace BrireTo.SDK.TelvoTec
                     return true;
                 case BlockTagSpartan.Overall when TryRead(block, out OverallDataSpartan_t overall):
                     record.OverallData = overall;
+                    record.StartTimeSeconds = overall.startTime;
+                    record.RunTimeSeconds = overall.runTime;
                     return true;
                 case BlockTagSpartan.Ln when TryRead(block, out LnDataSpartan_t ln):
                     record.LnData = ln;
