@@ -250,7 +250,7 @@ namespace Meter
                 ["serial_number"] = Serial,
                 ["model"] = Model,
                 ["fw_version"] = Firmware,
-                ["battery"] = 100,
+                ["battery"] = 100, // the stand-in has no battery to run down
                 ["run_flags"] = RunFlags,
                 ["error_flags"] = 0,
                 ["file_count"] = DataFiles().Count,
