@@ -355,10 +355,14 @@ namespace Meter
             {
                 if (!_paused)
                 {
-                    _startUtc = DateTime.UtcNow;
+                    // A run starts on a whole second, as the file keeps whole seconds.
+                    DateTime now = DateTime.UtcNow;
+                    _startUtc = now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));
                     _runTime = TimeSpan.Zero;
+                    _runningSinceUtc = _startUtc;
                 }
-                _runningSinceUtc = DateTime.UtcNow;
+                else
+                    _runningSinceUtc = DateTime.UtcNow;
                 _running = true;
                 _paused = false;
             }
@@ -385,7 +389,7 @@ namespace Meter
             if (_running || _paused)
             {
                 DateTime stopUtc = DateTime.UtcNow;
-                uint runSeconds = (uint)Math.Round(CurrentRunTime().TotalSeconds);
+                uint runSeconds = (uint)CurrentRunTime().TotalSeconds;
                 _running = false;
                 _paused = false;
                 written = NextFileName();
