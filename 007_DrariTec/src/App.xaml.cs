@@ -117,6 +117,7 @@ namespace DrariTec
                 }
 
                 RegisterServices(container);
+                DialogViewService.InitializeDialogs();
                 nav.Configure(ViewData.ViewNames.VwSettings, typeof(SettingsPage));
                 nav.Configure(ViewData.ViewNames.VwAddMeter, typeof(AddMeterPage));
                 nav.Configure(ViewData.ViewNames.VwOpenFiles, typeof(OpenFilesPage));
@@ -148,6 +149,7 @@ namespace DrariTec
             }
 
             Add<IBuildConstants>(() => DependencyService.Get<IBuildConstants>());
+            Add<ILDDialogService>(() => DependencyService.Get<ILDDialogService>());
             Add<ILogProvider>(() => new NullLogProvider());
             Add<IPersistenceManager>(() => new PersistenceManagerMobile());
             Add<IDispatcherHelper>(() => new ContextDispatcherHelper(SynchronizationContext.Current));

@@ -1,6 +1,7 @@
 // Stand-in for the phone's screen and touch: it shows the page on top as text (title, tabs,
-// toolbar, then its labels, buttons, entries, switches, pickers and list items in order) and does
-// what a finger would (tap, type, toggle, pick, back) on the element a person names.
+// toolbar, then its labels, buttons, entries, switches, pickers and list items with the controls
+// inside them, in order) and does what a finger would (tap, type, toggle, pick, back) on the
+// element a person names; a control inside a list item is named "<item> / <control>".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,7 +96,16 @@ namespace Phone
             {
                 var i = 0;
                 foreach (var cell in Cells(list))
+                {
                     lines.Add($"{indent}  item {i++}: {CellText(cell)}");
+                    // The controls inside the item, reached as "<item> / <control>".
+                    if (cell is ViewCell vc && vc.View != null)
+                    {
+                        var inner = new List<string>();
+                        Walk(vc.View, inner, indent + "    ");
+                        lines.AddRange(inner.Where(l => !l.TrimStart().StartsWith("label:") || l.EndsWith("(tap)")));
+                    }
+                }
                 return;
             }
             foreach (var child in Children(element))
@@ -107,7 +117,7 @@ namespace Phone
             var tap = Tappable(element) ? " (tap)" : "";
             switch (element)
             {
-                case Button button: return $"button: {button.Text ?? button.StyleId}";
+                case Button button: return $"button: {button.Text ?? button.StyleId}{(button.IsEnabled ? "" : " (disabled)")}";
                 case Label label: return string.IsNullOrEmpty(label.Text) && string.IsNullOrEmpty(tap) ? null : $"label: {label.Text}{tap}";
                 case Entry entry: return $"entry: {entry.StyleId ?? entry.Placeholder} = \"{entry.Text}\"{(string.IsNullOrEmpty(entry.Placeholder) ? "" : " (" + entry.Placeholder + ")")}";
                 case Editor editor: return $"entry: {editor.StyleId ?? editor.Placeholder} = \"{editor.Text}\"";
@@ -238,7 +248,11 @@ namespace Phone
                     yield return (CellText(cell), cell, list);
                     if (cell is ViewCell vc && vc.View != null)
                         foreach (var t in ElementTargets(vc.View))
+                        {
                             yield return t;
+                            yield return ($"item {i} / {t.Item1}", t.Item2, t.Item3);
+                            yield return ($"{CellText(cell)} / {t.Item1}", t.Item2, t.Item3);
+                        }
                     i++;
                 }
                 yield break;

@@ -1,6 +1,11 @@
 using BrireTo.SDK.VelveDor.Services;
 using Xamarin.Forms;
 using BrireTo.SDK.VelveDor.ViewModels;
+using System.Linq;
+using BrireTo.SDK.LDDialogServiceStd.Core;
+using BrireTo.SDK.LDDialogServiceStd.ViewModels;
+using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
+using DrariTec.Views;
 
 namespace DrariTec.Utilities
 {
@@ -9,6 +14,7 @@ namespace DrariTec.Utilities
     /// </summary>
     public class DialogViewService : Page
     {
+        private static bool s_following;
 
         /// <summary>
         /// Must run once at startup, before the dialog service is used.
@@ -16,6 +22,50 @@ namespace DrariTec.Utilities
         public static void InitializeDialogs()
         {
             DialogHostService.Instance.InitDialogs();
+            if (s_following)
+                return;
+            s_following = true;
+            DialogHostService.Instance.DialogChanged += OnDialogChanged;
+        }
+
+        /// <summary>
+        /// Shows each dialog the host keeps as a modal page made from its view model, and takes the
+        /// page away when the dialog is closed.
+        /// </summary>
+        private static void OnDialogChanged(object sender, DialogEventArgs e)
+        {
+            var navigation = Application.Current?.MainPage?.Navigation;
+            if (navigation == null || e.Dialog == null)
+                return;
+
+            var shown = navigation.ModalStack.LastOrDefault(p => p.BindingContext == e.Dialog);
+            if (e.Event == DialogEventArgs.DialogEvent.Closed)
+            {
+                if (shown != null && shown == navigation.ModalStack.Last())
+                    navigation.PopModalAsync();
+                return;
+            }
+
+            var page = shown == null ? PageFor(e.Dialog) : null;
+            if (page != null)
+                navigation.PushModalAsync(page);
+        }
+
+        /// <summary>
+        /// The page of a dialog; a custom dialog's own close ends it in the dialog service.
+        /// </summary>
+        private static Page PageFor(object dialog)
+        {
+            if (dialog is CustomDialogViewModelBase custom)
+                custom.RequestClose = () => DialogHostService.Instance.Close(custom);
+
+            switch (dialog)
+            {
+                case MessageDialogViewModel message: return new MessageDialogPage(message);
+                case RenameDialogViewModel rename: return new RenameDialogPage(rename);
+                case BluetoothDeviceDialogViewModel bluetooth: return new BluetoothDeviceDialogPage(bluetooth);
+                default: return null;
+            }
         }
     }
 }
