@@ -8,7 +8,6 @@ using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.VelveDor;
 using DrariTec.ViewModels;
 using DrariTec.Views;
-using Xamarin.Forms;
 using Xunit;
 
 namespace DrariTec.Tests
@@ -84,7 +83,6 @@ namespace DrariTec.Tests
             Task<LDMessageBoxResult> answer = null;
             Do(() => answer = Sys.DialogService.ShowMessageDialog(dialog));
 
-            Assert.Same(DependencyService.Get<ILDDialogService>(), Sys.DialogService);
             Assert.Equal(new[] { "page: MessageDialogPage \"Meter\"", "  label: Forget the meter?", "  button: Yes", "  button: No" }, screen.Render());
             Assert.False(answer.IsCompleted);
 
