@@ -149,7 +149,7 @@ namespace DrariTec
 
             Add<IBuildConstants>(() => DependencyService.Get<IBuildConstants>());
             Add<ILogProvider>(() => new NullLogProvider());
-            Add<IPersistenceManager>(() => new PersistenceManagerMobile());
+            Add<IPersistenceManager>(() => new OptionsFileManager(container.GetInstance<IDataStoreProvider>(), container.GetInstance<ILdEnvironment>()));
             Add<IDispatcherHelper>(() => new ContextDispatcherHelper(SynchronizationContext.Current));
             Add<IFileSystemHelper>(() => new NoOpFileSystemHelper());
             Add<ILdEnvironment>(() => new LdEnvironment(container.GetInstance<IFileSystemHelper>(), container.GetInstance<IBuildConstants>()));
@@ -159,8 +159,8 @@ namespace DrariTec
             Add<ICommonUtilities>(() => new CommonUtilities(container.GetInstance<ILdEnvironment>(), container.GetInstance<ILogProvider>(),
                 container.GetInstance<IDataStoreProvider>(), container.GetInstance<IAsyncConditional>(),
                 container.GetInstance<IDispatcherHelper>(), container.GetInstance<IPersistenceManager>()));
-            Add(() => new KnownMeterReader(container.GetInstance<IPersistenceManager>(), container.GetInstance<IDataStoreProvider>(),
-                container.GetInstance<ILogProvider>()));
+            // One known-meter list for the panel, the monitors and the add-meter page.
+            Add<KnownMeterReader>(() => container.GetInstance<KnownMeterManager>());
             Add<IConnectionService>(() => new ConnectionService(container.GetInstance<ILogProvider>()));
             Add(() => new KnownMeterManager(container.GetInstance<IPersistenceManager>(), container.GetInstance<IDataStoreProvider>(),
                 container.GetInstance<ILogProvider>()));

@@ -44,7 +44,16 @@ namespace BrireTo.SDK.BraviRa.Legacy
 
         public string SerialNumber => _entry.SerialNumber;
 
-        public string ModelName => _entry.MeterType.ToString();
+        private string _modelName;
+
+        /// <summary>
+        /// The model name the meter reports, where it was told; else its type's name.
+        /// </summary>
+        public string ModelName
+        {
+            get => _modelName ?? _entry.MeterType.ToString();
+            set => _modelName = value;
+        }
 
         public DeviceType DeviceType { get; set; } = DeviceType.Unknown;
 

@@ -8,8 +8,8 @@ namespace BrireTo.SDK.BraviRa.Monitors
     public partial class TcpMonitor
     {
         /// <summary>
-        /// A numbered monitor over the services of the default container; each meter it finds is
-        /// posted to the broadcast collection.
+        /// A numbered monitor over the services of the default container, scanning from the
+        /// start; each meter it finds or loses is posted to the broadcast collection.
         /// </summary>
         public TcpMonitor(int id, ICollection<MessagePayload> broadcast)
             : this(SimpleIoc.Default.GetInstance<KnownMeterManager>(), SimpleIoc.Default.GetInstance<ILogProvider>(),
@@ -19,14 +19,34 @@ namespace BrireTo.SDK.BraviRa.Monitors
             DeviceFound += (sender, e) =>
             {
                 IsFound = true;
-                broadcast?.Add(new MessagePayload(this, nameof(DeviceFound), e));
+                Post(broadcast, new MessagePayload(this, nameof(DeviceFound), e));
             };
+            DeviceLost += (sender, e) =>
+            {
+                lock (_lock)
+                {
+                    IsFound = _deviceMap.Count > 0;
+                }
+                Post(broadcast, new MessagePayload(this, nameof(DeviceLost), e));
+                return System.Threading.Tasks.Task.CompletedTask;
+            };
+            ScanLoop();
         }
 
         public int Id { get; }
 
+        private static void Post(ICollection<MessagePayload> broadcast, MessagePayload message)
+        {
+            if (broadcast == null)
+                return;
+            lock (broadcast)
+            {
+                broadcast.Add(message);
+            }
+        }
+
         /// <summary>
-        /// Whether this monitor has found a meter.
+        /// Whether this monitor has found a meter that still answers.
         /// </summary>
         public bool IsFound { get; private set; }
     }

@@ -68,6 +68,9 @@ namespace BrireTo.SDK.BraviRa.Monitors
             _deviceManager = devMan;
             _deviceManager.Items.ForEach(d =>
             {
+                // An entry without an address has no endpoint to watch.
+                if (string.IsNullOrEmpty(d.IpAddress))
+                    return;
                 if (d.IpAddress.ToUpperInvariant().Contains(".RELAY.METERHUB.EXAMPLE"))
                     _monitoredEndPoints.Add(new EndpointEntry()
                     {
@@ -152,14 +155,15 @@ namespace BrireTo.SDK.BraviRa.Monitors
             // Distinct subnets of all known devices that have an address. Devices with a null
             // address are skipped so GetSubnet is never given null.
             var subnets = _deviceManager.Items.Where(d => d.IpAddress != null).Select(it => GetSubnet(it.IpAddress)).ToHashSet();
-            // Every endpoint is checked against every subnet. Relay endpoints are compared by
-            // their resolved address, because the relay hostname itself has no subnet.
+            // Every endpoint is checked against every subnet: the found connection of an endpoint
+            // whose address no known device has any more is dropped. Relay endpoints are compared
+            // by their resolved address, because the relay hostname itself has no subnet.
             subnets.ForEach(subnet => _monitoredEndPoints.ForEach(endPoint =>
             {
                 if (!endPoint.IpAddress.ToUpper().Contains(".RELAY.METERHUB.EXAMPLE"))
                 {
                     string subnetComparison = GetSubnet(endPoint.IpAddress);
-                    if (subnetComparison == subnet && !_deviceMap.Keys.Any(it => it.IpAddress == endPoint.IpAddress))
+                    if (subnetComparison == subnet && !_deviceManager.Items.Any(it => it.IpAddress == endPoint.IpAddress))
                     {
                         if (_deviceMap.TryGetValue(endPoint, out int hash))
                         {
@@ -173,7 +177,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 else
                 {
                     string subnetComparison = GetSubnet(endPoint.ResolvedIpAddress);
-                    if (subnetComparison == subnet && !_deviceMap.Keys.Any(it => it.ResolvedIpAddress == endPoint.ResolvedIpAddress))
+                    if (subnetComparison == subnet && !_deviceManager.Items.Any(it => it.ResolvedAddress == endPoint.ResolvedIpAddress))
                     {
                         if (_deviceMap.TryGetValue(endPoint, out int hash))
                         {
@@ -185,6 +189,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                     }
                 }
             }));
+            ScanEndpoints();
         }
 
         /// <summary>
@@ -489,6 +494,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             {
                 if (disposing)
                 {
+                    StopScanning();
                     _options.OptionsChanged -= _options_OptionsChanged;
                     _deviceManager.FirstDetectionToday -= _deviceManager_FirstDetectionToday;
                     _deviceManager.NicknameChanged -= _deviceManager_NicknameChanged;

@@ -78,7 +78,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 				}
 				JObject result = JsonConvert.DeserializeObject<JObject>(text);
 				// A reply is accepted only when its status is 200 and it carries a data field;
-				// data is a JSON string that is parsed a second time.
+				// data is a JSON text that is parsed a second time.
 				if (((dynamic)result).status != 200)
 				{
 					return null;
@@ -87,7 +87,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 				{
 					return null;
 				}
-				return JObject.Parse(((dynamic)result).data);
+				return JObject.Parse((string)result["data"]);
 			}
 			catch (Exception)
 			{
@@ -192,7 +192,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 				{
 					return null;
 				}
-				return JObject.Parse(((dynamic)val2).data);
+				return JObject.Parse((string)val2["data"]);
 			}
 			catch (Exception)
 			{

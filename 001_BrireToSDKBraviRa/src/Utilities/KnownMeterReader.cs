@@ -89,7 +89,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 			_log = logProvider.GetLogFile(GetType());
 			_dataStoreProvider = dataStoreProvider;
 			// Rows are parsed only when each one contains these keys.
-			string[] keysThatMustMatch = new string[1] { "overallGenerationWh" };
+			string[] keysThatMustMatch = new string[2] { "ip", "port" };
 			_keysThatMustMatch = keysThatMustMatch;
 			InitializeItems();
 			persistenceManager.OptionsChanged += Settings_PropertyChanged;
@@ -213,17 +213,17 @@ namespace BrireTo.SDK.BraviRa.Utilities
 					{
 						_excluded.Add(i);
 					}
-					// A row with no "sn" field throws here, which aborts the rest of the loop.
-					string val = _json[i]["sn"].Value<string>();
+					// A row with no "sn" field (a meter not found yet) has no serial number.
+					string val = _json[i]["sn"]?.Value<string>();
 					string val2 = Enum.GetName(typeof(MeterType), _items[i].Type);
 					// Status meters are shown as Legacy in their labels.
 					if (val2 == "Status")
 					{
 						val2 = "Legacy";
 					}
-					string text5 = Regex.Escape("");
+					string text5 = Regex.Escape("\\ ()/");
 					string pattern = "^([^" + text5 + "]*)";
-					string input = Regex.Escape("");
+					string input = val ?? "";
 					string text6 = Regex.Replace(input, pattern, "");
 					// A label mismatch is only logged; it does not exclude the entry.
 					if (!((val + " (" + text6 + ")").Replace(" ()", "") + ": " + val2 == _items[i].MeterLabel))

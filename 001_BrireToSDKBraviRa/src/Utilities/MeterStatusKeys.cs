@@ -15,5 +15,6 @@ namespace BrireTo.SDK.BraviRa.Utilities
         public const string UserField = "USER_FIELD";
         public const string SlmId = "SLM_ID";
         public const string ConnectionInfo = "CONNECTION_INFO";
+        public const string Model = "MODEL";
     }
 }

@@ -8,9 +8,11 @@ using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Monitors;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.LDDialogServiceStd.Interface;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.ObviRa.Connection;
 using BrireTo.SDK.ObviRa.Protocols;
+using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using GalaSoft.MvvmLight.Command;
 using ReactiveUI;
@@ -37,6 +39,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         private string _connectionType;
         private string _pageName;
         private ImageConnectionState _stateImage = ImageConnectionState.Disconnected;
+        private string _status;
+        private IMeterViewModel _meter;
 
         public string Name
         {
@@ -63,6 +67,34 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         {
             get => _stateImage;
             set => RaiseAndSetIfChanged(ref _stateImage, value);
+        }
+
+        /// <summary>
+        /// What the monitors last told of the device: <see cref="NotFound"/>, <see cref="Found"/>
+        /// or <see cref="Lost"/>.
+        /// </summary>
+        public string Status
+        {
+            get => _status;
+            set => RaiseAndSetIfChanged(ref _status, value);
+        }
+
+        public const string NotFound = "not found";
+        public const string Found = "found";
+        public const string Lost = "lost";
+
+        /// <summary>
+        /// The known meter the row stands for; null for a device of another kind.
+        /// </summary>
+        public KnownMeterEntry Entry { get; set; }
+
+        /// <summary>
+        /// The meter's view model, made from its model when it was first found.
+        /// </summary>
+        public IMeterViewModel Meter
+        {
+            get => _meter;
+            set => RaiseAndSetIfChanged(ref _meter, value);
         }
     }
 

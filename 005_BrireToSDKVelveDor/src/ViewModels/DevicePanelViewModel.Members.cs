@@ -5,10 +5,13 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
+using BrireTo.SDK.BraviRa.Legacy;
+using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.LDDialogServiceStd.Core;
 using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.ObviRa.Connection;
@@ -18,6 +21,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Update;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
+using Newtonsoft.Json.Linq;
 using AsyncLock = NeoSmart.AsyncLock.AsyncLock;
 
 namespace BrireTo.SDK.VelveDor.ViewModels
@@ -168,22 +172,105 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         }
 
         /// <summary>
-        /// Connects the meter at <paramref name="host"/>; it joins "not in project" when it answers.
+        /// Adds the meter at <paramref name="host"/> to the known meters and keeps them; the TCP
+        /// monitors look for it there.
         /// </summary>
-        public async void ConnectTcpMeter(string host, ushort port, bool secure, bool fixedSite, string nickname)
+        public void ConnectTcpMeter(string host, ushort port, bool secure, bool fixedSite, string nickname)
         {
-            if (string.IsNullOrWhiteSpace(host) || _connectionService == null)
+            if (string.IsNullOrWhiteSpace(host) || _deviceSource == null)
             {
                 return;
             }
 
+            host = host.Trim();
+            _deviceSource.Add(new KnownMeterEntry
+            {
+                Id = _deviceSource.Select(e => e.Id).DefaultIfEmpty(0).Max() + 1,
+                IpAddress = host,
+                Port = port,
+                TcpSecure = secure,
+                TcpFixedSite = fixedSite,
+                Nickname = string.IsNullOrWhiteSpace(nickname) ? null : nickname.Trim(),
+                NeedsHostIpResolution = !System.Net.IPAddress.TryParse(host, out _)
+            });
+            _deviceSource.SerializeItems(force: true);
+        }
+
+        /// <summary>
+        /// One row on the main page for each known meter that has none, not found until a monitor
+        /// finds it.
+        /// </summary>
+        private void ShowKnownMeters()
+        {
+            List<KnownMeterEntry> entries = _deviceSource?.ToList() ?? new List<KnownMeterEntry>();
+            _dispatcherHelper.BeginInvokeOnMainThread(() => entries.ForEach(entry => RowOf(entry)));
+        }
+
+        /// <summary>
+        /// The row of <paramref name="entry"/>, added when there is none; on the main thread.
+        /// </summary>
+        private DeviceItemViewModel RowOf(KnownMeterEntry entry)
+        {
+            DeviceItemViewModel row = _deviceItemsInternal.FirstOrDefault(r => ReferenceEquals(r.Entry, entry));
+            if (row == null)
+            {
+                row = new DeviceItemViewModel { Entry = entry, Name = entry.Label, ConnectionType = "TCP", Status = DeviceItemViewModel.NotFound };
+                _deviceItemsInternal.Add(row);
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Shows on the row of <paramref name="entry"/> that its meter was found (with the status
+        /// it answered) or lost; a meter found for the first time gets its view model, made from
+        /// its model.
+        /// </summary>
+        private async Task ShowMeterStateAsync(KnownMeterEntry entry, JObject status, bool found)
+        {
+            IMeterViewModel meter = null;
+            if (found && !_deviceItemsInternal.ToList().Any(r => ReferenceEquals(r.Entry, entry) && r.Meter != null))
+            {
+                meter = await CreateMeterAsync(entry, status).ConfigureAwait(false);
+            }
+            await _dispatcherHelper.BeginInvokeOnMainThread(() =>
+            {
+                DeviceItemViewModel row = RowOf(entry);
+                row.Name = entry.Label;
+                row.Status = found ? DeviceItemViewModel.Found : DeviceItemViewModel.Lost;
+                row.StateImage = found ? ImageConnectionState.Connected : ImageConnectionState.Disconnected;
+                row.Meter = row.Meter ?? meter;
+            }).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The view model of the meter of <paramref name="entry"/> over its model, which the model
+        /// factory makes from a connection to it, keyed by the model name the meter reports.
+        /// </summary>
+        private async Task<IMeterViewModel> CreateMeterAsync(KnownMeterEntry entry, JObject status)
+        {
             try
             {
-                await _connectionService.LaunchConnectionServerAndGetInitialResponse(host, port, secure, Constants.NotInProject, fixedSite, nickname).ConfigureAwait(false);
+                var connection = await Task.Run(() => new TcpMeterConnection(entry) { ModelName = (string)status?[MeterStatusKeys.Model] }).ConfigureAwait(false);
+                IMeterModel model = await _modelFactory.GetMeterModelAsync(connection).ConfigureAwait(false);
+                IMeterViewModel meter = GetOrCreateMeterViewModel(entry);
+                ((MeterViewModelBase)meter).Model = model;
+                return meter;
             }
             catch (Exception ex)
             {
                 _logProvider?.Log.Log(ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// A connection taken off the list stops its monitor.
+        /// </summary>
+        private void DevicesList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (ConnectionProtocol removed in e.OldItems?.OfType<ConnectionProtocol>() ?? Enumerable.Empty<ConnectionProtocol>())
+            {
+                (removed.ConnectionMonitor as IDisposable)?.Dispose();
             }
         }
 
@@ -323,6 +410,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             }
 
             _broadcastPayloadCollection.CollectionChanged += BroadcastPayloadCollection_CollectionChanged;
+            _devicesList.CollectionChanged += DevicesList_CollectionChanged;
+            if (_deviceSource != null)
+            {
+                _deviceSource.CollectionChanged += (sender, e) => ShowKnownMeters();
+            }
+            ShowKnownMeters();
             logProvider?.Log.WriteLine("Device panel: {0} projects, {1} meters", _projectList.Count, _viewModelDictionary.Count);
             return true;
         }

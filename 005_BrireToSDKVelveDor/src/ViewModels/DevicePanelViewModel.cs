@@ -1213,6 +1213,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		private void ProcessMessage(MessagePayload payload)
 		{
+			// A monitor found or lost a known meter: the meter's row on the main page shows it.
+			if (!(payload?.Target is ConnectionEventArgs args) || args.EndPoint?.Device == null)
+			{
+				return;
+			}
+			bool found = payload.MessageName == nameof(BrireTo.SDK.BraviRa.Monitors.TcpMonitor.DeviceFound);
+			_ = ShowMeterStateAsync(args.EndPoint.Device, found ? args.DeviceStatus : null, found);
 		}
 
 		private void RestoreMultiSelectDefaults(MultiSelectEvent eventType)

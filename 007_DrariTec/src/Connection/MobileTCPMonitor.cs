@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.BraviRa.Monitors;
@@ -14,6 +15,14 @@ namespace DrariTec.Connection
         public MobileTCPMonitor(BrireTo.SDK.BraviRa.Utilities.KnownMeterManager devMan, ILogProvider logProvider,
             BrireTo.SDK.BraviRa.Interface.INetworkStatusInfo networkInfo, BrireTo.SDK.BraviRa.Interface.IDeviceInfoQueryService deviceQuery)
             : base(devMan, logProvider, networkInfo, deviceQuery)
+        {
+        }
+
+        /// <summary>
+        /// A numbered monitor of the app's connections list, posting what it finds to the panel.
+        /// </summary>
+        public MobileTCPMonitor(int id, ICollection<MessagePayload> broadcast)
+            : base(id, broadcast)
         {
         }
 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using GalaSoft.MvvmLight.Ioc;
+using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LorvaDex;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
@@ -32,6 +35,19 @@ namespace DrariTec.Views
             _devicePanelViewModel = devicePanelViewModel;
             BindingContext = devicePanelViewModel;
             InitializeComponent();
+            ShowKnownAddresses();
+        }
+
+        /// <summary>
+        /// The addresses and ports of the known meters, to pick from.
+        /// </summary>
+        private void ShowKnownAddresses()
+        {
+            var known = SimpleIoc.Default.GetInstance<KnownMeterReader>().ToList();
+            this.FindByName<ListView>("dlgIpAddress").ItemsSource = known.Select(e => e.IpAddress).Where(a => !string.IsNullOrEmpty(a)).Distinct()
+                .Select(a => new KnownMeterEntry { Value = a }).ToList();
+            this.FindByName<ListView>("dlgPort").ItemsSource = known.Select(e => e.Port.ToString(CultureInfo.InvariantCulture)).Distinct()
+                .Select(p => new KnownMeterEntry { Value = p }).ToList();
         }
 
         private void dlgIpAddress_Changed(object sender, EventArgs args)
@@ -59,9 +75,13 @@ namespace DrariTec.Views
             // types create the item and push its view.
             if (_devicePanelViewModel.initialDialogVM.SelectedConnectionType is "TCP")
             {
+                // A port that is not a number never reaches the view model, so it is checked here.
+                if (!int.TryParse(this.FindByName<Entry>("port").Text, out _))
+                    return;
                 _modifyConnectionViewModel = SimpleIoc.Default.GetInstance<ModifyConnectionDialogViewModel>();
                 _devicePanelViewModel.initialDialogVM.ModifyConnectionCommand.Execute(_modifyConnectionViewModel);
                 _modifyConnectionViewModel.onOk();
+                ShowKnownAddresses();
             }
             else
             {

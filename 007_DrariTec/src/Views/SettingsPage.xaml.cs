@@ -4,6 +4,7 @@ using BrireTo.SDK.BraviRa.Monitors;
 using BrireTo.SDK.ObviRa.Connection;
 using BrireTo.SDK.ObviRa.Protocols;
 using BrireTo.SDK.VelveDor.ViewModels;
+using DrariTec.Connection;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -18,6 +19,7 @@ namespace DrariTec.Views
             _devicePanelViewModel = devicePanelViewModel;
             BindingContext = devicePanelViewModel;
             InitializeComponent();
+            this.FindByName<Label>("versionLabel").Text = $"{Properties.Resources.AppVersion} {AtlasAppVersion.Version}";
         }
         /// <summary>
         /// Adds a meter entry named "eggRolls" that is backed by a SoundAdvisorMonitor sharing the
@@ -55,7 +57,7 @@ namespace DrariTec.Views
                     _devicePanelViewModel.DevicesList.Add( new ConnectionProtocol 
                     {
                         Name = connectionDevice.Name + $" {_devicePanelViewModel.ViewModelContext.TcpMeterCount + 1}",
-                        ConnectionMonitor = new TcpMonitor(_devicePanelViewModel.ViewModelContext.GetNextTcpId(), _devicePanelViewModel.BroadcastPayloadCollection),
+                        ConnectionMonitor = new MobileTCPMonitor(_devicePanelViewModel.ViewModelContext.GetNextTcpId(), _devicePanelViewModel.BroadcastPayloadCollection),
                         IconResource = "meter_icon.png",
                     });
                     break;

@@ -19,6 +19,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public async Task WaitUntilAsync(Func<bool> precondition, int numTries)
         {
+            for (int i = 0; i < numTries && !precondition(); i++)
+            {
+                await Task.Delay(PollInterval);
+            }
         }
 
         /// <summary>
@@ -28,9 +32,23 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// <param name="timeout">The timeout.</param>
         /// <returns>Task&lt;System.Boolean&gt;.</returns>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        public Task<bool> WaitUntilAsync(Func<bool> precondition, TimeSpan timeout)
+        public async Task<bool> WaitUntilAsync(Func<bool> precondition, TimeSpan timeout)
         {
-            return null;
+            DateTime end = DateTime.UtcNow + timeout;
+            while (!precondition())
+            {
+                if (DateTime.UtcNow >= end)
+                {
+                    return false;
+                }
+                await Task.Delay(PollInterval);
+            }
+            return true;
         }
+
+        /// <summary>
+        /// How long to wait between two checks of the precondition.
+        /// </summary>
+        private static readonly TimeSpan PollInterval = TimeSpan.FromMilliseconds(50);
     }
 }

@@ -46,6 +46,12 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public CommonUtilities(ILdEnvironment environment, ILogProvider logProvider, IDataStoreProvider dataStoreProvider, IAsyncConditional asyncConditional, IDispatcherHelper dispatcherHelper, IPersistenceManager options)
         {
+            Environment = environment;
+            LogProvider = logProvider;
+            DataStoreProvider = dataStoreProvider;
+            AsyncConditional = asyncConditional;
+            DispatcherHelper = dispatcherHelper;
+            Options = options;
         }
 
         /// <summary>

@@ -96,6 +96,9 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                         this.AddBadRow(offset + i, ex.Message, row);
                     }
                 }
+                // The parsed entries are the store's entries, so what is added to the store is
+                // read, and written back, with them.
+                this._items = items;
                 if (reportIssues)
                 {
                     foreach (Tuple<int, string> bad in this._badEntries)

@@ -91,10 +91,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		/// Clock reads go through Now and UtcNow so callers do not read the system clock directly.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public DateTime Now { get; }
+		public DateTime Now => DateTime.Now;
 
 		[ExcludeFromCodeCoverage]
-		public DateTime UtcNow { get; }
+		public DateTime UtcNow => DateTime.UtcNow;
 
 		[ExcludeFromCodeCoverage]
 		public Dictionary<MeterType, string> TargetFirmwareVersions { set { } }
@@ -105,10 +105,17 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		[PreferredConstructor]
-		public LdEnvironment(IFileSystemHelper fileSystemHelper, IBuildConstants buildConstants) { }
+		public LdEnvironment(IFileSystemHelper fileSystemHelper, IBuildConstants buildConstants)
+		{
+			_fileSystemHelper = fileSystemHelper;
+			_buildConstants = buildConstants;
+		}
 
 		[ExcludeFromCodeCoverage]
-		public LdEnvironment(IFileSystemHelper fileSystemHelper, IBuildConstants buildConstants, string[] args) { }
+		public LdEnvironment(IFileSystemHelper fileSystemHelper, IBuildConstants buildConstants, string[] args) : this(fileSystemHelper, buildConstants)
+		{
+			CommandLineArgs = args ?? new string[0];
+		}
 
 		/// <summary>
 		/// Command-line handling is split into init, clean and parse steps.
@@ -123,23 +130,23 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		private void CleanCommandLineArgs(string[] args) { }
 
 		[ExcludeFromCodeCoverage]
-		public string ProcessName { get; }
+		public string ProcessName => System.Diagnostics.Process.GetCurrentProcess().ProcessName;
 
 		[ExcludeFromCodeCoverage]
-		public string ProcessLocation { get; }
+		public string ProcessLocation => AppContext.BaseDirectory;
 
 		/// <summary>
 		/// Reported separately from the process bitness, since a 32-bit process can run on a 64-bit
 		/// OS.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public bool Is64BitOs { get; }
+		public bool Is64BitOs => Environment.Is64BitOperatingSystem;
 
 		[ExcludeFromCodeCoverage]
-		public bool Is64BitProcess { get; }
+		public bool Is64BitProcess => Environment.Is64BitProcess;
 
 		[ExcludeFromCodeCoverage]
-		public IBuildConstants BuildConstants { get; }
+		public IBuildConstants BuildConstants => _buildConstants;
 
 		[ExcludeFromCodeCoverage]
 		public void CreateDirectory(string path) { System.IO.Directory.CreateDirectory(path); }
@@ -152,10 +159,9 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public bool IsClone { get; set; }
 
 		/// <summary>
-		/// The application's folder under the user's local application data.
+		/// The folder of the application's own files (on the phone, under its storage folder).
 		/// </summary>
-		public string LocalDataFolder => System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-			System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "BrireTo");
+		public string LocalDataFolder => GeneralUtilities.PersistenceFolder;
 
 		/// <summary>
 		/// Root of the application's own settings, inside its local data folder.

@@ -138,7 +138,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         public string KeyCurrPath {
             get
             {
-                return KeyRootPath + KeyBasePath;
+                return System.IO.Path.Combine(KeyRootPath, KeyBasePath);
             }
             private set
             {

@@ -114,6 +114,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                 dialog.Host = IpAddress;
                 dialog.Port = ConnectionPort;
                 dialog.Nickname = DeviceName;
+                // A dialog that was not accepted before still holds this handler.
+                dialog.Accepted -= OnConnectionAccepted;
                 dialog.Accepted += OnConnectionAccepted;
             });
 

@@ -57,7 +57,7 @@ namespace BrireTo.Models
                         return await factory.GetM730ModelAsync();
                     }
 
-                case "Mx!(":
+                case "Mx21":
                     {
                         return await factory.GetMx21ModelAsync();
                     }
