@@ -230,7 +230,7 @@ namespace Meter
             switch (command)
             {
                 case "build":
-                    data["MODEL"] = Model;
+                    data[MeterStatusKeys.Model] = Model;
                     data["FIRMWARE_VERSION"] = Firmware;
                     break;
                 case "State":

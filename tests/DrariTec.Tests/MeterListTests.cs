@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using BrireTo.SDK.BraviRa.Utilities;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Utilities;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -43,6 +45,37 @@ namespace DrariTec.Tests
 
             var written = JArray.Parse(store.AsJson(includeBadRows: false));
             Assert.Equal(new[] { "0001234", "0005678" }, written.Select(r => (string)r["sn"]));
+        }
+
+        [Fact]
+        public void TheKnownMetersSetAsideRowsWithoutAnAddressKeepRowsWithoutASerialNumberAndWriteBackWhatIsAdded()
+        {
+            GeneralUtilities.PersistenceFolder = _folder;
+            var environment = new LdEnvironment(null, null);
+            var provider = new DataStoreProvider(new MetadataOnlyPathProvider(), environment);
+            using (var options = new OptionsFileManager(provider, environment))
+            using (var meters = new KnownMeterManager(options, provider, new DrariTec.Utilities.NullLogProvider()))
+            {
+                options.SetValue(@"[ { ""ip"": ""127.0.0.1"", ""port"": 18001, ""Nickname"": ""Field"" },
+                                     { ""sn"": ""0001234"" },
+                                     { ""ip"": ""127.0.0.2"", ""port"": 18002, ""sn"": ""0005678"" } ]", OptionKey.MeterEntries);
+                using (var read = new KnownMeterManager(options, provider, new DrariTec.Utilities.NullLogProvider()))
+                {
+                    Assert.Equal(new[] { "Field", "0005678" }, read.Select(e => e.Label));
+                    Assert.Equal("False", options.GetValue(OptionKey.MeterEntriesParseSuccess));
+
+                    read.Add(new KnownMeterEntry { Id = 3, IpAddress = "127.0.0.3", Port = 18003, Nickname = "Added" });
+                    Assert.Equal("Added", read.Items.Last().Label);
+                    read.SerializeItems(force: true);
+                }
+            }
+
+            using (var options = new OptionsFileManager(new DataStoreProvider(new MetadataOnlyPathProvider(), environment), environment))
+            using (var again = new KnownMeterManager(options, provider, new DrariTec.Utilities.NullLogProvider()))
+            {
+                Assert.Equal(new[] { "Field", "0005678", "Added" }, again.Select(e => e.Label));
+                Assert.Equal("True", options.GetValue(OptionKey.MeterEntriesParseSuccess));
+            }
         }
 
         [Fact]

@@ -1,25 +1,23 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Interface;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
+using GalaSoft.MvvmLight.Ioc;
 
 namespace BrireTo.SDK.ObviRa.Connection
 {
     /// <summary>
     /// Watches a meter server by its address ("host" or "host:port"; the meters' default port when
-    /// none is given): the meter is found while the server takes connections, checked every
+    /// none is given): the meter is found while the server answers its status, checked every
     /// <see cref="Interval"/> and on <see cref="Refresh"/>.
     /// </summary>
     public class SoundAdvisorMonitor : MonitorBase
     {
         public static readonly TimeSpan Interval = TimeSpan.FromSeconds(10);
-
-        private const int ConnectTimeoutMs = 3000;
 
         private readonly Timer _timer;
         private int _checking;
@@ -84,21 +82,14 @@ namespace BrireTo.SDK.ObviRa.Connection
             });
         }
 
+        /// <summary>
+        /// Asked the way the TCP monitor asks a meter: the server is there when its status names
+        /// a known type.
+        /// </summary>
         private async Task<bool> IsReachableAsync()
         {
-            using (var client = new TcpClient())
-            {
-                try
-                {
-                    var connect = client.ConnectAsync(Host, Port);
-                    var finished = await Task.WhenAny(connect, Task.Delay(ConnectTimeoutMs));
-                    return finished == connect && !connect.IsFaulted && client.Connected;
-                }
-                catch (SocketException)
-                {
-                    return false;
-                }
-            }
+            var query = SimpleIoc.Default.GetInstance<IDeviceInfoQueryService>();
+            return await query.GetMeterType(false, $"{Host}:{Port}") != MeterType.Unknown;
         }
 
         protected override void Dispose(bool disposing)
