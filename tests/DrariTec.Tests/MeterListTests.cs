@@ -54,7 +54,6 @@ namespace DrariTec.Tests
             var environment = new LdEnvironment(null, null);
             var provider = new DataStoreProvider(new MetadataOnlyPathProvider(), environment);
             using (var options = new OptionsFileManager(provider, environment))
-            using (var meters = new KnownMeterManager(options, provider, new DrariTec.Utilities.NullLogProvider()))
             {
                 options.SetValue(@"[ { ""ip"": ""127.0.0.1"", ""port"": 18001, ""Nickname"": ""Field"" },
                                      { ""sn"": ""0001234"" },
@@ -70,7 +69,8 @@ namespace DrariTec.Tests
                 }
             }
 
-            using (var options = new OptionsFileManager(new DataStoreProvider(new MetadataOnlyPathProvider(), environment), environment))
+            provider = new DataStoreProvider(new MetadataOnlyPathProvider(), environment);
+            using (var options = new OptionsFileManager(provider, environment))
             using (var again = new KnownMeterManager(options, provider, new DrariTec.Utilities.NullLogProvider()))
             {
                 Assert.Equal(new[] { "Field", "0005678", "Added" }, again.Select(e => e.Label));
