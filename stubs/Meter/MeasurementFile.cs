@@ -10,7 +10,7 @@
 //     MeasSettings  MeasSettingsSpartan_t  exchange rate, threshold, criterion from the settings
 //     Ln            LnDataSpartan_t        every Ln at the level (a steady level has all Ln equal)
 //
-// Sound level meters (M831A, M831C; read by SlmTranslator):
+// Sound level meters (831A, 831C; read by SlmTranslator):
 //   160-byte file header whose bytes 128-135 hold the address of the record header (big-endian),
 //   SlmRecordHeader_t (record length, address after the record), then the record's blocks, each a
 //   64-bit tag, a 64-bit block length (the 16 bytes of both included) and the data:
@@ -46,7 +46,7 @@ namespace Meter
         /// <summary>
         /// The 831-kind models keep sound level meter files; the others are Spartan dosimeters.
         /// </summary>
-        public static bool IsSlm(string model) => model.StartsWith("M831", StringComparison.OrdinalIgnoreCase);
+        public static bool IsSlm(string model) => model.EndsWith("831A", StringComparison.OrdinalIgnoreCase) || model.EndsWith("831C", StringComparison.OrdinalIgnoreCase);
 
         private static uint Seconds(DateTime utc) => (uint)(utc - DateTime.UnixEpoch).TotalSeconds;
 

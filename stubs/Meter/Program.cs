@@ -2,7 +2,7 @@
 // the port it is given and serves until it is stopped (Ctrl+C or a TERM signal).
 //   dotnet run --project stubs/Meter -- --port 18001 --serial 10042 --model M730 --name "Meter A"
 //       --dir <folder> [--level 65] [--firmware 2.0.0]
-// --model is M730 or Mx21 (dosimeters, Spartan files) or M831A, M831C (sound level meters).
+// --model is M730 or Mx21 (dosimeters, Spartan files) or 831A, 831C (sound level meters).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,7 +28,7 @@ namespace Meter
             string Get(string name, string fallback = null) => options.TryGetValue(name, out var value) ? value : fallback;
             if (Get("port") == null || Get("serial") == null || Get("model") == null || Get("dir") == null)
             {
-                Console.Error.WriteLine("usage: Meter --port <port> --serial <serial> --model <M730|Mx21|M831A|M831C> --name <name> --dir <folder> [--level <dB>] [--firmware <version>]");
+                Console.Error.WriteLine("usage: Meter --port <port> --serial <serial> --model <M730|Mx21|831A|831C> --name <name> --dir <folder> [--level <dB>] [--firmware <version>]");
                 return 2;
             }
 
