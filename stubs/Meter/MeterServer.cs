@@ -84,7 +84,6 @@ namespace Meter
             Level = level;
             Firmware = firmware;
             Directory.CreateDirectory(Folder);
-            _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         }
 
         public int Port { get; }
@@ -99,6 +98,7 @@ namespace Meter
 
         public void Start()
         {
+            _listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
             _listener.Start();
             Task.Run(ListenAsync);
         }
@@ -173,10 +173,16 @@ namespace Meter
             }
         }
 
-        private (int, string, byte[]) Answer(HttpListenerRequest request, byte[] body)
+        private (int, string, byte[]) Answer(HttpListenerRequest request, byte[] body) =>
+            Answer(request.Url, body, request.ContentType);
+
+        /// <summary>
+        /// The answer to a request, however it came (over HTTP, or as a Bluetooth text command).
+        /// </summary>
+        internal (int, string, byte[]) Answer(Uri url, byte[] body, string contentType)
         {
-            string[] path = request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
-            var args = request.QueryString;
+            string[] path = url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
+            var args = System.Web.HttpUtility.ParseQueryString(url.Query);
             lock (_sync)
             {
                 switch (path[0])
@@ -192,12 +198,12 @@ namespace Meter
                     case "files" when path.Length > 2 && path[1] == "device_file_request":
                         return DeviceFile(string.Join("/", path.Skip(2)));
                     case "device_file_upload" when path.Length == 3 && body != null:
-                        return Upload(path[2], body, request.ContentType);
+                        return Upload(path[2], body, contentType);
                     case CommConstants.GET_SETTINGS when IsSpartan:
                         return Settings(string.Join("/", path), body);
                 }
             }
-            return Refuse(404, $"No such request: {request.Url.PathAndQuery}");
+            return Refuse(404, $"No such request: {url.PathAndQuery}");
         }
 
         #region identity and state
@@ -422,12 +428,12 @@ namespace Meter
         /// <summary>
         /// The meter's data files: every file of its folder but the settings, by name.
         /// </summary>
-        private List<string> DataFiles() => Directory.GetFiles(Folder)
+        internal List<string> DataFiles() => Directory.GetFiles(Folder)
             .Where(f => Path.GetFileName(f) != SettingsFile)
             .OrderBy(f => f, StringComparer.Ordinal)
             .ToList();
 
-        private string DataFile(string name)
+        internal string DataFile(string name)
         {
             name = Path.GetFileName(name ?? string.Empty);
             return DataFiles().FirstOrDefault(f => Path.GetFileName(f) == name);
@@ -584,9 +590,9 @@ namespace Meter
         /// <summary>
         /// The settings a client may write; the others the meter only reports.
         /// </summary>
-        private static readonly string[] WritableSettings = { "Nickname", "ExchangeRate", "Threshold", "Criterion" };
+        internal static readonly string[] WritableSettings = { "Nickname", "ExchangeRate", "Threshold", "Criterion" };
 
-        private JObject ReadSettings()
+        internal JObject ReadSettings()
         {
             string path = Path.Combine(Folder, SettingsFile);
             JObject settings = File.Exists(path)

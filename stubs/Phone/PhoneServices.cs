@@ -1,6 +1,6 @@
 // Stand-in for the services the phone's platform (the iOS head, 004, and the OS) gives the app
 // through DependencyService: the phone's language, the build's constants, the busy indicator and
-// dialogs, and the presenting of pages by name.
+// dialogs, the presenting of pages by name, and its Bluetooth (PhoneBluetooth.cs).
 using System.Globalization;
 using System.Threading.Tasks;
 using BrireTo.SDK.LDDialogServiceStd;
@@ -42,6 +42,7 @@ namespace Phone
             DependencyService.RegisterSingleton<IBusyIndicator>(DialogService.Default);
             DependencyService.RegisterSingleton<ILDDialogService>(DialogService.Default);
             DependencyService.Register<IPageService, PhonePageService>();
+            DependencyService.RegisterSingleton<DrariTec.Connection.IPhoneBluetooth>(PhoneBluetooth.Default);
         }
     }
 }

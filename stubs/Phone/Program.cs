@@ -9,6 +9,8 @@
 //   sleep / resume        send the app to the background and back
 //   show                  show the screen again
 //   quit                  end (also at the end of the input)
+// Started with --ble-meter <folder>, a stand-in Bluetooth meter (stubs/Meter/BluetoothMeter.cs, an
+// Mx21 named "BLE Meter", serial 20017, its state in that folder) is in the phone's Bluetooth range.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -26,6 +28,9 @@ namespace Phone
             var main = PhoneForms.Init();
             PhoneServices.Register();
             BrireTo.SDK.LorvaDex.Utilities.GeneralUtilities.PersistenceFolder = System.IO.Path.Combine(PhoneStorage.Root, "DrariTec");
+            int bleMeter = Array.IndexOf(args, "--ble-meter");
+            if (bleMeter >= 0 && bleMeter + 1 < args.Length)
+                PhoneBluetooth.Default.Add(new Meter.BluetoothMeter("20017", "Mx21", "BLE Meter", args[bleMeter + 1]));
 
             var app = new DrariTec.App();
             Lifecycle(app, "SendStart");

@@ -14,6 +14,7 @@ using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
+using BrireTo.SDK.ObviRa.Abstract;
 using BrireTo.SDK.ObviRa.Connection;
 using BrireTo.SDK.ObviRa.Protocols;
 using BrireTo.SDK.VelveDor.Base;
@@ -235,6 +236,54 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             await _dispatcherHelper.BeginInvokeOnMainThread(() =>
             {
                 DeviceItemViewModel row = RowOf(entry);
+                row.Name = entry.Label;
+                row.Status = found ? DeviceItemViewModel.Found : DeviceItemViewModel.Lost;
+                row.StateImage = found ? ImageConnectionState.Connected : ImageConnectionState.Disconnected;
+                row.Meter = row.Meter ?? meter;
+            }).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Shows the Bluetooth LE meter a BLE monitor found or lost in a row of its own. A meter
+        /// found for the first time gets its model, which the model factory makes over its
+        /// connection, and its view model.
+        /// </summary>
+        private async Task ShowBleMeterStateAsync(BLEConnection connection, bool found)
+        {
+            KnownMeterEntry entry = connection.KnownEntry;
+            IMeterViewModel meter = null;
+            if (found && entry == null)
+            {
+                entry = connection.KnownEntry = new KnownMeterEntry
+                {
+                    Id = -1 - _viewModelDictionary.Keys.Count(id => id < 0),
+                    SerialNumber = connection.SerialNumber,
+                    Nickname = connection.Label,
+                    MeterType = connection.MeterType
+                };
+                try
+                {
+                    IMeterModel model = await _modelFactory.GetMeterModelAsync(connection).ConfigureAwait(false);
+                    meter = GetOrCreateMeterViewModel(entry);
+                    ((MeterViewModelBase)meter).Model = model;
+                }
+                catch (Exception ex)
+                {
+                    _logProvider?.Log.Log(ex);
+                }
+            }
+            if (entry == null)
+            {
+                return;
+            }
+            await _dispatcherHelper.BeginInvokeOnMainThread(() =>
+            {
+                DeviceItemViewModel row = _deviceItemsInternal.FirstOrDefault(r => ReferenceEquals(r.Entry, entry));
+                if (row == null)
+                {
+                    row = new DeviceItemViewModel { Entry = entry, ConnectionType = "BLE" };
+                    _deviceItemsInternal.Add(row);
+                }
                 row.Name = entry.Label;
                 row.Status = found ? DeviceItemViewModel.Found : DeviceItemViewModel.Lost;
                 row.StateImage = found ? ImageConnectionState.Connected : ImageConnectionState.Disconnected;

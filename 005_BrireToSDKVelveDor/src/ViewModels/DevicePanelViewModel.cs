@@ -1214,6 +1214,11 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		private void ProcessMessage(MessagePayload payload)
 		{
 			// A monitor found or lost a known meter: the meter's row on the main page shows it.
+			if (payload?.Target is BrireTo.SDK.ObviRa.Abstract.BLEConnection ble)
+			{
+				_ = ShowBleMeterStateAsync(ble, payload.MessageName == BrireTo.SDK.ObviRa.Connection.MonitorBase.DeviceFoundMessage);
+				return;
+			}
 			if (!(payload?.Target is ConnectionEventArgs args) || args.EndPoint?.Device == null)
 			{
 				return;

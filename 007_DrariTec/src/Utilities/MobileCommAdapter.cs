@@ -45,14 +45,16 @@ namespace DrariTec.Utilities
         /// <summary>
         ///     The loading task
         /// </summary>
-        public Task Initialization { get; }
+        public Task Initialization => _initialization;
 
         /// <summary>
-        ///     Default Constructor
+        ///     Default Constructor: the adapter is active from the start, until it is disposed
         /// </summary>
         public MobileCommAdapter(IMeterModel model)
         {
             Model = model;
+            _disposables = new CompositeDisposable();
+            _initialization = Activate(_disposables);
         }
 
         public bool IsDisposed
@@ -83,6 +85,7 @@ namespace DrariTec.Utilities
             {
                 if (!_isDisposed)
                 {
+                    _disposables.Dispose();
                     _initialization = null;
                     _isDisposed = true;
                 }
@@ -90,9 +93,10 @@ namespace DrariTec.Utilities
         }
 
         /// <summary>
-        ///     Activate the object while it is on screen (handles all BLE events)
+        ///     Activate the object while it is on screen (handles all BLE events), then learn the
+        ///     packet ids of the meter's settings: their places in its settings list, from 1
         /// </summary>
-        private async void Activate(CompositeDisposable d)
+        private async Task Activate(CompositeDisposable d)
         {
             // Just in case the connection wasn't set before activating
             _bleConnection = LDService.Connection().Select(connection => connection as BLEConnection).ToProperty(this, x => x.BleConnection);
@@ -148,6 +152,12 @@ namespace DrariTec.Utilities
                     }
                 }).DisposeWith(d);
             }, TaskCreationOptions.LongRunning);
+
+            var (listed, settings) = await SendCommandAndExtract<JObject>(BrireTo.SDK.ObviRa.CommConstants.GET_SETTINGS);
+            if (listed && settings != null)
+            {
+                SettingsDefinitions.Define(settings.Properties().Select((setting, i) => new KeyValuePair<string, byte>(setting.Name, (byte) (i + 1))));
+            }
         }
 
         #endregion
@@ -162,9 +172,8 @@ namespace DrariTec.Utilities
         /// <param name="timeout">Timeout.</param>
         public async Task<string> SendCommand(string command, TimeSpan? timeout = null)
         {
-            // The timeout argument is not passed on. A null reply yields a null string rather than
-            // an exception.
-            return (await BleConnection.SendCommand(command))?.ResponseString;
+            // A null reply (none in time) yields a null string rather than an exception.
+            return (await BleConnection.SendCommand(command, timeout))?.ResponseString;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.BraviRa.Monitors;
 using BrireTo.SDK.ObviRa.Connection;
+using BrireTo.SDK.ObviRa.Packets;
 using BrireTo.SDK.ObviRa.Protocols;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Connection;
@@ -63,14 +64,15 @@ namespace DrariTec.Views
                     break;
                 default:
                     // Any other entry is treated as Bluetooth. The user picks a device in a dialog
-                    // first, and cancelling it adds nothing.
+                    // first, and cancelling it adds nothing. The app then connects to the device,
+                    // and the monitor finds the meter on that connection.
                     var dialogInfo = await _devicePanelViewModel.BluetoothService.ShowBluetoothDialog(connectionDevice.Name);
                     if (dialogInfo == BluetoothDeviceDialogInfo.Cancel)
                         break;
 
                     _devicePanelViewModel.DevicesList.Add(new ConnectionProtocol 
                     {
-                        Name = dialogInfo.SelectedUUID + $" {_devicePanelViewModel.ViewModelContext.BluetoothMeterCount + 1}" ?? connectionDevice.Name + "  (No Meter Assigned)",
+                        Name = dialogInfo.SelectedUUID == null ? connectionDevice.Name + "  (No Meter Assigned)" : dialogInfo.SelectedUUID + $" {_devicePanelViewModel.ViewModelContext.BluetoothMeterCount + 1}",
                         ConnectionMonitor = new BleMonitor(new CharacteristicUUID
                         {
                             ServiceId = dialogInfo.SelectedConnection.ServiceId,
@@ -81,6 +83,8 @@ namespace DrariTec.Views
                             Uuid = dialogInfo.SelectedUUID
                         }, _devicePanelViewModel.BroadcastPayloadCollection)
                     });
+                    if (dialogInfo.SelectedUUID != null)
+                        LDService.SetConnection(await MobileBleConnection.ConnectAsync(dialogInfo.SelectedConnection));
                     break;
             }
            

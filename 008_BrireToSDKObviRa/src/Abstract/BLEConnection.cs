@@ -75,15 +75,16 @@ namespace BrireTo.SDK.ObviRa.Abstract
         }
 
         /// <summary>
-        /// Sends the command as text; null when the meter did not answer in time.
+        /// Sends the command as text; null when the meter did not answer in time (the timeout, else
+        /// <see cref="CommandTimeout"/>).
         /// </summary>
-        public Task<PacketReply> SendCommand(string command) =>
-            SendCommand(PacketHelpers.WritePacket(PacketCommand.StringCommand, 0, command));
+        public Task<PacketReply> SendCommand(string command, TimeSpan? timeout = null) =>
+            SendCommand(PacketHelpers.WritePacket(PacketCommand.StringCommand, 0, command), timeout);
 
         /// <summary>
         /// Sends the packet and waits for the meter's answer; null when it did not answer in time.
         /// </summary>
-        public async Task<PacketReply> SendCommand(byte[] packet)
+        public async Task<PacketReply> SendCommand(byte[] packet, TimeSpan? timeout = null)
         {
             if (packet == null)
                 throw new ArgumentNullException(nameof(packet));
@@ -91,19 +92,24 @@ namespace BrireTo.SDK.ObviRa.Abstract
             await _oneAtATime.WaitAsync().ConfigureAwait(false);
             try
             {
-                // The answer is awaited from before the write, so a quick answer is not missed.
+                // The answer is awaited from before the write, so a quick answer is not missed. A
+                // longer answer comes in several response packets: each full one is followed by
+                // more, up to one that is not full (empty when the answer fills its last packet).
                 var answer = Packets()
                     .Where(p => p.Command == PacketCommand.Response)
-                    .FirstAsync()
-                    .Timeout(CommandTimeout)
+                    .TakeUntil(p => p.Payload.Length < Packet.MaxPayloadSize)
+                    .ToList()
+                    .Timeout(timeout ?? CommandTimeout)
                     .ToTask();
 
                 await WriteAsync(packet).ConfigureAwait(false);
 
                 try
                 {
-                    var response = await answer.ConfigureAwait(false);
-                    return new PacketReply((PacketResponse)response.Id, response.PayloadText);
+                    var parts = await answer.ConfigureAwait(false);
+                    if (parts.Count == 0)
+                        return null;
+                    return new PacketReply((PacketResponse)parts[0].Id, Encoding.UTF8.GetString(parts.SelectMany(p => p.Payload).ToArray()));
                 }
                 catch (TimeoutException)
                 {
