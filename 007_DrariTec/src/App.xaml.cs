@@ -14,6 +14,12 @@ using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.ObviRa.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
+using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
+using BrireTo.SDK.VelveDor.Base;
+using BrireTo.SDK.VelveDor.Utilities;
+using BrireTo.SDK.ObviRa.Models;
+using BrireTo.SDK.TeldeVex;
+using BrireTo.SDK.TeldeVex.Interface;
 using DrariTec.Connection;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -120,6 +126,11 @@ namespace DrariTec
                 nav.Configure(ViewData.ViewNames.VwSettings, typeof(SettingsPage));
                 nav.Configure(ViewData.ViewNames.VwAddMeter, typeof(AddMeterPage));
                 nav.Configure(ViewData.ViewNames.VwOpenFiles, typeof(OpenFilesPage));
+                nav.Configure(SpartanPageLocator.DosimeterPage, typeof(DosimeterPage));
+                nav.Configure(SpartanPageLocator.Model831APage, typeof(Model831APage));
+                nav.Configure(SpartanPageLocator.HVMPage, typeof(HVMPage));
+                nav.Configure(SpartanPageLocator.SoundAdvisorPage, typeof(SoundAdvisorPage));
+                nav.Configure(SpartanPageLocator.DosimeterFilePage, typeof(DosimeterFilePage));
 
                 var mainPage = container.GetInstance<MainPage>();
 
@@ -171,15 +182,27 @@ namespace DrariTec
             Add<IOwnMeterCollection>(() => new NullOwnMeterCollection());
             Add<IRemoteResourceCache>(() => new RemoteResourceCache(new StartProcess()));
             Add<ISpartanConnectedDeviceHelper>(() => new NullSpartanConnectedDeviceHelper());
+            Add<IRepositoryProvider>(() => new RepositoryProvider());
+            Add(() => new FileManagerModel(container.GetInstance<IRepositoryProvider>(), container.GetInstance<IPathProvider>(),
+                container.GetInstance<IPersistenceManager>(), container.GetInstance<ILogProvider>()));
             Add<DevicePanelViewModelMobile>(() => new DevicePanelViewModelMobile(container.GetInstance<KnownMeterReader>(),
                 container.GetInstance<IConnectionService>(), container.GetInstance<IModelFactory>(), container.GetInstance<INavigationService>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<IAutomatedDownloadManager>(), container.GetInstance<IPortProvider>(),
                 container.GetInstance<IOwnMeterCollection>(), container.GetInstance<IRemoteResourceCache>(),
-                container.GetInstance<ISpartanConnectedDeviceHelper>(), container.GetInstance<ICommonUtilities>()));
+                container.GetInstance<ISpartanConnectedDeviceHelper>(), container.GetInstance<ICommonUtilities>())
+            {
+                fileManagerModel = container.GetInstance<FileManagerModel>()
+            });
             Add<DevicePanelViewModel>(() => container.GetInstance<DevicePanelViewModelMobile>());
             Add(() => new ModifyConnectionDialogViewModel());
             Add(() => new ExistingPlotsViewModel());
             Add(() => new SpartanFileViewModel());
+            // The meter pages take the meter the panel shows now, and its file manager.
+            Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as M730MeterViewModel);
+            Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as GeneralMeterViewModel);
+            Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as M831CMeterViewModel);
+            Add(() => container.GetInstance<DevicePanelViewModelMobile>().FileManagerOf(
+                container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as MeterViewModelBase));
             Add(() => new MainPage(container.GetInstance<MainPageViewModel>(), container.GetInstance<DevicePanelViewModelMobile>(),
                 container.GetInstance<INavigationService>()));
         }

@@ -1,5 +1,7 @@
 using System;
 using GalaSoft.MvvmLight.Views;
+using BrireTo.SDK.VelveDor.Base;
+using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -35,6 +37,25 @@ namespace DrariTec
         void AddMeter_Clicked(object sender, EventArgs e)
         {
             _navigationService.NavigateTo(ViewData.ViewNames.VwAddMeter);
+        }
+
+        /// <summary>
+        /// A meter's row opens the page of its kind, showing that meter; a device item opens the
+        /// page it names.
+        /// </summary>
+        void Devices_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            var panel = (DevicePanelViewModel)BindingContext;
+            switch (e.Item)
+            {
+                case MeterViewModelBase meter:
+                    panel.SelectedDevice = meter;
+                    DependencyService.Get<IPageService>().PushNewPageAsync(SpartanPageLocator.PageOf(meter));
+                    break;
+                case DeviceItemViewModel item:
+                    DependencyService.Get<IPageService>().PushNewPageAsync(item.PageName);
+                    break;
+            }
         }
     }
 }

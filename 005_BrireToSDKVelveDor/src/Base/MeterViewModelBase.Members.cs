@@ -2,6 +2,7 @@ using System;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Core;
@@ -11,6 +12,7 @@ using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
+using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using Newtonsoft.Json.Linq;
 using ReactiveUI;
 
@@ -20,7 +22,7 @@ namespace BrireTo.SDK.VelveDor.Base
     /// The meter's identity and connection, the update it runs, and what the device panel asks of
     /// it.
     /// </summary>
-    public abstract partial class MeterViewModelBase
+    public abstract partial class MeterViewModelBase : IHasFiles
     {
         /// <summary>
         /// Status answers may stay away this many status intervals before the meter counts as gone.
@@ -45,6 +47,40 @@ namespace BrireTo.SDK.VelveDor.Base
             _disposables.Add(_commonCommands);
 
             this.WhenActivated(d => OnActivated(d));
+
+            _initialization = InitializeWithModel();
+            _statusSub = new SerialDisposable();
+            _statusJson = this.WhenAnyValue(x => x.Model.StatusJson).ToProperty(this, x => x.StatusJson);
+            _isConnected = _statusAnswered.DistinctUntilChanged().ToProperty(this, x => x.IsConnected);
+            _disposables.Add(this.WhenAnyValue(x => x.Model, x => x.DoStatusUpdate).Subscribe(t => FollowStatus(t.Item1, t.Item2)));
+            SetupRunStopCommand(default);
+        }
+
+        /// <summary>
+        /// Whether the last status request was answered.
+        /// </summary>
+        private readonly BehaviorSubject<bool> _statusAnswered = new BehaviorSubject<bool>(false);
+
+        /// <summary>
+        /// Done once the view model has its model and the model is initialized.
+        /// </summary>
+        private async Task InitializeWithModel()
+        {
+            IMeterModel model = await this.WhenAnyValue(x => x.Model).Where(m => m != null).FirstAsync();
+            if (model.Initialization != null)
+            {
+                await model.Initialization.ConfigureAwait(false);
+            }
+        }
+
+        /// <summary>
+        /// Starts the model's status updates when they are wanted, else ends them.
+        /// </summary>
+        private void FollowStatus(IMeterModel model, bool doStatusUpdate)
+        {
+            _statusSub.Disposable = model == null || !doStatusUpdate
+                ? null
+                : model.StartStatusUpdateRx(_statusInterval).Subscribe(response => _statusAnswered.OnNext(response.Success));
         }
 
         /// <summary>
@@ -136,6 +172,57 @@ namespace BrireTo.SDK.VelveDor.Base
             get => _viewFiles;
             private set => SetProperty(ref _viewFiles, value);
         }
+
+        /// <summary>
+        /// The manager of the meter's files; the device panel makes it.
+        /// </summary>
+        public FileManagerViewModel FileManager { get; set; }
+
+        #region IHasFiles
+
+        public int ConnectionId => Id;
+
+        /// <summary>
+        /// The meter's serial number: its files are kept in a folder of that name.
+        /// </summary>
+        public string ConnectionKey => SerialNumber;
+
+        public string SerialNumberHex => _connection?.Entry?.Mac?.ToString();
+
+        public string DevModel => _model?.ModelName;
+
+        public ITelemetryOperations TelemetryOperations => null;
+
+        public ITargetDevicePort TargetDevicePort => null;
+
+        public async Task DownloadFileAsync(FileNode file, System.IO.Stream destination, CancellationToken token)
+        {
+            IMeterModel model = _model ?? throw new InvalidOperationException("The view model has no meter.");
+            token.ThrowIfCancellationRequested();
+            JObject result = await model.StartFileDownload(file.FileName, file.Type, 0, destination, DownloadCause.Manual).ConfigureAwait(false);
+            token.ThrowIfCancellationRequested();
+            if (result.Value<bool>("complete") != true)
+            {
+                throw new System.IO.IOException($"{file.FileName} was not downloaded whole: {result.Value<string>("error")}");
+            }
+        }
+
+        public Task<JArray> GetFileListAsync() => _model?.GetDataFileList() ?? Task.FromResult<JArray>(null);
+
+        public async Task DeleteFilesAsync(System.Collections.Generic.IList<FileNode> files)
+        {
+            IMeterModel model = _model ?? throw new InvalidOperationException("The view model has no meter.");
+            if (files == null)
+            {
+                await model.DeleteAllFiles().ConfigureAwait(false);
+            }
+            else
+            {
+                await model.DeleteFiles(new System.Collections.Generic.List<FileNode>(files)).ConfigureAwait(false);
+            }
+        }
+
+        #endregion
 
         public override bool ValidViewModelForMeter() => _model != null || _connection != null;
 

@@ -545,16 +545,25 @@ namespace BrireTo.SDK.VelveDor.Base {
             set => _isSelectedForSettingsPush = value;
         }
 
+        /// <summary>
+        /// Time between two status requests, in ms; 0 or less takes the model's default.
+        /// </summary>
         public int StatusInterval
         {
+            get => _statusInterval;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _statusInterval = value;
         }
 
+        /// <summary>
+        /// While true and the view model has its model, the model's status is requested every
+        /// <see cref="StatusInterval"/>.
+        /// </summary>
         public bool DoStatusUpdate
         {
+            get => _doStatusUpdate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => _doStatusUpdate = value;
+            set => SetProperty(ref _doStatusUpdate, value);
         }
 
         public bool IsStatusUpdateEnabled
@@ -799,7 +808,7 @@ namespace BrireTo.SDK.VelveDor.Base {
         {
             get => _model;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => _model = value;
+            set => SetProperty(ref _model, value);
         }
 
         public string MeterWinZoneId
@@ -987,6 +996,9 @@ namespace BrireTo.SDK.VelveDor.Base {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private async void OnActivated(CompositeDisposable d)
         {
+            // The meter's status is followed while the view shows it.
+            DoStatusUpdate = true;
+            d.Add(Disposable.Create(() => DoStatusUpdate = false));
             if (AppViewModel.Instance.GetCurrentUser() != null)
             {
                 await ShowUpdateFirmware();

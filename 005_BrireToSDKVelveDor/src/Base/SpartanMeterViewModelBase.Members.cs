@@ -32,6 +32,14 @@ namespace BrireTo.SDK.VelveDor.Base
         private Timer _measTimer;
 
         /// <summary>
+        /// The Spartan meter is initialized when the meter view model is.
+        /// </summary>
+        protected SpartanMeterViewModelBase()
+        {
+            _initialization = base.Initialization;
+        }
+
+        /// <summary>
         /// The info panel registrations of the meter.
         /// </summary>
         public PanelInfoRegistry PanelInfoCommand { get; } = new PanelInfoRegistry();

@@ -39,6 +39,16 @@ namespace BrireTo.SDK.VelveDor.Interface
         /// Writes the meter's file <paramref name="file"/> into <paramref name="destination"/>.
         /// </summary>
         Task DownloadFileAsync(FileNode file, Stream destination, CancellationToken token);
+
+        /// <summary>
+        /// The meter's files, as it lists them; null when it has none to list.
+        /// </summary>
+        Task<JArray> GetFileListAsync();
+
+        /// <summary>
+        /// Deletes <paramref name="files"/> on the meter; all its files when null.
+        /// </summary>
+        Task DeleteFilesAsync(System.Collections.Generic.IList<FileNode> files);
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Update;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
+using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using AsyncLock = NeoSmart.AsyncLock.AsyncLock;
 
 namespace BrireTo.SDK.VelveDor.ViewModels
@@ -154,6 +155,19 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 string name = dialog.NewName.Trim();
                 await _dispatcherHelper.BeginInvokeOnMainThread(() => device.Name = name).ConfigureAwait(false);
             }
+        }
+
+        /// <summary>
+        /// The manager of the meter's files, made once for the meter, recording what it downloads
+        /// in the panel's results database; null without a meter.
+        /// </summary>
+        public FileManagerViewModel FileManagerOf(MeterViewModelBase meter)
+        {
+            if (meter != null && meter.FileManager == null)
+            {
+                meter.FileManager = new FileManagerViewModel(_dataStoreProvider, meter) { FileManagerModel = _fileManagerModel };
+            }
+            return meter?.FileManager;
         }
 
         /// <summary>

@@ -50,6 +50,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		private FileManagerModel _fileManagerModel;
 		public FileManagerModel fileManagerModel
 		{
+			get => _fileManagerModel;
 			set
 			{
 				_fileManagerModel = value;
@@ -448,6 +449,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		public ITabViewModel SelectedDevice
 		{
+			get => _selectedDevice;
 			set
 			{
 				if (_selectedDevice != value)

@@ -4,6 +4,11 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 {
     public partial class M730MeterViewModel
     {
+        public M730MeterViewModel()
+        {
+            _initialization = base.Initialization;
+        }
+
         /// <summary>
         /// The model 730 shows its alert state in the colours all Spartans use.
         /// </summary>

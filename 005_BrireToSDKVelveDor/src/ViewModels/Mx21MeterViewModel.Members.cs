@@ -28,6 +28,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		public Mx21MeterViewModel()
 		{
+			_initialization = base.Initialization;
 			AutoCompleteDownloadsCommand = new QuestionCommand(HasUpdatesWaitingAsync);
 			AutoConnectCommand = new QuestionCommand(ConnectAsync);
 		}

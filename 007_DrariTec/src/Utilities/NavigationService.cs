@@ -183,12 +183,13 @@ namespace DrariTec.Utilities
         }
 
         /// <summary>
-        /// A page of the type; each constructor parameter is resolved from the container.
+        /// A page of the type; each constructor parameter is resolved from the container, afresh for
+        /// each page (a meter page takes the meter shown now).
         /// </summary>
         private Page CreatePage(Type pageType)
         {
             var constructor = pageType.GetConstructors().OrderBy(c => c.GetParameters().Length).First();
-            var arguments = constructor.GetParameters().Select(p => _container.GetInstance(p.ParameterType)).ToArray();
+            var arguments = constructor.GetParameters().Select(p => _container.GetInstanceWithoutCaching(p.ParameterType)).ToArray();
             return (Page)constructor.Invoke(arguments);
         }
     }

@@ -8,13 +8,14 @@ using LDCultureResources = LDStrings.Localization.LDCultureResources;
 namespace DrariTec.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class SoundAdvisorPage : ContentPage
+    public partial class SoundAdvisorPage : MeterPage
     {
 		/// <summary>
 		/// Opening this page flips the meter's extended state, so the page toggles it rather than
 		/// setting it to a fixed value.
 		/// </summary>
 		public SoundAdvisorPage (M831CMeterViewModel device)
+			: base(device)
 		{
 			InitializeComponent ();
             device.IsExtended = !device.IsExtended;

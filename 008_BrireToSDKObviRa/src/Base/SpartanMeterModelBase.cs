@@ -65,6 +65,14 @@ namespace BrireTo.SDK.ObviRa.Base
 
         public override Task Initialization => _initialization;
 
+        /// <summary>
+        /// The Spartan model is initialized when the meter model is.
+        /// </summary>
+        protected SpartanMeterModelBase()
+        {
+            _initialization = base.Initialization;
+        }
+
         public override bool IsDisposed
         {
             get => _isDisposed;

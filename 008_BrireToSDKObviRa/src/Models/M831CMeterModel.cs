@@ -35,6 +35,13 @@ namespace BrireTo.SDK.ObviRa.Models {
         private Task _initialization;
         public override Task Initialization { [MethodImpl(MethodImplOptions.NoInlining)] get => _initialization; }
 
+        /// <summary>
+        /// The 831C model is initialized when the 831A model is.
+        /// </summary>
+        public M831CMeterModel() {
+            _initialization = base.Initialization;
+        }
+
         private bool _isDisposed;
         public override bool IsDisposed { [MethodImpl(MethodImplOptions.NoInlining)] set => _isDisposed = value; }
 

@@ -40,6 +40,14 @@ namespace BrireTo.SDK.ObviRa.Models
         }
 
         /// <summary>
+        /// The x21 model is initialized when the 730 model is.
+        /// </summary>
+        public Mx21MeterModel()
+        {
+            _initialization = base.Initialization;
+        }
+
+        /// <summary>
         /// Setting true releases the subscriptions captured during activation. The null check
         /// covers a meter that was never activated.
         /// </summary>

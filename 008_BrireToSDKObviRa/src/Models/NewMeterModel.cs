@@ -40,6 +40,14 @@ namespace BrireTo.SDK.ObviRa.Models
         }
 
         /// <summary>
+        /// The new-meter model is initialized when the meter model is.
+        /// </summary>
+        public NewMeterModel()
+        {
+            _initialization = base.Initialization;
+        }
+
+        /// <summary>
         /// Always returns the same fixed key, whatever the connected device.
         /// </summary>
         public override string ModelKey

@@ -32,8 +32,29 @@ namespace BrireTo.SDK.ObviRa.Models
 		private Task _initialization;
 		public override Task Initialization => _initialization;
 
+		/// <summary>
+		/// The sound level meter model is initialized when the meter model is.
+		/// </summary>
+		protected SlmMeterModelBase()
+		{
+			_initialization = base.Initialization;
+		}
+
 		private JArray _fileList;
-		public JArray FileList { set { } }
+
+		/// <summary>
+		/// The meter's data files as it listed them last.
+		/// </summary>
+		public JArray FileList
+		{
+			get => _fileList;
+			set => this.RaiseAndSetIfChanged(ref _fileList, value);
+		}
+
+		/// <summary>
+		/// The meter's data files; <see cref="FileList"/> keeps them.
+		/// </summary>
+		public override async Task<JArray> GetDataFileList() => FileList = await base.GetDataFileList();
 
         public static readonly int FileListPageSize;
 

@@ -66,8 +66,30 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
         public static async Task<JObject> RequestFileAsync(this ILDConnection conn, string path, byte[] buffer) {
             var response = await conn.GetExAsync(path, 3000, 0, deviceFile:true, returnRawResults:true);
 
-            return default;
+            if (response == default || !response.Content().TryParseAsJson(out var json)) {
+                return default;
+            }
+
+            // The numbered entries are the blocks; each goes to its place in the buffer.
+            foreach (var block in json.Properties().Where(p => int.TryParse(p.Name, out _))) {
+                var bytes = block.Value.MapToBytes();
+                var at = int.Parse(block.Name) * BlockSize;
+                if (buffer != null && at < buffer.Length) {
+                    Array.Copy(bytes, 0, buffer, at, Math.Min(bytes.Length, buffer.Length - at));
+                }
+            }
+
+            return json;
         }
+
+        private const int BlockSize = 512;
+
+        /// <summary>
+        /// The reply's body as text: its content, else its bytes read as UTF-8.
+        /// </summary>
+        private static string Content(this IRawResponse response) =>
+            response.ResponseContent as string
+            ?? (response.Data == null ? null : System.Text.Encoding.UTF8.GetString(response.Data));
 
         /// <summary>
         /// Downloads a device file in 512-byte blocks and writes them to destination in order,
@@ -114,7 +136,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                     return;
                 }
 
-                var content = response.ResponseContent as string;
+                var content = response.Content();
 
                 if (!content.TryParseAsJson(out var responseJson)) {
                     tcs.SetResult(false);
@@ -155,7 +177,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                     // If the device has made forward progress since this function started,
                     if (actualBlockCount > 0) {
                         for (; actualBlockCount-- > 0;) {
-                            destination.Write(buffer, 0, buffer.Length);
+                            destination.Write(buffer, 0, BlockSize);
                         }
 
                         await processItAsync(blockCount - 1).ConfigureAwait(false);
@@ -181,11 +203,14 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                                 orderby entry.Key ascending
                                 select entry;
 
+                // The buffer grows to hold every block of the reply, 512 bytes each.
+                if (buffer.Length < positions.Count() * BlockSize) {
+                    buffer = new byte[positions.Count() * BlockSize];
+                }
+
                 foreach (var position in positions) {
                     var buffTemp = position.Value.MapToBytes();
-                    // Each entry is placed at its index times its own length, so entries are
-                    // assumed to share one length.
-                    Array.Copy(buffTemp, 0, buffer, position.Index() * buffTemp.Length, buffTemp.Length);
+                    Array.Copy(buffTemp, 0, buffer, position.Index() * BlockSize, Math.Min(buffTemp.Length, BlockSize));
                 }
 
                 if (!responseJson.CheckPositionMarker(width, out var marker)) {
@@ -196,7 +221,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                 }
 
                 for (var i = 0; i < positions.Count(); i++) {
-                    destination.Write(buffer, i * buffer.Length, buffer.Length);
+                    destination.Write(buffer, i * BlockSize, BlockSize);
                 }
 
                 // Remaining blocks drop by the number of entries received in this reply.

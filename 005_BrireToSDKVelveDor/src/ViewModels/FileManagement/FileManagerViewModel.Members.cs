@@ -10,6 +10,8 @@ using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Extensions;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
+using BrireTo.SDK.LDTranslateManagerStd;
+using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.VelveDor.Interface;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json.Linq;
@@ -190,20 +192,99 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
         }
 
         /// <summary>
-        /// Asks for the meter's file list and waits until it came (or the wait timed out).
+        /// Asks the meter for its file list and waits until the list is taken in (or the wait timed
+        /// out). Files the meter no longer lists leave the list.
         /// </summary>
         private async Task getFileList(string token)
         {
-            var waiter = new TaskCompletionSource<JArray>(TaskCreationOptions.RunContinuationsAsynchronously);
-            this._tcs = waiter;
-            var request = new MessagePayload(this, FileListMessage, default(JToken));
-            if (token != null)
+            IHasFiles source = ConnectionDescriptor;
+            JArray list = source == null ? null : await source.GetFileListAsync().ConfigureAwait(false);
+            if (list == null)
             {
-                request.Payload["Token"] = token;
+                return;
             }
 
-            await this.invoke(request).ConfigureAwait(false);
+            var names = new HashSet<string>(list.Select(f => f.Type == JTokenType.Object ? f.Value<string>("name") : null).Where(n => n != null));
+            foreach (string gone in this._fileListCache.Keys.Where(k => !names.Contains(k)).ToList())
+            {
+                this._fileListCache.TryRemove(gone, out _);
+            }
+
+            var waiter = new TaskCompletionSource<JArray>(TaskCreationOptions.RunContinuationsAsynchronously);
+            this._tcs = waiter;
+            var reply = new MessagePayload(source, FileListMessage, new JObject { ["list"] = list });
+            if (token != null)
+            {
+                reply.Payload["Token"] = token;
+            }
+
+            this.LastRefresh = DateTime.Now;
+            this.SetHasMeter(true);
+            this.ProcessMessage(reply);
             await Task.WhenAny(waiter.Task, Task.Delay(s_fileListTimeout)).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The model of the local results database, where downloaded files are recorded.
+        /// </summary>
+        public FileManagerModel FileManagerModel
+        {
+            get => this._fileManagerModel;
+            set => this._fileManagerModel = value;
+        }
+
+        /// <summary>
+        /// Reads the meter's file list again.
+        /// </summary>
+        public Task UpdateFileListAsync() => this.getFileList(null);
+
+        /// <summary>
+        /// Downloads the named files, one after the other.
+        /// </summary>
+        public Task DownloadAsync(IEnumerable<string> names) => this.HandleFileListDownload(new JArray(names), null);
+
+        /// <summary>
+        /// Deletes the files on the meter (all of them when <paramref name="files"/> is null) and
+        /// reads the list again.
+        /// </summary>
+        public async Task DeleteAsync(IList<FileNode> files)
+        {
+            IHasFiles source = ConnectionDescriptor;
+            if (source == null)
+            {
+                return;
+            }
+
+            await source.DeleteFilesAsync(files).ConfigureAwait(false);
+            await this.getFileList(null).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Records the downloaded file in the local results database: a summary and index row for
+        /// each record its translator reads, else the file's summary alone.
+        /// </summary>
+        private async Task SaveToResultsAsync(FileNode node)
+        {
+            if (this._fileManagerModel == null)
+            {
+                return;
+            }
+
+            string model = node.Model ?? ConnectionDescriptor?.DevModel ?? string.Empty;
+            TranslateType type = model.ContainsIgnoreCase("831") || model.ContainsIgnoreCase("LxT") ? TranslateType.Slm
+                : model.ContainsIgnoreCase("HVM") ? TranslateType.Hvm
+                : TranslateType.Spartan;
+            IList<ILDRecord> records = this._fileManagerModel.TranslateManager?.TranslateBinaryData(type, node.FullPathName, false, false, false).Item2
+                ?? new List<ILDRecord>();
+            if (records.Count == 0)
+            {
+                await this._fileManagerModel.SaveFileSummary(node.FullPathName).ConfigureAwait(false);
+            }
+
+            foreach (ILDRecord record in records)
+            {
+                await this._fileManagerModel.SaveFileSummary(record, node.FullPathName).ConfigureAwait(false);
+            }
         }
 
         /// <summary>
@@ -253,6 +334,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
             this.Downloading = false;
             this.DownloadsComplete?.Invoke(this, ConnectionDescriptor?.ConnectionId ?? 0);
+            await this.getFileList(token).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -318,6 +400,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
                 }
 
                 node.DownloadStatus = DownloadState.Done;
+                try
+                {
+                    await this.SaveToResultsAsync(node).ConfigureAwait(false);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error($"Recording {node.FileName} in the results failed", ex);
+                }
                 this.Stream_Closed(stream, new FileEventArgs { CompletedFile = node, FileName = node.FileName, Size = written });
                 this.FileFinishedDownload?.Invoke(this, node.FullPathName);
                 this.SendDownloadFinishedMsg(node);

@@ -84,6 +84,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 		public JArray FileList
 		{
+			get => this._fileList;
 			set { this.SetProperty(ref this._fileList, value); }
 		}
 
@@ -131,6 +132,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 		public int FileCount
 		{
+			get => this._fileCount;
 			set { this.SetProperty(ref this._fileCount, value); }
 		}
 
@@ -318,7 +320,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			this._provder = provider;
 			this._target = target;
-			this._settingsFileInteraction = new SettingsFileIO();
+			this._settingsFileInteraction = new SettingsFileIO { MeterName = target?.ConnectionKey };
 
 			// Registers the message handlers; "FileMgrClear" empties both the published list and
 			// the cache and always reports success.
@@ -733,9 +735,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			if (this._fileCount != count)
 			{
-				// count only decides whether a change is raised. The stored value advances by one,
-				// so 5 becomes 6 whether count is 7 or 2.
-				this.FileCount = this._fileCount + 1;
+				this.FileCount = count;
 				this.RaisePropertyCountChanged();
 				OnEventRaised(this.FileCountChanged);
 			}
@@ -761,9 +761,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 		private void SetHasMeter(bool hasMeter)
 		{
-			if (!this._hasMeter)
+			if (this._hasMeter != hasMeter)
 			{
-				this.HasMeter = true;
+				this.HasMeter = hasMeter;
 			}
 		}
 
