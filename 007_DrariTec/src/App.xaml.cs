@@ -182,6 +182,12 @@ namespace DrariTec
             Add<IOwnMeterCollection>(() => new NullOwnMeterCollection());
             Add<IRemoteResourceCache>(() => new RemoteResourceCache(new StartProcess()));
             Add<ISpartanConnectedDeviceHelper>(() => new NullSpartanConnectedDeviceHelper());
+            // The translators of downloaded files are built with the mappers the service locator holds.
+            if (!BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.IsRegistered<BrireTo.SDK.TelvoTec.Interface.ICompanyMapper>())
+            {
+                BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.ICompanyMapper>(new BrireTo.SDK.TelvoTec.Core.CompanyMapper());
+                BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.IJobMapper>(new BrireTo.SDK.TelvoTec.Core.JobMapper());
+            }
             Add<IRepositoryProvider>(() => new RepositoryProvider());
             Add(() => new FileManagerModel(container.GetInstance<IRepositoryProvider>(), container.GetInstance<IPathProvider>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<ILogProvider>()));

@@ -40,13 +40,13 @@ namespace DrariTec
         }
 
         /// <summary>
-        /// A meter's row opens the page of its kind, showing that meter; a device item opens the
-        /// page it names.
+        /// A meter's row opens the page of its kind, showing that meter; a device item without a
+        /// meter opens the page it names.
         /// </summary>
         void Devices_ItemTapped(object sender, ItemTappedEventArgs e)
         {
             var panel = (DevicePanelViewModel)BindingContext;
-            switch (e.Item)
+            switch (e.Item is DeviceItemViewModel row && row.Meter != null ? row.Meter : e.Item)
             {
                 case MeterViewModelBase meter:
                     panel.SelectedDevice = meter;

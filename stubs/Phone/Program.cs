@@ -101,6 +101,8 @@ namespace Phone
         private static void Show(MainThread main, Screen screen)
         {
             main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+            screen.ShowFront();
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
             foreach (var line in screen.Render())
                 Console.WriteLine(line);
             Console.WriteLine("--");

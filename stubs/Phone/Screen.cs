@@ -51,6 +51,24 @@ namespace Phone
             }
         }
 
+        private Page _inFront;
+
+        /// <summary>
+        /// Tells the pages when one comes to the front, as the phone's renderers do: the page that
+        /// left it disappears and the new one appears.
+        /// </summary>
+        public void ShowFront()
+        {
+            var page = _app.MainPage?.Navigation.ModalStack.LastOrDefault() ?? _app.MainPage;
+            while (page is IPageContainer<Page> container && container.CurrentPage != null)
+                page = container.CurrentPage;
+            if (page == _inFront)
+                return;
+            _inFront?.SendDisappearing();
+            _inFront = page;
+            page?.SendAppearing();
+        }
+
         /// <summary>
         /// What stands on the screen, one line an element.
         /// </summary>

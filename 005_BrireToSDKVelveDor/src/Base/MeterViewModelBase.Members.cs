@@ -185,7 +185,7 @@ namespace BrireTo.SDK.VelveDor.Base
         /// <summary>
         /// The meter's serial number: its files are kept in a folder of that name.
         /// </summary>
-        public string ConnectionKey => SerialNumber;
+        public string ConnectionKey => _model?.SerialNumber ?? SerialNumber;
 
         public string SerialNumberHex => _connection?.Entry?.Mac?.ToString();
 

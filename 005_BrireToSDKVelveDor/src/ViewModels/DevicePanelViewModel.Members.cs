@@ -266,7 +266,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             {
                 var connection = await Task.Run(() => new TcpMeterConnection(entry) { ModelName = (string)status?[MeterStatusKeys.Model] }).ConfigureAwait(false);
                 IMeterModel model = await _modelFactory.GetMeterModelAsync(connection).ConfigureAwait(false);
-                IMeterViewModel meter = GetOrCreateMeterViewModel(entry);
+                IMeterViewModel meter = GetOrCreateMeterViewModel(entry, model);
                 ((MeterViewModelBase)meter).Model = model;
                 return meter;
             }
@@ -488,34 +488,43 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         }
 
         /// <summary>
-        /// The view model shown for the meter of <paramref name="entry"/>, made when there is none.
+        /// The view model shown for the meter of <paramref name="entry"/>, made when there is none,
+        /// or when the meter's <paramref name="model"/> is of another kind than the one it has.
         /// </summary>
-        private IMeterViewModel GetOrCreateMeterViewModel(KnownMeterEntry entry)
+        private IMeterViewModel GetOrCreateMeterViewModel(KnownMeterEntry entry, IMeterModel model = null)
         {
-            return _viewModelDictionary.GetOrAdd(entry.Id, id =>
+            MeterViewModelBase Create(int id)
             {
-                MeterViewModelBase meter = CreateMeterViewModel(entry.MeterType);
+                MeterViewModelBase meter = CreateMeterViewModel(entry.MeterType, model);
                 meter.Id = id;
                 meter.Name = entry.Label;
                 meter.Connection = new MeterConnection(entry);
                 meter.AutomaticDownload = entry.AutoDownload == DownloadEvent.Automatic;
                 return meter;
-            });
+            }
+
+            return _viewModelDictionary.AddOrUpdate(entry.Id, Create,
+                (id, existing) => model == null || existing.GetType() == CreateMeterViewModel(entry.MeterType, model).GetType() ? existing : Create(id));
         }
 
         /// <summary>
-        /// The view model for a meter of <paramref name="meterType"/>: x21 meters, the other Spartan
-        /// families, and the older meters.
+        /// The view model for a meter of <paramref name="meterType"/>, or of the kind its
+        /// <paramref name="model"/> tells: x21 meters, the other Spartan families, the 831C, and the
+        /// older meters.
         /// </summary>
-        private static MeterViewModelBase CreateMeterViewModel(MeterType meterType)
+        private static MeterViewModelBase CreateMeterViewModel(MeterType meterType, IMeterModel model = null)
         {
-            if (meterType == MeterType.Mx21)
+            if (meterType == MeterType.Mx21 || model?.IsSpartanX21 == true)
             {
                 return new Mx21MeterViewModel();
             }
-            if (meterType >= MeterType.M130 && meterType != MeterType.Spartan)
+            if (meterType >= MeterType.M130 && meterType != MeterType.Spartan || model?.IsSpartan == true)
             {
                 return new M730MeterViewModel();
+            }
+            if (model?.Is831C == true)
+            {
+                return new M831CMeterViewModel();
             }
             return new Spartan1ViewModel();
         }

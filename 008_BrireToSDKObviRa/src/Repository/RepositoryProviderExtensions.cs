@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.ObviRa.Entities;
 using BrireTo.SDK.TeldeVex;
 using BrireTo.SDK.TeldeVex.Interface;
@@ -12,10 +13,10 @@ namespace BrireTo.SDK.ObviRa.Repository
     public static class RepositoryProviderExtensions
     {
         /// <summary>
-        /// Full path of the local results database.
+        /// Full path of the local results database, in the application's data folder.
         /// </summary>
         public static string ResultDatabasePath =>
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), AppConstants.ResultFileSummaryDatabase);
+            Path.Combine(GeneralUtilities.PersistenceFolder, AppConstants.ResultFileSummaryDatabase);
 
         public static ResultFileSummaryRepository FetchResultFileSummaryRepository(this IRepositoryProvider provider) =>
             provider.FetchRepository(() => new ResultFileSummaryRepository(ResultDatabasePath));

@@ -41,15 +41,6 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 			}
 		}
 
-		/// <summary>
-		/// An asynchronous write is heard as a write too.
-		/// </summary>
-		public override async System.Threading.Tasks.Task WriteAsync(byte[] array, int offset, int count, System.Threading.CancellationToken cancellationToken)
-		{
-			await base.WriteAsync(array, offset, count, cancellationToken).ConfigureAwait(false);
-			NotifyWrite?.Invoke(this, new FileWriteEventArgs { Buffer = array, Offset = offset, Count = count });
-		}
-
 		public override void Close()
 		{
 			base.Close();

@@ -669,10 +669,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 						}
 
 						// Get only the non-downloaded records (ish)
-						this._fileList = new JArray(this._fileListCache.Where(c => c.Value.Downloaded == false).Select(c => c.Value));
+						var notDownloaded = new JArray(this._fileListCache.Where(c => c.Value.Downloaded == false).Select(c => c.Value));
 						// The published list holds only cache entries not yet downloaded, not only
 						// the files in this message.
-						this.FileList = this._fileList;
+						this.FileList = notDownloaded;
 
 						if (dataStore != null)
 						{
