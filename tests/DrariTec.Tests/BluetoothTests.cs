@@ -55,6 +55,23 @@ namespace DrariTec.Tests
             return task.GetAwaiter().GetResult();
         }
 
+        /// <summary>
+        /// A touch whose command goes on on its own (run / stop), which the test does not wait for.
+        /// </summary>
+        private static void Untracked(Action touch)
+        {
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                touch();
+            }
+            finally
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
         private (App, Phone.Screen, DevicePanelViewModelMobile) Start()
         {
             var app = new App();
@@ -84,20 +101,35 @@ namespace DrariTec.Tests
             Assert.Equal("BLE", row.ConnectionType);
             Assert.Equal("20017", row.Name);
             var adapter = Assert.IsType<MobileCommAdapter>(((MeterViewModelBase)row.Meter).Model.CommAdapter);
-            Wait(async () => { await adapter.Initialization; return true; });
 
-            // A setting read, changed (by its packet id) and read back; the meter keeps it.
-            Assert.Equal(80.0, (double)Wait(() => adapter.SendCommandAndExtract<JObject>("settings")).Item2["Threshold"]);
-            Assert.Equal("90", (string)Wait(() => adapter.SetSettings(new JObject { ["Threshold"] = 90 }))["Threshold"]);
-            Assert.Equal(90, (int)Wait(() => adapter.SendCommandAndExtract<JObject>("settings")).Item2["Threshold"]);
+            // Its page: a setting read, changed (by its packet id) and kept by the meter; run, stop.
+            screen.Back();
+            Idle();
+            Assert.Contains(screen.Render(), line => line.Contains("20017 | found"));
+            screen.Tap("20017");
+            Idle();
+            screen.Tap("Read settings");
+            Assert.True(main.RunUntil(() => screen.Render().Any(line => line.Contains("picker: setting = (none) [Nickname")), TimeSpan.FromSeconds(10)));
+            screen.Pick("setting", "Threshold");
+            Idle();
+            Assert.Contains(screen.Render(), line => line.Trim() == "label: Threshold: 80");
+            screen.Type("newValue", "90");
+            screen.Tap("Change");
+            Assert.True(main.RunUntil(() => screen.Render().Any(line => line.Trim() == "label: Threshold: 90"), TimeSpan.FromSeconds(10)));
+            Assert.Equal(90, (int)JObject.Parse(File.ReadAllText(Path.Combine(_folder, "meter", "settings.json")))["Threshold"]);
 
-            // Run and stop: the stop writes the run's file, which is read back whole.
-            Assert.Equal("Running", (string)JObject.Parse(Wait(() => adapter.SendCommand("sdk/Run", TimeSpan.FromSeconds(5))))["run_state"]);
-            Assert.Equal("Stop", (string)JObject.Parse(Wait(() => adapter.SendCommand("sdk/Stop")))["run_state"]);
+            Untracked(() => screen.Tap("Run"));
+            Assert.True(main.RunUntil(() => screen.Render().Any(line => line.Trim() == "label: Run state: Running"), TimeSpan.FromSeconds(10)));
+            Untracked(() => screen.Tap("Stop"));
+            Assert.True(main.RunUntil(() => screen.Render().Any(line => line.Trim() == "label: Files: 1"), TimeSpan.FromSeconds(10)));
+
+            // The run's file, read through the adapter, is the file the meter wrote.
             var file = (string)Assert.Single(Wait(() => adapter.SendCommandAndExtract<JArray>("sdk/GetDataFileList")).Item2)["name"];
             byte[] kept = File.ReadAllBytes(Path.Combine(_folder, "meter", file));
             Assert.True(kept.Length > Packet.MaxPayloadSize);
             Assert.Equal(kept, Wait(() => adapter.RetrieveFileRaw(file, 0, kept.Length + 10)));
+            screen.Back();
+            Idle();
         }
 
         [Fact]
