@@ -28,6 +28,7 @@ namespace DrariTec.iOS
 				userController.RemoveAllUserScripts();
 				userController.RemoveScriptMessageHandler("invokeAction");
 				var hybridWebView = e.OldElement as HybridWebView;
+				hybridWebView.EvaluateJavascript -= EvaluateJavascript;
 				hybridWebView.Cleanup();				
 			}
 
@@ -47,10 +48,10 @@ namespace DrariTec.iOS
 
 				var handler = new LDCustomSchemeHandler();
 
-				if (e.NewElement.WebUrl.StartsWith("ldcustom", StringComparison.OrdinalIgnoreCase))
+				if (e.NewElement.Uri.StartsWith("ldcustom", StringComparison.OrdinalIgnoreCase))
 					config.SetUrlSchemeHandler(handler, "ldcustom");
 
-				if (e.NewElement.WebUrl.StartsWith(Xamarin.Forms.Device.RuntimePlatform + "-app", StringComparison.OrdinalIgnoreCase))
+				if (e.NewElement.Uri.StartsWith(Xamarin.Forms.Device.RuntimePlatform + "-app", StringComparison.OrdinalIgnoreCase))
 					config.SetUrlSchemeHandler(handler, Xamarin.Forms.Device.RuntimePlatform + "-app");
 
 				// Native code to execute after Web Control is Created
@@ -72,9 +73,9 @@ namespace DrariTec.iOS
 			{
 				if (Control != null)
 				{
-					Control.LoadRequest(new NSUrlRequest(new NSUrl(Element.WebUrl)));
+					Control.LoadRequest(new NSUrlRequest(new NSUrl(Element.Uri)));
 				}
-				Element.EvaluateJavascript = (script) => EvaluateJavascript(this, script);
+				Element.EvaluateJavascript += EvaluateJavascript;
 			}
 		}
 

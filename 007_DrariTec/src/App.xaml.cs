@@ -12,6 +12,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.ObviRa.Interface;
+using BrireTo.SDK.ObviRa.Home;
 using BrireTo.SDK.VelveDor.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using DrariTec.Connection;
@@ -120,6 +121,7 @@ namespace DrariTec
                 nav.Configure(ViewData.ViewNames.VwSettings, typeof(SettingsPage));
                 nav.Configure(ViewData.ViewNames.VwAddMeter, typeof(AddMeterPage));
                 nav.Configure(ViewData.ViewNames.VwOpenFiles, typeof(OpenFilesPage));
+                nav.Configure(ViewData.ViewNames.VwChart, typeof(ChartPage));
 
                 var mainPage = container.GetInstance<MainPage>();
 
@@ -171,6 +173,7 @@ namespace DrariTec
             Add<IOwnMeterCollection>(() => new NullOwnMeterCollection());
             Add<IRemoteResourceCache>(() => new RemoteResourceCache(new StartProcess()));
             Add<ISpartanConnectedDeviceHelper>(() => new NullSpartanConnectedDeviceHelper());
+            Add<ISendEmail>(() => new SendEmail());
             Add<DevicePanelViewModelMobile>(() => new DevicePanelViewModelMobile(container.GetInstance<KnownMeterReader>(),
                 container.GetInstance<IConnectionService>(), container.GetInstance<IModelFactory>(), container.GetInstance<INavigationService>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<IAutomatedDownloadManager>(), container.GetInstance<IPortProvider>(),

@@ -7,11 +7,16 @@
 //   pick <name> = <item>  pick an item of a picker
 //   back                  the phone's back button
 //   sleep / resume        send the app to the background and back
+//   open <page>           present an app's page by its name (as a link to it would)
+//   post <message>        the script of the web view in front posts a message (JSON text)
+//   locate <lat> <lon>    set the phone's location fix (locate none: no fix)
+//   outbox                show the mails the app sent
 //   show                  show the screen again
 //   quit                  end (also at the end of the input)
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using Xamarin.Forms;
@@ -61,7 +66,7 @@ namespace Phone
                 {
                     Do(app, screen, command);
                 }
-                catch (InvalidOperationException e)
+                catch (Exception e) when (e is InvalidOperationException || e is ArgumentException)
                 {
                     Console.WriteLine($"phone: {e.Message}");
                 }
@@ -85,7 +90,35 @@ namespace Phone
                 case "sleep": Lifecycle(app, "SendSleep"); break;
                 case "resume": Lifecycle(app, "SendResume"); break;
                 case "show": break;
+                case "open": DependencyService.Get<DrariTec.Utilities.IPageService>().PushNewPageAsync(rest); break;
+                case "post": screen.Post(rest); break;
+                case "locate": Locate(rest); break;
+                case "outbox": Outbox(); break;
                 default: throw new InvalidOperationException($"no such touch: {verb}");
+            }
+        }
+
+        private static void Locate(string rest)
+        {
+            var parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 1 && parts[0] == "none")
+                Plugin.Geolocator.CrossGeolocator.Current.LastKnown = null;
+            else if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
+                && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
+                Plugin.Geolocator.CrossGeolocator.Current.LastKnown = new Plugin.Geolocator.Abstractions.Position(latitude, longitude);
+            else
+                throw new InvalidOperationException("locate takes a latitude and a longitude, or none");
+        }
+
+        private static void Outbox()
+        {
+            var mails = Plugin.Messaging.MessagingPlugin.EmailMessenger.Outbox;
+            Console.WriteLine($"outbox: {mails.Count} mail(s)");
+            foreach (var mail in mails)
+            {
+                Console.WriteLine($"mail to {mail.To}: {mail.Subject}");
+                foreach (var line in mail.Body.Split('\n'))
+                    Console.WriteLine($"  {line.TrimEnd('\r')}");
             }
         }
 

@@ -1,10 +1,14 @@
 // Stand-in for the phone's screen and touch: it shows the page on top as text (title, tabs,
-// toolbar, then its labels, buttons, entries, switches, pickers and list items in order) and does
-// what a finger would (tap, type, toggle, pick, back) on the element a person names.
+// toolbar, then its labels, buttons, entries, switches, pickers, list items and web views with the
+// scripts each was given, in order) and does what a finger would (tap, type, toggle, pick, back) on
+// the element a person names; a web view's page script can post a message, as the renderer hands
+// it on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using DrariTec.Utilities;
 using Xamarin.Forms;
 
 namespace Phone
@@ -12,10 +16,18 @@ namespace Phone
     public class Screen
     {
         private readonly Application _app;
+        private readonly ConditionalWeakTable<HybridWebView, List<string>> _scripts = new ConditionalWeakTable<HybridWebView, List<string>>();
 
         public Screen(Application app)
         {
             _app = app;
+            // As the platform renders a web view when it joins the app, it runs the scripts the
+            // view is given from then on; here they are kept to be shown.
+            app.DescendantAdded += (sender, e) =>
+            {
+                if (e.Element is HybridWebView web && !_scripts.TryGetValue(web, out _))
+                    web.EvaluateJavascript += (view, script) => _scripts.GetOrCreateValue(web).Add(script);
+            };
         }
 
         /// <summary>
@@ -91,6 +103,8 @@ namespace Phone
             var line = Line(element);
             if (line != null)
                 lines.Add(indent + line);
+            if (element is HybridWebView web && _scripts.TryGetValue(web, out var scripts))
+                lines.AddRange(scripts.Select(script => $"{indent}  script: {script}"));
             if (element is ListView list)
             {
                 var i = 0;
@@ -116,6 +130,7 @@ namespace Phone
                 case Picker picker:
                     return $"picker: {picker.StyleId ?? picker.Title} = {(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "(none)")} [{string.Join(", ", picker.Items)}]";
                 case ListView list: return $"list: {list.StyleId}";
+                case HybridWebView web: return $"web view: {web.StyleId} ({web.Uri})";
                 case Image image when Tappable(image): return $"image: {image.StyleId}{tap}";
                 case Layout layout when Tappable(layout): return $"row: {layout.StyleId ?? Text(layout)}{tap}";
                 default: return null;
@@ -353,6 +368,16 @@ namespace Phone
             if (index < 0)
                 throw new InvalidOperationException($"\"{what}\" has no item \"{item}\"");
             picker.SelectedIndex = index;
+        }
+
+        /// <summary>
+        /// The page's script in the web view in front posts a message to the app.
+        /// </summary>
+        public void Post(string message)
+        {
+            var web = Targets().Select(t => t.target).OfType<HybridWebView>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no web view on this screen");
+            web.InvokeAction(message);
         }
 
         /// <summary>

@@ -68,6 +68,14 @@ namespace DrariTec.Utilities
         {
             _callback?.Invoke("Direct Invoke");
         }
+        /// <summary>
+        /// A message that the page's script posted, handed on by the platform to the registered
+        /// action.
+        /// </summary>
+        public void InvokeAction(string data)
+        {
+            _callback?.Invoke(data);
+        }
 
         class MobileBridge : JavascriptBridgeBase
         {

@@ -1,8 +1,10 @@
 using BrireTo.SDK.LorvaDex.Interface;
 using Newtonsoft.Json.Linq;
 using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
 using Plugin.Messaging;
 using System;
+using System.Globalization;
 using BrireTo.SDK.ObviRa.Home;
 using Xamarin.Forms;
 
@@ -12,8 +14,8 @@ namespace DrariTec.Utilities
     public class SendEmail : ISendEmail
     {
         /// <summary>
-        /// async void, so callers cannot await this, and an exception from the location lookup or a
-        /// missing JSON key is not returned to them.
+        /// async void, so callers cannot await this, and an exception from a missing JSON key is not
+        /// returned to them. Without a location fix within the timeout the mail goes without it.
         /// </summary>
         public async void SendEmailWithAttachment(JObject info)
         {
@@ -24,7 +26,15 @@ namespace DrariTec.Utilities
             locator.DesiredAccuracy = 50;
 
             // Gets the device's current location
-            var position = await locator.GetPositionAsync(TimeSpan.FromSeconds(5));
+            Position position = null;
+            try
+            {
+                position = await locator.GetPositionAsync(TimeSpan.FromSeconds(5));
+            }
+            catch (Exception e)
+            {
+                AppDebug.Log($"No location for the mail ({e.Message})");
+            }
             // The mail is skipped silently when the device cannot send e-mail.
             var emailTask = MessagingPlugin.EmailMessenger;
             if (emailTask.CanSendEmail)
@@ -32,9 +42,13 @@ namespace DrariTec.Utilities
                 string language = info["language"].Value<string>();
                 string to = "reports@mail.example";
                 string subject = info["subject"].Value<string>();
-                // The "data" object becomes the body as indented JSON text; no attachment is
-                // added.
+                // The "data" object becomes the body as indented JSON text, followed by the
+                // location written in the report's language; no attachment is added.
                 string body = info["data"].Value<JObject>().ToString();
+                if (position != null)
+                {
+                    body += Environment.NewLine + string.Format(new CultureInfo(language), "Location: {0:F6}; {1:F6}", position.Latitude, position.Longitude);
+                }
 
                 emailTask.SendEmail(to, subject, body);
             }

@@ -10,6 +10,7 @@ namespace DrariTec.ViewModels
             public const string VwOpenFiles = "OpenFiles";
             public const string VwSettings = "Settings";
             public const string VwAddMeter = "AddMeter";
+            public const string VwChart = "Chart";
         }
     }
 }
