@@ -118,6 +118,7 @@ namespace DrariTec
                 }
 
                 RegisterServices(container);
+                TrustCertificates();
                 nav.Configure(ViewData.ViewNames.VwSettings, typeof(SettingsPage));
                 nav.Configure(ViewData.ViewNames.VwAddMeter, typeof(AddMeterPage));
                 nav.Configure(ViewData.ViewNames.VwOpenFiles, typeof(OpenFilesPage));
@@ -174,6 +175,7 @@ namespace DrariTec
             Add<IRemoteResourceCache>(() => new RemoteResourceCache(new StartProcess()));
             Add<ISpartanConnectedDeviceHelper>(() => new NullSpartanConnectedDeviceHelper());
             Add<ISendEmail>(() => new SendEmail());
+            Add<ITrustCerts>(() => new TrustedCerts());
             Add<DevicePanelViewModelMobile>(() => new DevicePanelViewModelMobile(container.GetInstance<KnownMeterReader>(),
                 container.GetInstance<IConnectionService>(), container.GetInstance<IModelFactory>(), container.GetInstance<INavigationService>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<IAutomatedDownloadManager>(), container.GetInstance<IPortProvider>(),

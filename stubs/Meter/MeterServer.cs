@@ -46,6 +46,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Utilities;
@@ -74,7 +75,12 @@ namespace Meter
         private MemoryStream _upload;
         private int _uploadSequence;
 
-        public MeterServer(int port, string serial, string model, string name, string folder, float level = 65, string firmware = "2.0.0")
+        private readonly SecureFront _secure;
+
+        /// <summary>
+        /// A secure meter talks TLS on its port (SecureFront), its HTTP server on a port of its own.
+        /// </summary>
+        public MeterServer(int port, string serial, string model, string name, string folder, float level = 65, string firmware = "2.0.0", bool secure = false)
         {
             Port = port;
             Serial = serial;
@@ -84,7 +90,9 @@ namespace Meter
             Level = level;
             Firmware = firmware;
             Directory.CreateDirectory(Folder);
-            _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            int httpPort = secure ? SecureFront.FreePort() : port;
+            _secure = secure ? new SecureFront(port, httpPort, serial) : null;
+            _listener.Prefixes.Add($"http://127.0.0.1:{httpPort}/");
         }
 
         public int Port { get; }
@@ -94,17 +102,20 @@ namespace Meter
         public string Folder { get; }
         public float Level { get; }
         public string Firmware { get; }
+        public X509Certificate2 Certificate => _secure?.Certificate;
 
         private bool IsSpartan => !MeasurementFile.IsSlm(Model);
 
         public void Start()
         {
             _listener.Start();
+            _secure?.Start();
             Task.Run(ListenAsync);
         }
 
         public void Dispose()
         {
+            _secure?.Dispose();
             if (_listener.IsListening)
             {
                 _listener.Stop();

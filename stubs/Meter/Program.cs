@@ -1,8 +1,9 @@
 // Stand-in for a sound level meter on the network: starts the meter's HTTP server on 127.0.0.1 at
 // the port it is given and serves until it is stopped (Ctrl+C or a TERM signal).
 //   dotnet run --project stubs/Meter -- --port 18001 --serial 10042 --model M730 --name "Meter A"
-//       --dir <folder> [--level 65] [--firmware 2.0.0]
+//       --dir <folder> [--level 65] [--firmware 2.0.0] [--secure true]
 // --model is M730 or Mx21 (dosimeters, Spartan files) or M831A, M831C (sound level meters).
+// --secure true: HTTPS with a self-signed certificate it makes at start (SecureFront).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,9 +40,10 @@ namespace Meter
                 Get("name", Get("serial")),
                 Get("dir"),
                 float.Parse(Get("level", "65"), CultureInfo.InvariantCulture),
-                Get("firmware", "2.0.0"));
+                Get("firmware", "2.0.0"),
+                Get("secure") == "true");
             meter.Start();
-            Console.WriteLine($"Meter {meter.Model} {meter.Serial} \"{meter.Name}\" listening on http://127.0.0.1:{meter.Port}/ with its files in {meter.Folder}");
+            Console.WriteLine($"Meter {meter.Model} {meter.Serial} \"{meter.Name}\" listening on {(meter.Certificate != null ? "https" : "http")}://127.0.0.1:{meter.Port}/ with its files in {meter.Folder}");
 
             var stop = new ManualResetEventSlim();
             Console.CancelKeyPress += (sender, e) =>

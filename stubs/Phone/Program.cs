@@ -34,6 +34,7 @@ namespace Phone
 
             var app = new DrariTec.App();
             Lifecycle(app, "SendStart");
+            PhoneCertificates.Ask(app, main);
             var screen = new Screen(app);
             Show(main, screen);
 

@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Http;
+using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 
@@ -26,6 +29,18 @@ namespace BrireTo.SDK.BraviRa.Legacy
             {
                 s_lastCertificate = new X509Certificate2(certificate);
             }
+        }
+
+        /// <summary>
+        /// Whether a secure link to a meter takes the certificate its server presented, which is
+        /// recorded: an error-free one, or one that the process-wide callback (ServicePointManager,
+        /// set by the app) accepts.
+        /// </summary>
+        public static bool Accept(HttpRequestMessage request, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors errors)
+        {
+            Record(certificate);
+            return errors == SslPolicyErrors.None
+                || (ServicePointManager.ServerCertificateValidationCallback?.Invoke(request, certificate, chain, errors) ?? false);
         }
 
         /// <summary>

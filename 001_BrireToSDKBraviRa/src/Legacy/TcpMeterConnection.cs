@@ -120,11 +120,7 @@ namespace BrireTo.SDK.BraviRa.Legacy
                 {
                     var handler = new HttpClientHandler
                     {
-                        ServerCertificateCustomValidationCallback = (request, certificate, chain, errors) =>
-                        {
-                            SLMServerCompatibility.Record(certificate);
-                            return errors == SslPolicyErrors.None;
-                        }
+                        ServerCertificateCustomValidationCallback = SLMServerCompatibility.Accept
                     };
                     _http = new HttpClient(handler);
                 }

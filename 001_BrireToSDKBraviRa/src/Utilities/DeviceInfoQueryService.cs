@@ -45,7 +45,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 			{
 				if (_client == null)
 				{
-					_client = new HttpClient
+					_client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = BrireTo.SDK.BraviRa.Legacy.SLMServerCompatibility.Accept })
 					{
 						Timeout = new TimeSpan(0, 0, 5)
 					};

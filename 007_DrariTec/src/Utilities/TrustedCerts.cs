@@ -30,10 +30,6 @@ namespace DrariTec.Utilities
             }
         }
 
-        /// <summary>
-        /// Clearing leaves the list empty, and SerializeItems does not write an empty list, so the
-        /// previously saved file is not overwritten.
-        /// </summary>
         public void ClearCerts()
         {
             CertList.Clear();
@@ -51,13 +47,6 @@ namespace DrariTec.Utilities
         public void SerializeItems()
         {
             var certStorePath = GeneralUtilities.GetPersistenceFile( "local.certs" );
-            // An empty list is never written.
-            if (CertList.Count == 0)
-            {
-                // store once we have trusted certs to save
-                return;
-            }
-
             var fileName = "Trusted.certs";
             DataStore.WriteObject( fileName, CertList, certStorePath );
         }
