@@ -34,7 +34,8 @@ namespace Phone
                         return false;
                 }
                 var host = (sender as HttpRequestMessage)?.RequestUri.Host ?? (sender as WebRequest)?.RequestUri.Host;
-                main.Post(() => Show(app, host, certificate.Subject, encoded));
+                var subject = certificate.Subject;
+                main.Post(() => Show(app, host, subject, encoded));
                 return false;
             };
         }
