@@ -12,6 +12,7 @@ namespace DrariTec.Tests
     /// <summary>
     /// The app started as the phone stand-in starts it.
     /// </summary>
+    [Collection("App")]
     public class StartTests
     {
         private readonly Phone.MainThread main;

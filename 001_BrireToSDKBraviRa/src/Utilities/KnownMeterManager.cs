@@ -129,9 +129,8 @@ namespace BrireTo.SDK.BraviRa.Utilities
                 }
                 else if (targetId <= 0 && id > 0)
                 {
-                    // Dropping a stored item onto the root of its own project hides it. The id is
-                    // negated before it goes to HideItem.
-                    HideItem(-id);
+                    // Dropping a stored item onto the root of its own project hides it.
+                    HideItem(id);
                 }
                 else if (targetId <= 0)
                 {
@@ -269,13 +268,14 @@ namespace BrireTo.SDK.BraviRa.Utilities
         }
 
         /// <summary>
-        /// An unknown id is ignored. The store is written only when the entry exists.
+        /// Sets the known meter's download policy and writes it to the download store. An unknown
+        /// id is ignored. The store is written only when the entry exists.
         /// </summary>
         public void SetAutoDownload(int id, DownloadEvent autoDownload, bool autoDelete)
         {
             lock (_mutex)
             {
-                var entry = DownloadList.FirstOrDefault(_ => _.Id == id);
+                var entry = Items.FirstOrDefault(_ => _.Id == id);
                 if (entry == null)
                     return;
 

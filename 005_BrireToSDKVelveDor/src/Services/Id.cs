@@ -1,6 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Extensions;
 using BrireTo.SDK.LorvaDex.Interface;
 
 namespace BrireTo.SDK.VelveDor
@@ -16,29 +17,15 @@ namespace BrireTo.SDK.VelveDor
         /// </summary>
         public const int ProjectBase = 1000000;
 
-        private static int s_lastProjectId;
-
         /// <summary>
-        /// An id no entry of <paramref name="role"/> has yet: above the ids stored in the data
-        /// store and those handed out before.
+        /// An id no stored entry of <paramref name="role"/> has yet, from
+        /// <see cref="ProjectBase"/> up.
         /// </summary>
         public static int NewId(EntryRole role)
         {
-            int stored = IoC.Get<IDataStoreProvider>()?.DataStore?.Read<ProjectEntry>()
-                .Where(p => p.Role == role)
-                .Select(p => p.Id)
-                .DefaultIfEmpty(0)
-                .Max() ?? 0;
-
-            int last;
-            int next;
-            do
-            {
-                last = Volatile.Read(ref s_lastProjectId);
-                next = System.Math.Max(System.Math.Max(last, stored), ProjectBase - 1) + 1;
-            }
-            while (Interlocked.CompareExchange(ref s_lastProjectId, next, last) != last);
-            return next;
+            IEnumerable<ProjectEntry> stored = IoC.Get<IDataStoreProvider>()?.DataStore?.Read<ProjectEntry>()
+                .Where(p => p.Role == role) ?? Enumerable.Empty<ProjectEntry>();
+            return stored.GetNextId(ProjectBase);
         }
     }
 }

@@ -364,6 +364,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
                 CollectionTabViewModel parent = collections.FirstOrDefault(c => c.GetIdentifier() == entry.Parent) ?? collections[0];
                 IMeterViewModel meter = GetOrCreateMeterViewModel(entry);
+                if (parent.HideInactive && IsInactive(meter))
+                {
+                    continue;
+                }
                 meter.Parent = parent;
                 parent.MeterList.Add(meter);
                 flat.Add(meter);
@@ -444,6 +448,41 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 await Task.Run(() => RefreshTabHeaderList()).ConfigureAwait(false);
             }
             await _dispatcherHelper.BeginInvokeOnMainThread(() => OnOrganizationChanged()).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Whether the meter is not reached now: it went off line.
+        /// </summary>
+        private static bool IsInactive(IMeterViewModel meter) => meter is MeterViewModelBase m && m.HasGoneOffline;
+
+        /// <summary>
+        /// Writes the known meters (their project, order and download policy) back to where they
+        /// are kept.
+        /// </summary>
+        private void KeepKnownMeters()
+        {
+            _deviceSource?.SerializeItems(true);
+        }
+
+        /// <summary>
+        /// The known meters of <paramref name="ordered"/> take its order among themselves, which
+        /// the tree is built in and which is kept.
+        /// </summary>
+        private void KeepMeterOrder(IEnumerable<ITabViewModel> ordered)
+        {
+            List<KnownMeterEntry> items = _deviceSource?.Items;
+            if (items == null)
+            {
+                return;
+            }
+            List<int> ids = ordered.OfType<IMeterViewModel>().Select(m => m.Id).ToList();
+            List<int> slots = Enumerable.Range(0, items.Count).Where(i => ids.Contains(items[i].Id)).ToList();
+            List<KnownMeterEntry> sorted = slots.Select(i => items[i]).OrderBy(e => ids.IndexOf(e.Id)).ToList();
+            for (int k = 0; k < slots.Count; k++)
+            {
+                items[slots[k]] = sorted[k];
+            }
+            KeepKnownMeters();
         }
 
         /// <summary>

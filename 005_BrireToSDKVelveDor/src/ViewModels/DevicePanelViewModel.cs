@@ -705,13 +705,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		{
 
 			// Names are copied back only after a move or rename has marked the list. Entries are
-			// paired by position, so _projectList must be in the same order as _tabHeaderList and
-			// hold at least as many entries.
+			// paired by position: project i of _projectList is tab i + 1 of _tabHeaderList, whose
+			// first tab is "Not in project".
 			if (this._needBackupTabHeaderList)
 			{
-				for (int i = 0; i < this._tabHeaderList.Count; i++)
+				for (int i = 1; i < this._tabHeaderList.Count && i <= _projectList.Count; i++)
 				{
-					_projectList[i].Name = this._tabHeaderList[i].Name;
+					_projectList[i - 1].Name = this._tabHeaderList[i].Name;
 				}
 			}
 		}
@@ -788,12 +788,18 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					}
 					else
 					{
-						// Within one root, the target and its entry in the tab header list take
-						// the source's parent.
-						targetVm.Parent = sourceVm.Parent;
-						var meter = this._tabHeaderList.SelectMany(p => p.MeterList).First(m => m.Id == targetVm.Id);
-						meter.Parent = sourceVm.Parent;
+						// Within one root, the source and its entry in the tab header list take
+						// the target's parent.
+						sourceVm.Parent = targetVm.Parent;
+						var meter = this._tabHeaderList.SelectMany(p => p.MeterList).First(m => m.Id == sourceVm.Id);
+						meter.Parent = targetVm.Parent;
 						this.RefreshSetupManagerVisibility();
+					}
+					// The known meter takes its new place (project, parent) and is kept.
+					if ((oldRoot != root || targetVm is IMeterViewModel) && _deviceSource is KnownMeterManager manager)
+					{
+						manager.MoveItem(id, targetVm is IMeterViewModel ? targetVm.Id : 0, root.GetIdentifier());
+						this.KeepKnownMeters();
 					}
 					// This is set only when no exception was thrown, so the cache is invalidated
 					// and the view refreshed only after a move that succeeded.
@@ -807,6 +813,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				if (isMeterMoved)
 				{
 					// Update ListView
+					this.RefreshTabHeaderList();
 					_remoteResourceCache.Invalidate();
 					_dispatcherHelper.BeginInvokeOnMainThread(() => this.OnOrganizationChanged());
 				}
@@ -1067,7 +1074,15 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			}
 
 			_tabHeaderList.Move(start, end);
+			// The projects follow their tabs, so the two lists stay paired and the order is kept.
+			if (start > 0 && end > 0 && start <= _projectList.Count && end <= _projectList.Count)
+			{
+				var entry = _projectList[start - 1];
+				_projectList.RemoveAt(start - 1);
+				_projectList.Insert(end - 1, entry);
+			}
 			_needBackupTabHeaderList = true;
+			RefreshProjectFile();
 		}
 
 		public void UpdateProjectList(CollectionTabViewModel collectionVM)
@@ -1355,6 +1370,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 									 // connection and model records keyed by its id are updated to
 									 // match.
 									 mvm.Parent = mvm.GetCollection(this, Constants.NotInProject);
+									 (mvm.Parent as ICollectionViewModel)?.MeterList.Add(mvm);
+									 (_deviceSource as KnownMeterManager)?.MoveItem(mvm.Id, 0, Constants.NotInProject);
 
 									 this.DataStoreProvider.DataStore.AddOrUpdate<ProjectEntry>(mvm.Id, (id, existing) =>
 									 {
@@ -1393,8 +1410,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 						 // The project entry is removed only after all of its meters have been
 						 // moved out.
 						 DataStoreProvider.DataStore.Remove<ProjectEntry>(parent.Id);
+						 _projectList.RemoveAll(p => p.Id == parent.Id);
 
 						 _tabHeaderList?.Remove(parent);
+						 RefreshProjectFile();
+						 KeepKnownMeters();
+						 RefreshTabHeaderList();
+						 await _dispatcherHelper.BeginInvokeOnMainThread(() => OnOrganizationChanged());
 					 }
 				 },
 				 _ => true);
@@ -1412,6 +1434,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 							// snapshot before iterating.
 							_tabHeaderList?.ToList().ForEach(p => SetHideInactive(p, true));
 						}
+						RefreshTabHeaderList();
 					})
 			);
 
@@ -1426,6 +1449,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 						{
 							_tabHeaderList?.ToList().ForEach(p => SetHideInactive(p, false));
 						}
+						RefreshTabHeaderList();
 					})
 			);
 
@@ -1437,6 +1461,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					 var meterList = new ObservableCollection<ITabViewModel>(vm.MeterList.OfType<ITabViewModel>().OrderBy(m => m.Path));
 
 					 vm.OverwriteMeterList(meterList);
+					 KeepMeterOrder(meterList);
 
 					 RefreshProjectFile();
 					 RefreshTabHeaderList();
@@ -1451,6 +1476,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					 var meterList = new ObservableCollection<ITabViewModel>(vm.MeterList.OfType<ITabViewModel>().OrderByDescending(m => m.Path));
 
 					 vm.OverwriteMeterList(meterList);
+					 KeepMeterOrder(meterList);
 
 					 RefreshProjectFile();
 					 RefreshTabHeaderList();
@@ -1517,6 +1543,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 					 _projectList.Add(ntpEntry);
 					 this.DataStoreProvider.DataStore.Add<ProjectEntry>(ntpEntry);
+					 RefreshProjectFile();
 
 					 RefreshTabHeaderList();
 					 await _dispatcherHelper.BeginInvokeOnMainThread(() => OnOrganizationChanged());
@@ -1526,7 +1553,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this._unhideMeterDlgCommand = new RelayCommand(
 				 async () =>
 				 {
-					 var ofvm = new UnhideMeterDialogViewModel();
+					 var ofvm = new UnhideMeterDialogViewModel(this._copyOfHiddenMeterList.ToList());
 
 					 await _dispatcherHelper.BeginInvokeOnMainThread(async () =>
 					 {
@@ -1539,11 +1566,18 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 						 // _copyOfHiddenMeterList.
 						 foreach (var item in this._copyOfHiddenMeterList.Where(m => (ofvm.SelectedItems ?? new List<KnownMeterEntry>()).Select(s => s.AsDisplayPath()).Contains(m.AsDisplayPath())).ToList())
 						 {
+							 // A meter the user chose to forget leaves the known meters instead.
+							 if (ofvm.ForgetMeter)
+							 {
+								 (_deviceSource as KnownMeterManager)?.ForgetItem(item.Id);
+								 _copyOfHiddenMeterList.Remove(item);
+								 continue;
+							 }
 							 // Single requires exactly one NotInProject tab when the meter has no
 							 // project parent.
 							 var mvm = await this.AddMeterToTabHeaderListTask(item,
 								 item.Parent != Constants.NotInProject ?
-									 _tabHeaderList.SelectMany(p => p.MeterList).FirstOrDefault(m => m.Id == item.Parent) as ICollectionViewModel :
+									 FindCollection(item.Parent) :
 									 _tabHeaderList
 										  .Single(p => (int)p.GetIdentifier() == Constants.NotInProject));
 
@@ -1556,6 +1590,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 							 mvm.SetTabHeaderSelected(false);
 							 _copyOfHiddenMeterList.Remove(item);
 						 }
+						 _projectSource.WriteDataFile();
+						 KeepKnownMeters();
+						 await _dispatcherHelper.BeginInvokeOnMainThread(() => OnOrganizationChanged());
 					 }
 				 }
 			);
@@ -1571,15 +1608,39 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				 }
 			);
 
+			// The edited name is kept (true) or the stored one put back (false).
 			this._textBoxLostFocusCommand = new RelayCommand<bool>(
 				 result =>
 				 {
+					 foreach (var project in _tabHeaderList.OfType<ProjectTabViewModel>().Where(p => p.IsNameEditable).ToList())
+					 {
+						 project.IsNameEditable = false;
+						 if (result)
+						 {
+							 UpdateProjectEntry(project);
+						 }
+						 else
+						 {
+							 project.Name = _projectList.FirstOrDefault(p => p.Id == project.Id)?.Name ?? project.Name;
+						 }
+					 }
+					 RefreshProjectFile();
 				 }
 			);
 
+			// The text typed on the phone is the new name; an empty one leaves the name.
 			this._textBoxLostFocusCommandMobile = new RelayCommand<string>(
 				 result =>
 				 {
+					 foreach (var project in _tabHeaderList.OfType<ProjectTabViewModel>().Where(p => p.IsNameEditable).ToList())
+					 {
+						 project.IsNameEditable = false;
+						 if (!string.IsNullOrWhiteSpace(result))
+						 {
+							 RenameProject(project, result.Trim());
+						 }
+					 }
+					 RefreshProjectFile();
 				 }
 			);
 
@@ -1589,17 +1650,33 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 					 if (vm != null)
 					 {
 						 vm.AutomaticDownload = !vm.AutomaticDownload;
+						 var entry = _deviceSource?.Items?.FirstOrDefault(e => e.Id == vm.Id);
+						 if (entry != null && _deviceSource is KnownMeterManager manager)
+						 {
+							 manager.SetAutoDownload(vm.Id, vm.AutomaticDownload ? DownloadEvent.Automatic : DownloadEvent.ManualOnly, entry.AutoDelete);
+							 KeepKnownMeters();
+						 }
 					 }
 				 }
 			);
 
 			this._hideMeterCommand = new RelayCommand<MeterViewModelBase>(
-				 meter => { meter.ClearConnectionConfiguration(); HideMeter((IMeterViewModel)meter); });
+				 meter =>
+				 {
+					 meter.ClearConnectionConfiguration();
+					 HideMeter((IMeterViewModel)meter);
+					 (_deviceSource as KnownMeterManager)?.HideItem(meter.Id);
+					 _viewModelDictionary.TryRemove(meter.Id, out _);
+					 RefreshTabHeaderList();
+				 });
 
 			this._forgetMeterCommand = new RelayCommand<MeterViewModelBase>(
 				 async meter =>
 				 {
 					 await _dispatcherHelper.BeginInvokeOnMainThread(() => this.HideMeter((IMeterViewModel)meter));
+					 (_deviceSource as KnownMeterManager)?.ForgetItem(meter.Id);
+					 _viewModelDictionary.TryRemove(meter.Id, out _);
+					 KeepKnownMeters();
 				 }
 			);
 

@@ -13,8 +13,9 @@ namespace BrireTo.SDK.LorvaDex.Core
         public int Index { get; set; }
 
         /// <summary>
-        /// Id of the entry this one is nested under.
+        /// Id of the entry this one is nested under: <see cref="ParentId"/>.
         /// </summary>
-        public int Parent { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int Parent { get => ParentId; set => ParentId = value; }
     }
 }

@@ -22,9 +22,9 @@ namespace BrireTo.SDK.LorvaDex.Core
         private bool _isExpanded;
 
         public int Id { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
-        public int ParentId { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
-        public string Name { get => _name; [MethodImpl(MethodImplOptions.NoInlining)]set { } }
-        public bool IsExpanded { [MethodImpl(MethodImplOptions.NoInlining)]set { } }
+        public int ParentId { get => _parentId; [MethodImpl(MethodImplOptions.NoInlining)]set => _parentId = value; }
+        public string Name { get => _name; [MethodImpl(MethodImplOptions.NoInlining)]set => _name = value; }
+        public bool IsExpanded { get => _isExpanded; [MethodImpl(MethodImplOptions.NoInlining)]set => _isExpanded = value; }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProjectEntry()

@@ -6,15 +6,16 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
 
     public static class HasIdExtensions {
         /// <summary>
-        /// Takes the first id at or above startBounds that is not in the list, rounds it down to a
-        /// multiple of stepSize and adds one step. With no such id this gives stepSize, e.g.
-        /// 100000.
+        /// The first id at or above startBounds, going up in steps of stepSize, that no entry of
+        /// the list holds; e.g. 1000000, then 1100000 when that one is taken.
         /// </summary>
         public static int GetNextId<T>(this IEnumerable<T> query, int startBounds = 1000000, int stepSize = 100000)
             where T : IHasId {
-            return query.Select(entry => entry.Id)
-                        .FirstOrDefault(p => !query.Any(entry => entry.Id == p) && p >= startBounds) / stepSize
-                 * stepSize + stepSize;
+            var taken = new HashSet<int>(query.Select(entry => entry.Id));
+            int next = startBounds;
+            while (taken.Contains(next))
+                next += stepSize;
+            return next;
         }
     }
 }

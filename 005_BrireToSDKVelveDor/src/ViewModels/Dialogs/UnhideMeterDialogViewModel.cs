@@ -49,41 +49,52 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         public virtual Task Initialization
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => _initialization ?? Task.CompletedTask;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public UnhideMeterDialogViewModel()
+            : this(new KnownMeterEntry[0])
         {
         }
 
+        /// <summary>
+        /// The dialog over the hidden meters <paramref name="items"/>, none chosen yet.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public UnhideMeterDialogViewModel(IEnumerable<KnownMeterEntry> items)
         {
-
+            _title = GIDS_ShowHiddenMeters;
+            _message = GIDS_unhideMeterListTooltip;
+            _isModal = true;
+            _hiddenMetersLocal = new ObservableCollection<KnownMeterEntry>(items ?? new KnownMeterEntry[0]);
         }
 
 
         public string? MeterName
         {
+            get => _meterName;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _meterName, value);
         }
 
         public string? SerialNumber
         {
+            get => _serialNumber;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _serialNumber, value);
         }
 
         public string? Model
         {
+            get => _model;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _model, value);
         }
 
         public ObservableCollection<KnownMeterEntry>? HiddenMetersLocal
         {
+            get => _hiddenMetersLocal;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _hiddenMetersLocal, value);
         }
@@ -105,12 +116,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
         public string Title
         {
+            get => _title;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _title, value);
         }
 
         public string Message
         {
+            get => _message;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _message, value);
         }
@@ -125,6 +138,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
         public bool ForgetMeter
         {
+            get => _forgetMeter;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _forgetMeter, value);
         }
