@@ -330,7 +330,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         /// <summary>
         /// Builds the tree again: "not in project" and the projects in their order, each meter
         /// known to the meter list under its parent (hidden meters are kept aside for the unhide
-        /// dialog). Meters already shown keep their view models.
+        /// dialog, inactive ones left out where the collection hides them), and the flat list of
+        /// them all in that order. Meters already shown keep their view models.
         /// </summary>
         private void RefreshTabHeaderList()
         {
@@ -353,7 +354,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 collection.MeterList.Clear();
             }
 
-            var flat = new List<ITabViewModel>();
             foreach (KnownMeterEntry entry in entries)
             {
                 if (hidden.Contains(entry.Id))
@@ -370,7 +370,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 }
                 meter.Parent = parent;
                 parent.MeterList.Add(meter);
-                flat.Add(meter);
+            }
+
+            // The tree in the order it is shown: each collection, then its meters.
+            var flat = new List<ITabViewModel>();
+            foreach (CollectionTabViewModel collection in collections)
+            {
+                flat.Add(collection);
+                flat.AddRange(collection.MeterList);
             }
 
             _dispatcherHelper.CheckBeginInvokeOnUi(() =>

@@ -448,6 +448,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		public ITabViewModel SelectedDevice
 		{
+			get => _selectedDevice;
 			set
 			{
 				if (_selectedDevice != value)
@@ -1592,6 +1593,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 						 }
 						 _projectSource.WriteDataFile();
 						 KeepKnownMeters();
+						 RefreshTabHeaderList();
 						 await _dispatcherHelper.BeginInvokeOnMainThread(() => OnOrganizationChanged());
 					 }
 				 }

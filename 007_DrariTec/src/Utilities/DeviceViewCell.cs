@@ -1,6 +1,12 @@
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Windows.Input;
 using BrireTo.SDK.LorvaDex;
+using BrireTo.SDK.VelveDor.Base;
+using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
+using DrariTec.Properties;
 using DrariTec.ViewModels;
 using Xamarin.Forms;
 
@@ -21,9 +27,15 @@ namespace DrariTec.Utilities
                 typeof(object),
                 typeof(DeviceViewCell),
                 propertyChanged: OnParentContextPropertyChanged);
-  
+
+        private INotifyPropertyChanged _row;
+
+        /// <summary>
+        /// The device panel the row's list shows; the row's commands are the panel's.
+        /// </summary>
         public object ParentContext
         {
+            get => GetValue(ParentContextProperty);
             set => SetValue(ParentContextProperty, value);
         }
 
@@ -32,6 +44,88 @@ namespace DrariTec.Utilities
         /// </summary>
         static void OnParentContextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            ((DeviceViewCell)bindable).SetContextActions();
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (_row != null)
+            {
+                _row.PropertyChanged -= Row_PropertyChanged;
+            }
+            _row = BindingContext as INotifyPropertyChanged;
+            if (_row != null)
+            {
+                _row.PropertyChanged += Row_PropertyChanged;
+            }
+            SetContextActions();
+        }
+
+        private void Row_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(TabViewModelBase.AutomaticDownload) || e.PropertyName == nameof(CollectionTabViewModel.HideInactive))
+            {
+                SetContextActions();
+            }
+        }
+
+        /// <summary>
+        /// The row's context actions, by its kind: a project is renamed, removed, moved up, and
+        /// like any collection sorted and its inactive meters hidden or shown; a meter is moved
+        /// to the collection selected last, hidden, forgotten, and its auto-download turned on
+        /// or off.
+        /// </summary>
+        private void SetContextActions()
+        {
+            ContextActions.Clear();
+            if (!(ParentContext is DevicePanelViewModel panel))
+            {
+                return;
+            }
+
+            switch (BindingContext)
+            {
+                case CollectionTabViewModel collection:
+                    if (collection is ProjectTabViewModel project)
+                    {
+                        Add(Resources.Rename, panel.RenameCommand, project);
+                        Add(Resources.RemoveProject, panel.RemoveProjectCommand, project);
+                        Add(Resources.MoveUp, new Command(() =>
+                        {
+                            int index = panel.TabHeaderList.IndexOf(project);
+                            panel.MoveTabItemTo(index - 1, index);
+                        }), null);
+                    }
+                    Add(Resources.SortAscending, panel.SortAscendingCommand, collection);
+                    Add(Resources.SortDescending, panel.SortDescendingCommand, collection);
+                    if (collection.HideInactive)
+                    {
+                        Add(Resources.ShowAll, panel.ShowAll, collection);
+                    }
+                    else
+                    {
+                        Add(Resources.HideInactive, panel.HideInactive, collection);
+                    }
+                    break;
+                case MeterViewModelBase meter:
+                    Add(Resources.MoveToProject, new Command(() =>
+                    {
+                        if (panel.SelectedDevice is ICollectionViewModel target)
+                        {
+                            panel.MoveMeter(meter, target);
+                        }
+                    }), null);
+                    Add(Resources.Hide, panel.HideMeterCommand, meter);
+                    Add(Resources.Forget, panel.ForgetMeterCommand, meter);
+                    Add($"{Resources.AutoDownload}: {(meter.AutomaticDownload ? "on" : "off")}", panel.ToggleAutoDownloadCommand, meter);
+                    break;
+            }
+        }
+
+        private void Add(string text, ICommand command, object parameter)
+        {
+            ContextActions.Add(new MenuItem { Text = text, Command = command, CommandParameter = parameter });
         }
     }
 }
