@@ -13,7 +13,7 @@ namespace DrariTec.Tests
     /// <summary>
     /// Organizing the main page's tree: projects, and what is kept after the app starts again.
     /// </summary>
-    [Collection("App")]
+    [Collection("Phone")]
     public class OrganizeTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "draritec-organize-" + Guid.NewGuid().ToString("N"));
