@@ -1,5 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Views;
+using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -35,6 +36,18 @@ namespace DrariTec
         void AddMeter_Clicked(object sender, EventArgs e)
         {
             _navigationService.NavigateTo(ViewData.ViewNames.VwAddMeter);
+        }
+
+        /// <summary>
+        /// A tapped row of the tree is the panel's selected device: a meter's "Move to Project"
+        /// moves it into the collection tapped last.
+        /// </summary>
+        void Devices_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (e.Item is ITabViewModel tab)
+            {
+                ((DevicePanelViewModel)BindingContext).HandleSelectedDevice(tab);
+            }
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the phone's screen and touch: it shows the page on top as text (title, tabs,
 // toolbar, then its labels, buttons, entries, switches, pickers and list items with the controls
 // inside them, in order) and does what a finger would (tap, type, toggle, pick, back) on the
-// element a person names; a control inside a list item is named "<item> / <control>".
+// element a person names; a control inside a list item, or one of its context actions (shown as
+// "actions:" under it), is named "<item> / <control>".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,6 +106,8 @@ namespace Phone
                         Walk(vc.View, inner, indent + "    ");
                         lines.AddRange(inner.Where(l => !l.TrimStart().StartsWith("label:") || l.EndsWith("(tap)")));
                     }
+                    if (cell.ContextActions.Count > 0)
+                        lines.Add($"{indent}    actions: {string.Join(", ", cell.ContextActions.Select(m => m.Text))}");
                 }
                 return;
             }
@@ -253,6 +256,11 @@ namespace Phone
                             yield return ($"item {i} / {t.Item1}", t.Item2, t.Item3);
                             yield return ($"{CellText(cell)} / {t.Item1}", t.Item2, t.Item3);
                         }
+                    foreach (var action in cell.ContextActions)
+                    {
+                        yield return ($"item {i} / {action.Text}", action, cell);
+                        yield return ($"{CellText(cell)} / {action.Text}", action, cell);
+                    }
                     i++;
                 }
                 yield break;
@@ -286,6 +294,9 @@ namespace Phone
                     return;
                 case ToolbarItem item:
                     ((IMenuItemController)item).Activate();
+                    return;
+                case MenuItem action:
+                    ((IMenuItemController)action).Activate();
                     return;
                 case Page tab when owner is MultiPage<Page> multi:
                     multi.CurrentPage = tab;

@@ -1066,24 +1066,23 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		public void MoveTabItemTo(int end, int start)
 		{
 			// Note the argument order: end comes first. Both indices must lie within the list, or
-			// the call is ignored.
+			// the call is ignored; the first tab, "not in project", stays first, as the projects
+			// are paired with the tabs after it.
 			if (_tabHeaderList == null ||
-				start < 0 || start >= _tabHeaderList.Count ||
-				end < 0 || end >= _tabHeaderList.Count)
+				start < 1 || start >= _tabHeaderList.Count ||
+				end < 1 || end >= _tabHeaderList.Count)
 			{
 				return;
 			}
 
 			_tabHeaderList.Move(start, end);
 			// The projects follow their tabs, so the two lists stay paired and the order is kept.
-			if (start > 0 && end > 0 && start <= _projectList.Count && end <= _projectList.Count)
-			{
-				var entry = _projectList[start - 1];
-				_projectList.RemoveAt(start - 1);
-				_projectList.Insert(end - 1, entry);
-			}
+			var entry = _projectList[start - 1];
+			_projectList.RemoveAt(start - 1);
+			_projectList.Insert(end - 1, entry);
 			_needBackupTabHeaderList = true;
 			RefreshProjectFile();
+			RefreshTabHeaderList();
 		}
 
 		public void UpdateProjectList(CollectionTabViewModel collectionVM)

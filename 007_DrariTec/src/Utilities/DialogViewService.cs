@@ -64,6 +64,7 @@ namespace DrariTec.Utilities
                 case MessageDialogViewModel message: return new MessageDialogPage(message);
                 case RenameDialogViewModel rename: return new RenameDialogPage(rename);
                 case BluetoothDeviceDialogViewModel bluetooth: return new BluetoothDeviceDialogPage(bluetooth);
+                case UnhideMeterDialogViewModel unhide: return new UnhideMeterDialogPage(unhide);
                 default: return null;
             }
         }
