@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GalaSoft.MvvmLight.Views;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
@@ -26,6 +27,31 @@ namespace DrariTec
             (navigationService as NavigationService)?.Initialize(navigation);
             viewModel.devicePanelViewModel = devicePanelViewModel;
             viewModel._navigationService = navigationService;
+            devicePanelViewModel.FlatTabHeaderList.CollectionChanged += (s, e) => ShowTree();
+            devicePanelViewModel.deviceItemsInternal.CollectionChanged += (s, e) => ShowTree();
+            ShowTree();
+        }
+
+        private bool _treeQueued;
+
+        /// <summary>
+        /// The device list shows the panel's tree: each collection, then its meters, a meter by
+        /// its row (name and status) when it has one. Built once for a run of changes.
+        /// </summary>
+        private void ShowTree()
+        {
+            if (_treeQueued)
+                return;
+            _treeQueued = true;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                _treeQueued = false;
+                var panel = (DevicePanelViewModel)BindingContext;
+                var rows = panel.deviceItemsInternal.ToList();
+                devices.ItemsSource = panel.FlatTabHeaderList.Select(tab => tab is IMeterViewModel
+                    ? rows.LastOrDefault(r => r.Entry?.Id == tab.Id) ?? (object)tab
+                    : tab).ToList();
+            });
         }
 
         void Settings_Clicked(object sender, EventArgs e)

@@ -457,7 +457,6 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public bool HasGoneOffline
         {
-            get => _hasGoneOffline;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _hasGoneOffline = value;
         }

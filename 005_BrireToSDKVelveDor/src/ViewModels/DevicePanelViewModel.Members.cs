@@ -413,7 +413,11 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             _devicesList.CollectionChanged += DevicesList_CollectionChanged;
             if (_deviceSource != null)
             {
-                _deviceSource.CollectionChanged += (sender, e) => ShowKnownMeters();
+                _deviceSource.CollectionChanged += (sender, e) =>
+                {
+                    ShowKnownMeters();
+                    RefreshTabHeaderList();
+                };
             }
             ShowKnownMeters();
             logProvider?.Log.WriteLine("Device panel: {0} projects, {1} meters", _projectList.Count, _viewModelDictionary.Count);
@@ -551,9 +555,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         }
 
         /// <summary>
-        /// Whether the meter is not reached now: it went off line.
+        /// Whether the meter is not reached now: no monitor has found it, or it was lost.
         /// </summary>
-        private static bool IsInactive(IMeterViewModel meter) => meter is MeterViewModelBase m && m.HasGoneOffline;
+        private bool IsInactive(IMeterViewModel meter) =>
+            !_deviceItemsInternal.ToList().Any(r => r.Entry?.Id == meter.Id && r.Status == DeviceItemViewModel.Found);
 
         /// <summary>
         /// Writes the known meters (their project, order and download policy) back to where they

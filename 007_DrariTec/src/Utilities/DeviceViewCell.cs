@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Input;
@@ -28,8 +27,6 @@ namespace DrariTec.Utilities
                 typeof(DeviceViewCell),
                 propertyChanged: OnParentContextPropertyChanged);
 
-        private INotifyPropertyChanged _row;
-
         /// <summary>
         /// The device panel the row's list shows; the row's commands are the panel's.
         /// </summary>
@@ -50,24 +47,7 @@ namespace DrariTec.Utilities
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
-            if (_row != null)
-            {
-                _row.PropertyChanged -= Row_PropertyChanged;
-            }
-            _row = BindingContext as INotifyPropertyChanged;
-            if (_row != null)
-            {
-                _row.PropertyChanged += Row_PropertyChanged;
-            }
             SetContextActions();
-        }
-
-        private void Row_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == nameof(TabViewModelBase.AutomaticDownload) || e.PropertyName == nameof(CollectionTabViewModel.HideInactive))
-            {
-                SetContextActions();
-            }
         }
 
         /// <summary>
@@ -108,7 +88,9 @@ namespace DrariTec.Utilities
                         Add(Resources.HideInactive, panel.HideInactive, collection);
                     }
                     break;
-                case MeterViewModelBase meter:
+                case DeviceItemViewModel row when MeterOf(panel, row) != null:
+                case MeterViewModelBase _:
+                    var meter = BindingContext as MeterViewModelBase ?? MeterOf(panel, (DeviceItemViewModel)BindingContext);
                     Add(Resources.MoveToProject, new Command(() =>
                     {
                         if (panel.SelectedDevice is ICollectionViewModel target)
@@ -118,10 +100,20 @@ namespace DrariTec.Utilities
                     }), null);
                     Add(Resources.Hide, panel.HideMeterCommand, meter);
                     Add(Resources.Forget, panel.ForgetMeterCommand, meter);
-                    Add($"{Resources.AutoDownload}: {(meter.AutomaticDownload ? "on" : "off")}", panel.ToggleAutoDownloadCommand, meter);
+                    Add($"{Resources.AutoDownload}: {(meter.AutomaticDownload ? "on" : "off")}", new Command(() =>
+                    {
+                        panel.ToggleAutoDownloadCommand.Execute(meter);
+                        SetContextActions();
+                    }), null);
                     break;
             }
         }
+
+        /// <summary>
+        /// The meter shown in the tree that the row of a known meter stands for.
+        /// </summary>
+        private static MeterViewModelBase MeterOf(DevicePanelViewModel panel, DeviceItemViewModel row) =>
+            panel.FlatTabHeaderList.OfType<MeterViewModelBase>().FirstOrDefault(m => m.Id == row.Entry?.Id);
 
         private void Add(string text, ICommand command, object parameter)
         {
