@@ -2,7 +2,8 @@
 // toolbar, then its labels, buttons, entries, switches, pickers and list items with the controls
 // inside them, in order) and does what a finger would (tap, type, toggle, pick, back) on the
 // element a person names; a control inside a list item, or one of its context actions (shown as
-// "actions:" under it), is named "<item> / <control>".
+// "actions:" under it), is named "<item> / <control>" (the item by its text, its first text, or
+// "item <n>").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -260,6 +261,7 @@ namespace Phone
                     {
                         yield return ($"item {i} / {action.Text}", action, cell);
                         yield return ($"{CellText(cell)} / {action.Text}", action, cell);
+                        yield return ($"{CellText(cell).Split(" | ")[0]} / {action.Text}", action, cell);
                     }
                     i++;
                 }

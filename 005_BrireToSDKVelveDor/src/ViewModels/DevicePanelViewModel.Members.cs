@@ -416,7 +416,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 _deviceSource.CollectionChanged += (sender, e) =>
                 {
                     ShowKnownMeters();
-                    RefreshTabHeaderList();
+                    // After the change that is under way, such as a command's.
+                    _dispatcherHelper.BeginInvokeOnMainThread(() => RefreshTabHeaderList());
                 };
             }
             ShowKnownMeters();
