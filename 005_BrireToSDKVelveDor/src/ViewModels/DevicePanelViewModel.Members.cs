@@ -413,7 +413,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             _devicesList.CollectionChanged += DevicesList_CollectionChanged;
             if (_deviceSource != null)
             {
-                _deviceSource.CollectionChanged += (sender, e) => ShowKnownMeters();
+                _deviceSource.CollectionChanged += (sender, e) =>
+                {
+                    ShowKnownMeters();
+                    // After the change that is under way, such as a command's.
+                    _dispatcherHelper.BeginInvokeOnMainThread(() => RefreshTabHeaderList());
+                };
             }
             ShowKnownMeters();
             logProvider?.Log.WriteLine("Device panel: {0} projects, {1} meters", _projectList.Count, _viewModelDictionary.Count);
@@ -423,7 +428,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         /// <summary>
         /// Builds the tree again: "not in project" and the projects in their order, each meter
         /// known to the meter list under its parent (hidden meters are kept aside for the unhide
-        /// dialog). Meters already shown keep their view models.
+        /// dialog, inactive ones left out where the collection hides them), and the flat list of
+        /// them all in that order. Meters already shown keep their view models.
         /// </summary>
         private void RefreshTabHeaderList()
         {
@@ -446,7 +452,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 collection.MeterList.Clear();
             }
 
-            var flat = new List<ITabViewModel>();
             foreach (KnownMeterEntry entry in entries)
             {
                 if (hidden.Contains(entry.Id))
@@ -457,9 +462,20 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
                 CollectionTabViewModel parent = collections.FirstOrDefault(c => c.GetIdentifier() == entry.Parent) ?? collections[0];
                 IMeterViewModel meter = GetOrCreateMeterViewModel(entry);
+                if (parent.HideInactive && IsInactive(meter))
+                {
+                    continue;
+                }
                 meter.Parent = parent;
                 parent.MeterList.Add(meter);
-                flat.Add(meter);
+            }
+
+            // The tree in the order it is shown: each collection, then its meters.
+            var flat = new List<ITabViewModel>();
+            foreach (CollectionTabViewModel collection in collections)
+            {
+                flat.Add(collection);
+                flat.AddRange(collection.MeterList);
             }
 
             _dispatcherHelper.CheckBeginInvokeOnUi(() =>
@@ -537,6 +553,42 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 await Task.Run(() => RefreshTabHeaderList()).ConfigureAwait(false);
             }
             await _dispatcherHelper.BeginInvokeOnMainThread(() => OnOrganizationChanged()).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Whether the meter is not reached now: no monitor has found it, or it was lost.
+        /// </summary>
+        private bool IsInactive(IMeterViewModel meter) =>
+            !_deviceItemsInternal.ToList().Any(r => r.Entry?.Id == meter.Id && r.Status == DeviceItemViewModel.Found);
+
+        /// <summary>
+        /// Writes the known meters (their project, order and download policy) back to where they
+        /// are kept.
+        /// </summary>
+        private void KeepKnownMeters()
+        {
+            _deviceSource?.SerializeItems(true);
+        }
+
+        /// <summary>
+        /// The known meters of <paramref name="ordered"/> take its order among themselves, which
+        /// the tree is built in and which is kept.
+        /// </summary>
+        private void KeepMeterOrder(IEnumerable<ITabViewModel> ordered)
+        {
+            List<KnownMeterEntry> items = _deviceSource?.Items;
+            if (items == null)
+            {
+                return;
+            }
+            List<int> ids = ordered.OfType<IMeterViewModel>().Select(m => m.Id).ToList();
+            List<int> slots = Enumerable.Range(0, items.Count).Where(i => ids.Contains(items[i].Id)).ToList();
+            List<KnownMeterEntry> sorted = slots.Select(i => items[i]).OrderBy(e => ids.IndexOf(e.Id)).ToList();
+            for (int k = 0; k < slots.Count; k++)
+            {
+                items[slots[k]] = sorted[k];
+            }
+            KeepKnownMeters();
         }
 
         /// <summary>
