@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using GalaSoft.MvvmLight.Views;
+using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -25,6 +27,31 @@ namespace DrariTec
             (navigationService as NavigationService)?.Initialize(navigation);
             viewModel.devicePanelViewModel = devicePanelViewModel;
             viewModel._navigationService = navigationService;
+            devicePanelViewModel.FlatTabHeaderList.CollectionChanged += (s, e) => ShowTree();
+            devicePanelViewModel.deviceItemsInternal.CollectionChanged += (s, e) => ShowTree();
+            ShowTree();
+        }
+
+        private bool _treeQueued;
+
+        /// <summary>
+        /// The device list shows the panel's tree: each collection, then its meters, a meter by
+        /// its row (name and status) when it has one. Built once for a run of changes.
+        /// </summary>
+        private void ShowTree()
+        {
+            if (_treeQueued)
+                return;
+            _treeQueued = true;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                _treeQueued = false;
+                var panel = (DevicePanelViewModel)BindingContext;
+                var rows = panel.deviceItemsInternal.ToList();
+                devices.ItemsSource = panel.FlatTabHeaderList.Select(tab => tab is IMeterViewModel
+                    ? rows.LastOrDefault(r => r.Entry?.Id == tab.Id) ?? (object)tab
+                    : tab).ToList();
+            });
         }
 
         void Settings_Clicked(object sender, EventArgs e)
@@ -35,6 +62,18 @@ namespace DrariTec
         void AddMeter_Clicked(object sender, EventArgs e)
         {
             _navigationService.NavigateTo(ViewData.ViewNames.VwAddMeter);
+        }
+
+        /// <summary>
+        /// A tapped row of the tree is the panel's selected device: a meter's "Move to Project"
+        /// moves it into the collection tapped last.
+        /// </summary>
+        void Devices_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (e.Item is ITabViewModel tab)
+            {
+                ((DevicePanelViewModel)BindingContext).HandleSelectedDevice(tab);
+            }
         }
     }
 }

@@ -241,7 +241,7 @@ namespace Meter
             switch (command)
             {
                 case "build":
-                    data["MODEL"] = Model;
+                    data[MeterStatusKeys.Model] = Model;
                     data["FIRMWARE_VERSION"] = Firmware;
                     break;
                 case "State":
@@ -261,7 +261,7 @@ namespace Meter
                 ["serial_number"] = Serial,
                 ["model"] = Model,
                 ["fw_version"] = Firmware,
-                ["battery"] = 100,
+                ["battery"] = 100, // the stand-in has no battery to run down
                 ["run_flags"] = RunFlags,
                 ["error_flags"] = 0,
                 ["file_count"] = DataFiles().Count,
@@ -366,10 +366,14 @@ namespace Meter
             {
                 if (!_paused)
                 {
-                    _startUtc = DateTime.UtcNow;
+                    // A run starts on a whole second, as the file keeps whole seconds.
+                    DateTime now = DateTime.UtcNow;
+                    _startUtc = now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));
                     _runTime = TimeSpan.Zero;
+                    _runningSinceUtc = _startUtc;
                 }
-                _runningSinceUtc = DateTime.UtcNow;
+                else
+                    _runningSinceUtc = DateTime.UtcNow;
                 _running = true;
                 _paused = false;
             }
@@ -396,7 +400,7 @@ namespace Meter
             if (_running || _paused)
             {
                 DateTime stopUtc = DateTime.UtcNow;
-                uint runSeconds = (uint)Math.Round(CurrentRunTime().TotalSeconds);
+                uint runSeconds = (uint)CurrentRunTime().TotalSeconds;
                 _running = false;
                 _paused = false;
                 written = NextFileName();

@@ -1,8 +1,10 @@
 // Stand-in for the phone's screen and touch: it shows the page on top as text (title, tabs,
-// toolbar, then its labels, buttons, entries, switches, pickers, list items and web views with the
-// scripts each was given, in order) and does what a finger would (tap, type, toggle, pick, back) on
-// the element a person names; a web view's page script can post a message, as the renderer hands
-// it on.
+// toolbar, then its labels, buttons, entries, switches, pickers, list items with the controls
+// inside them, and web views with the scripts each was given, in order) and does what a finger
+// would (tap, type, toggle, pick, back) on the element a person names; a control inside a list
+// item, or one of its context actions (shown as "actions:" under it), is named "<item> / <control>"
+// (the item by its text, its first text, or "item <n>"); a web view's page script can post a
+// message, as the renderer hands it on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -109,7 +111,18 @@ namespace Phone
             {
                 var i = 0;
                 foreach (var cell in Cells(list))
+                {
                     lines.Add($"{indent}  item {i++}: {CellText(cell)}");
+                    // The controls inside the item, reached as "<item> / <control>".
+                    if (cell is ViewCell vc && vc.View != null)
+                    {
+                        var inner = new List<string>();
+                        Walk(vc.View, inner, indent + "    ");
+                        lines.AddRange(inner.Where(l => !l.TrimStart().StartsWith("label:") || l.EndsWith("(tap)")));
+                    }
+                    if (cell.ContextActions.Count > 0)
+                        lines.Add($"{indent}    actions: {string.Join(", ", cell.ContextActions.Select(m => m.Text))}");
+                }
                 return;
             }
             foreach (var child in Children(element))
@@ -121,7 +134,7 @@ namespace Phone
             var tap = Tappable(element) ? " (tap)" : "";
             switch (element)
             {
-                case Button button: return $"button: {button.Text ?? button.StyleId}";
+                case Button button: return $"button: {button.Text ?? button.StyleId}{(button.IsEnabled ? "" : " (disabled)")}";
                 case Label label: return string.IsNullOrEmpty(label.Text) && string.IsNullOrEmpty(tap) ? null : $"label: {label.Text}{tap}";
                 case Entry entry: return $"entry: {entry.StyleId ?? entry.Placeholder} = \"{entry.Text}\"{(string.IsNullOrEmpty(entry.Placeholder) ? "" : " (" + entry.Placeholder + ")")}";
                 case Editor editor: return $"entry: {editor.StyleId ?? editor.Placeholder} = \"{editor.Text}\"";
@@ -253,7 +266,17 @@ namespace Phone
                     yield return (CellText(cell), cell, list);
                     if (cell is ViewCell vc && vc.View != null)
                         foreach (var t in ElementTargets(vc.View))
+                        {
                             yield return t;
+                            yield return ($"item {i} / {t.Item1}", t.Item2, t.Item3);
+                            yield return ($"{CellText(cell)} / {t.Item1}", t.Item2, t.Item3);
+                        }
+                    foreach (var action in cell.ContextActions)
+                    {
+                        yield return ($"item {i} / {action.Text}", action, cell);
+                        yield return ($"{CellText(cell)} / {action.Text}", action, cell);
+                        yield return ($"{CellText(cell).Split(" | ")[0]} / {action.Text}", action, cell);
+                    }
                     i++;
                 }
                 yield break;
@@ -287,6 +310,9 @@ namespace Phone
                     return;
                 case ToolbarItem item:
                     ((IMenuItemController)item).Activate();
+                    return;
+                case MenuItem action:
+                    ((IMenuItemController)action).Activate();
                     return;
                 case Page tab when owner is MultiPage<Page> multi:
                     multi.CurrentPage = tab;
