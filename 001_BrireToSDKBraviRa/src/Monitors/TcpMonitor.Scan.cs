@@ -115,7 +115,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             // A meter added by its address is known by its serial number from its first answer.
             if (string.IsNullOrWhiteSpace(known.SerialNumber))
                 known.SerialNumber = serialNumber;
-            FoundDevice(endpoint, type, serialNumber, status, known, false, endpoint.Security);
+            FoundDevice(endpoint, type, serialNumber, status, known, secure, endpoint.Security);
         }
     }
 }

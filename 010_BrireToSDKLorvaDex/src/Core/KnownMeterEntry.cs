@@ -20,6 +20,11 @@ namespace BrireTo.SDK.LorvaDex.Core
         public const ushort DefaultTcpPort = 18001;
 
         /// <summary>
+        /// Port of the meter's secured (TLS) server when nothing else is configured.
+        /// </summary>
+        public const ushort DefaultSecureTcpPort = 18002;
+
+        /// <summary>
         /// Host suffix of meters that are reached through a relay rather than directly.
         /// </summary>
         public const string RelayHostSuffix = ".RELAY.METERHUB.EXAMPLE";
@@ -161,7 +166,10 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// </summary>
         public bool BroadcastSupported { get; set; }
 
-        public Security Security { get; set; }
+        /// <summary>
+        /// The link's security, as <see cref="TcpSecure"/> says.
+        /// </summary>
+        public Security Security => TcpSecure == true ? Security.Tls : Security.None;
 
         /// <summary>
         /// Device path of a meter attached locally (for example over USB).

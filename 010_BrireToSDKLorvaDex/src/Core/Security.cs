@@ -1,10 +1,11 @@
 namespace BrireTo.SDK.LorvaDex.Core
 {
     /// <summary>
-    /// Transport security of a meter connection; None is 0.
+    /// Transport security of a meter connection; None is 0, Tls a secured (https) link.
     /// </summary>
     public enum Security
     {
-        None = 0
+        None = 0,
+        Tls = 1
     }
 }

@@ -38,7 +38,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         }
 
         /// <summary>
-        /// Whether the connection is encrypted; null lets the meter decide.
+        /// Whether the connection is encrypted; null lets the meter decide: one at the secure port
+        /// is.
         /// </summary>
         public bool? Secure
         {
@@ -194,7 +195,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         {
             var dialog = (ModifyConnectionDialogViewModel)sender;
             dialog.Accepted -= OnConnectionAccepted;
-            _panel.ConnectTcpMeter(dialog.Host, (ushort)dialog.Port, dialog.Secure ?? false, dialog.FixedSite, dialog.Nickname);
+            _panel.ConnectTcpMeter(dialog.Host, (ushort)dialog.Port, dialog.Secure ?? dialog.Port == KnownMeterEntry.DefaultSecureTcpPort, dialog.FixedSite, dialog.Nickname);
             Reset();
         }
     }
