@@ -4,6 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Interface;
+using BrireTo.SDK.BraviRa.Utilities;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using DrariTec.Utilities;
@@ -20,6 +22,7 @@ namespace DrariTec.Tests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "draritec-certs-" + Guid.NewGuid().ToString("N"));
         private readonly Phone.MainThread main;
+        private readonly App app;
 
         public CertTests()
         {
@@ -27,7 +30,8 @@ namespace DrariTec.Tests
             main = Phone.PhoneForms.Init();
             Phone.PhoneServices.Register();
             GeneralUtilities.PersistenceFolder = _folder;
-            Phone.Program.Lifecycle(new App(), "SendStart");
+            app = new App();
+            Phone.Program.Lifecycle(app, "SendStart");
             main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
         }
 
@@ -70,6 +74,22 @@ namespace DrariTec.Tests
                 Assert.Equal(MeterType.Unknown, OnThePhone(query.GetMeterType(true, $"127.0.0.1:{otherMeter.Port}")));
                 Assert.Single(new TrustedCerts().CertList);
             }
+        }
+
+        [Fact]
+        public void AMeterAddedAtTheSecurePortIsKeptAsSecure()
+        {
+            var screen = new Phone.Screen(app);
+            screen.Tap("Add New TCPIP Meter");
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+            screen.Type("connectionType", "TCP");
+            screen.Type("ipAddress", "127.0.0.1");
+            screen.Type("port", KnownMeterEntry.DefaultSecureTcpPort.ToString());
+            screen.Tap("add");
+            main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
+
+            var entry = Assert.Single(SimpleIoc.Default.GetInstance<KnownMeterManager>().Items);
+            Assert.Equal(Security.Tls, entry.Security);
         }
 
         [Fact]
