@@ -12,6 +12,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.ObviRa.Interface;
+using BrireTo.SDK.ObviRa.Home;
 using BrireTo.SDK.VelveDor.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
@@ -132,6 +133,7 @@ namespace DrariTec
                 nav.Configure(SpartanPageLocator.HVMPage, typeof(HVMPage));
                 nav.Configure(SpartanPageLocator.SoundAdvisorPage, typeof(SoundAdvisorPage));
                 nav.Configure(SpartanPageLocator.DosimeterFilePage, typeof(DosimeterFilePage));
+                nav.Configure(ViewData.ViewNames.VwChart, typeof(ChartPage));
 
                 var mainPage = container.GetInstance<MainPage>();
 
@@ -187,6 +189,7 @@ namespace DrariTec
             Add<IRepositoryProvider>(() => new RepositoryProvider());
             Add(() => new FileManagerModel(container.GetInstance<IRepositoryProvider>(), container.GetInstance<IPathProvider>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<ILogProvider>()));
+            Add<ISendEmail>(() => new SendEmail());
             Add<DevicePanelViewModelMobile>(() => new DevicePanelViewModelMobile(container.GetInstance<KnownMeterReader>(),
                 container.GetInstance<IConnectionService>(), container.GetInstance<IModelFactory>(), container.GetInstance<INavigationService>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<IAutomatedDownloadManager>(), container.GetInstance<IPortProvider>(),
