@@ -13,9 +13,6 @@ using Meter;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-// The app's tests share the container, the phone and the persistence folder, which are static.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace DrariTec.Tests
 {
     /// <summary>
