@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 using GalaSoft.MvvmLight.Views;
+using BrireTo.SDK.VelveDor.Base;
 using BrireTo.SDK.VelveDor.Interface;
+using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -65,14 +67,25 @@ namespace DrariTec
         }
 
         /// <summary>
-        /// A tapped row of the tree is the panel's selected device: a meter's "Move to Project"
-        /// moves it into the collection tapped last.
+        /// A meter's row opens the page of its kind, showing that meter; a device item without a
+        /// meter opens the page it names; another row of the tree is the panel's selected device:
+        /// a meter's "Move to Project" moves it into the collection tapped last.
         /// </summary>
         void Devices_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            if (e.Item is ITabViewModel tab)
+            var panel = (DevicePanelViewModel)BindingContext;
+            switch (e.Item is DeviceItemViewModel row && row.Meter != null ? row.Meter : e.Item)
             {
-                ((DevicePanelViewModel)BindingContext).HandleSelectedDevice(tab);
+                case MeterViewModelBase meter:
+                    panel.SelectedDevice = meter;
+                    DependencyService.Get<IPageService>().PushNewPageAsync(SpartanPageLocator.PageOf(meter));
+                    break;
+                case DeviceItemViewModel item:
+                    DependencyService.Get<IPageService>().PushNewPageAsync(item.PageName);
+                    break;
+                case ITabViewModel tab:
+                    panel.HandleSelectedDevice(tab);
+                    break;
             }
         }
     }
