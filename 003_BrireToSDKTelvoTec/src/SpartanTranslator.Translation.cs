@@ -20,7 +20,7 @@ namespace BrireTo.SDK.TelvoTec
     /// version, size of header and data, CRC-32 of the data) followed by the blocks (see
     /// SpartanBlock). The translation keeps every block; the blocks laid out as one of the
     /// structures of the record (manifest, overall data, Ln data, settings, calibrations) are read
-    /// into the record when their size is that structure's.
+    /// into the record when their size is that structure's; the sound records by their parser.
     /// </summary>
     public partial class SpartanTranslator
     {
@@ -194,6 +194,8 @@ namespace BrireTo.SDK.TelvoTec
                 case BlockTagSpartan.PostCal when TryRead(block, out PrePostCalSpartan_v2_t postCal):
                     record.PostCal = postCal;
                     return true;
+                case BlockTagSpartan.SoundRecords when block.Version == 1:
+                    return new SpartanSoundRecordParserV1().Parse(record, block) == ParseResult.Success;
                 default:
                     return false;
             }

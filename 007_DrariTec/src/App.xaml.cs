@@ -207,6 +207,8 @@ namespace DrariTec
             Add<DevicePanelViewModel>(() => container.GetInstance<DevicePanelViewModelMobile>());
             Add(() => new ModifyConnectionDialogViewModel());
             Add(() => new ExistingPlotsViewModel());
+            // An open measurement plays its sound records through the phone's player.
+            Add<ILDWavePlayer>(() => new MobileWavePlayer());
             Add(() => new SpartanFileViewModel());
             // The meter pages take the meter the panel shows now, and its file manager.
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as M730MeterViewModel);

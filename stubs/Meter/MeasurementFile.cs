@@ -9,6 +9,9 @@
 //                                          (seconds), time zone, model
 //     MeasSettings  MeasSettingsSpartan_t  exchange rate, threshold, criterion from the settings
 //     Ln            LnDataSpartan_t        every Ln at the level (a steady level has all Ln equal)
+//     SoundRecords  with a sound asked for: one recording (SpartanSoundRecordParserV1), "SREC0001.PCM"
+//                   from the run's start, a 1 kHz tone at the level (0 dB = 120 dB below full
+//                   scale), 8000 Hz, 16 bits, mono, for the seconds asked or the run if shorter
 //
 // Sound level meters (831A, 831C; read by SlmTranslator):
 //   160-byte file header whose bytes 128-135 hold the address of the record header (big-endian),
@@ -35,11 +38,12 @@ namespace Meter
         /// Writes the run's file into <paramref name="path"/>.
         /// </summary>
         public static void Write(string path, string model, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level,
-            int exchangeRate, float threshold, float criterion)
+            int exchangeRate, float threshold, float criterion, double soundSeconds = 0)
         {
             byte[] bytes = IsSlm(model)
                 ? Slm(startUtc, stopUtc, level)
-                : Spartan(Path.GetFileName(path), model, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion);
+                : Spartan(Path.GetFileName(path), model, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion,
+                    Math.Min(soundSeconds, runSeconds));
             File.WriteAllBytes(path, bytes);
         }
 
@@ -51,7 +55,7 @@ namespace Meter
         private static uint Seconds(DateTime utc) => (uint)(utc - DateTime.UnixEpoch).TotalSeconds;
 
         private static byte[] Spartan(string name, string model, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level,
-            int exchangeRate, float threshold, float criterion)
+            int exchangeRate, float threshold, float criterion, double soundSeconds)
         {
             var overall = new OverallDataSpartan_t
             {
@@ -70,6 +74,8 @@ namespace Meter
                 SpartanBlock(blocks, BlockTagSpartan.Overall, Bytes(overall));
                 SpartanBlock(blocks, BlockTagSpartan.MeasSettings, Bytes(settings));
                 SpartanBlock(blocks, BlockTagSpartan.Ln, Bytes(ln));
+                if (soundSeconds > 0)
+                    SpartanBlock(blocks, BlockTagSpartan.SoundRecords, Sound(startUtc, level, soundSeconds));
                 byte[] data = blocks.ToArray();
                 var header = new FileInfoHeaderSpartan_t
                 {
@@ -95,6 +101,25 @@ namespace Meter
             stream.Write(Bytes(new BlockHeaderSpartan_t { starttag = startTag, ver = 1, length = data.Length }));
             stream.Write(data);
             stream.Write(Bytes(new BlockFooterSpartan_t { crc = unchecked((int)Crc32.HashToUInt32(data)), endtag = -startTag }));
+        }
+
+        private static byte[] Sound(DateTime startUtc, float level, double seconds)
+        {
+            const int rate = 8000;
+            double amplitude = short.MaxValue * Math.Pow(10, (level - 120) / 20);
+            var samples = new MemoryStream();
+            for (int i = 0; i < (int)(seconds * rate); i++)
+                samples.Write(BitConverter.GetBytes((short)Math.Round(amplitude * Math.Sin(2 * Math.PI * 1000 * i / rate))));
+            var header = new MemoryStream();
+            byte[] name = new byte[16];
+            System.Text.Encoding.ASCII.GetBytes("SREC0001.PCM").CopyTo(name, 0);
+            header.Write(name);
+            header.Write(BitConverter.GetBytes(Seconds(startUtc)));
+            header.Write(BitConverter.GetBytes(rate));
+            header.Write(BitConverter.GetBytes((short)16));
+            header.Write(BitConverter.GetBytes((short)1));
+            header.Write(BitConverter.GetBytes((int)samples.Length));
+            return Concat(header.ToArray(), samples.ToArray());
         }
 
         private static byte[] Slm(DateTime startUtc, DateTime stopUtc, float level)

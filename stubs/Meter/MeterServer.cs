@@ -95,6 +95,11 @@ namespace Meter
         public float Level { get; }
         public string Firmware { get; }
 
+        /// <summary>
+        /// Seconds of sound a run records into its file (none at 0).
+        /// </summary>
+        public double SoundSeconds { get; set; }
+
         private bool IsSpartan => !MeasurementFile.IsSlm(Model);
 
         public void Start()
@@ -395,7 +400,7 @@ namespace Meter
                 written = NextFileName();
                 JObject settings = IsSpartan ? ReadSettings() : new JObject();
                 MeasurementFile.Write(Path.Combine(Folder, written), Model, _startUtc, stopUtc, runSeconds, Level,
-                    (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85);
+                    (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85, SoundSeconds);
             }
             JObject status = Status();
             status["file"] = written;

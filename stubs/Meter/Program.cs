@@ -1,8 +1,9 @@
 // Stand-in for a sound level meter on the network: starts the meter's HTTP server on 127.0.0.1 at
 // the port it is given and serves until it is stopped (Ctrl+C or a TERM signal).
 //   dotnet run --project stubs/Meter -- --port 18001 --serial 10042 --model M730 --name "Meter A"
-//       --dir <folder> [--level 65] [--firmware 2.0.0]
+//       --dir <folder> [--level 65] [--firmware 2.0.0] [--sound <seconds>]
 // --model is M730 or Mx21 (dosimeters, Spartan files) or 831A, 831C (sound level meters).
+// --sound: a dosimeter's run records that many seconds of sound into its file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,7 +29,7 @@ namespace Meter
             string Get(string name, string fallback = null) => options.TryGetValue(name, out var value) ? value : fallback;
             if (Get("port") == null || Get("serial") == null || Get("model") == null || Get("dir") == null)
             {
-                Console.Error.WriteLine("usage: Meter --port <port> --serial <serial> --model <M730|Mx21|831A|831C> --name <name> --dir <folder> [--level <dB>] [--firmware <version>]");
+                Console.Error.WriteLine("usage: Meter --port <port> --serial <serial> --model <M730|Mx21|831A|831C> --name <name> --dir <folder> [--level <dB>] [--firmware <version>] [--sound <seconds>]");
                 return 2;
             }
 
@@ -39,7 +40,10 @@ namespace Meter
                 Get("name", Get("serial")),
                 Get("dir"),
                 float.Parse(Get("level", "65"), CultureInfo.InvariantCulture),
-                Get("firmware", "2.0.0"));
+                Get("firmware", "2.0.0"))
+            {
+                SoundSeconds = double.Parse(Get("sound", "0"), CultureInfo.InvariantCulture)
+            };
             meter.Start();
             Console.WriteLine($"Meter {meter.Model} {meter.Serial} \"{meter.Name}\" listening on http://127.0.0.1:{meter.Port}/ with its files in {meter.Folder}");
 

@@ -12,6 +12,8 @@ using BrireTo.SDK.LorvaDex.MetaData;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.LorvaDex.Utilities;
 using GalaSoft.MvvmLight.Command;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace BrireTo.SDK.VelveDor.ViewModels
 {
@@ -76,7 +78,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
     /// <summary>
     /// Plays the sound records of a Spartan file through the platform's wave player (the one
-    /// registered), and reports where the playback is.
+    /// registered), and reports where the playback is. A record is played from the wave file its
+    /// first recording is converted to, as an export converts it, in the data store's files folder.
     /// </summary>
     public class SpartanAudioPlayer : IDisposable
     {
@@ -122,7 +125,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         public SpartanSoundRecord CurrentRecord { get; private set; }
 
         /// <summary>
-        /// Seconds played from the start of the record.
+        /// Where the wave player is: stopped, playing or paused.
+        /// </summary>
+        public LDPlaybackState PlaybackState => _player?.PlaybackState ?? LDPlaybackState.Stopped;
+
+        /// <summary>
+        /// Seconds played from the start of the record; setting it moves the playback there and
+        /// tells the listeners.
         /// </summary>
         public double CurrentPosition
         {
@@ -139,7 +148,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 {
                     _player.CurrentTime = TimeSpan.FromSeconds(position);
                 }
-                PositionUpdated?.Invoke(this, new TimeUpdateEventArgs(position));
             }
         }
 
@@ -173,13 +181,25 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             CurrentRecord = record;
             _stream?.Dispose();
             _stream = null;
-            byte[] data = record?.Recordings.Select(r => r.Data).FirstOrDefault(d => d != null && d.Length > 0);
-            if (data != null && _player != null && _player.CanAccess)
+            if (record?.Recordings.Count > 0 && _player != null && _player.CanAccess)
             {
-                _stream = new MemoryStream(data, false);
+                _stream = new MemoryStream(File.ReadAllBytes(WaveFileOf(record)), false);
                 _player.Init(_stream, false);
                 _player.Volume = (float)_volume;
             }
+        }
+
+        /// <summary>
+        /// Converts the first recording of <paramref name="record"/> into a wave file,
+        /// "&lt;data file&gt;_SREC&lt;number&gt;_1.wav", and gives its path.
+        /// </summary>
+        private string WaveFileOf(SpartanSoundRecord record)
+        {
+            string name = $"{Path.GetFileNameWithoutExtension(CurrentFile?.Record.DataFileName)}_SREC{record.Number}";
+            var converter = new SpartanSoundRecordConverter(IoC.Get<IDataStoreProvider>(), name, true,
+                new[] { record.StartTime.ToString("o", CultureInfo.InvariantCulture) });
+            JObject written = JObject.Parse(JsonConvert.SerializeObject(record, converter));
+            return (string)written["Recordings"][0]["File"];
         }
 
         public void Play()
@@ -348,6 +368,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         {
             CurrentFile = _record is ISpartanRecord spartan ? new SpartanFile(spartan) : null;
             audioPlayer.CurrentFile = CurrentFile;
+            audioPlayer.SelectSoundRecord(CurrentFile?.SoundRecords.FirstOrDefault());
             _mobileFileHandler.eModelResponse = MobileFileHandler.Describe(_record);
         }
 

@@ -22,7 +22,16 @@ namespace DrariTec.Utilities
         /// </summary>
         public MobileWavePlayer()
         {
+            // CrossSimpleAudioPlayer.Current is the plugin's shared player, so every instance
+            // of this class plays through the same player.
+            _player = CrossSimpleAudioPlayer.Current;
+            CanAccess = _player != null;
         }
+
+        /// <summary>
+        /// The length of the wave loaded.
+        /// </summary>
+        private TimeSpan _totalTime;
 
         /// <summary>
         /// Returns true if the object was disposed
@@ -35,12 +44,15 @@ namespace DrariTec.Utilities
         public event EventHandler<EventArgs> TickUpdate;
 
         /// <summary>
-        /// Handles the end of playback.
+        /// Handles the end of playback: the last tick, then the stop.
         /// </summary>
         /// <param name="sender">Sender.</param>
         /// <param name="e">Event args.</param>
         void _player_PlaybackEnded(object sender, EventArgs e)
         {
+            PlaybackState = LDPlaybackState.Stopped;
+            TickUpdate?.Invoke(this, EventArgs.Empty);
+            PlaybackStopped?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -58,7 +70,7 @@ namespace DrariTec.Utilities
         /// Gets the playback state.
         /// </summary>
         /// <value>The state of the playback.</value>
-        public LDPlaybackState PlaybackState { get; }
+        public LDPlaybackState PlaybackState { get; private set; }
 
         /// <summary>
         /// Sets the current time.
@@ -68,6 +80,7 @@ namespace DrariTec.Utilities
         {
             set
             {
+                _player.Seek(value.TotalSeconds);
             }
         }
 
@@ -79,8 +92,7 @@ namespace DrariTec.Utilities
         {
             get
             {
-                // Always zero.
-                return TimeSpan.FromSeconds(0);
+                return _totalTime;
             }
         }
 
@@ -100,7 +112,8 @@ namespace DrariTec.Utilities
         public event EventHandler<EventArgs> PlaybackStopped;
 
         /// <summary>
-        /// Inits the player
+        /// Inits the player; the total time is the wave's data size over its bytes a second (the
+        /// header's fields at 40 and 28).
         /// </summary>
         /// <param name="source">Source stream</param>
         /// <param name="dynamicGain">Dynamic gain (normally false)</param>
@@ -113,6 +126,10 @@ namespace DrariTec.Utilities
             {
                 source.CopyTo(ms);
                 ms.Seek(0, SeekOrigin.Begin);
+                byte[] wave = ms.GetBuffer();
+                int byteRate = ms.Length >= 44 ? BitConverter.ToInt32(wave, 28) : 0;
+                _totalTime = byteRate > 0 ? TimeSpan.FromSeconds((double)BitConverter.ToInt32(wave, 40) / byteRate) : TimeSpan.Zero;
+                PlaybackState = LDPlaybackState.Stopped;
                 // CrossSimpleAudioPlayer.Current is the plugin's shared player, so every instance
                 // of this class loads into the same player.
                 _player = CrossSimpleAudioPlayer.Current;
@@ -130,6 +147,7 @@ namespace DrariTec.Utilities
             _player.PlaybackEnded -= _player_PlaybackEnded;
             _player.Pause();
             _player.PlaybackEnded += _player_PlaybackEnded;
+            PlaybackState = LDPlaybackState.Paused;
         }
 
         /// <summary>
@@ -138,23 +156,30 @@ namespace DrariTec.Utilities
         /// </summary>
         public async void Play()
         {
+            // The end handler is attached once, for the playback's end.
             _player.PlaybackEnded -= _player_PlaybackEnded;
+            _player.PlaybackEnded += _player_PlaybackEnded;
+            var player = _player;
             try
             {
                 _player.Play();
+                PlaybackState = LDPlaybackState.Playing;
             }
             finally
             {
-                // This polls IsPlaying once a second and waits at most one minute, or ten with a
-                // debugger attached. The end handler is attached again only after this wait.
+                // This polls IsPlaying once a second, with a tick while it plays, and waits at
+                // most one minute, or ten with a debugger attached.
                 await System.Threading.Tasks.Task.Run(() =>
                 {
-                    while (_player.IsPlaying)
+                    while (player.IsPlaying)
                     {
                         System.Threading.Thread.Sleep(1000);
+                        if (player.IsPlaying)
+                        {
+                            TickUpdate?.Invoke(this, EventArgs.Empty);
+                        }
                     }
                 }).WaitAsync(Debugger.IsAttached ? TimeSpan.FromMinutes(10) : TimeSpan.FromMinutes(1));
-                _player.PlaybackEnded += _player_PlaybackEnded;
             }
         }
 
@@ -166,6 +191,7 @@ namespace DrariTec.Utilities
             _player.PlaybackEnded -= _player_PlaybackEnded;
             _player.Stop();
             _player.PlaybackEnded += _player_PlaybackEnded;
+            PlaybackState = LDPlaybackState.Stopped;
         }
 
         /// <summary>

@@ -25,20 +25,36 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         private float gain;
 
         /// <summary>
-        /// Every property here is set-only, so values can be assigned from outside but never read
-        /// back through the property. NoInlining keeps each accessor a separate call that is never
-        /// folded into its caller.
+        /// NoInlining keeps each accessor a separate call that is never folded into its caller.
         /// </summary>
-        public int NumSamples { [MethodImpl(MethodImplOptions.NoInlining)] set => numSamples = value; }
+        public int NumSamples { [MethodImpl(MethodImplOptions.NoInlining)] get => numSamples; [MethodImpl(MethodImplOptions.NoInlining)] set => numSamples = value; }
         public int Type { [MethodImpl(MethodImplOptions.NoInlining)] set => type = value; }
-        public int SampleRate { [MethodImpl(MethodImplOptions.NoInlining)] set => sampleRate = value; }
-        public int NumBitsPerSample { [MethodImpl(MethodImplOptions.NoInlining)] set => numBitsPerSample = value; }
-        public int Channels { [MethodImpl(MethodImplOptions.NoInlining)] set => channels = value; }
+        public int SampleRate { [MethodImpl(MethodImplOptions.NoInlining)] get => sampleRate; [MethodImpl(MethodImplOptions.NoInlining)] set => sampleRate = value; }
+        public int NumBitsPerSample { [MethodImpl(MethodImplOptions.NoInlining)] get => numBitsPerSample; [MethodImpl(MethodImplOptions.NoInlining)] set => numBitsPerSample = value; }
+        public int Channels { [MethodImpl(MethodImplOptions.NoInlining)] get => channels; [MethodImpl(MethodImplOptions.NoInlining)] set => channels = value; }
         public int DataSize { [MethodImpl(MethodImplOptions.NoInlining)] set => dataSize = value; }
         public int Id { [MethodImpl(MethodImplOptions.NoInlining)] set => id = value; }
         public AudioFormat Format { [MethodImpl(MethodImplOptions.NoInlining)] set => format = value; }
         public Stream DataStream { [MethodImpl(MethodImplOptions.NoInlining)] set => dataStream = value; }
-        public byte[] Data { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        /// <summary>
+        /// The DataSize bytes of samples at DataOffset of DataStream; null without a stream.
+        /// </summary>
+        public byte[] Data
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                if (dataStream == null)
+                {
+                    return null;
+                }
+
+                var bytes = new byte[dataSize];
+                dataStream.Position = dataOffset;
+                int read = dataStream.ReadAtLeast(bytes, bytes.Length, false);
+                return read == bytes.Length ? bytes : bytes[..read];
+            }
+        }
         public long DataOffset { [MethodImpl(MethodImplOptions.NoInlining)] set => dataOffset = value; }
         public int PreRecord { [MethodImpl(MethodImplOptions.NoInlining)] set => preRecord = value; }
         public float Gain { [MethodImpl(MethodImplOptions.NoInlining)] set => gain = value; }

@@ -27,13 +27,19 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SubStream(Stream source, long start, long length)
 		{
+			_source = source;
+			_start = start;
+			_length = length;
 		}
 
-		public override bool CanRead { [MethodImpl(MethodImplOptions.NoInlining)] get; }
-		public override bool CanSeek { [MethodImpl(MethodImplOptions.NoInlining)] get; }
-		public override bool CanWrite { [MethodImpl(MethodImplOptions.NoInlining)] get; }
-		public override long Length { [MethodImpl(MethodImplOptions.NoInlining)] get; }
-		public long Offset { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+		public override bool CanRead { [MethodImpl(MethodImplOptions.NoInlining)] get => !_isDisposed && _source.CanRead; }
+		public override bool CanSeek { [MethodImpl(MethodImplOptions.NoInlining)] get => !_isDisposed && _source.CanSeek; }
+		/// <summary>
+		/// The region is read-only.
+		/// </summary>
+		public override bool CanWrite { [MethodImpl(MethodImplOptions.NoInlining)] get => false; }
+		public override long Length { [MethodImpl(MethodImplOptions.NoInlining)] get => _length; }
+		public long Offset { [MethodImpl(MethodImplOptions.NoInlining)] get => _start; }
 		public override int ReadTimeout { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 
 		public override long Position
@@ -56,16 +62,23 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void SetLength(long value)
 		{
+			throw new System.NotSupportedException();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Write(byte[] buffer, int offset, int count)
 		{
+			throw new System.NotSupportedException();
 		}
 
+		/// <summary>
+		/// The source is shared with the other regions of it, so it stays open.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
+			_isDisposed = true;
+			base.Dispose(disposing);
 		}
 
 		/// <summary>
