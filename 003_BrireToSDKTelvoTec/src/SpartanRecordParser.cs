@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Extensions;
 using BrireTo.SDK.LorvaDex.Interface;
@@ -31,19 +32,19 @@ namespace BrireTo.SDK.TelvoTec
 		public static int FileHeaderSize
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get;
+			get => s_fileHeaderSize;
 		}
 
 		public static int BlockHeaderSize
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get;
+			get => s_blockHeaderSize;
 		}
 
 		public static int BlockFooterSize
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get;
+			get => s_blockFooterSize;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -62,11 +63,11 @@ namespace BrireTo.SDK.TelvoTec
 				var orderedMax = grouping.OrderByDescending(t => t.max).ToArray();
 				var dictionary2 = new Dictionary<SpartanFileBlockVersion, Func<ISpartanRecordParser>>();
 				// Only versions 1 to 8 are filled. For each version it takes the parser with the
-				// highest declared maximum that does not exceed that version, and versions with no
-				// match are skipped.
+				// highest declared maximum that does not exceed that version (both zero-based), and
+				// versions with no match are skipped.
 				foreach (var versionNumber in Enumerable.Range(1, 8))
 				{
-					var parser = orderedMax.FirstOrDefault(y => y.max <= versionNumber);
+					var parser = orderedMax.FirstOrDefault(y => y.max <= versionNumber - 1);
 					if (parser.type == null)
 					{
 						continue;
@@ -90,9 +91,45 @@ namespace BrireTo.SDK.TelvoTec
 			}
 
 			s_parsers = dictionary;
-			s_fileHeaderSize = 32;
-			s_blockHeaderSize = 4;
-			s_blockFooterSize = 4;
+			s_fileHeaderSize = Marshal.SizeOf<FileInfoHeaderSpartan_t>();
+			s_blockHeaderSize = Marshal.SizeOf<BlockHeaderSpartan_t>();
+			s_blockFooterSize = Marshal.SizeOf<BlockFooterSpartan_t>();
+		}
+
+		/// <summary>
+		/// The parser of a block, found by the block id named as its tag and by its version as the
+		/// file gives it (one-based); null where none reads it.
+		/// </summary>
+		public static SpartanRecordParser For(BlockTagSpartan tag, int version)
+		{
+			if (!Enum.TryParse(tag.ToString(), out SpartanFileBlock id) || !s_parsers.TryGetValue(id, out var versions) ||
+				!versions.TryGetValue((SpartanFileBlockVersion)(version - 1), out var create))
+			{
+				return null;
+			}
+
+			return (SpartanRecordParser)create();
+		}
+
+		/// <summary>
+		/// Reads the block's data into the record; ParseError where the data is not laid out as
+		/// the block's version is.
+		/// </summary>
+		public virtual ParseResult Parse(SpartanRecord record, SpartanBlock block) => ParseResult.NoResult;
+
+		/// <summary>
+		/// The block's data as one T, when its length is T's.
+		/// </summary>
+		protected static bool TryRead<T>(SpartanBlock block, out T value)
+		{
+			if (block.Data.Length != Marshal.SizeOf<T>())
+			{
+				value = default(T);
+				return false;
+			}
+
+			value = Helper.IOHelper.BytesToStruct<T>(block.Data, 0);
+			return true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -18,15 +18,16 @@ namespace BrireTo.SDK.TelvoTec
     /// <summary>
     /// Reading of a block-structured meter file. The file is a FileInfoHeaderSpartan_t (name, tag,
     /// version, size of header and data, CRC-32 of the data) followed by the blocks (see
-    /// SpartanBlock). The translation keeps every block; the blocks laid out as one of the
-    /// structures of the record (manifest, overall data, Ln data, settings, calibrations) are read
+    /// SpartanBlock). The translation keeps every block; a block that a SpartanRecordParser reads
+    /// (overall data, levels, time history) is read by it, and the blocks laid out as one of the
+    /// structures of the record (manifest, device info, Ln data, settings, calibrations) are read
     /// into the record when their size is that structure's.
     /// </summary>
     public partial class SpartanTranslator
     {
-        internal static readonly int FileHeaderSize = Marshal.SizeOf<FileInfoHeaderSpartan_t>();
-        internal static readonly int BlockHeaderSize = Marshal.SizeOf<BlockHeaderSpartan_t>();
-        internal static readonly int BlockFooterSize = Marshal.SizeOf<BlockFooterSpartan_t>();
+        internal static int FileHeaderSize => SpartanRecordParser.FileHeaderSize;
+        internal static int BlockHeaderSize => SpartanRecordParser.BlockHeaderSize;
+        internal static int BlockFooterSize => SpartanRecordParser.BlockFooterSize;
 
         public SpartanTranslator(IJobMapper jobMapper, ICompanyMapper companyMapper) : this()
         {
@@ -143,19 +144,25 @@ namespace BrireTo.SDK.TelvoTec
 
             var record = new SpartanRecord();
             SetFileInfo(record, fileName, bytes.Length);
-            var read = new HashSet<BlockTagSpartan>();
+            var read = new HashSet<(BlockTagSpartan, int)>();
             foreach (var block in translation.Blocks)
             {
                 // A merged file holds the blocks of both measurements, the one that started first
                 // first: its blocks are read, except the post-calibration, which is the last one.
-                if (block.Tag != BlockTagSpartan.PostCal && read.Contains(block.Tag))
+                if (block.Tag != BlockTagSpartan.PostCal && read.Contains((block.Tag, block.Version)))
                 {
                     continue;
                 }
 
-                if (ReadIntoRecord(record, block))
+                var parser = SpartanRecordParser.For(block.Tag, block.Version);
+                var result = parser?.Parse(record, block) ?? (ReadIntoRecord(record, block) ? ParseResult.Success : ParseResult.NoResult);
+                if (result == ParseResult.Success)
                 {
-                    read.Add(block.Tag);
+                    read.Add((block.Tag, block.Version));
+                }
+                else if (result == ParseResult.ParseError)
+                {
+                    translation.Messages.Add($"Block {block.Tag} version {block.Version} at {block.Offset}: {block.Data.Length} bytes are not laid out as the block is.");
                 }
             }
 
@@ -174,10 +181,11 @@ namespace BrireTo.SDK.TelvoTec
                 case BlockTagSpartan.Manifest when TryRead(block, out ManifestBlockSpartan_t manifest):
                     record.FileManifest = manifest;
                     return true;
-                case BlockTagSpartan.Overall when TryRead(block, out OverallDataSpartan_t overall):
-                    record.OverallData = overall;
-                    record.StartTimeSeconds = overall.startTime;
-                    record.RunTimeSeconds = overall.runTime;
+                case BlockTagSpartan.DeviceInfo when TryRead(block, out DeviceInfoSpartan_t device):
+                    record.DeviceInfo = device;
+                    record.SerialNumber = device.SerialNumber.ToString();
+                    record.Model = device.Model.ToString();
+                    record.FwVersion = device.FWVersion.ToString();
                     return true;
                 case BlockTagSpartan.Ln when TryRead(block, out LnDataSpartan_t ln):
                     record.LnData = ln;

@@ -3,10 +3,15 @@
 //
 // Dosimeters (M730, Mx21; read by SpartanTranslator):
 //   FileInfoHeaderSpartan_t  name, tag 0, version 1, size (header + blocks), CRC-32 of the blocks
-//   then blocks, each BlockHeaderSpartan_t (StartTagSeed + tag, version 1, data length), the data,
-//   BlockFooterSpartan_t (CRC-32 of the data, -start tag):
+//   then blocks, each BlockHeaderSpartan_t (StartTagSeed + tag, version, data length), the data,
+//   BlockFooterSpartan_t (CRC-32 of the data, -start tag); version 1 unless said:
+//     DeviceInfo    DeviceInfoSpartan_t    serial number, model, firmware version
 //     Overall       OverallDataSpartan_t   start and stop time (seconds since 1970, UTC), run time
 //                                          (seconds), time zone, model
+//     Overall v2    ModifiedDataSpartan_t  the levels: LAeq and LAF max at the level, the sound
+//                                          exposure level (LAeq + 10 log10 run time), run time
+//     TimeHist      one entry a second of the run (SpartanTimeHistParserV1): start, length (1 s),
+//                                          LAeq, LAS max, LC peak at the level
 //     MeasSettings  MeasSettingsSpartan_t  exchange rate, threshold, criterion from the settings
 //     Ln            LnDataSpartan_t        every Ln at the level (a steady level has all Ln equal)
 //
@@ -34,12 +39,12 @@ namespace Meter
         /// <summary>
         /// Writes the run's file into <paramref name="path"/>.
         /// </summary>
-        public static void Write(string path, string model, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level,
-            int exchangeRate, float threshold, float criterion)
+        public static void Write(string path, string model, string serial, string firmware, DateTime startUtc, DateTime stopUtc,
+            uint runSeconds, float level, int exchangeRate, float threshold, float criterion)
         {
             byte[] bytes = IsSlm(model)
                 ? Slm(startUtc, stopUtc, level)
-                : Spartan(Path.GetFileName(path), model, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion);
+                : Spartan(Path.GetFileName(path), model, serial, firmware, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion);
             File.WriteAllBytes(path, bytes);
         }
 
@@ -50,9 +55,33 @@ namespace Meter
 
         private static uint Seconds(DateTime utc) => (uint)(utc - DateTime.UnixEpoch).TotalSeconds;
 
-        private static byte[] Spartan(string name, string model, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level,
-            int exchangeRate, float threshold, float criterion)
+        private static byte[] Spartan(string name, string model, string serial, string firmware, DateTime startUtc, DateTime stopUtc,
+            uint runSeconds, float level, int exchangeRate, float threshold, float criterion)
         {
+            var device = new DeviceInfoSpartan_t
+            {
+                SerialNumber = new String16_t { str = serial },
+                Model = new String32_t { str = model },
+                HWVersion = new String16_t { str = string.Empty },
+                FWVersion = new String16_t { str = firmware },
+                Manufacturer = new String32_t { str = string.Empty }
+            };
+            var levels = new ModifiedDataSpartan_t
+            {
+                runTime = runSeconds,
+                LAeq = new LevelTs_t { level = level },
+                LAFmax = new LevelTs_t { level = level },
+                SEF = new LevelTs_t { level = runSeconds > 0 ? level + 10 * (float)Math.Log10(runSeconds) : SPLConstants.INVALID_MEAS_FLOAT }
+            };
+            var history = new MemoryStream();
+            for (uint second = 0; second < runSeconds; second++)
+            {
+                history.Write(BitConverter.GetBytes(Seconds(startUtc) + second));
+                history.Write(BitConverter.GetBytes(1u));
+                foreach (float value in new[] { level, level, level })
+                    history.Write(BitConverter.GetBytes(value));
+            }
+
             var overall = new OverallDataSpartan_t
             {
                 startTime = Seconds(startUtc),
@@ -67,7 +96,10 @@ namespace Meter
 
             using (var blocks = new MemoryStream())
             {
+                SpartanBlock(blocks, BlockTagSpartan.DeviceInfo, Bytes(device));
                 SpartanBlock(blocks, BlockTagSpartan.Overall, Bytes(overall));
+                SpartanBlock(blocks, BlockTagSpartan.Overall, Bytes(levels), 2);
+                SpartanBlock(blocks, BlockTagSpartan.TimeHist, history.ToArray());
                 SpartanBlock(blocks, BlockTagSpartan.MeasSettings, Bytes(settings));
                 SpartanBlock(blocks, BlockTagSpartan.Ln, Bytes(ln));
                 byte[] data = blocks.ToArray();
@@ -89,10 +121,10 @@ namespace Meter
         private static int SizeConst(string field) =>
             typeof(LnDataSpartan_t).GetField(field).GetCustomAttribute<MarshalAsAttribute>().SizeConst;
 
-        private static void SpartanBlock(Stream stream, BlockTagSpartan tag, byte[] data)
+        private static void SpartanBlock(Stream stream, BlockTagSpartan tag, byte[] data, int version = 1)
         {
             int startTag = (int)BlockTagSpartan.StartTagSeed + (int)tag;
-            stream.Write(Bytes(new BlockHeaderSpartan_t { starttag = startTag, ver = 1, length = data.Length }));
+            stream.Write(Bytes(new BlockHeaderSpartan_t { starttag = startTag, ver = version, length = data.Length }));
             stream.Write(data);
             stream.Write(Bytes(new BlockFooterSpartan_t { crc = unchecked((int)Crc32.HashToUInt32(data)), endtag = -startTag }));
         }

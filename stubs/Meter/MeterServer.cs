@@ -394,7 +394,7 @@ namespace Meter
                 _paused = false;
                 written = NextFileName();
                 JObject settings = IsSpartan ? ReadSettings() : new JObject();
-                MeasurementFile.Write(Path.Combine(Folder, written), Model, _startUtc, stopUtc, runSeconds, Level,
+                MeasurementFile.Write(Path.Combine(Folder, written), Model, Serial, Firmware, _startUtc, stopUtc, runSeconds, Level,
                     (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85);
             }
             JObject status = Status();

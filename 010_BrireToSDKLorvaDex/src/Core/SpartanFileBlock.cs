@@ -1,7 +1,7 @@
 namespace BrireTo.SDK.LorvaDex.Core
 {
     /// <summary>
-    /// Block ids of a meter data file.
+    /// Block ids of a meter data file; a block's tag (BlockTagSpartan) of the same name is its id.
     /// </summary>
     public enum SpartanFileBlock
     {
@@ -10,6 +10,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         MeasSettings = 2,
         PrePostCal = 3,
         Overall = 4,
-        Oba = 5
+        Oba = 5,
+        TimeHist = 7
     }
 }

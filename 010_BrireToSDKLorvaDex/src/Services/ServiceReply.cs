@@ -56,40 +56,44 @@ namespace BrireTo.SDK.LorvaDex.Services
         [DataMember]
         public ServiceResponse Response
         {
+            get => _response;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                { }
+                { _response = value; }
             }
         }
 
         [DataMember]
         public string Message
         {
+            get => _message;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                { }
+                { _message = value; }
             }
         }
 
         [DataMember]
         public JObject Json
         {
+            get => _json;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                { }
+                { _json = value; }
             }
         }
 
         [DataMember]
         public ParseError ParseErrors
         {
+            get => _parseErrors;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                { }
+                { _parseErrors = value; }
             }
         }
     }
