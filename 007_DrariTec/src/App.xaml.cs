@@ -208,6 +208,7 @@ namespace DrariTec
             Add(() => new ModifyConnectionDialogViewModel());
             Add(() => new ExistingPlotsViewModel());
             Add(() => new SpartanFileViewModel());
+            Add(() => new OpenFivesPlotViewModel());
             // The meter pages take the meter the panel shows now, and its file manager.
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as M730MeterViewModel);
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as GeneralMeterViewModel);

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using BrireTo.SDK.LDTranslateManagerStd;
 using BrireTo.SDK.LDTranslateManagerStd.Properties;
 using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Extensions;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.ObviRa.Models;
@@ -47,7 +48,8 @@ namespace BrireTo.SDK.VelveDor.Conversion
     }
 
     /// <summary>
-    /// Reads Spartan data files with the Spartan translator of the translate manager; the records
+    /// Reads downloaded data files with the translator of the translate manager for the meter's
+    /// model (Spartan unless the model is a sound level meter or a vibration meter); the records
     /// read go into the target format (a <see cref="SpartanG4"/>) when there is one.
     /// </summary>
     public class SpartanConverter : ISpartanConverter
@@ -82,9 +84,28 @@ namespace BrireTo.SDK.VelveDor.Conversion
                 throw new ArgumentNullException(nameof(file));
             }
 
-            IList<ILDRecord> records = Translate(file.FullName, propertiesOnly);
+            Tuple<LorvaDex.Services.ServiceReply, IList<ILDRecord>> result =
+                _translateManager.TranslateBinaryData(TypeOf(model), file.FullName, propertiesOnly, false, false);
+            if (result.Item1.Response != LorvaDex.Services.ServiceResponse.Success &&
+                result.Item1.Response != LorvaDex.Services.ServiceResponse.SuccessWithParseError)
+            {
+                throw new InvalidDataException($"{file.Name} was not translated ({result.Item1.Response}): {result.Item1.Message}");
+            }
+
+            IList<ILDRecord> records = result.Item2;
             _target?.Load(records, new SpartanDataSource(file, isLogFile, model, cause, serialNumber, launchTime));
             return records;
+        }
+
+        /// <summary>
+        /// The family of the files a meter of the model writes.
+        /// </summary>
+        public static TranslateType TypeOf(string model)
+        {
+            model = model ?? string.Empty;
+            return model.ContainsIgnoreCase("831") || model.ContainsIgnoreCase("LxT") ? TranslateType.Slm
+                : model.ContainsIgnoreCase("HVM") ? TranslateType.Hvm
+                : TranslateType.Spartan;
         }
 
         private IList<ILDRecord> Translate(string path, bool propertiesOnly)

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Input;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MetaData;
@@ -34,19 +35,20 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     }
 
     /// <summary>
-    /// The text summary of a record that the phone shows: eight lines, the kind of record first,
-    /// the total run time in seconds on line 6 and the sound exposure level last.
+    /// The numbers of a record that the phone shows, in the lines MainPageViewModel reads back:
+    /// what the record holds (brief, statistics, log) first, the total run time in seconds on line
+    /// 6 and the sound exposure level last.
     /// </summary>
     public class MobileFileHandler
     {
         /// <summary>
-        /// The summary, one item per line.
+        /// The numbers, one item per line.
         /// </summary>
         public string eModelResponse { get; set; }
 
         /// <summary>
-        /// The summary of <paramref name="record"/>. The sound exposure level is the Leq over the
-        /// run time: Leq + 10·log10(seconds); "Invalid" without a run time.
+        /// The numbers of <paramref name="record"/>, each from the record's values: the sound
+        /// exposure level is the one its file gives, "Invalid" where it gives none.
         /// </summary>
         public static string Describe(ILDRecord record)
         {
@@ -56,22 +58,37 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             }
 
             CultureInfo culture = CultureInfo.InvariantCulture;
-            string kind = record is ISpartanRecord spartan && spartan.NumberTimeHistoryRecords > 0 ? "Log" : "Brief";
+            var spartan = record as SpartanRecord;
+            int entries = spartan?.NumberTimeHistoryRecords ?? 0;
+            var holds = new List<string> { "Brief" };
+            if (spartan != null && spartan.LnData.Ln != null && spartan.LnData.Ln.Any(IsLevel))
+            {
+                holds.Add("Statistics");
+            }
+            if (entries > 0)
+            {
+                holds.Add("Log");
+            }
+
             DateTime start = DateTimeOffset.FromUnixTimeSeconds(record.StartTimeSeconds).LocalDateTime;
+            long stopSeconds = spartan != null && spartan.OverallData.stopTime != 0 ? spartan.OverallData.stopTime : record.StartTimeSeconds + (long)record.RunTimeSeconds;
+            DateTime stop = DateTimeOffset.FromUnixTimeSeconds(stopSeconds).LocalDateTime;
+            // a file without the levels block leaves them unread, with no run time
+            float sel = spartan?.ModOverallData.runTime > 0 ? spartan.ModOverallData.SEF.level : float.NaN;
             var text = new StringBuilder();
-            text.Append(kind).Append('\n');
-            text.Append("Model: ").Append(record.ModelName).Append('\n');
-            text.Append("Serial number: ").Append(record.SerialNumber).Append('\n');
+            text.Append(string.Join(", ", holds)).Append('\n');
+            text.Append("Model: ").Append(record.ModelName).Append(", serial number ").Append(record.SerialNumber).Append('\n');
             text.Append("Start: ").Append(start.ToString("G", culture)).Append('\n');
-            text.Append("Leq: ").Append(record.Leq.ToString("F1", culture)).Append(" dB\n");
+            text.Append("Stop: ").Append(stop.ToString("G", culture)).Append('\n');
+            text.Append("Leq: ").Append(IsLevel(record.Leq) ? record.Leq.ToString("F1", culture) + " dB" : "Invalid").Append('\n');
             text.Append("Total time: ").Append(record.RunTimeSeconds.ToString(culture)).Append('\n');
-            text.Append("Events: ").Append(record.NumEvents.ToString(culture)).Append('\n');
-            text.Append(record.RunTimeSeconds > 0 && !float.IsNaN(record.Leq)
-                ? "SEL (dB):   " + (record.Leq + 10 * Math.Log10(record.RunTimeSeconds)).ToString("F1", culture) + " dB"
-                : "SEL: Invalid");
+            text.Append("Time history: ").Append(entries.ToString(culture)).Append(" entries\n");
+            text.Append(IsLevel(sel) ? "SEL (dB):   " + sel.ToString("F1", culture) + " dB" : "SEL: Invalid");
             text.Append('\n');
             return text.ToString();
         }
+
+        private static bool IsLevel(float level) => !float.IsNaN(level) && level > SPLConstants.INVALID_MEAS_FLOAT;
     }
 
     /// <summary>

@@ -18,7 +18,8 @@ using Xamarin.Forms;
 namespace DrariTec.ViewModels
 {
     /// <summary>
-    /// Opens the newest active record of the current project whenever a MessagePayload arrives.
+    /// Opens the newest active record of the current project whenever the file manager reports a
+    /// downloaded file translated.
     /// </summary>
     public class MainPageViewModel : ViewModelBase
     {
@@ -38,14 +39,41 @@ namespace DrariTec.ViewModels
 
         public MainPageViewModel(SimpleIoc container)
         {
-            // Any MessagePayload triggers ShowNewestMeasurement. The message content is not
-            // inspected.
             Messenger.Default.Register<MessagePayload>(this, ProcessMessage);
         }
 
+        /// <summary>
+        /// The records of a translated download join the current project, and its newest opens.
+        /// </summary>
         void ProcessMessage(MessagePayload notificationMessage)
         {
+            if (notificationMessage.MessageName != Messages.OpenDataFileSuccess || !(notificationMessage.Target is IEnumerable<ILDRecord> records))
+            {
+                return;
+            }
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                // With no project yet, one is made as the panel's command makes it.
+                if (_devicePanel.CurrentProject == null)
+                {
+                    _devicePanel.AddNewProjectDlgCommand.Execute(null);
+                }
+
+                foreach (var record in records)
+                {
+                    _devicePanel.CurrentProject.Files.Add(record);
+                }
+            });
             ShowNewestMeasurement();
+        }
+
+        /// <summary>
+        /// Opens a record of the current project the same way as the newest.
+        /// </summary>
+        public void OpenRecord(ILDRecord record)
+        {
+            ShowNewestMeasurement(record);
         }
 
 
@@ -53,7 +81,7 @@ namespace DrariTec.ViewModels
         /// Everything runs on the main thread because it touches view models bound to the UI and
         /// navigates.
         /// </summary>
-        void ShowNewestMeasurement() {
+        void ShowNewestMeasurement(ILDRecord chosen = null) {
             var files = new List<ILDRecord>();
 
             Device.BeginInvokeOnMainThread(() =>
@@ -75,20 +103,23 @@ namespace DrariTec.ViewModels
                 {
                     // After sorting, the last entry is treated as the newest record.
                     files.Sort(new DateComparer());
+                    var newest = chosen ?? files[files.Count - 1];
                     SpartanFileViewModel vm = null;
 
                     // The open view model is reused when it already shows a record with the same
                     // start time, which avoids building it again.
-                    if (openFileVMs != null && openFileVMs.Count > 0 && openFileVMs[0].record.Time_Start == files[files.Count - 1].Time_Start)
+                    if (openFileVMs != null && openFileVMs.Count > 0 && openFileVMs[0].record.Time_Start == newest.Time_Start)
                     {
+                        // its numbers are made again, as the LAV line is appended to them
                         vm = openFileVMs[0];
+                        vm.InitializeFromRecord();
                     }
                     else
                     {
                         // The instance key is "<start time>-<model name>", so each record gets its
                         // own cached view model.
-                        vm = SimpleIoc.Default.GetInstance<SpartanFileViewModel>(string.Format("{0}-{1}", files[files.Count - 1].Time_Start, files[files.Count - 1].ModelName));
-                        vm.record = files[files.Count - 1];
+                        vm = SimpleIoc.Default.GetInstance<SpartanFileViewModel>(string.Format("{0}-{1}", newest.Time_Start, newest.ModelName));
+                        vm.record = newest;
                         vm.InitializeFromRecord();
                     }
 
@@ -107,14 +138,11 @@ namespace DrariTec.ViewModels
                         vm.StatisticsSelected = vm._mobileFileHandler.eModelResponse.ToLower().Contains("statistics");
                         vm.LogSelected = vm._mobileFileHandler.eModelResponse.ToLower().Contains("log");
 
-                        // The exposure calculation only runs when exactly two active records
-                        // exist. files[1] is read as the statistics record.
-                        if (files.Count == 2)
+                        // The exposure calculation runs for the record opened, read as the
+                        // statistics record.
+                        if (newest != null)
                         {
-                            var serializeBrief = JsonConvert.SerializeObject(files[0]);
-                            var serializeBrief1 = JsonConvert.DeserializeObject<IMxxMeasurementRecord>(serializeBrief);
-
-                            var serializeStats = JsonConvert.SerializeObject(files[1]);
+                            var serializeStats = JsonConvert.SerializeObject(newest);
                             var serializeStats2 = JsonConvert.DeserializeObject<IMxxMeasurementRecord>(serializeStats);
 
                             // Over-time records list their event totals and get the "[IGNORE]"

@@ -1,5 +1,7 @@
 using BrireTo.SDK.LorvaDex.Utilities;
+using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.ObviRa.Home;
+using BrireTo.SDK.VelveDor.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
@@ -20,6 +22,31 @@ namespace DrariTec.Utilities
         }
 
         public HybridWebView WebViewControl => webView;
+
+        /// <summary>
+        /// Items sent to the page's script in one call.
+        /// </summary>
+        const int ScriptBlockSize = 1000;
+
+        bool _plotted;
+
+        /// <summary>
+        /// The first time the page shows, the time history of each file open for plotting goes to
+        /// its web view.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (_plotted)
+                return;
+            _plotted = true;
+            var chartData = new ChartDataInteropMobile(ScriptBlockSize);
+            foreach (var file in SimpleIoc.Default.GetInstance<OpenFivesPlotViewModel>().Files)
+            {
+                if (file.record is SpartanRecord record)
+                    new TimeHistoryHelper().PushSpartanTimeHistoryToHtml(record, chartData, false);
+            }
+        }
 
         /// <summary>
         /// A message the page's script posted: a JSON object whose "message" names it (one of

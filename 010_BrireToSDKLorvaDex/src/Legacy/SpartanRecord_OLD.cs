@@ -143,6 +143,14 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// </summary>
         public SpartanRecord(int skipThreshold = 100000)
         {
+            // Empty until a reader fills them; notes stay null while the file has none.
+            _editBandArray = new EditBandInfo[0];
+            _commentArray = new MarkerInfo[0];
+            _timeHistory = new List<TimeHistoryEntry_t>();
+            _sessionLog = new List<SessionLogEntry_t>();
+            _intervals = new List<SpartanInterval>();
+            _soundRecords = new List<SpartanSoundRecord>();
+            _options = new List<uint>();
         }
 
 
@@ -207,12 +215,9 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             Debug.WriteLine($"[{GetType().Name}] Method {callerName}[{state}] accessed property FileHadMetaRecord");
         }
 
-        /// <summary>
-        /// Throws if the edit band array has not been created; callers must populate it first.
-        /// </summary>
-        public bool HasEditBands { get => _editBandArray.Length > 0; }
+        public bool HasEditBands { get => _editBandArray?.Length > 0; }
 
-        public bool HasComments { get => _commentArray.Length > 0; }
+        public bool HasComments { get => _commentArray?.Length > 0; }
 
         public bool HasNotes
         {
@@ -331,7 +336,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public TimeHistoryMetricFlags_B4 TimeHistoryMetricFlags_B4 { get => _timeHistoryMetricFlagsB4; set => _timeHistoryMetricFlagsB4 = value; }
 
-        public int NumberTimeHistoryRecords { get; }
+        public int NumberTimeHistoryRecords => _timeHistory?.Count ?? 0;
 
         public float? ThPeriod { get => _thPeriod; set => _thPeriod = value; }
 

@@ -17,7 +17,24 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		public void PushSpartanTimeHistoryToHtml(SpartanRecord spartanRecord, ChartDataInteropBase chartData,
 			bool includeHeatmaps)
 		{
+			// The times go in milliseconds since 1970, each row being the entry's LAeq, LAS max and
+			// LC peak (null where the entry holds none). The record's time history holds no octave
+			// bands, so there is no heat map to add.
+			var entries = spartanRecord?.TimeHistory ?? new List<TimeHistoryEntry_t>();
+			var times = new List<double>();
+			var rows = new List<double?[]>();
+			foreach (var entry in entries)
+			{
+				times.Add(entry.Timestamp * 1000.0);
+				rows.Add(new[] { Level(entry.LAeq), Level(entry.LasMax), Level(entry.Lcpk) });
+			}
+
+			chartData.AddTimes(times);
+			chartData.AddThumb(rows);
 		}
+
+		private static double? Level(float level) =>
+			float.IsNaN(level) || level <= SPLConstants.INVALID_MEAS_FLOAT ? (double?)null : System.Math.Round(level, 2);
 
 		/// <summary>
 		/// Pushes the oba11 cont data.

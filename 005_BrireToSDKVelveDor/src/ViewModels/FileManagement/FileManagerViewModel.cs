@@ -466,13 +466,16 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 						var g4FileInfo = new FileInfo(stream.CurrentFilePathName);
 						// If meterNumber does not parse, serial stays 0 and conversion still goes
 						// ahead.
-						int.TryParse(((FileGeneralInfoClass)this._fileManagerModel.DownloadRequestOptions["generalinfo"]).meterNumber, out var serial);
-						var launchTime = ((FileGeneralInfoClass)this._fileManagerModel.DownloadRequestOptions["generalinfo"])?.Date ?? default;
+						this._fileManagerModel.DownloadRequestOptions.TryGetValue("generalinfo", out var generalInfo);
+						int.TryParse((generalInfo as FileGeneralInfoClass)?.meterNumber, out var serial);
+						var launchTime = (generalInfo as FileGeneralInfoClass)?.Date ?? default;
 
 						// The serial is passed as the single character whose code is the parsed
 						// number; for example, 65 becomes "A".
-						spartanConverter.ConvertSpartanData(g4FileInfo, file.IsLogFile, file.Model, false, DownloadCause.None,
+						var records = spartanConverter.ConvertSpartanData(g4FileInfo, file.IsLogFile, file.Model ?? this.ConnectionDescriptor?.DevModel, false, DownloadCause.None,
 							$"{((char)serial).ToString().ToUpper()}", launchTime);
+						// The records read go to the open project, whose newest is opened.
+						await this.invoke(new MessagePayload(this, Messages.OpenDataFileSuccess, records)).ConfigureAwait(false);
 						var exportTypes = FileManagerModel.ExportFileTypes.None;
 						// The flags add up, so with JSON and CSV both ticked exportTypes is JSON |
 						// CSV.
