@@ -19,6 +19,7 @@ namespace BrireTo.SDK.TelvoTec
 	/// (int); the samples are PCM, little-endian, the channels interleaved. Recordings of one
 	/// number make one sound record.
 	/// </summary>
+	[SpartanRecordParser(SpartanFileBlock.SoundRecords, SpartanFileBlockVersion.v1)]
 	public class SpartanSoundRecordParserV1 : SpartanRecordParser
 	{
 		public const int HeaderSize = 32;
@@ -41,7 +42,7 @@ namespace BrireTo.SDK.TelvoTec
 		/// Reads the block's recordings into the record's sound records; ParseError where the block
 		/// is not laid out as above.
 		/// </summary>
-		public ParseResult Parse(SpartanRecord record, SpartanBlock block)
+		public override ParseResult Parse(SpartanRecord record, SpartanBlock block)
 		{
 			byte[] data = block.Data;
 			var source = new MemoryStream(data, false);

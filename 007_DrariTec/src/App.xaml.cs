@@ -210,6 +210,7 @@ namespace DrariTec
             // An open measurement plays its sound records through the phone's player.
             Add<ILDWavePlayer>(() => new MobileWavePlayer());
             Add(() => new SpartanFileViewModel());
+            Add(() => new OpenFivesPlotViewModel());
             // The meter pages take the meter the panel shows now, and its file manager.
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as M730MeterViewModel);
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as GeneralMeterViewModel);

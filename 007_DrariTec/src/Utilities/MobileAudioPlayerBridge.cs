@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
 using Xamarin.Forms;
@@ -60,6 +61,7 @@ namespace DrariTec.Utilities
             RaisePropertyChanged("Position"); // IPlottableWithSoundRecord, position value since the start of a stream
             RaisePropertyChanged("Length"); // num seconds of audio
             RaisePropertyChanged("Volume"); // System-level volume
+            RaisePropertyChanged("PlaybackState");
         }
 
         private void _player_TimesUpdated(object sender, TimeUpdateEventArgs e)
@@ -103,19 +105,41 @@ namespace DrariTec.Utilities
         /// </summary>
         public int Count => _spartanFileVM.audioPlayer.CurrentFile.SoundRecords.Count;
 
+        /// <summary>
+        /// The index of the record selected in SoundRecords (-1 with none); setting it selects that
+        /// record.
+        /// </summary>
+        public int CurrentSoundIndex
+        {
+            get => _spartanFileVM.CurrentFile.SoundRecords.IndexOf(_spartanFileVM.audioPlayer.CurrentRecord);
+            set
+            {
+                SelectSoundRecord(value);
+                _raiseAll();
+            }
+        }
+
+        /// <summary>
+        /// Stopped, playing or paused.
+        /// </summary>
+        public LDPlaybackState PlaybackState => _spartanFileVM.audioPlayer.PlaybackState;
+
         public void Play()
         {
             _spartanFileVM.audioPlayer.Play();
+            _raiseAll();
         }
 
         public void Stop()
         {
             _spartanFileVM.audioPlayer.Stop();
+            _raiseAll();
         }
 
         public void Pause()
         {
             _spartanFileVM.audioPlayer.Pause();
+            _raiseAll();
         }
 
         // in sec
