@@ -25,7 +25,9 @@ namespace BrireTo.SDK.TelvoTec
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SlmBlockParser(bool limitFor32Bit, ILogProvider logProvider = null)
-        {          
+        {
+            _limitFor32Bit = limitFor32Bit;
+            _log = logProvider?.GetLog(BrireTo.SDK.LorvaDex.Core.LogType.GeneralLog);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

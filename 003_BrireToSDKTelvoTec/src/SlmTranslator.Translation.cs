@@ -14,8 +14,9 @@ namespace BrireTo.SDK.TelvoTec
 {
     /// <summary>
     /// Reading of a sound level meter file into a record: the record's bytes, where the record
-    /// lies, and the directory of its blocks in file order (one meta block entry per block tag, at
-    /// the block's position).
+    /// lies, the directory of its blocks in file order (one meta block entry per block tag, at
+    /// the block's position), and the blocks the block parser reads (the run's controls: start and
+    /// end time; the overall levels: the Leq).
     /// </summary>
     public partial class SlmTranslator
     {
@@ -67,6 +68,18 @@ namespace BrireTo.SDK.TelvoTec
                 foreach (var entry in tagOrder.OrderBy(e => e.Value.Item1))
                 {
                     record.AddBlock(new MetaBlockInfo(entry.Key) { Offset = entry.Value.Item1, ExtraInfo = entry.Value.Item2 });
+                    if (record.RecordType == RecordType_t.RT_SLM)
+                    {
+                        ParseBlock(record, bytes, entry.Key, entry.Value.Item1);
+                    }
+                }
+
+                record.Data = bytes;
+                record.StartTimeSeconds = (uint)record.StartTime;
+                record.RunTimeSeconds = record.EndTime > record.StartTime ? (uint)(record.EndTime - record.StartTime) : 0;
+                if (record.GetBlock(OverallMeasurement.BlockLevel, 0, MeasObjCat.nMObjOverallSinean, MeasObjType.nMObjGenLevelSinean) is OverallMeasurement overall)
+                {
+                    record.Leq = overall.Levels.A.Int / 100f;
                 }
             }
             catch (SlmRecordException ex)
@@ -85,6 +98,32 @@ namespace BrireTo.SDK.TelvoTec
             var info = CreateDataFileInfo(start, 0,
                 new[] { ((ILDRecord)record, start, start + record.SlmHeader.SLMRecordLength) });
             return Tuple.Create(new ServiceReply(ServiceResponse.Success, string.Empty), info);
+        }
+
+        /// <summary>
+        /// Hands a block of the record to the block parser: the parser reads the block's bytes
+        /// (its 64-bit tag and length, then its data) as the record's data, from a stream standing
+        /// after the tag and length.
+        /// </summary>
+        private void ParseBlock(SlmRecord record, byte[] bytes, BlockTag tag, int offset)
+        {
+            const int headerSize = 2 * sizeof(ulong);
+            var length = (int)BitConverter.ToUInt64(bytes, offset + sizeof(ulong));
+            record.Data = new byte[length];
+            Array.Copy(bytes, offset, record.Data, 0, length);
+            var block = new BlockInfo { type = tag, len = length - headerSize, dataLen = length - headerSize, start = offset, dataStart = offset + headerSize, boundary = offset + length, pos = 0 };
+            using (var stream = new MemoryStream(record.Data) { Position = headerSize })
+            {
+                switch (tag)
+                {
+                    case BlockTag.MT_Run:
+                        _blockParser.ProcessBlockControls(stream, record, block);
+                        break;
+                    case BlockTag.MT_Overall:
+                        _blockParser.ProcessBlockOverall(stream, record, block);
+                        break;
+                }
+            }
         }
 
         /// <summary>

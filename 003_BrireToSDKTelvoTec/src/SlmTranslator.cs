@@ -224,6 +224,7 @@ namespace BrireTo.SDK.TelvoTec
 			_soundRecordBlock = new SoundRecordMetaBlock();
 			blkHdrFailureMsgList = new List<string>();
 			_limitFor32Bit = limitMeasHist;
+			_blockParser = new SlmBlockParser(limitMeasHist);
 		}
 
 		#endregion .ctors

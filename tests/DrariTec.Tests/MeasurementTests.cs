@@ -184,6 +184,23 @@ namespace DrariTec.Tests
             Assert.Single(numbers.Split('\n'), l => l.StartsWith("LAV"));
         }
 
+        [Fact]
+        public void An831CFileIsTranslatedForItsModelThroughTheSlmBlockParserWithItsBlockTagsKept()
+        {
+            var path = Path.Combine(Directory.CreateDirectory(_folder).FullName, "10043_0001.bin");
+            var start = new DateTime(2026, 3, 2, 8, 0, 0, DateTimeKind.Utc);
+            MeasurementFile.Write(path, "M831C", "10043", "2.0.0", start, start.AddSeconds(90), 90, 66.25f, 3, 80, 85);
+            BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.ICompanyMapper>(new BrireTo.SDK.TelvoTec.Core.CompanyMapper());
+            BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.IJobMapper>(new BrireTo.SDK.TelvoTec.Core.JobMapper());
+
+            var record = Assert.IsType<SlmRecord>(Assert.Single(new BrireTo.SDK.VelveDor.Conversion.SpartanConverter()
+                .ConvertSpartanData(new FileInfo(path), false, "M831C", false, DownloadCause.Manual, "10043", start)));
+            Assert.Equal(((uint)new DateTimeOffset(start).ToUnixTimeSeconds(), 90u, 66.25f), (record.StartTimeSeconds, record.RunTimeSeconds, record.Leq));
+            Assert.Equal(new[] { BlockTag.MT_Run, BlockTag.MT_Overall }, record.MetaBlockList.Select(b => b.BlockTag));
+            Assert.Equal(FileUtilities.FileHeaderSize + Marshal.SizeOf<SlmRecordHeader_t>(), record.MetaBlockList[0].Offset);
+            Assert.Contains("SEL: Invalid", MobileFileHandler.Describe(record));
+        }
+
         // The translators' rules, on small files made here.
 
         [Fact]

@@ -435,8 +435,9 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         [DisplayableMetric]
         public float Leq
         {
+            get => _leq;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            set { _leq = value; base.Leq = value; }
         }
 
         [DisplayString("Lmax", DisplayStringType.DisplayString)]
@@ -647,8 +648,9 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public long EndTime
         {
+            get => _endTime;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            set { _endTime = value; }
         }
 
         public long PeakMaxTime

@@ -42,25 +42,29 @@ namespace BrireTo.SDK.LorvaDex.MetaData
         public BlockTag BlockTag
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get; set;
+            get => _blockTag;
+            set => _blockTag = value;
         }
 
         public long Offset
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get; set;
+            get => _offset;
+            set => _offset = value;
         }
 
         public long Length
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get; set;
+            get => _length;
+            set => _length = value;
         }
 
         public string ExtraInfo
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get; set;
+            get => _extraInfo;
+            set => _extraInfo = value;
         }
     }
 }
