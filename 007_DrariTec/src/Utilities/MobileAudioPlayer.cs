@@ -49,6 +49,11 @@ namespace DrariTec.Utilities
             }
         }
 
+        /// <summary>
+        /// The length of the sound loaded, as the phone's player gives it.
+        /// </summary>
+        public override TimeSpan Length => TimeSpan.FromSeconds(_player.Duration);
+
         protected override void Paused()
         {
             _player.Pause();

@@ -87,6 +87,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void Pause()
         {
+            Paused();
         }
 
         /// <summary>
@@ -95,6 +96,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void Stop()
         {
+            Stopped();
         }
 
         /// <summary>
@@ -103,6 +105,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void Resume()
         {
+            Started();
         }
 
         /// <summary>
@@ -111,6 +114,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void Play()
         {
+            Started();
         }
 
         /// <summary>
