@@ -147,8 +147,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         public LDPlaybackState PlaybackState => _player?.PlaybackState ?? LDPlaybackState.Stopped;
 
         /// <summary>
-        /// Seconds played from the start of the record; setting it moves the playback there and
-        /// tells the listeners.
+        /// Seconds played from the start of the record; setting it moves the playback there (the
+        /// listeners hear of the position from the player's ticks).
         /// </summary>
         public double CurrentPosition
         {
