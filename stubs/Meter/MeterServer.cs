@@ -104,6 +104,11 @@ namespace Meter
         public string Firmware { get; }
         public X509Certificate2 Certificate => _secure?.Certificate;
 
+        /// <summary>
+        /// Seconds of sound a run records into its file (none at 0).
+        /// </summary>
+        public double SoundSeconds { get; set; }
+
         private bool IsSpartan => !MeasurementFile.IsSlm(Model);
 
         public void Start()
@@ -405,8 +410,8 @@ namespace Meter
                 _paused = false;
                 written = NextFileName();
                 JObject settings = IsSpartan ? ReadSettings() : new JObject();
-                MeasurementFile.Write(Path.Combine(Folder, written), Model, _startUtc, stopUtc, runSeconds, Level,
-                    (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85);
+                MeasurementFile.Write(Path.Combine(Folder, written), Model, Serial, Firmware, _startUtc, stopUtc, runSeconds, Level,
+                    (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85, SoundSeconds);
             }
             JObject status = Status();
             status["file"] = written;

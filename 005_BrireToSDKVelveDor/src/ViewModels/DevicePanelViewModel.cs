@@ -50,6 +50,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		private FileManagerModel _fileManagerModel;
 		public FileManagerModel fileManagerModel
 		{
+			get => _fileManagerModel;
 			set
 			{
 				_fileManagerModel = value;

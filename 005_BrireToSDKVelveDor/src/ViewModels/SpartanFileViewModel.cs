@@ -6,12 +6,15 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Input;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MetaData;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.LorvaDex.Utilities;
 using GalaSoft.MvvmLight.Command;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace BrireTo.SDK.VelveDor.ViewModels
 {
@@ -34,19 +37,20 @@ namespace BrireTo.SDK.VelveDor.ViewModels
     }
 
     /// <summary>
-    /// The text summary of a record that the phone shows: eight lines, the kind of record first,
-    /// the total run time in seconds on line 6 and the sound exposure level last.
+    /// The numbers of a record that the phone shows, in the lines MainPageViewModel reads back:
+    /// what the record holds (brief, statistics, log) first, the total run time in seconds on line
+    /// 6 and the sound exposure level last.
     /// </summary>
     public class MobileFileHandler
     {
         /// <summary>
-        /// The summary, one item per line.
+        /// The numbers, one item per line.
         /// </summary>
         public string eModelResponse { get; set; }
 
         /// <summary>
-        /// The summary of <paramref name="record"/>. The sound exposure level is the Leq over the
-        /// run time: Leq + 10·log10(seconds); "Invalid" without a run time.
+        /// The numbers of <paramref name="record"/>, each from the record's values: the sound
+        /// exposure level is the one its file gives, "Invalid" where it gives none.
         /// </summary>
         public static string Describe(ILDRecord record)
         {
@@ -56,27 +60,43 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             }
 
             CultureInfo culture = CultureInfo.InvariantCulture;
-            string kind = record is ISpartanRecord spartan && spartan.NumberTimeHistoryRecords > 0 ? "Log" : "Brief";
+            var spartan = record as SpartanRecord;
+            int entries = spartan?.NumberTimeHistoryRecords ?? 0;
+            var holds = new List<string> { "Brief" };
+            if (spartan != null && spartan.LnData.Ln != null && spartan.LnData.Ln.Any(IsLevel))
+            {
+                holds.Add("Statistics");
+            }
+            if (entries > 0)
+            {
+                holds.Add("Log");
+            }
+
             DateTime start = DateTimeOffset.FromUnixTimeSeconds(record.StartTimeSeconds).LocalDateTime;
+            long stopSeconds = spartan != null && spartan.OverallData.stopTime != 0 ? spartan.OverallData.stopTime : record.StartTimeSeconds + (long)record.RunTimeSeconds;
+            DateTime stop = DateTimeOffset.FromUnixTimeSeconds(stopSeconds).LocalDateTime;
+            // a file without the levels block leaves them unread, with no run time
+            float sel = spartan?.ModOverallData.runTime > 0 ? spartan.ModOverallData.SEF.level : float.NaN;
             var text = new StringBuilder();
-            text.Append(kind).Append('\n');
-            text.Append("Model: ").Append(record.ModelName).Append('\n');
-            text.Append("Serial number: ").Append(record.SerialNumber).Append('\n');
+            text.Append(string.Join(", ", holds)).Append('\n');
+            text.Append("Model: ").Append(record.ModelName).Append(", serial number ").Append(record.SerialNumber).Append('\n');
             text.Append("Start: ").Append(start.ToString("G", culture)).Append('\n');
-            text.Append("Leq: ").Append(record.Leq.ToString("F1", culture)).Append(" dB\n");
+            text.Append("Stop: ").Append(stop.ToString("G", culture)).Append('\n');
+            text.Append("Leq: ").Append(IsLevel(record.Leq) ? record.Leq.ToString("F1", culture) + " dB" : "Invalid").Append('\n');
             text.Append("Total time: ").Append(record.RunTimeSeconds.ToString(culture)).Append('\n');
-            text.Append("Events: ").Append(record.NumEvents.ToString(culture)).Append('\n');
-            text.Append(record.RunTimeSeconds > 0 && !float.IsNaN(record.Leq)
-                ? "SEL (dB):   " + (record.Leq + 10 * Math.Log10(record.RunTimeSeconds)).ToString("F1", culture) + " dB"
-                : "SEL: Invalid");
+            text.Append("Time history: ").Append(entries.ToString(culture)).Append(" entries\n");
+            text.Append(IsLevel(sel) ? "SEL (dB):   " + sel.ToString("F1", culture) + " dB" : "SEL: Invalid");
             text.Append('\n');
             return text.ToString();
         }
+
+        private static bool IsLevel(float level) => !float.IsNaN(level) && level > SPLConstants.INVALID_MEAS_FLOAT;
     }
 
     /// <summary>
     /// Plays the sound records of a Spartan file through the platform's wave player (the one
-    /// registered), and reports where the playback is.
+    /// registered), and reports where the playback is. A record is played from the wave file its
+    /// first recording is converted to, as an export converts it, in the data store's files folder.
     /// </summary>
     public class SpartanAudioPlayer : IDisposable
     {
@@ -122,7 +142,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         public SpartanSoundRecord CurrentRecord { get; private set; }
 
         /// <summary>
-        /// Seconds played from the start of the record.
+        /// Where the wave player is: stopped, playing or paused.
+        /// </summary>
+        public LDPlaybackState PlaybackState => _player?.PlaybackState ?? LDPlaybackState.Stopped;
+
+        /// <summary>
+        /// Seconds played from the start of the record; setting it moves the playback there (the
+        /// listeners hear of the position from the player's ticks).
         /// </summary>
         public double CurrentPosition
         {
@@ -139,7 +165,6 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 {
                     _player.CurrentTime = TimeSpan.FromSeconds(position);
                 }
-                PositionUpdated?.Invoke(this, new TimeUpdateEventArgs(position));
             }
         }
 
@@ -173,13 +198,25 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             CurrentRecord = record;
             _stream?.Dispose();
             _stream = null;
-            byte[] data = record?.Recordings.Select(r => r.Data).FirstOrDefault(d => d != null && d.Length > 0);
-            if (data != null && _player != null && _player.CanAccess)
+            if (record?.Recordings.Count > 0 && _player != null && _player.CanAccess)
             {
-                _stream = new MemoryStream(data, false);
+                _stream = new MemoryStream(File.ReadAllBytes(WaveFileOf(record)), false);
                 _player.Init(_stream, false);
                 _player.Volume = (float)_volume;
             }
+        }
+
+        /// <summary>
+        /// Converts the first recording of <paramref name="record"/> into a wave file,
+        /// "&lt;data file&gt;_SREC&lt;number&gt;_1.wav", and gives its path.
+        /// </summary>
+        private string WaveFileOf(SpartanSoundRecord record)
+        {
+            string name = $"{Path.GetFileNameWithoutExtension(CurrentFile?.Record.DataFileName)}_SREC{record.Number}";
+            var converter = new SpartanSoundRecordConverter(IoC.Get<IDataStoreProvider>(), name, true,
+                new[] { record.StartTime.ToString("o", CultureInfo.InvariantCulture) });
+            JObject written = JObject.Parse(JsonConvert.SerializeObject(record, converter));
+            return (string)written["Recordings"][0]["File"];
         }
 
         public void Play()
@@ -348,6 +385,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         {
             CurrentFile = _record is ISpartanRecord spartan ? new SpartanFile(spartan) : null;
             audioPlayer.CurrentFile = CurrentFile;
+            audioPlayer.SelectSoundRecord(CurrentFile?.SoundRecords.FirstOrDefault());
             _mobileFileHandler.eModelResponse = MobileFileHandler.Describe(_record);
         }
 
