@@ -21,6 +21,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Update;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
+using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using Newtonsoft.Json.Linq;
 using AsyncLock = NeoSmart.AsyncLock.AsyncLock;
 
@@ -158,6 +159,19 @@ namespace BrireTo.SDK.VelveDor.ViewModels
                 string name = dialog.NewName.Trim();
                 await _dispatcherHelper.BeginInvokeOnMainThread(() => device.Name = name).ConfigureAwait(false);
             }
+        }
+
+        /// <summary>
+        /// The manager of the meter's files, made once for the meter, recording what it downloads
+        /// in the panel's results database; null without a meter.
+        /// </summary>
+        public FileManagerViewModel FileManagerOf(MeterViewModelBase meter)
+        {
+            if (meter != null && meter.FileManager == null)
+            {
+                meter.FileManager = new FileManagerViewModel(_dataStoreProvider, meter) { FileManagerModel = _fileManagerModel };
+            }
+            return meter?.FileManager;
         }
 
         /// <summary>
