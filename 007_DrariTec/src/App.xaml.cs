@@ -161,6 +161,7 @@ namespace DrariTec
 
             Add<IBuildConstants>(() => DependencyService.Get<IBuildConstants>());
             Add<ILDDialogService>(() => DependencyService.Get<ILDDialogService>());
+            Add(() => new FileDialogService());
             Add<ILogProvider>(() => new NullLogProvider());
             Add<IPersistenceManager>(() => new OptionsFileManager(container.GetInstance<IDataStoreProvider>(), container.GetInstance<ILdEnvironment>()));
             Add<IDispatcherHelper>(() => new ContextDispatcherHelper(SynchronizationContext.Current));

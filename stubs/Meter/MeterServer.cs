@@ -24,7 +24,20 @@
 //        DeleteAllFiles                       DeleteAllFiles: removes every data file
 //        StartUpload?file=&type=&size=&flags=&crc=, POST UploadBinaryData?length=&sequence=&resend=,
 //        EndUpload?cause=                     StartUploadAsync, UploadBinaryDataAsync, EndUploadAsync:
-//                                             the blocks, in sequence, written to the file at the end
+//                                             the blocks, in sequence, checked against the size and
+//                                             CRC-32 StartUpload gave; an update image (type Firmware,
+//                                             Options, IntEt, DfuMode: 005 UpdateManager.Update) waits
+//                                             for its update, any other file is written to the folder
+//        CheckUpdateStatusFlags               CheckUpdateStatusFlagsAsync: the types of the waiting
+//                                             updates, as one JSON text ("Firmware,Options")
+//        StartUpdate?type=, GetUpdateStatus?type=, FinishUpdate
+//                                             StartUpdateAsync, GetUpdateStatusAsync, FinishUpdateAsync:
+//                                             the update runs through its stages (Verifying, Writing,
+//                                             Restarting) to Done, or Failed when the image's check
+//                                             fails; {type, stage, percent, message, version}. An image
+//                                             ends with the CRC-32 of the bytes before it (4 bytes, little
+//                                             endian) and its first line holds its version, which the
+//                                             meter reports once FinishUpdate ends a Done update
 //   GET  /files/file/<name>?offset=&size=[&type=&storage=]
 //                                             008 GetFileCommand (SpartanCommAdapter.GetFile) and
 //                                             MeterModelBase.StartFileDownload: the file's bytes
@@ -49,6 +62,7 @@ using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Utilities;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.ObviRa;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -61,6 +75,7 @@ namespace Meter
         private const int DeviceFileBlock = 512;
         private const uint RunFlagRunning = 0x1;
         private const uint RunFlagWaiting = 0x2;
+        private const double UpdateStageSeconds = 1;
 
         private readonly object _sync = new object();
         private readonly HttpListener _listener = new HttpListener();
@@ -73,6 +88,12 @@ namespace Meter
         private string _uploadName;
         private MemoryStream _upload;
         private int _uploadSequence;
+        private string _uploadType;
+        private long _uploadSize;
+        private uint _uploadCrc;
+        private readonly Dictionary<string, byte[]> _waitingUpdates = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+        private string _updateType;
+        private DateTime _updateStartUtc;
 
         public MeterServer(int port, string serial, string model, string name, string folder, float level = 65, string firmware = "2.0.0")
         {
@@ -93,7 +114,7 @@ namespace Meter
         public string Name { get; }
         public string Folder { get; }
         public float Level { get; }
-        public string Firmware { get; }
+        public string Firmware { get; private set; }
 
         private bool IsSpartan => !MeasurementFile.IsSlm(Model);
 
@@ -314,6 +335,9 @@ namespace Meter
                     _uploadName = name;
                     _upload = new MemoryStream();
                     _uploadSequence = 0;
+                    _uploadType = args["type"];
+                    _uploadSize = long.TryParse(args["size"], out long size) ? size : -1;
+                    _uploadCrc = uint.TryParse(args["crc"], out uint crc) ? crc : 0;
                     return Json(new JObject { ["file"] = name, ["sequence"] = _uploadSequence });
                 case "UploadBinaryData":
                     if (_upload == null || body == null)
@@ -332,13 +356,101 @@ namespace Meter
                     {
                         return Refuse(400, "No upload was started.");
                     }
-                    File.WriteAllBytes(Path.Combine(Folder, _uploadName), _upload.ToArray());
-                    var done = new JObject { ["file"] = _uploadName, ["size"] = _upload.Length };
+                    byte[] uploaded = _upload.ToArray();
                     _upload = null;
-                    return Json(done);
+                    if (args["cause"] != "done")
+                    {
+                        return Json(new JObject { ["file"] = _uploadName, ["cause"] = args["cause"] });
+                    }
+                    if (uploaded.Length != _uploadSize || System.IO.Hashing.Crc32.HashToUInt32(uploaded) != _uploadCrc)
+                    {
+                        return Refuse(400, $"{_uploadName}: {uploaded.Length} bytes arrived, with another size or CRC than StartUpload gave.");
+                    }
+                    if (Enum.TryParse(_uploadType, true, out UpdateType _))
+                    {
+                        _waitingUpdates[_uploadType] = uploaded;
+                    }
+                    else
+                    {
+                        File.WriteAllBytes(Path.Combine(Folder, _uploadName), uploaded);
+                    }
+                    return Json(new JObject { ["file"] = _uploadName, ["size"] = uploaded.Length });
+                case "CheckUpdateStatusFlags":
+                    return Json(new JValue(string.Join(",", _waitingUpdates.Keys)));
+                case "StartUpdate":
+                    if (args["type"] == null || !_waitingUpdates.ContainsKey(args["type"]))
+                    {
+                        return Refuse(409, $"No {args["type"]} update is waiting.");
+                    }
+                    _updateType = args["type"];
+                    _updateStartUtc = DateTime.UtcNow;
+                    return Json(UpdateStatus());
+                case "GetUpdateStatus":
+                    return _updateType != null && string.Equals(args["type"], _updateType, StringComparison.OrdinalIgnoreCase)
+                        ? Json(UpdateStatus())
+                        : Refuse(409, $"No {args["type"]} update runs.");
+                case "FinishUpdate":
+                    if (_updateType == null)
+                    {
+                        return Refuse(409, "No update runs.");
+                    }
+                    JObject finished = UpdateStatus();
+                    if ((string)finished["stage"] != "Done" && (string)finished["stage"] != "Failed")
+                    {
+                        return Refuse(409, "The update is not over.");
+                    }
+                    _waitingUpdates.Remove(_updateType);
+                    _updateType = null;
+                    if ((string)finished["stage"] == "Failed")
+                    {
+                        return Refuse(409, (string)finished["message"]);
+                    }
+                    if (finished["version"] != null)
+                    {
+                        Firmware = (string)finished["version"];
+                    }
+                    return Json(Status());
                 default:
                     return Refuse(404, $"The meter has no function \"{function}\".");
             }
+        }
+
+        /// <summary>
+        /// Where the running update stands, from the time since it started: the image is verified
+        /// (its CRC-32 trailer and a version on its first line), written, and the meter restarts.
+        /// </summary>
+        private JObject UpdateStatus()
+        {
+            byte[] image = _waitingUpdates[_updateType];
+            double seconds = (DateTime.UtcNow - _updateStartUtc).TotalSeconds;
+            var status = new JObject { ["type"] = _updateType };
+            string version = ImageVersion(image);
+            if (seconds >= UpdateStageSeconds && (version == null || !ImageCrcHolds(image)))
+            {
+                status["stage"] = "Failed";
+                status["percent"] = 100;
+                status["message"] = version == null ? "The image names no version." : "The image fails its CRC check.";
+                return status;
+            }
+            string[] stages = { "Verifying", "Writing", "Restarting" };
+            int stage = (int)(seconds / UpdateStageSeconds);
+            status["stage"] = stage < stages.Length ? stages[stage] : "Done";
+            status["percent"] = Math.Min(100, (int)(100 * seconds / (stages.Length * UpdateStageSeconds)));
+            if (stage >= stages.Length)
+            {
+                status["version"] = version;
+            }
+            return status;
+        }
+
+        private static bool ImageCrcHolds(byte[] image) =>
+            image.Length > 4 && System.IO.Hashing.Crc32.HashToUInt32(image.AsSpan(0, image.Length - 4)) == BitConverter.ToUInt32(image, image.Length - 4);
+
+        private static string ImageVersion(byte[] image)
+        {
+            string first = Encoding.ASCII.GetString(image, 0, Math.Min(image.Length, 64)).Split('\n')[0];
+            var match = System.Text.RegularExpressions.Regex.Match(first, @"\d+(\.\d+)+");
+            return match.Success ? match.Value : null;
         }
 
         private JObject SystemProperties() => new JObject

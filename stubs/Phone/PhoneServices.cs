@@ -1,10 +1,11 @@
 // Stand-in for the services the phone's platform (the iOS head, 004, and the OS) gives the app
 // through DependencyService: the phone's language, the build's constants, the busy indicator and
-// dialogs, and the presenting of pages by name.
+// dialogs, the presenting of pages by name, and the app's update manager factory.
 using System.Globalization;
 using System.Threading.Tasks;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.LorvaDex.Interface;
+using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Utilities;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Views;
@@ -42,6 +43,7 @@ namespace Phone
             DependencyService.RegisterSingleton<IBusyIndicator>(DialogService.Default);
             DependencyService.RegisterSingleton<ILDDialogService>(DialogService.Default);
             DependencyService.Register<IPageService, PhonePageService>();
+            DependencyService.Register<IUpdateManagerFactory, UpdateManagerFactory>();
         }
     }
 }

@@ -10,8 +10,10 @@ using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.VelveDor.Interface;
+using BrireTo.SDK.VelveDor.Update;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
+using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 using Newtonsoft.Json.Linq;
 using ReactiveUI;
@@ -54,6 +56,7 @@ namespace BrireTo.SDK.VelveDor.Base
             _isConnected = _statusAnswered.DistinctUntilChanged().ToProperty(this, x => x.IsConnected);
             _disposables.Add(this.WhenAnyValue(x => x.Model, x => x.DoStatusUpdate).Subscribe(t => FollowStatus(t.Item1, t.Item2)));
             SetupRunStopCommand(default);
+            SetupUpdateCommands(default);
         }
 
         /// <summary>
@@ -359,25 +362,80 @@ namespace BrireTo.SDK.VelveDor.Base
         protected IObservable<Unit> UpdateDeviceIntEt() => UpdateDevice(UpdateKind.IntEt);
 
         /// <summary>
-        /// Runs the updates the meter holds, as an update of <paramref name="kind"/>.
+        /// Updates the meter with <paramref name="kind"/> from a firmware archive the user picks: the
+        /// panel takes its update files (a DFU image first asks which meter type it is for), the
+        /// progress dialog follows the update, and the meter's status then shows the new version.
         /// </summary>
         private IObservable<Unit> UpdateDevice(UpdateKind kind) => Observable.FromAsync(async token =>
         {
-            if (_model == null)
+            DevicePanelViewModel panel = IoC.Get<DevicePanelViewModel>();
+            if (_model == null || panel == null)
             {
                 return;
             }
 
+            panel.LastDeviceSerialNumber = SerialNumber;
+            await panel.GetFilesFromZipArchiveCommand.Execute(null);
+            ExtractedFiles files = await panel.GetUpdateFileCommand.Execute((panel.ZipArchiveExtractedFiles, _model.ModelName));
+            ExtractedFile image = files?.FullUpdateFile?.File != null ? files.FullUpdateFile : files?.PatchFile;
+            if (image?.File == null)
+            {
+                return;
+            }
+
+            var job = new UpdateMeter(this, kind == UpdateKind.Options ? UpdateType.Options : kind == UpdateKind.IntEt ? UpdateType.IntEt : UpdateType.Firmware)
+            {
+                UpdateKind = kind, ModelKey = _model.ModelName, MeterType = MeterType, SerialNumber = SerialNumber,
+                Host = _connection?.Entry?.IpAddress, Port = _connection?.Entry?.Port ?? 0, OldVersion = _model.FirmwareVersion, NewVersion = files.Version
+            };
+            if (string.Equals(image.File.Extension, ".dfu", StringComparison.OrdinalIgnoreCase))
+            {
+                MeterType? dfuType = await panel.AskDfuMeterTypeAsync();
+                if (dfuType == null)
+                {
+                    return;
+                }
+                job.MeterType = dfuType.Value;
+            }
+
+            bool following = _doStatusUpdate;
             ResetProgress();
             UpdateKind = kind;
+            OldVersion = job.OldVersion;
+            NewVersion = job.NewVersion;
+            UpdateFilePath = image.File.FullName;
             IsUpdateInProgress = true;
+            _ = Sys.DialogService.ShowCustomModalDialog(new UpdateProgressDialogViewModel(this));
+
+            var reports = Observable.FromEventPattern<ProgressEventArgs>(h => UpdateProgress += h, h => UpdateProgress -= h);
+            _updateTimeoutSub = new SerialDisposable
+            {
+                Disposable = new CompositeDisposable(
+                    reports.Subscribe(new StageTimeoutObserver<EventPattern<ProgressEventArgs>>(this, nameof(UpdateStage))),
+                    reports.Subscribe(new UpdateBarTimeoutObserver<EventPattern<ProgressEventArgs>>(this, nameof(UpdateBarTicker))))
+            };
+            UpdateManager manager = Sys.UpdateManager;
+            EventHandler<ProgressEventArgs> report = (s, e) =>
+            {
+                OnUpdateProgress(s, e);
+                UpdateMessage = e.Message;
+                UpdateBar = e.Percent;
+                UpdateBarTicker = _updateBarTicker + 1;
+                _updateProgress?.Invoke(this, e);
+            };
+            manager.UpdateProgress += report;
             try
             {
-                UpdateSucceeded = await Sys.UpdateManager.UpdateAll(_model).ConfigureAwait(false);
+                UpdateSucceeded = await manager.Update(_model, job, image.File.FullName).ConfigureAwait(false);
+                NewVersion = job.NewVersion;
+                await _model.RefreshStatus(default(StatusInfo)).ConfigureAwait(false);
             }
             finally
             {
+                manager.UpdateProgress -= report;
+                _updateTimeoutSub.Dispose();
                 IsUpdateInProgress = false;
+                DoStatusUpdate = following;
             }
         });
 

@@ -678,8 +678,9 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         public bool IsFirmwareUpdateAvailable
         {
+            get => _isFirmwareUpdateAvailable;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => _isFirmwareUpdateAvailable = value;
+            set => SetProperty(ref _isFirmwareUpdateAvailable, value);
         }
 
         public bool IsOptionsUpdateAvailable

@@ -1,5 +1,6 @@
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.VelveDor.Update;
+using BrireTo.SDK.VelveDor.ViewModels;
 
 namespace BrireTo.SDK.VelveDor
 {
@@ -16,11 +17,13 @@ namespace BrireTo.SDK.VelveDor
         public static ILDDialogService DialogService => IoC.Get<ILDDialogService>() ?? LDDialogServiceStd.DialogService.Default;
 
         /// <summary>
-        /// The registered update manager, else one shared by the application.
+        /// The registered update manager, else a new one of the application's update manager
+        /// factory, else one shared by the application.
         /// </summary>
         public static UpdateManager UpdateManager
         {
-            get => IoC.Get<UpdateManager>() ?? (s_updateManager ?? (s_updateManager = new UpdateManager()));
+            get => IoC.Get<UpdateManager>() ?? IoC.Get<IUpdateManagerFactory>()?.CreateUpdateManager()
+                ?? (s_updateManager ?? (s_updateManager = new UpdateManager()));
             set => s_updateManager = value;
         }
     }

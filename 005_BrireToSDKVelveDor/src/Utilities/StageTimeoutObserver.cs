@@ -53,7 +53,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
                 var message = ClassAndKey != null ? (ClassAndKey + key) : key;
                 // Other stages post nothing. The download stage appends the failed-download count
                 // and uses 120 instead of 10.
-                switch (_mvm.UpdateStage.Stage) {
+                switch (_mvm.UpdateStage?.Stage) {
                     case Stage.IdentificationStage:
                     case Stage.UpdateStage:
                     case Stage.CloudCheckFailure:

@@ -43,14 +43,14 @@ namespace BrireTo.SDK.VelveDor.Utilities
                 // bootloader timeout message.
                 var key = (_mvm.MeterType == MeterType.AltAirX ||
                            _mvm.MeterType == MeterType.AltAirT) &&
-                          _mvm.NewVersion.Equals(_mvm.OldVersion)
+                          string.Equals(_mvm.NewVersion, _mvm.OldVersion)
                     ? DialogConstants.FAILED_BOOTLOADER_UPDATE_TIMEOUT
                     : DialogConstants.FAILED_UPDATE_TIMEOUT_SELECT_PREVIOUS_OR_RETRY;
                 var message = (ClassAndKey != null ? (ClassAndKey + key) : key);
 
                 // The timeouts are 10 for identify, update and cloud-check stages and 120 for
                 // download; any other stage posts nothing.
-                switch (_mvm.UpdateStage.Stage) {
+                switch (_mvm.UpdateStage?.Stage) {
                     case Stage.IdentificationStage:
                     case Stage.UpdateStage:
                     case Stage.CloudCheckFailure:

@@ -14,8 +14,7 @@ using BrireTo.SDK.VelveDor.ViewModels;
 
 namespace BrireTo.SDK.VelveDor.Utilities {
     /// <summary>
-    /// Holds the state of one meter update. All properties are write-only and raise change
-    /// notifications.
+    /// Holds the state of one meter update. All properties raise change notifications.
     /// </summary>
     public class UpdateMeter : ReactiveObservableBase
     {
@@ -52,6 +51,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public IMeterViewModel UpdateViewModel {
+            get => _mvm;
             set {
                 _mvm = value;
                 RaisePropertyChanged();
@@ -59,6 +59,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public UpdateProgressStage UpdateStage {
+            get => _stage;
             set {
                 _stage = value;
                 RaisePropertyChanged();
@@ -66,6 +67,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public UpdateKind UpdateKind {
+            get => _kind;
             set {
                 _kind = value;
                 RaisePropertyChanged();
@@ -73,6 +75,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public UpdateType UpdateType {
+            get => _utype;
             set { 
                 _utype = value;
                 RaisePropertyChanged();
@@ -80,6 +83,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public string ModelKey {
+            get => _modelKey;
             set {
                 _modelKey = value;
                 RaisePropertyChanged();
@@ -87,6 +91,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public MeterType MeterType {
+            get => _meterType;
             set {
                 _meterType = value;
                 RaisePropertyChanged();
@@ -94,6 +99,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public string SerialNumber {
+            get => _serialNumber;
             set {
                 _serialNumber = value;
                 RaisePropertyChanged();
@@ -101,6 +107,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public string Host {
+            get => _host;
             set {
                 _host = value;
                 RaisePropertyChanged();
@@ -108,6 +115,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public int Port {
+            get => _port;
             set {
                 _port = value;
                 RaisePropertyChanged();
@@ -115,6 +123,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public string OldVersion {
+            get => _oldVersion;
             set {
                 _oldVersion = value;
                 RaisePropertyChanged();
@@ -122,6 +131,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public string NewVersion {
+            get => _newVersion;
             set {
                 _newVersion = value;
                 RaisePropertyChanged();
@@ -129,6 +139,7 @@ namespace BrireTo.SDK.VelveDor.Utilities {
         }
 
         public bool IsDisposed {
+            get => _isDisposed;
             set {
                 _isDisposed = value;
                 RaisePropertyChanged();

@@ -333,6 +333,21 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         }
 
         /// <summary>
+        /// Asks the user which meter type a DFU image is for: the type picked (kept as
+        /// <see cref="DfuMeterType"/>), null when the dialog was cancelled.
+        /// </summary>
+        public async Task<MeterType?> AskDfuMeterTypeAsync()
+        {
+            var dialog = new DfuMeterTypeDialogViewModel(this);
+            if (await Sys.DialogService.ShowCustomModalDialog(dialog).ConfigureAwait(false) != true)
+            {
+                return null;
+            }
+            DfuMeterType = dialog.SelectedDfuMeterType;
+            return dialog.SelectedDfuMeterType;
+        }
+
+        /// <summary>
         /// Keeps the files taken out of an archive and their names.
         /// </summary>
         private void UpdateArchivedFileList(ExtractedFiles files)

@@ -165,6 +165,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		private MeterType _dfuMeterType;
 		public MeterType DfuMeterType
 		{
+			get => _dfuMeterType;
 			set
 			{
 				if (_dfuMeterType != value)
@@ -605,6 +606,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 		/// </summary>
 		public IList<string> ZipArchiveFileList
 		{
+			get => _zipArchiveFileList;
 			set
 			{
 				SetProperty(ref _zipArchiveFileList, value);
@@ -613,6 +615,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		public ExtractedFiles ZipArchiveExtractedFiles
 		{
+			get => _zipArchiveExtractedFiles;
 			set
 			{
 				SetProperty(ref _zipArchiveExtractedFiles, value);
@@ -1637,13 +1640,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 			this._options.OptionsChanged += this._options_OptionsChanged;
 
-			var defFileDialog = new FileDialogViewModel()
-			{
-				DefaultPath = @"C:\"
-			};
-
 			this.GetFilesFromZipArchiveCommand = ReactiveCommand.CreateFromTask<string, ExtractedFiles>(async zipArchive =>
 			{
+				// A dialog answers once, so each pick gets its own.
+				var defFileDialog = new FileDialogViewModel()
+				{
+					DefaultPath = @"C:\"
+				};
 				var result = await this.TransportApi.GetUpdateFilesFromZipArchive(this.LastDeviceSerialNumber, zipArchive, defFileDialog);
 				_ = TriggerDialogEvent(new DialogEventArgs(DialogEventArgs.DialogEvent.Progress));
 

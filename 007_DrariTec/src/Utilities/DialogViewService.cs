@@ -2,6 +2,8 @@ using BrireTo.SDK.VelveDor.Services;
 using Xamarin.Forms;
 using BrireTo.SDK.VelveDor.ViewModels;
 using System.Linq;
+using BrireTo.SDK.LDDialogServiceStd;
+using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.LDDialogServiceStd.Core;
 using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
@@ -15,6 +17,7 @@ namespace DrariTec.Utilities
     public class DialogViewService : Page
     {
         private static bool s_following;
+        private static FileDialogService s_files;
 
         /// <summary>
         /// Must run once at startup, before the dialog service is used.
@@ -22,10 +25,31 @@ namespace DrariTec.Utilities
         public static void InitializeDialogs()
         {
             DialogHostService.Instance.InitDialogs();
+            FollowFileDialogs(IoC.Get<FileDialogService>());
             if (s_following)
                 return;
             s_following = true;
             DialogHostService.Instance.DialogChanged += OnDialogChanged;
+        }
+
+        /// <summary>
+        /// Shows each file-open dialog of the app's file dialog service as a modal page.
+        /// </summary>
+        private static void FollowFileDialogs(FileDialogService files)
+        {
+            if (files == s_files)
+                return;
+            if (s_files != null)
+                s_files.DialogRequested -= OnFileDialogRequested;
+            s_files = files;
+            if (files != null)
+                files.DialogRequested += OnFileDialogRequested;
+        }
+
+        private static void OnFileDialogRequested(object sender, DialogEventArgs e)
+        {
+            if (e.Event == DialogEventArgs.DialogEvent.ShowOpenFileDialog && e.Dialog is FileDialogViewModel dialog)
+                Device.BeginInvokeOnMainThread(() => Application.Current?.MainPage?.Navigation.PushModalAsync(new FileOpenDialogPage(dialog)));
         }
 
         /// <summary>
@@ -64,6 +88,12 @@ namespace DrariTec.Utilities
                 case MessageDialogViewModel message: return new MessageDialogPage(message);
                 case RenameDialogViewModel rename: return new RenameDialogPage(rename);
                 case BluetoothDeviceDialogViewModel bluetooth: return new BluetoothDeviceDialogPage(bluetooth);
+                case DfuMeterTypeDialogViewModel dfu:
+                    dfu.RequestClose = () => DialogHostService.Instance.Close(dfu);
+                    return new DfuMeterTypeDialogPage(dfu);
+                case UpdateProgressDialogViewModel progress:
+                    progress.RequestClose = () => DialogHostService.Instance.Close(progress);
+                    return new UpdateProgressDialogPage(progress);
                 default: return null;
             }
         }

@@ -40,6 +40,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
         public string Message
         {
+            get => this._message;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => 
                 this._message = value;
@@ -47,6 +48,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
         public int Percent
         {
+            get => this._percent;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => 
                 this._percent = value;

@@ -155,7 +155,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             {
                 if (this._isM730Checked)
                 {
-                    this.SelectedDfuMeterType = MeterType.M130;
+                    this.SelectedDfuMeterType = MeterType.M250;
                 }
                 else if (this._isMx21Checked)
                 {
@@ -171,7 +171,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             {
                 if (this._isM730Checked)
                 {
-                    this.SelectedDfuMeterType = MeterType.M130;
+                    this.SelectedDfuMeterType = MeterType.M250;
                 }
                 else if (this._isMx21Checked)
                 {
@@ -187,7 +187,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             {
                 if (this._isM730Checked)
                 {
-                    this.SelectedDfuMeterType = MeterType.M130;
+                    this.SelectedDfuMeterType = MeterType.M250;
                 }
                 else if (this._isMx21Checked)
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
@@ -24,10 +25,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         public UpdateProgressDialogViewModel()
         {
             _initialization = InitPropertiesAsync();
+            _updateProgressMessage = this.WhenAnyValue(x => x.LastProgress).Select(p => p?.Message).ToProperty(this, x => x.UpdateProgressMessage);
+            _updateProgressBar = this.WhenAnyValue(x => x.LastProgress).Select(p => p?.Percent ?? 0).ToProperty(this, x => x.UpdateProgressBar);
+            _updateProgressSpeed = this.WhenAnyValue(x => x.LastProgress).Select(p => p?.Speed ?? 0).ToProperty(this, x => x.UpdateProgressSpeed);
         }
-        public UpdateProgressDialogViewModel(IMeterViewModel mvm)
+        public UpdateProgressDialogViewModel(IMeterViewModel mvm) : this()
         {
-            _initialization = InitPropertiesAsync();
             Title = mvm.DisplayName + "(" + mvm.Label + ")" ;
             MeterVM = mvm;
 
@@ -50,6 +53,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         private string _title;
         public string Title
         {
+            get => _title;
             set => _title = value;
         }
 
@@ -80,7 +84,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         int _activatedCount;
 
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> CloseCommand
-            => _closeCommand ?? (_closeCommand = ReactiveCommand.Create(() => _requestClose?.Invoke()).DisposeWith(_disposables));
+            => _closeCommand ?? (_closeCommand = _disposables == null
+                ? ReactiveCommand.Create(() => _requestClose?.Invoke())
+                : ReactiveCommand.Create(() => _requestClose?.Invoke()).DisposeWith(_disposables));
         private ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> _closeCommand;
 
         public bool IsDisposed
