@@ -162,6 +162,8 @@ namespace DrariTec
             Add<IBuildConstants>(() => DependencyService.Get<IBuildConstants>());
             Add<ILDDialogService>(() => DependencyService.Get<ILDDialogService>());
             Add(() => new FileDialogService());
+            // The settings file dialogs find the app's file dialogs through the service locator.
+            Splat.Locator.CurrentMutable.Register(() => new BrireTo.SDK.DalvaTor.ViewModels.GlobalViewModel(container.GetInstance<FileDialogService>()), typeof(BrireTo.SDK.DalvaTor.ViewModels.GlobalViewModel));
             Add<ILogProvider>(() => new NullLogProvider());
             Add<IPersistenceManager>(() => new OptionsFileManager(container.GetInstance<IDataStoreProvider>(), container.GetInstance<ILdEnvironment>()));
             Add<IDispatcherHelper>(() => new ContextDispatcherHelper(SynchronizationContext.Current));

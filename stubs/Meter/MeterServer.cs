@@ -53,6 +53,9 @@
 //                                             and M730MeterModel.Synchronize (M730, Mx21)
 //   POST /settings/set                        008 SetSettingsCommand (SpartanCommAdapter.PostSettings):
 //                                             the writable settings posted are kept
+//   GET  /settings/set?variable=<command>     005 SpartanMeterViewModelBase.SetVariable (PushSpartanSettings):
+//                                             "<yyyyMMdd-HHmmss>V<name>-<value>" keeps a writable
+//                                             setting; RESET_VARIABLE_FILE finds nothing pending
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -60,6 +63,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LorvaDex.Core;
@@ -215,7 +219,7 @@ namespace Meter
                     case "device_file_upload" when path.Length == 3 && body != null:
                         return Upload(path[2], body, request.ContentType);
                     case CommConstants.GET_SETTINGS when IsSpartan:
-                        return Settings(string.Join("/", path), body);
+                        return Settings(string.Join("/", path), body, args["variable"]);
                 }
             }
             return Refuse(404, $"No such request: {request.Url.PathAndQuery}");
@@ -710,7 +714,7 @@ namespace Meter
             return settings;
         }
 
-        private (int, string, byte[]) Settings(string path, byte[] body)
+        private (int, string, byte[]) Settings(string path, byte[] body, string variable)
         {
             JObject settings = ReadSettings();
             switch (path)
@@ -738,12 +742,45 @@ namespace Meter
                     {
                         settings[setting.Name] = setting.Value;
                     }
-                    var kept = new JObject(settings.Properties().Where(p => WritableSettings.Contains(p.Name)));
-                    File.WriteAllText(Path.Combine(Folder, SettingsFile), kept.ToString());
-                    return Json(ReadSettings());
+                    return Keep(settings);
+                case CommConstants.SET_SETTINGS when variable != null:
+                    return SetVariable(settings, variable);
                 default:
                     return Refuse(404, $"No such request: /{path}");
             }
+        }
+
+        /// <summary>
+        /// A variable command of a settings push, "&lt;yyyyMMdd-HHmmss&gt;V&lt;name&gt;-&lt;value&gt;": a
+        /// writable setting is kept at once, so RESET_VARIABLE_FILE finds nothing left pending.
+        /// </summary>
+        private (int, string, byte[]) SetVariable(JObject settings, string variable)
+        {
+            if (variable == "RESET_VARIABLE_FILE")
+            {
+                return Json(settings);
+            }
+            Match command = Regex.Match(variable, @"^\d{8}-\d{6}V(\w+)-(.*)$", RegexOptions.Singleline);
+            if (!command.Success)
+            {
+                return Refuse(400, "Syntax error: " + variable);
+            }
+            string name = command.Groups[1].Value, value = command.Groups[2].Value;
+            if (!WritableSettings.Contains(name))
+            {
+                return Refuse(400, "Not writable: " + name);
+            }
+            settings[name] = long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out long whole) ? new JValue(whole)
+                : double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? new JValue(number)
+                : new JValue(value);
+            return Keep(settings);
+        }
+
+        private (int, string, byte[]) Keep(JObject settings)
+        {
+            var kept = new JObject(settings.Properties().Where(p => WritableSettings.Contains(p.Name)));
+            File.WriteAllText(Path.Combine(Folder, SettingsFile), kept.ToString());
+            return Json(ReadSettings());
         }
 
         #endregion

@@ -37,6 +37,7 @@ namespace BrireTo.SDK.VelveDor.Base
         protected SpartanMeterViewModelBase()
         {
             _initialization = base.Initialization;
+            _connectionManager = new SpartanConnectionManager(this);
         }
 
         /// <summary>
@@ -101,8 +102,9 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         /// <summary>
-        /// Sends the variable command and waits for the answer: OK when the meter took it, a syntax
-        /// error when it refused it; null when there is no meter or no answer came.
+        /// Sends the variable command (its text already escaped for a query) as the "variable" of
+        /// the meter's settings/set request and waits for the answer: OK when the meter took it, a
+        /// syntax error when it refused it; null when there is no meter or no answer came.
         /// </summary>
         public Spartan3ProtocolSegment? SetVariable(string command)
         {
@@ -114,7 +116,7 @@ namespace BrireTo.SDK.VelveDor.Base
 
             try
             {
-                JsonResponse response = Task.Run(() => meter.NetComm.SendCommand(command, CancellationToken.None)).GetAwaiter().GetResult();
+                JsonResponse response = Task.Run(() => meter.NetComm.SendCommand(CommConstants.SET_SETTINGS + "?variable=" + command, CancellationToken.None)).GetAwaiter().GetResult();
                 if (response == null)
                 {
                     return null;

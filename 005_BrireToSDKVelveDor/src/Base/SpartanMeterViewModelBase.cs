@@ -1525,7 +1525,7 @@ namespace BrireTo.SDK.VelveDor.Base
 
         public override string SerialNumber
         {
-            get => _serial;
+            get => _serial ?? base.SerialNumber;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => _serial = value;
         }

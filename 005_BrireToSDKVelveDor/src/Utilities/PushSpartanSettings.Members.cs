@@ -32,9 +32,14 @@ namespace BrireTo.SDK.VelveDor.Utilities
         public PushStatus StatusMessage { get; private set; } = PushStatus.sSTATUS_READY;
 
         /// <summary>
-        /// Pushes the settings file read into <paramref name="settingsFile"/> into the first
-        /// compatible meter of <paramref name="meters"/>; true when the settings went in. A failure
-        /// is kept in <see cref="ExceptionMessage"/> and <see cref="ExceptionCode"/>.
+        /// The meter being pushed to while its steps are reported; null before and after.
+        /// </summary>
+        public ISpartanMeterViewModel Current { get; private set; }
+
+        /// <summary>
+        /// Pushes the settings file read into <paramref name="settingsFile"/> into each compatible
+        /// meter of <paramref name="meters"/>; true when the settings went in. A failure, or a
+        /// cancel, is kept in <see cref="ExceptionMessage"/> and <see cref="ExceptionCode"/>.
         /// </summary>
         public async Task<bool> PushSpartanSettingsAsync<T>(IList<T> meters, JsonSettingsFileIO settingsFile, bool isX21)
             where T : ISpartanMeterViewModel
@@ -45,6 +50,10 @@ namespace BrireTo.SDK.VelveDor.Utilities
             try
             {
                 await PushSpartanSettingsIntoMeter(settingsFile, settingsFile?.FilePath, isX21, meters).ConfigureAwait(false);
+                if (_cancelPush && ExceptionCode == (int)SdSend.SDSEND_OK)
+                {
+                    ExceptionCode = (int)SdSend.SDSEND_SEND_CANCELLED;
+                }
             }
             catch (Exception ex)
             {
@@ -56,7 +65,8 @@ namespace BrireTo.SDK.VelveDor.Utilities
         }
 
         /// <summary>
-        /// Keeps what a step says about the outcome and passes its progress on.
+        /// Keeps what a step says about the outcome (the first meter that did not end well decides
+        /// it) and passes its progress on.
         /// </summary>
         private void RecordOutcome(PushSpartanSettings push, SettingsPushArgs e)
         {
@@ -66,7 +76,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
                 ExceptionMessage = e.StatusMessage;
                 ExceptionCode = (int)SdSend.SDSEND_COMM_ERROR;
             }
-            else if (e.Total > 0 && e.Progress >= e.Total)
+            else if (e.Total > 0 && e.Progress >= e.Total && ExceptionCode == (int)SdSend.SDSEND_OK)
             {
                 ExceptionCode = (int)(e.Success ? SdSend.SDSEND_OK : _cancelPush ? SdSend.SDSEND_SEND_CANCELLED : SdSend.SDSEND_COMM_ERROR);
             }

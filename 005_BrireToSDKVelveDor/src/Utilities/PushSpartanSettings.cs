@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using System.Reactive.Concurrency;
 using System.Diagnostics;
+using System.Globalization;
 using Newtonsoft.Json;
 using ReactiveUI;
 using BrireTo.SDK.LorvaDex.Legacy;
@@ -15,7 +16,7 @@ using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
 namespace BrireTo.SDK.VelveDor.Utilities 
 {
     /// <summary>
-    /// Pushes settings from a saved JSON file into the first compatible Spartan meter in a list and
+    /// Pushes settings from a saved JSON file into each compatible Spartan meter in a list and
     /// reports each step through SendMessage.
     /// </summary>
     public partial class PushSpartanSettings 
@@ -62,7 +63,8 @@ namespace BrireTo.SDK.VelveDor.Utilities
             bool isFound = false;
             bool dataPushed = false;
             
-            while (!isFound && enumerator.MoveNext())
+            // A cancel stops the meters not yet begun.
+            while (!_cancelPush && enumerator.MoveNext())
             {
                 current = enumerator.Current;
                 
@@ -70,28 +72,33 @@ namespace BrireTo.SDK.VelveDor.Utilities
                 if (current.ConnectionManager.DetailedMeterType == MeterType.Spartan3 && ((isX21 && current.ConnectionManager.SupportsF12) || (current.ConnectionManager.SupportsF17 && !isX21))) 
                 {
                     isFound = true;
+                    dataPushed = false;
+                    Current = current;
                     
                     string message = current.SerialNumber + " Getting Settings";
                     // Progress runs on a scale of 7: 0 and 1 for reading settings, 2 to 6 as
                     // groups are sent, 7 at completion.
                     SendMessageReceivers(this, new SettingsPushArgs(message, 0, 7, false));
                     JObject localSettings = await current.GetSettingsObject();
-                    JObject spartanConfigObject = (JObject)(localSettings["SpartanConfig"]);
-                    JObject calSettings = (JObject)(spartanConfigObject["Cal"]);
-                    JObject settings = (JObject)summary["Settings"];
-                    JObject accelConfig = (JObject)(spartanConfigObject["AccelConfig"]);
-                    JObject forceConfig = (JObject)(spartanConfigObject["ForceConfig"]);
-                    JObject accelThreeDConfig = (JObject)(spartanConfigObject["AccelThreeDConfig"]);
+                    // A group missing from the meter or the file is left out (null), not sent.
+                    JObject spartanConfigObject = (JObject)(localSettings?["SpartanConfig"]);
+                    JObject calSettings = (JObject)(spartanConfigObject?["Cal"]);
+                    JObject settings = (JObject)summary?["Settings"];
+                    JObject accelConfig = (JObject)(spartanConfigObject?["AccelConfig"]);
+                    JObject forceConfig = (JObject)(spartanConfigObject?["ForceConfig"]);
+                    JObject accelThreeDConfig = (JObject)(spartanConfigObject?["AccelThreeDConfig"]);
                     // This property is dropped before the push, so it is never sent as a variable.
-                    // The line throws if the property is absent.
-                    accelThreeDConfig.Property("ConfigurationChangeEnable").Remove();
-                    JObject instrConfig = (JObject)(settings["InstrConfig"]);
+                    accelThreeDConfig?.Property("ConfigurationChangeEnable")?.Remove();
+                    JObject instrConfig = (JObject)(settings?["InstrConfig"]);
                     // HardwareCap comes from the meter, not the file, so the file's value never
                     // replaces it.
-                    instrConfig["HardwareCap"] = ((JObject)spartanConfigObject["InstrConfig"])["HardwareCap"];
-                    JObject voiceConfig = (JObject)(settings["VoiceConfig"]);
-                    JObject widebandConfig = (JObject)(settings["WidebandConfig"]);
-                    JObject timebandConfig = (JObject)(settings["TimebandConfig"]);
+                    if (instrConfig != null)
+                    {
+                        instrConfig["HardwareCap"] = ((JObject)spartanConfigObject?["InstrConfig"])?["HardwareCap"];
+                    }
+                    JObject voiceConfig = (JObject)(settings?["VoiceConfig"]);
+                    JObject widebandConfig = (JObject)(settings?["WidebandConfig"]);
+                    JObject timebandConfig = (JObject)(settings?["TimebandConfig"]);
 
                     // Order sets the push order. The first four groups come from the meter's own
                     // config and the last four from the file.
@@ -101,7 +108,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
                     
                     int progress = 2;
                     for (int index = 0; index < fi.Length && !_cancelPush; index++) {   
-                        JObject config = fi[index];
+                        JObject config = fi[index] ?? new JObject();
 
                         // ToArray takes a snapshot of the properties before any variables are set.
                         foreach (JProperty prop in config.Children().ToArray()) {
@@ -109,8 +116,8 @@ namespace BrireTo.SDK.VelveDor.Utilities
                                 continue;
                             }
                             // Command format is timestamp, "V", name, "-", value, e.g.
-                            // "20240101-120000VGain-3".
-                            string varo = DateTime.Now.ToString("yyyyMMdd-HHmmss") + "V" + prop.Name + "-" + ((JValue)prop.Value).Value;
+                            // "20240101-120000VGain-3"; the value is escaped for the request.
+                            string varo = DateTime.Now.ToString("yyyyMMdd-HHmmss") + "V" + prop.Name + "-" + Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, "{0}", ((JValue)prop.Value).Value));
                             Spartan3ProtocolSegment? psi = current.SetVariable(varo);
 
                             // A null result or a syntax error skips the property. For any group
@@ -131,7 +138,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
                                 message = config.Path + "\n" + current.SerialNumber + "\n" + prop.Name + "-" + ((JValue)prop.Value).Value;
                             }
                             
-                            SendMessageReceivers(this, new SettingsPushArgs(message, progress, 7, false));
+                            SendMessageReceivers(this, new SettingsPushArgs(message, Math.Min(progress, 6), 7, false));
                             dataPushed = true;
 
                             // The variable file is reset after every accepted property.
@@ -142,6 +149,8 @@ namespace BrireTo.SDK.VelveDor.Utilities
                         // push.
                         progress += 1;
                     }
+                    // The settings kept for the push are dropped, so the next read asks the meter.
+                    current.SetSettingsObject(std: null);
 
                     if (dataPushed) {
                         if (!_cancelPush){
@@ -154,21 +163,17 @@ namespace BrireTo.SDK.VelveDor.Utilities
                             SendMessageReceivers(this, pushArgs);
                         }
                         status = status + current.SerialNumber + '\n';
-                        // Stops after the first meter that took data, so only one meter is ever
-                        // pushed.
-                        break;
                     } else {
                         message = current.SerialNumber + " Failed";
                         pushArgs = new SettingsPushArgs(message, 7, 7, false) {
                             SkippedEvent = true
                         };
                         SendMessageReceivers(this, pushArgs);
-                        // Clearing isFound lets the loop try the next meter in the list.
-                        isFound = false;
                     }
                 }
             }
 
+            Current = default;
             if (!isFound) {
                 SendMessageReceivers(this, new SettingsPushArgs("Select a Compatible Spartan Type", isError: true));                   
             }

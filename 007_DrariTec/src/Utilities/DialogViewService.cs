@@ -94,6 +94,8 @@ namespace DrariTec.Utilities
                 case UpdateProgressDialogViewModel progress:
                     progress.RequestClose = () => DialogHostService.Instance.Close(progress);
                     return new UpdateProgressDialogPage(progress);
+                case PushSettingsDialogViewModel push: return new PushSettingsDialogPage(push);
+                case ImportSettingsDialogViewModel import: return new ImportSettingsDialogPage(import);
                 default: return null;
             }
         }

@@ -16,10 +16,11 @@ using ReactiveUI;
 namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 {
     /// <summary>
-    /// Import settings dialog. Implements the <see cref="ReactiveObservableBase" />
+    /// Import settings dialog: which meter types a settings file is for. A custom dialog, closed
+    /// by Import or Cancel with its result.
     /// </summary>
-    /// <seealso cref="ReactiveObservableBase" />
-    public class ImportSettingsDialogViewModel : ReactiveObservableBase
+    /// <seealso cref="CustomDialogViewModelBase" />
+    public class ImportSettingsDialogViewModel : CustomDialogViewModelBase
     {
         #region Properties
 
@@ -75,12 +76,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                 .Select(availableMeterTypes => availableMeterTypes.Any(m => m.Selected));
 
             this.ImportCommand = ReactiveCommand.Create(
-                () => { this.DialogResult = true; },
+                () => { this.DialogResult = true; this.Close(true); },
                 canOk);
 
             // Cancel is always enabled.
             this.CancelCommand = ReactiveCommand.Create(
-                () => { this.DialogResult = false; },
+                () => { this.DialogResult = false; this.Close(false); },
                 Observable.Return(true));
         }
 

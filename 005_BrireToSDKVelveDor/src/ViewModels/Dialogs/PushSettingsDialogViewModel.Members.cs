@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MVVM;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
@@ -12,6 +14,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
     public class SelectableMeter : ReactiveObservableBase
     {
         private bool _selected;
+        private string _status;
 
         public SelectableMeter(ISpartanMeterViewModel meter)
         {
@@ -26,6 +29,15 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         {
             get => _selected;
             set => RaiseAndSetIfChanged(ref _selected, value);
+        }
+
+        /// <summary>
+        /// The meter's step, or outcome, of the push.
+        /// </summary>
+        public string Status
+        {
+            get => _status;
+            set => RaiseAndSetIfChanged(ref _status, value);
         }
     }
 
@@ -71,6 +83,19 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             get => _settingsIncrementalProgress;
             set => RaiseAndSetIfChanged(ref _settingsIncrementalProgress, value);
         }
+
+        /// <summary>
+        /// The meters the panel shows and has reached, that take settings files.
+        /// </summary>
+        private static IEnumerable<ISpartanMeterViewModel> PanelMeters() =>
+            IoC.Get<DevicePanelViewModel>()?.deviceItemsInternal.ToList().Select(r => r.Meter).OfType<ISpartanMeterViewModel>()
+                ?? Enumerable.Empty<ISpartanMeterViewModel>();
+
+        /// <summary>
+        /// The meter type of the settings files a meter takes: Mx21 for the x21 meters.
+        /// </summary>
+        private static MeterType MeterTypeOf(ISpartanMeterViewModel meter) =>
+            meter.ConnectionManager.SupportsF12 ? MeterType.Mx21 : meter.ConnectionManager.DetailedMeterType;
 
         private void ClearLocalMeterSelections()
         {

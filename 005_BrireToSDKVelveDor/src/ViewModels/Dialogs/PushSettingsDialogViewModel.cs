@@ -6,16 +6,21 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using DynamicData;
+using DynamicData.Binding;
 using GalaSoft.MvvmLight.Command;
 using Humanizer;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.MVVM;
+using BrireTo.SDK.DalvaTor.ViewModels;
 using BrireTo.SDK.LDDialogServiceStd.ViewModels;
 using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
+using Newtonsoft.Json;
 using ReactiveUI;
+using Splat;
 using static BrireTo.SDK.MimeMex.Properties.Resources;
 
 namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
@@ -30,10 +35,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         private List<ISpartanMeterViewModel> _pushList;
         private string _selectedPathFileName;
         /// <summary>
-        /// Filter pairs a label with its patterns, separated by '|'. The first pair offers .dat,
-        /// .bin and .jset settings files; the second falls back to every file.
+        /// Filter pairs a label with its patterns, separated by '|'. The first pair offers the JSON
+        /// settings files (.json, .jset) the push reads; the second falls back to every file.
         /// </summary>
-        private static readonly string SettingsFileFilter   = "SettingsFiles (*.dat, *.bin, *.jset)|*.dat;*.bin;*.jset|All Files (*.*)|*.*";
+        private static readonly string SettingsFileFilter   = "SettingsFiles (*.json, *.jset)|*.json;*.jset|All Files (*.*)|*.*";
         private string _selectedFileName;
         private bool _pushButtonEnabled;
         private bool _fileSelected;
@@ -48,6 +53,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         private bool _cancelPush;
         private bool _cancelCloseButtonIsClose;
         private MeterType Model;
+        private readonly bool _asksMeterType;
         private PushSpartanSettings Pusher;
         private JsonSettingsFileIO _settingsFileInteractions;
         private RelayCommand<string> _selectFileCommand;
@@ -56,79 +62,109 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         private RelayCommand _clearAllCommand;
         private bool _isDisposed;
 
+        /// <summary>
+        /// Pushes to the meters of the panel: which meter type the file is for is asked once the
+        /// file is chosen.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PushSettingsDialogViewModel()
+            : this(MeterType.Unknown)
         {
         }
 
+        /// <summary>
+        /// Pushes files for meters of <paramref name="type"/> (Mx21 for the x21 meters, Spartan3 for
+        /// the others).
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PushSettingsDialogViewModel(MeterType type)
         {
+            Model = type;
+            _asksMeterType = type == MeterType.Unknown;
+            _pushList = new List<ISpartanMeterViewModel>();
+            _cancelCloseButtonText = LDStrings.Resources.Close_Word;
+            _cancelCloseButtonIsClose = true;
+            _selectFileCommand = new RelayCommand<string>(SelectFile);
+            _pushToMetersCommand = new RelayCommand(ExecutePushToMeters, () => PushButtonEnabled);
+            _checkAllCommand = new RelayCommand(ExecuteCheckAll);
+            _clearAllCommand = new RelayCommand(ExecuteClearAll);
+            this.WhenActivated(d => OnActivated(d));
         }
 
 
         public List<ISpartanMeterViewModel> PushList
         {
+            get => _pushList;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _pushList, value);
         }
 
         public string SelectedPathFileName
         {
+            get => _selectedPathFileName;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _selectedPathFileName, value);
         }
 
         public string SelectedFileName
         {
+            get => _selectedFileName;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _selectedFileName, value);
         }
 
         public bool PushButtonEnabled
         {
+            get => _pushButtonEnabled;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _pushButtonEnabled, value);
         }
 
         public bool FileSelected
         {
+            get => _fileSelected;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _fileSelected, value);
         }
 
         public bool MeterSelected
         {
+            get => _meterSelected;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _meterSelected, value);
         }
 
         public bool IsStatusVisible
         {
+            get => _isStatusVisible;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _isStatusVisible, value);
         }
 
         public string StatusMessage
         {
+            get => _statusMessage;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _statusMessage, value);
         }
 
         public string SettingsPushExcludeMessage
         {
+            get => _settingsPushExcludeMessage;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _settingsPushExcludeMessage, value);
         }
 
         public string CancelCloseButtonText
         {
+            get => _cancelCloseButtonText;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _cancelCloseButtonText, value);
         }
 
         public bool ProgressBarIsVisible
         {
+            get => _progressBarIsVisible;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _progressBarIsVisible, value);
         }
@@ -150,12 +186,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
         public bool CancelPush
         {
+            get => _cancelPush;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _cancelPush, value);
         }
 
         public bool cancelCloseButtonIsClose
         {
+            get => _cancelCloseButtonIsClose;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _cancelCloseButtonIsClose, value);
         }
@@ -163,40 +201,56 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         public RelayCommand<string> SelectFileCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => _selectFileCommand;
         }
 
         public RelayCommand PushToMetersCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => _pushToMetersCommand;
         }
 
         public RelayCommand CheckAllCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => _checkAllCommand;
         }
 
         public RelayCommand ClearAllCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => _clearAllCommand;
         }
 
+        /// <summary>
+        /// Stops the push: the meter being pushed to after the group it is sending, the others
+        /// before they begin.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CancelInProgressPushes()
         {
+            CancelPush = true;
+            if (Pusher != null)
+            {
+                Pusher.CancelPush = true;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckAllMeters()
         {
+            foreach (SelectableMeter meter in LocalMeters)
+            {
+                meter.Selected = true;
+            }
+            RaisePropertyChanged(nameof(SelectedMeterNames));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnActivated(CompositeDisposable d)
         {
+            SetupSubscriptions(d);
+            SetupDisposables(d);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -311,6 +365,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                     // Runs last in the push task. It returns the dialog to its idle state, with a
                     // Close button and no busy flag or progress bar.
                     CancelCloseButtonText = LDStrings.Resources.Close_Word;
+                    cancelCloseButtonIsClose = true;
                     SecondaryBusy = false;
                     ProgressBarIsVisible = false;
                 });
@@ -320,6 +375,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnUpdateProgress(PushSpartanSettings pusher, SettingsPushArgs e)
         {
+            // The meter being pushed to shows each of its steps.
+            SelectableMeter row = LocalMeters.FirstOrDefault(m => pusher.Current != null && ReferenceEquals(m.Meter, pusher.Current));
+            if (row != null)
+            {
+                row.Status = e.StatusMessage;
+            }
+
             // sSTATUS_READY and unknown signals leave the current message as it is.
             // sPARAMETER_ERROR shows the pusher's own text.
             switch (e.SignalingCommand)
@@ -377,6 +439,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
         public bool IsDisposed
         {
+            get => _isDisposed;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _isDisposed, value);
         }
@@ -384,36 +447,146 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            if (disposing && !IsDisposed)
+            {
+                CancelInProgressPushes();
+                IsDisposed = true;
+            }
+            base.Dispose(disposing);
         }
 
+        /// <summary>
+        /// A meter is picked while any is checked; the push may start while a file and a meter are.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetupSubscriptions(CompositeDisposable d)
         {
+            LocalMeters.ToObservableChangeSet()
+                .AutoRefresh(m => m.Selected)
+                .ToCollection()
+                .Subscribe(meters =>
+                {
+                    MeterSelected = meters.Any(m => m.Selected);
+                    RaisePropertyChanged(nameof(SelectedMeterNames));
+                })
+                .DisposeWith(d);
+
+            this.WhenAnyValue(x => x.FileSelected, x => x.MeterSelected, x => x.SecondaryBusy, (file, meter, busy) => file && meter && !busy)
+                .Subscribe(enabled =>
+                {
+                    PushButtonEnabled = enabled;
+                    _pushToMetersCommand.RaiseCanExecuteChanged();
+                })
+                .DisposeWith(d);
         }
 
+        /// <summary>
+        /// A dialog that goes away stops its push.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetupDisposables(CompositeDisposable d)
         {
+            Disposable.Create(CancelInProgressPushes).DisposeWith(d);
         }
 
+        /// <summary>
+        /// Asks for the settings file (titled <paramref name="hdrText"/>) in the application's data
+        /// folder and reads it; a file that is no settings file is refused with the reason. Then the
+        /// meter type the file is for is asked (when the dialog was opened without one), and the
+        /// panel's meters of that type are listed, checked.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SelectFile(string hdrText)
+        private async void SelectFile(string hdrText)
         {
+            var fileDialog = new FileDialogViewModel
+            {
+                Title = hdrText,
+                Filter = SettingsFileFilter,
+                MultiSelect = false,
+                DirectoryName = IoC.Get<ILdEnvironment>()?.LocalDataFolder,
+            };
+            if (await Locator.Current.GetService<GlobalViewModel>().FileDialogService.ShowOpenDialog(fileDialog) != true)
+            {
+                return;
+            }
+
+            // A name without its folder is one of the folder the dialog shows.
+            string fileName = System.IO.Path.Combine(fileDialog.DirectoryName ?? string.Empty, fileDialog.FullFileNames[0]);
+            SelectedPathFileName = null;
+            SelectedFileName = null;
+            FileSelected = false;
+            var settingsFile = new JsonSettingsFileIO(System.IO.Path.GetDirectoryName(fileName), "Settings", "jset");
+            try
+            {
+                await settingsFile.GetFileContentsFromPath(fileName).PruneFileForFreeStandingClassicSettingsPathAsync().ConfigureAwait(false);
+            }
+            catch (JsonException ex)
+            {
+                StatusMessage = LDStrings.Resources.Message_01547_FailedSettingPush + SecondaryOne + ex.Message;
+                IsStatusVisible = true;
+                return;
+            }
+
+            List<ISpartanMeterViewModel> meters = PanelMeters().Where(m => m.ConnectionManager?.DetailedMeterType == MeterType.Spartan3).ToList();
+            if (_asksMeterType)
+            {
+                var import = new ImportSettingsDialogViewModel(fileName, meters.Select(MeterTypeOf).Distinct());
+                if (await Sys.DialogService.ShowCustomModalDialog(import).ConfigureAwait(false) != true)
+                {
+                    return;
+                }
+                Model = import.AvailableMeterTypes.First(t => t.Selected).Type;
+            }
+
+            SelectedPathFileName = fileName;
+            SelectedFileName = System.IO.Path.GetFileName(fileName);
+            StatusMessage = null;
+            IsStatusVisible = false;
+            await IoC.DispatcherHelper.BeginInvokeOnMainThread(() =>
+            {
+                LocalMeters.Clear();
+                foreach (ISpartanMeterViewModel meter in meters.Where(m => MeterTypeOf(m) == Model))
+                {
+                    LocalMeters.Add(new SelectableMeter(meter));
+                }
+                CheckAllMeters();
+            }).ConfigureAwait(false);
+            FileSelected = true;
         }
 
+        /// <summary>
+        /// Pushes the file to the meters checked.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecutePushToMeters()
         {
+            if (!PushButtonEnabled)
+            {
+                return;
+            }
+            PushList = LocalMeters.Where(m => m.Selected).Select(m => m.Meter).ToList();
+            foreach (SelectableMeter meter in LocalMeters)
+            {
+                meter.Status = null;
+            }
+            CancelPush = false;
+            SendingError = SdSendCompletion.SDSEND_OK;
+            SecondaryBusy = true;
+            cancelCloseButtonIsClose = false;
+            IsStatusVisible = true;
+            PushToMeters();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteCheckAll()
         {
+            CheckAllMeters();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteClearAll()
         {
+            ClearAllMeters();
         }
     }
 }

@@ -25,12 +25,14 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
         public string? Name
         {
+            get => _name ?? _type.ToString();
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _name, value);
         }
 
         public MeterType Type
         {
+            get => _type;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => RaiseAndSetIfChanged(ref _type, value);
         }
