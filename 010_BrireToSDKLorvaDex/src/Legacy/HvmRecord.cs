@@ -85,7 +85,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public StorePeakEn StorePeak { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public string FileName { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string FileName { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public double Sensitivity_X { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
@@ -745,7 +745,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
 
         public int FileID { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
-        public string FileRegNum { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string FileRegNum { [MethodImpl(MethodImplOptions.NoInlining)] get; set; }
 
         public int NumberOfTimeSlots { [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
