@@ -24,6 +24,12 @@
 //   64-bit tag, a 64-bit block length (the 16 bytes of both included) and the data:
 //     MT_Run      MeasControls_t   start and end time (seconds since 1970, UTC)
 //     MT_Overall  SlmDataLevels_t  the A, C levels in hundredths of a dB
+//
+// Human vibration meters (HVM200; read by HvmTranslator), little-endian, in the layout written at
+// HvmTranslator's constructor: a 64-byte setup (model, file version 1, file register, file name,
+// serial number, start time, run time, mode 0 hand-arm), one 36-byte sample a second of the run
+// (its time; X, Y, Z at the level in dB re 1e-6 m/s^2, their sum, the peaks at 1.41 times each
+// axis, in m/s^2; flags 0), and the stop time and number of samples.
 using System;
 using System.IO;
 using System.IO.Hashing;
@@ -47,6 +53,8 @@ namespace Meter
         {
             byte[] bytes = IsSlm(model)
                 ? Slm(startUtc, stopUtc, level)
+                : IsHvm(model)
+                ? Hvm(Path.GetFileName(path), model, serial, startUtc, stopUtc, runSeconds, level)
                 : Spartan(Path.GetFileName(path), model, serial, firmware, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion,
                     Math.Min(soundSeconds, runSeconds));
             File.WriteAllBytes(path, bytes);
@@ -56,6 +64,8 @@ namespace Meter
         /// The 831-kind models keep sound level meter files; the others are Spartan dosimeters.
         /// </summary>
         public static bool IsSlm(string model) => model.EndsWith("831A", StringComparison.OrdinalIgnoreCase) || model.EndsWith("831C", StringComparison.OrdinalIgnoreCase);
+
+        public static bool IsHvm(string model) => model.Contains("HVM", StringComparison.OrdinalIgnoreCase);
 
         private static uint Seconds(DateTime utc) => (uint)(utc - DateTime.UnixEpoch).TotalSeconds;
 
@@ -152,6 +162,36 @@ namespace Meter
             header.Write(BitConverter.GetBytes((short)1));
             header.Write(BitConverter.GetBytes((int)samples.Length));
             return Concat(header.ToArray(), samples.ToArray());
+        }
+
+        private static byte[] Hvm(string name, string model, string serial, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level)
+        {
+            var file = new MemoryStream();
+            var text = new Action<string>(value =>
+            {
+                byte[] field = new byte[16];
+                System.Text.Encoding.ASCII.GetBytes(value.Length > 16 ? value.Substring(0, 16) : value).CopyTo(field, 0);
+                file.Write(field);
+            });
+            text(model);
+            file.Write(BitConverter.GetBytes((ushort)1));
+            file.Write(BitConverter.GetBytes(ushort.TryParse(Path.GetFileNameWithoutExtension(name).Split('_')[^1], out ushort register) ? register : (ushort)0));
+            text(name);
+            text(serial);
+            file.Write(BitConverter.GetBytes(Seconds(startUtc)));
+            file.Write(BitConverter.GetBytes(runSeconds));
+            file.Write(BitConverter.GetBytes(0));
+            float axis = (float)(1e-6 * Math.Pow(10, level / 20));
+            for (uint second = 0; second < runSeconds; second++)
+            {
+                file.Write(BitConverter.GetBytes(Seconds(startUtc) + second));
+                foreach (float value in new[] { axis, axis, axis, axis * (float)Math.Sqrt(3), axis * 1.41f, axis * 1.41f, axis * 1.41f })
+                    file.Write(BitConverter.GetBytes(value));
+                file.Write(BitConverter.GetBytes(0));
+            }
+            file.Write(BitConverter.GetBytes(Seconds(stopUtc)));
+            file.Write(BitConverter.GetBytes(runSeconds));
+            return file.ToArray();
         }
 
         private static byte[] Slm(DateTime startUtc, DateTime stopUtc, float level)

@@ -134,7 +134,7 @@ namespace Meter
         /// </summary>
         public double SoundSeconds { get; set; }
 
-        private bool IsSpartan => !MeasurementFile.IsSlm(Model);
+        private bool IsSpartan => !MeasurementFile.IsSlm(Model) && !MeasurementFile.IsHvm(Model);
 
         public void Start()
         {
@@ -536,7 +536,7 @@ namespace Meter
 
         private string NextFileName()
         {
-            string extension = IsSpartan ? ".bin" : ".ldbin";
+            string extension = MeasurementFile.IsSlm(Model) ? ".ldbin" : ".bin";
             for (int n = 1; ; n++)
             {
                 string name = $"{Serial}_{n:D4}{extension}";

@@ -2,7 +2,8 @@
 // the port it is given and serves until it is stopped (Ctrl+C or a TERM signal).
 //   dotnet run --project stubs/Meter -- --port 18001 --serial 10042 --model M730 --name "Meter A"
 //       --dir <folder> [--level 65] [--firmware 2.0.0] [--secure true] [--sound <seconds>]
-// --model is M730 or Mx21 (dosimeters, Spartan files) or 831A, 831C (sound level meters).
+// --model is M730 or Mx21 (dosimeters, Spartan files), 831A, 831C (sound level meters) or HVM200
+// (a human vibration meter).
 // --secure true: HTTPS with a self-signed certificate it makes at start (SecureFront).
 // --sound: a dosimeter's run records that many seconds of sound into its file.
 using System;
@@ -30,7 +31,7 @@ namespace Meter
             string Get(string name, string fallback = null) => options.TryGetValue(name, out var value) ? value : fallback;
             if (Get("port") == null || Get("serial") == null || Get("model") == null || Get("dir") == null)
             {
-                Console.Error.WriteLine("usage: Meter --port <port> --serial <serial> --model <M730|Mx21|831A|831C> --name <name> --dir <folder> [--level <dB>] [--firmware <version>] [--sound <seconds>]");
+                Console.Error.WriteLine("usage: Meter --port <port> --serial <serial> --model <M730|Mx21|831A|831C|HVM200> --name <name> --dir <folder> [--level <dB>] [--firmware <version>] [--sound <seconds>]");
                 return 2;
             }
 
