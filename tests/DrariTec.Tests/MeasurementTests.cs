@@ -253,6 +253,48 @@ namespace DrariTec.Tests
         }
 
         [Fact]
+        public void AnHvm200FileIsTranslatedForItsModelIntoARecordOfItsSetUpAndSamples()
+        {
+            var path = Path.Combine(Directory.CreateDirectory(_folder).FullName, "20042_0003.bin");
+            var start = new DateTime(2026, 3, 2, 8, 0, 0, DateTimeKind.Utc);
+            MeasurementFile.Write(path, "HVM200", "20042", "2.0.0", start, start.AddSeconds(4), 3, 120, 3, 80, 85);
+            BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.ICompanyMapper>(new BrireTo.SDK.TelvoTec.Core.CompanyMapper());
+            BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.IJobMapper>(new BrireTo.SDK.TelvoTec.Core.JobMapper());
+
+            var record = Assert.IsType<HvmRecord>(Assert.Single(new BrireTo.SDK.VelveDor.Conversion.SpartanConverter()
+                .ConvertSpartanData(new FileInfo(path), false, "HVM200", false, DownloadCause.Manual, "20042", start)));
+            Assert.Equal(("HVM200", "20042", "20042_0003.bin", "3", OperatingMode.HandArm), (record.Model, record.SerialNumber, record.FileName, record.FileRegNum, record.Mode));
+            Assert.Equal((start, (uint)new DateTimeOffset(start).ToUnixTimeSeconds(), 3u, 3u), (record.MeasStartTime, record.StartTimeSeconds, record.Duration, record.RunTimeSeconds));
+            Assert.Equal(new[] { start, start.AddSeconds(1), start.AddSeconds(2) }, record.TimeStamp);
+            var sample = record.HVMSampleData[2];
+            Assert.Equal((start.AddSeconds(2), 1f, 1f, 1f, (float)Math.Sqrt(3), 1.41f, false), (sample.Time, sample.X, sample.Y, sample.Z, sample.Sum, sample.PeakZ, sample.Overload));
+            Assert.Empty(record.Overloads);
+        }
+
+        [Fact]
+        public void AVibrationFileCutShortOrOfGarbageIsABadFileFormatWithNoRecord()
+        {
+            var path = Path.Combine(Directory.CreateDirectory(_folder).FullName, "20042_0001.bin");
+            var start = new DateTime(2026, 3, 2, 8, 0, 0, DateTimeKind.Utc);
+            MeasurementFile.Write(path, "HVM200", "20042", "2.0.0", start, start.AddSeconds(2), 2, 120, 3, 80, 85);
+            var bytes = File.ReadAllBytes(path);
+
+            File.WriteAllBytes(path, bytes.Take(bytes.Length - 36).ToArray());
+            var cut = new HvmTranslator(null, null).TranslateFileComplete(path);
+            Assert.Equal(ServiceResponse.BadFileFormat, cut.Item1.Response);
+            Assert.EndsWith("samples and holds 1.", cut.Item1.Message);
+            Assert.Null(cut.Item2);
+
+            File.WriteAllBytes(path, bytes.Take(bytes.Length - 3).ToArray());
+            Assert.Equal(ServiceResponse.BadFileFormat, new HvmTranslator(null, null).TranslateFileComplete(path).Item1.Response);
+
+            File.WriteAllBytes(path, Enumerable.Repeat((byte)0x41, bytes.Length).ToArray());
+            var garbage = new HvmTranslator(null, null).TranslateFileComplete(path);
+            Assert.Equal((ServiceResponse.BadFileFormat, "20042_0001.bin: file version 16705 is not read."), (garbage.Item1.Response, garbage.Item1.Message));
+            Assert.Null(garbage.Item2);
+        }
+
+        [Fact]
         public void ChartDataGoesInBlocksOfTheBlockSizeAndPastTheSkipThresholdOnlyEveryNthTime()
         {
             var scripts = new List<string>();
