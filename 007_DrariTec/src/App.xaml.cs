@@ -12,6 +12,7 @@ using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.LDDialogServiceStd;
 using BrireTo.SDK.ObviRa.Interface;
+using BrireTo.SDK.ObviRa.Home;
 using BrireTo.SDK.VelveDor.ViewModels;
 using BrireTo.SDK.VelveDor.ViewModels.Dialogs;
 using BrireTo.SDK.VelveDor.ViewModels.FileManagement;
@@ -124,6 +125,7 @@ namespace DrariTec
 
                 RegisterServices(container);
                 DialogViewService.InitializeDialogs();
+                TrustCertificates();
                 nav.Configure(ViewData.ViewNames.VwSettings, typeof(SettingsPage));
                 nav.Configure(ViewData.ViewNames.VwAddMeter, typeof(AddMeterPage));
                 nav.Configure(ViewData.ViewNames.VwOpenFiles, typeof(OpenFilesPage));
@@ -132,6 +134,7 @@ namespace DrariTec
                 nav.Configure(SpartanPageLocator.HVMPage, typeof(HVMPage));
                 nav.Configure(SpartanPageLocator.SoundAdvisorPage, typeof(SoundAdvisorPage));
                 nav.Configure(SpartanPageLocator.DosimeterFilePage, typeof(DosimeterFilePage));
+                nav.Configure(ViewData.ViewNames.VwChart, typeof(ChartPage));
 
                 var mainPage = container.GetInstance<MainPage>();
 
@@ -161,6 +164,9 @@ namespace DrariTec
 
             Add<IBuildConstants>(() => DependencyService.Get<IBuildConstants>());
             Add<ILDDialogService>(() => DependencyService.Get<ILDDialogService>());
+            Add(() => new FileDialogService());
+            // The settings file dialogs find the app's file dialogs through the service locator.
+            Splat.Locator.CurrentMutable.Register(() => new BrireTo.SDK.DalvaTor.ViewModels.GlobalViewModel(container.GetInstance<FileDialogService>()), typeof(BrireTo.SDK.DalvaTor.ViewModels.GlobalViewModel));
             Add<ILogProvider>(() => new NullLogProvider());
             Add<IPersistenceManager>(() => new OptionsFileManager(container.GetInstance<IDataStoreProvider>(), container.GetInstance<ILdEnvironment>()));
             Add<IDispatcherHelper>(() => new ContextDispatcherHelper(SynchronizationContext.Current));
@@ -193,6 +199,8 @@ namespace DrariTec
             Add<IRepositoryProvider>(() => new RepositoryProvider());
             Add(() => new FileManagerModel(container.GetInstance<IRepositoryProvider>(), container.GetInstance<IPathProvider>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<ILogProvider>()));
+            Add<ISendEmail>(() => new SendEmail());
+            Add<ITrustCerts>(() => new TrustedCerts());
             Add<DevicePanelViewModelMobile>(() => new DevicePanelViewModelMobile(container.GetInstance<KnownMeterReader>(),
                 container.GetInstance<IConnectionService>(), container.GetInstance<IModelFactory>(), container.GetInstance<INavigationService>(),
                 container.GetInstance<IPersistenceManager>(), container.GetInstance<IAutomatedDownloadManager>(), container.GetInstance<IPortProvider>(),
@@ -204,7 +212,10 @@ namespace DrariTec
             Add<DevicePanelViewModel>(() => container.GetInstance<DevicePanelViewModelMobile>());
             Add(() => new ModifyConnectionDialogViewModel());
             Add(() => new ExistingPlotsViewModel());
+            // An open measurement plays its sound records through the phone's player.
+            Add<ILDWavePlayer>(() => new MobileWavePlayer());
             Add(() => new SpartanFileViewModel());
+            Add(() => new OpenFivesPlotViewModel());
             // The meter pages take the meter the panel shows now, and its file manager.
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as M730MeterViewModel);
             Add(() => container.GetInstance<DevicePanelViewModelMobile>().SelectedDevice as GeneralMeterViewModel);

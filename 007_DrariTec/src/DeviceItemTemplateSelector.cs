@@ -45,7 +45,7 @@ namespace DrariTec
 
         /// <summary>
         /// Projects and collections get their own rows; a meter gets the row of its kind: the 831C,
-        /// a Bluetooth meter, else the SLM row.
+        /// a Bluetooth meter (a device item or a meter over a Bluetooth connection), else the SLM row.
         /// </summary>
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
@@ -58,6 +58,7 @@ namespace DrariTec
                 case M831CMeterViewModel _:
                     return m831CMeterItemTemplate;
                 case DeviceItemViewModel device when device.ConnectionType == "BLE":
+                case BrireTo.SDK.VelveDor.Base.MeterViewModelBase meter when meter.Model?.Connection is BrireTo.SDK.ObviRa.Abstract.BLEConnection:
                     return nullMeterItemTemplate;
                 default:
                     return sLMLegacyMeterItemTemplate;

@@ -3,12 +3,20 @@
 //
 // Dosimeters (M730, Mx21; read by SpartanTranslator):
 //   FileInfoHeaderSpartan_t  name, tag 0, version 1, size (header + blocks), CRC-32 of the blocks
-//   then blocks, each BlockHeaderSpartan_t (StartTagSeed + tag, version 1, data length), the data,
-//   BlockFooterSpartan_t (CRC-32 of the data, -start tag):
+//   then blocks, each BlockHeaderSpartan_t (StartTagSeed + tag, version, data length), the data,
+//   BlockFooterSpartan_t (CRC-32 of the data, -start tag); version 1 unless said:
+//     DeviceInfo    DeviceInfoSpartan_t    serial number, model, firmware version
 //     Overall       OverallDataSpartan_t   start and stop time (seconds since 1970, UTC), run time
 //                                          (seconds), time zone, model
+//     Overall v2    ModifiedDataSpartan_t  the levels: LAeq and LAF max at the level, the sound
+//                                          exposure level (LAeq + 10 log10 run time), run time
+//     TimeHist      one entry a second of the run (SpartanTimeHistParserV1): start, length (1 s),
+//                                          LAeq, LAS max, LC peak at the level
 //     MeasSettings  MeasSettingsSpartan_t  exchange rate, threshold, criterion from the settings
 //     Ln            LnDataSpartan_t        every Ln at the level (a steady level has all Ln equal)
+//     SoundRecords  with a sound asked for: one recording (SpartanSoundRecordParserV1), "SREC0001.PCM"
+//                   from the run's start, a 1 kHz tone at the level (0 dB = 120 dB below full
+//                   scale), 8000 Hz, 16 bits, mono, for the seconds asked or the run if shorter
 //
 // Sound level meters (831A, 831C; read by SlmTranslator):
 //   160-byte file header whose bytes 128-135 hold the address of the record header (big-endian),
@@ -16,6 +24,12 @@
 //   64-bit tag, a 64-bit block length (the 16 bytes of both included) and the data:
 //     MT_Run      MeasControls_t   start and end time (seconds since 1970, UTC)
 //     MT_Overall  SlmDataLevels_t  the A, C levels in hundredths of a dB
+//
+// Human vibration meters (HVM200; read by HvmTranslator), little-endian, in the layout written at
+// HvmTranslator's constructor: a 64-byte setup (model, file version 1, file register, file name,
+// serial number, start time, run time, mode 0 hand-arm), one 36-byte sample a second of the run
+// (its time; X, Y, Z at the level in dB re 1e-6 m/s^2, their sum, the peaks at 1.41 times each
+// axis, in m/s^2; flags 0), and the stop time and number of samples.
 using System;
 using System.IO;
 using System.IO.Hashing;
@@ -34,12 +48,15 @@ namespace Meter
         /// <summary>
         /// Writes the run's file into <paramref name="path"/>.
         /// </summary>
-        public static void Write(string path, string model, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level,
-            int exchangeRate, float threshold, float criterion)
+        public static void Write(string path, string model, string serial, string firmware, DateTime startUtc, DateTime stopUtc,
+            uint runSeconds, float level, int exchangeRate, float threshold, float criterion, double soundSeconds = 0)
         {
             byte[] bytes = IsSlm(model)
                 ? Slm(startUtc, stopUtc, level)
-                : Spartan(Path.GetFileName(path), model, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion);
+                : IsHvm(model)
+                ? Hvm(Path.GetFileName(path), model, serial, startUtc, stopUtc, runSeconds, level)
+                : Spartan(Path.GetFileName(path), model, serial, firmware, startUtc, stopUtc, runSeconds, level, exchangeRate, threshold, criterion,
+                    Math.Min(soundSeconds, runSeconds));
             File.WriteAllBytes(path, bytes);
         }
 
@@ -48,11 +65,37 @@ namespace Meter
         /// </summary>
         public static bool IsSlm(string model) => model.EndsWith("831A", StringComparison.OrdinalIgnoreCase) || model.EndsWith("831C", StringComparison.OrdinalIgnoreCase);
 
+        public static bool IsHvm(string model) => model.Contains("HVM", StringComparison.OrdinalIgnoreCase);
+
         private static uint Seconds(DateTime utc) => (uint)(utc - DateTime.UnixEpoch).TotalSeconds;
 
-        private static byte[] Spartan(string name, string model, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level,
-            int exchangeRate, float threshold, float criterion)
+        private static byte[] Spartan(string name, string model, string serial, string firmware, DateTime startUtc, DateTime stopUtc,
+            uint runSeconds, float level, int exchangeRate, float threshold, float criterion, double soundSeconds)
         {
+            var device = new DeviceInfoSpartan_t
+            {
+                SerialNumber = new String16_t { str = serial },
+                Model = new String32_t { str = model },
+                HWVersion = new String16_t { str = string.Empty },
+                FWVersion = new String16_t { str = firmware },
+                Manufacturer = new String32_t { str = string.Empty }
+            };
+            var levels = new ModifiedDataSpartan_t
+            {
+                runTime = runSeconds,
+                LAeq = new LevelTs_t { level = level },
+                LAFmax = new LevelTs_t { level = level },
+                SEF = new LevelTs_t { level = runSeconds > 0 ? level + 10 * (float)Math.Log10(runSeconds) : SPLConstants.INVALID_MEAS_FLOAT }
+            };
+            var history = new MemoryStream();
+            for (uint second = 0; second < runSeconds; second++)
+            {
+                history.Write(BitConverter.GetBytes(Seconds(startUtc) + second));
+                history.Write(BitConverter.GetBytes(1u));
+                foreach (float value in new[] { level, level, level })
+                    history.Write(BitConverter.GetBytes(value));
+            }
+
             var overall = new OverallDataSpartan_t
             {
                 startTime = Seconds(startUtc),
@@ -67,9 +110,14 @@ namespace Meter
 
             using (var blocks = new MemoryStream())
             {
+                SpartanBlock(blocks, BlockTagSpartan.DeviceInfo, Bytes(device));
                 SpartanBlock(blocks, BlockTagSpartan.Overall, Bytes(overall));
+                SpartanBlock(blocks, BlockTagSpartan.Overall, Bytes(levels), 2);
+                SpartanBlock(blocks, BlockTagSpartan.TimeHist, history.ToArray());
                 SpartanBlock(blocks, BlockTagSpartan.MeasSettings, Bytes(settings));
                 SpartanBlock(blocks, BlockTagSpartan.Ln, Bytes(ln));
+                if (soundSeconds > 0)
+                    SpartanBlock(blocks, BlockTagSpartan.SoundRecords, Sound(startUtc, level, soundSeconds));
                 byte[] data = blocks.ToArray();
                 var header = new FileInfoHeaderSpartan_t
                 {
@@ -89,12 +137,61 @@ namespace Meter
         private static int SizeConst(string field) =>
             typeof(LnDataSpartan_t).GetField(field).GetCustomAttribute<MarshalAsAttribute>().SizeConst;
 
-        private static void SpartanBlock(Stream stream, BlockTagSpartan tag, byte[] data)
+        private static void SpartanBlock(Stream stream, BlockTagSpartan tag, byte[] data, int version = 1)
         {
             int startTag = (int)BlockTagSpartan.StartTagSeed + (int)tag;
-            stream.Write(Bytes(new BlockHeaderSpartan_t { starttag = startTag, ver = 1, length = data.Length }));
+            stream.Write(Bytes(new BlockHeaderSpartan_t { starttag = startTag, ver = version, length = data.Length }));
             stream.Write(data);
             stream.Write(Bytes(new BlockFooterSpartan_t { crc = unchecked((int)Crc32.HashToUInt32(data)), endtag = -startTag }));
+        }
+
+        private static byte[] Sound(DateTime startUtc, float level, double seconds)
+        {
+            const int rate = 8000;
+            double amplitude = short.MaxValue * Math.Pow(10, (level - 120) / 20);
+            var samples = new MemoryStream();
+            for (int i = 0; i < (int)(seconds * rate); i++)
+                samples.Write(BitConverter.GetBytes((short)Math.Round(amplitude * Math.Sin(2 * Math.PI * 1000 * i / rate))));
+            var header = new MemoryStream();
+            byte[] name = new byte[16];
+            System.Text.Encoding.ASCII.GetBytes("SREC0001.PCM").CopyTo(name, 0);
+            header.Write(name);
+            header.Write(BitConverter.GetBytes(Seconds(startUtc)));
+            header.Write(BitConverter.GetBytes(rate));
+            header.Write(BitConverter.GetBytes((short)16));
+            header.Write(BitConverter.GetBytes((short)1));
+            header.Write(BitConverter.GetBytes((int)samples.Length));
+            return Concat(header.ToArray(), samples.ToArray());
+        }
+
+        private static byte[] Hvm(string name, string model, string serial, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level)
+        {
+            var file = new MemoryStream();
+            var text = new Action<string>(value =>
+            {
+                byte[] field = new byte[16];
+                System.Text.Encoding.ASCII.GetBytes(value.Length > 16 ? value.Substring(0, 16) : value).CopyTo(field, 0);
+                file.Write(field);
+            });
+            text(model);
+            file.Write(BitConverter.GetBytes((ushort)1));
+            file.Write(BitConverter.GetBytes(ushort.TryParse(Path.GetFileNameWithoutExtension(name).Split('_')[^1], out ushort register) ? register : (ushort)0));
+            text(name);
+            text(serial);
+            file.Write(BitConverter.GetBytes(Seconds(startUtc)));
+            file.Write(BitConverter.GetBytes(runSeconds));
+            file.Write(BitConverter.GetBytes(0));
+            float axis = (float)(1e-6 * Math.Pow(10, level / 20));
+            for (uint second = 0; second < runSeconds; second++)
+            {
+                file.Write(BitConverter.GetBytes(Seconds(startUtc) + second));
+                foreach (float value in new[] { axis, axis, axis, axis * (float)Math.Sqrt(3), axis * 1.41f, axis * 1.41f, axis * 1.41f })
+                    file.Write(BitConverter.GetBytes(value));
+                file.Write(BitConverter.GetBytes(0));
+            }
+            file.Write(BitConverter.GetBytes(Seconds(stopUtc)));
+            file.Write(BitConverter.GetBytes(runSeconds));
+            return file.ToArray();
         }
 
         private static byte[] Slm(DateTime startUtc, DateTime stopUtc, float level)
