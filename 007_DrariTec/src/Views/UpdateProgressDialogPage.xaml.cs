@@ -7,25 +7,19 @@ namespace DrariTec.Views
 {
     /// <summary>
     /// The progress of a meter update: its stage, message and percentage as the meter reports them,
-    /// followed while the page shows.
+    /// followed until the page goes.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UpdateProgressDialogPage : ContentPage
     {
-        private readonly UpdateProgressDialogViewModel _dialog;
         private IDisposable _activation;
 
         public UpdateProgressDialogPage(UpdateProgressDialogViewModel dialog)
         {
-            _dialog = dialog;
             InitializeComponent();
             BindingContext = dialog;
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            _activation = _activation ?? _dialog.Activator.Activate();
+            // The page is made to show the dialog, so the dialog is active from the start.
+            _activation = dialog.Activator.Activate();
         }
 
         protected override void OnDisappearing()
