@@ -12,12 +12,14 @@ using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Utilities;
 using BrireTo.SDK.ObviRa.Models;
+using BrireTo.SDK.VelveDor;
 using BrireTo.SDK.VelveDor.Update;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.ViewModels;
 using DrariTec.Views;
 using Meter;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xunit;
 
@@ -91,12 +93,23 @@ namespace DrariTec.Tests
             return path;
         }
 
+        /// <summary>
+        /// Leaves an update of <paramref name="type"/> waiting on the meter.
+        /// </summary>
+        private void Upload(string type, byte[] image) => Task.Run(async () =>
+        {
+            Assert.True((await model.StartUploadAsync("image.bin", type, image.Length, 0, Crc32.HashToUInt32(image))).Success);
+            Assert.True((await model.UploadBinaryDataAsync(image, image.Length, 0, "0", default)).Success);
+            Assert.True((await model.EndUploadAsync("done")).Success);
+        }).GetAwaiter().GetResult();
+
         private void OpenMeterPage()
         {
             var meterVm = new M730MeterViewModel { Model = model, Name = "Meter A" };
             var navigation = (NavigationPage)((TabbedPage)app.MainPage).CurrentPage;
             navigation.PushAsync(new DosimeterPage(meterVm));
             Idle();
+            screen.ShowFront();
         }
 
         private void PickInFileDialog(string zip)
@@ -154,6 +167,9 @@ namespace DrariTec.Tests
             screen.Tap("OK");
             Assert.True(main.RunUntil(() => screen.Render().Any(l => l.Contains("Update complete: 2.3.0")), TimeSpan.FromSeconds(15)));
             Assert.Equal(MeterType.M250, ((DevicePanelViewModelMobile)app.MainPage.BindingContext).DfuMeterType);
+            // The update ends before the test does.
+            screen.Tap("Close");
+            Idle();
         }
 
         [Fact]
@@ -162,9 +178,7 @@ namespace DrariTec.Tests
             var manager = new UpdateManager { PollInterval = TimeSpan.FromMilliseconds(50) };
             var reports = new System.Collections.Generic.List<ProgressEventArgs>();
             manager.UpdateProgress += (s, e) => reports.Add(e);
-            Assert.True((await model.StartUploadAsync("options.bin", "Options", Image("1.0").Length, 0, Crc32.HashToUInt32(Image("1.0")))).Success);
-            Assert.True((await model.UploadBinaryDataAsync(Image("1.0"), Image("1.0").Length, 0, "0", default)).Success);
-            Assert.True((await model.EndUploadAsync("done")).Success);
+            Upload("Options", Image("1.0"));
 
             byte[] corrupted = Image("2.2.0");
             corrupted[10] ^= 0xff;
@@ -182,6 +196,27 @@ namespace DrariTec.Tests
             // The options update waits still: only the firmware update was started.
             Assert.Equal("Options", await model.CheckUpdateStatusFlagsAsync());
         }).GetAwaiter().GetResult();
+
+        [Fact]
+        public void AMeterWithAFirmwareUpdateWaitingShowsItOnItsPageToASignedInUser()
+        {
+            Upload("Firmware", Image("2.5.0"));
+            OpenMeterPage();
+            Assert.Contains(screen.Render(), l => l.Trim() == "label: Firmware update waiting: False");
+
+            AppViewModel.Instance.SetCurrentUser(new JObject { ["name"] = "tester" });
+            try
+            {
+                OpenMeterPage();
+                Assert.True(main.RunUntil(() => screen.Render().Any(l => l.Trim() == "label: Firmware update waiting: True"), TimeSpan.FromSeconds(5)));
+                // The page's check ends before the test does.
+                Idle();
+            }
+            finally
+            {
+                AppViewModel.Instance.SetCurrentUser(null);
+            }
+        }
 
         [Fact]
         public void AFirmwareArchiveGivesItsFullImageAndPatchWithTheVersionOfItsVersionEntryElseOfItsName()
