@@ -141,6 +141,7 @@ namespace DrariTec.Tests
             Assert.True(main.RunUntil(() => app.MainPage.Navigation.ModalStack.Count == 0, TimeSpan.FromSeconds(5)));
             Assert.True(main.RunUntil(() => screen.Render().Any(l => l.Trim() == "label: Firmware: 2.1.0"), TimeSpan.FromSeconds(10)));
             Assert.Equal("2.1.0", meter.Firmware);
+            Assert.IsType<Utilities.UpdateManagerFactory>(((DevicePanelViewModelMobile)app.MainPage.BindingContext).UpdaterFactory);
         }
 
         [Fact]

@@ -414,7 +414,7 @@ namespace BrireTo.SDK.VelveDor.Base
                     reports.Subscribe(new StageTimeoutObserver<EventPattern<ProgressEventArgs>>(this, nameof(UpdateStage))),
                     reports.Subscribe(new UpdateBarTimeoutObserver<EventPattern<ProgressEventArgs>>(this, nameof(UpdateBarTicker))))
             };
-            UpdateManager manager = Sys.UpdateManager;
+            UpdateManager manager = panel.UpdaterFactory?.CreateUpdateManager() ?? Sys.UpdateManager;
             EventHandler<ProgressEventArgs> report = (s, e) =>
             {
                 OnUpdateProgress(s, e);

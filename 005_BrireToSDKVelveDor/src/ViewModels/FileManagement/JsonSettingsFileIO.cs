@@ -113,7 +113,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
             // Passing true takes the default for ambiguous device types, so opening a file never
             // shows the meter type dialog.
-            var type = GetTypeFromDfuDeviceType(deviceType, true);
+            var type = await GetTypeFromDfuDeviceType(deviceType, true);
             // Overwrites any device type stored in the file with the one derived from the caller's
             // device type; the file name plays no part in the mapping.
             settings["DeviceType"] = (int)GetDeviceTypeFromTypeExtension(fileName, type);
@@ -171,7 +171,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
         /// the M250 family with getDefault false, the user picks in a modal dialog; cancelling also
         /// leaves the default.
         /// </summary>
-        private static MeterType GetTypeFromDfuDeviceType(DeviceType deviceType, bool getDefault)
+        private static async Task<MeterType> GetTypeFromDfuDeviceType(DeviceType deviceType, bool getDefault)
         {
             var correctType = default(MeterType);
             switch (deviceType)
@@ -206,7 +206,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
                         // Preset to true, so a dialog that closes without setting Result still
                         // counts as accepted.
                         dfuMeterTypeDialogViewModel.Result = true;
-                        Locator.Current.GetService<IDialogService>().ShowCustomModalDialog(dfuMeterTypeDialogViewModel);
+                        await Locator.Current.GetService<IDialogService>().ShowCustomModalDialog(dfuMeterTypeDialogViewModel);
 
                         if (dfuMeterTypeDialogViewModel.Result == true)
                         {
