@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using GalaSoft.MvvmLight.Views;
 using BrireTo.SDK.VelveDor.Base;
+using BrireTo.SDK.VelveDor.Interface;
 using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.VelveDor.ViewModels;
 using DrariTec.Utilities;
@@ -27,6 +29,31 @@ namespace DrariTec
             (navigationService as NavigationService)?.Initialize(navigation);
             viewModel.devicePanelViewModel = devicePanelViewModel;
             viewModel._navigationService = navigationService;
+            devicePanelViewModel.FlatTabHeaderList.CollectionChanged += (s, e) => ShowTree();
+            devicePanelViewModel.deviceItemsInternal.CollectionChanged += (s, e) => ShowTree();
+            ShowTree();
+        }
+
+        private bool _treeQueued;
+
+        /// <summary>
+        /// The device list shows the panel's tree: each collection, then its meters, a meter by
+        /// its row (name and status) when it has one. Built once for a run of changes.
+        /// </summary>
+        private void ShowTree()
+        {
+            if (_treeQueued)
+                return;
+            _treeQueued = true;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                _treeQueued = false;
+                var panel = (DevicePanelViewModel)BindingContext;
+                var rows = panel.deviceItemsInternal.ToList();
+                devices.ItemsSource = panel.FlatTabHeaderList.Select(tab => tab is IMeterViewModel
+                    ? rows.LastOrDefault(r => r.Entry?.Id == tab.Id) ?? (object)tab
+                    : tab).ToList();
+            });
         }
 
         void Settings_Clicked(object sender, EventArgs e)
@@ -41,7 +68,8 @@ namespace DrariTec
 
         /// <summary>
         /// A meter's row opens the page of its kind, showing that meter; a device item without a
-        /// meter opens the page it names.
+        /// meter opens the page it names; another row of the tree is the panel's selected device:
+        /// a meter's "Move to Project" moves it into the collection tapped last.
         /// </summary>
         void Devices_ItemTapped(object sender, ItemTappedEventArgs e)
         {
@@ -54,6 +82,9 @@ namespace DrariTec
                     break;
                 case DeviceItemViewModel item:
                     DependencyService.Get<IPageService>().PushNewPageAsync(item.PageName);
+                    break;
+                case ITabViewModel tab:
+                    panel.HandleSelectedDevice(tab);
                     break;
             }
         }

@@ -53,13 +53,18 @@
 //                                             and M730MeterModel.Synchronize (M730, Mx21)
 //   POST /settings/set                        008 SetSettingsCommand (SpartanCommAdapter.PostSettings):
 //                                             the writable settings posted are kept
+//   GET  /settings/set?variable=<command>     005 SpartanMeterViewModelBase.SetVariable (PushSpartanSettings):
+//                                             "<yyyyMMdd-HHmmss>V<name>-<value>" keeps a writable
+//                                             setting; RESET_VARIABLE_FILE finds nothing pending
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BrireTo.SDK.BraviRa.Utilities;
 using BrireTo.SDK.LorvaDex.Core;
@@ -95,7 +100,12 @@ namespace Meter
         private string _updateType;
         private DateTime _updateStartUtc;
 
-        public MeterServer(int port, string serial, string model, string name, string folder, float level = 65, string firmware = "2.0.0")
+        private readonly SecureFront _secure;
+
+        /// <summary>
+        /// A secure meter talks TLS on its port (SecureFront), its HTTP server on a port of its own.
+        /// </summary>
+        public MeterServer(int port, string serial, string model, string name, string folder, float level = 65, string firmware = "2.0.0", bool secure = false)
         {
             Port = port;
             Serial = serial;
@@ -105,7 +115,9 @@ namespace Meter
             Level = level;
             Firmware = firmware;
             Directory.CreateDirectory(Folder);
-            _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            int httpPort = secure ? SecureFront.FreePort() : port;
+            _secure = secure ? new SecureFront(port, httpPort, serial) : null;
+            _listener.Prefixes.Add($"http://127.0.0.1:{httpPort}/");
         }
 
         public int Port { get; }
@@ -115,17 +127,25 @@ namespace Meter
         public string Folder { get; }
         public float Level { get; }
         public string Firmware { get; private set; }
+        public X509Certificate2 Certificate => _secure?.Certificate;
 
-        private bool IsSpartan => !MeasurementFile.IsSlm(Model);
+        /// <summary>
+        /// Seconds of sound a run records into its file (none at 0).
+        /// </summary>
+        public double SoundSeconds { get; set; }
+
+        private bool IsSpartan => !MeasurementFile.IsSlm(Model) && !MeasurementFile.IsHvm(Model);
 
         public void Start()
         {
             _listener.Start();
+            _secure?.Start();
             Task.Run(ListenAsync);
         }
 
         public void Dispose()
         {
+            _secure?.Dispose();
             if (_listener.IsListening)
             {
                 _listener.Stop();
@@ -215,7 +235,7 @@ namespace Meter
                     case "device_file_upload" when path.Length == 3 && body != null:
                         return Upload(path[2], body, request.ContentType);
                     case CommConstants.GET_SETTINGS when IsSpartan:
-                        return Settings(string.Join("/", path), body);
+                        return Settings(string.Join("/", path), body, args["variable"]);
                 }
             }
             return Refuse(404, $"No such request: {request.Url.PathAndQuery}");
@@ -506,8 +526,8 @@ namespace Meter
                 _paused = false;
                 written = NextFileName();
                 JObject settings = IsSpartan ? ReadSettings() : new JObject();
-                MeasurementFile.Write(Path.Combine(Folder, written), Model, _startUtc, stopUtc, runSeconds, Level,
-                    (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85);
+                MeasurementFile.Write(Path.Combine(Folder, written), Model, Serial, Firmware, _startUtc, stopUtc, runSeconds, Level,
+                    (int?)settings["ExchangeRate"] ?? 3, (float?)settings["Threshold"] ?? 80, (float?)settings["Criterion"] ?? 85, SoundSeconds);
             }
             JObject status = Status();
             status["file"] = written;
@@ -516,7 +536,7 @@ namespace Meter
 
         private string NextFileName()
         {
-            string extension = IsSpartan ? ".bin" : ".ldbin";
+            string extension = MeasurementFile.IsSlm(Model) ? ".ldbin" : ".bin";
             for (int n = 1; ; n++)
             {
                 string name = $"{Serial}_{n:D4}{extension}";
@@ -710,7 +730,7 @@ namespace Meter
             return settings;
         }
 
-        private (int, string, byte[]) Settings(string path, byte[] body)
+        private (int, string, byte[]) Settings(string path, byte[] body, string variable)
         {
             JObject settings = ReadSettings();
             switch (path)
@@ -738,12 +758,45 @@ namespace Meter
                     {
                         settings[setting.Name] = setting.Value;
                     }
-                    var kept = new JObject(settings.Properties().Where(p => WritableSettings.Contains(p.Name)));
-                    File.WriteAllText(Path.Combine(Folder, SettingsFile), kept.ToString());
-                    return Json(ReadSettings());
+                    return Keep(settings);
+                case CommConstants.SET_SETTINGS when variable != null:
+                    return SetVariable(settings, variable);
                 default:
                     return Refuse(404, $"No such request: /{path}");
             }
+        }
+
+        /// <summary>
+        /// A variable command of a settings push, "&lt;yyyyMMdd-HHmmss&gt;V&lt;name&gt;-&lt;value&gt;": a
+        /// writable setting is kept at once, so RESET_VARIABLE_FILE finds nothing left pending.
+        /// </summary>
+        private (int, string, byte[]) SetVariable(JObject settings, string variable)
+        {
+            if (variable == "RESET_VARIABLE_FILE")
+            {
+                return Json(settings);
+            }
+            Match command = Regex.Match(variable, @"^\d{8}-\d{6}V(\w+)-(.*)$", RegexOptions.Singleline);
+            if (!command.Success)
+            {
+                return Refuse(400, "Syntax error: " + variable);
+            }
+            string name = command.Groups[1].Value, value = command.Groups[2].Value;
+            if (!WritableSettings.Contains(name))
+            {
+                return Refuse(400, "Not writable: " + name);
+            }
+            settings[name] = long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out long whole) ? new JValue(whole)
+                : double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? new JValue(number)
+                : new JValue(value);
+            return Keep(settings);
+        }
+
+        private (int, string, byte[]) Keep(JObject settings)
+        {
+            var kept = new JObject(settings.Properties().Where(p => WritableSettings.Contains(p.Name)));
+            File.WriteAllText(Path.Combine(Folder, SettingsFile), kept.ToString());
+            return Json(ReadSettings());
         }
 
         #endregion

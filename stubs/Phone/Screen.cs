@@ -1,11 +1,16 @@
 // Stand-in for the phone's screen and touch: it shows the page on top as text (title, tabs,
-// toolbar, then its labels, buttons, entries, switches, pickers and list items with the controls
-// inside them, in order) and does what a finger would (tap, type, toggle, pick, back) on the
-// element a person names; a control inside a list item is named "<item> / <control>".
+// toolbar, then its labels, buttons, entries, switches, pickers, list items with the controls
+// inside them, and web views with the scripts each was given, in order) and does what a finger
+// would (tap, type, toggle, pick, back) on the element a person names; a control inside a list
+// item, or one of its context actions (shown as "actions:" under it), is named "<item> / <control>"
+// (the item by its text, its first text, or "item <n>"); a web view's page script can post a
+// message, as the renderer hands it on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using DrariTec.Utilities;
 using Xamarin.Forms;
 
 namespace Phone
@@ -13,10 +18,18 @@ namespace Phone
     public class Screen
     {
         private readonly Application _app;
+        private readonly ConditionalWeakTable<HybridWebView, List<string>> _scripts = new ConditionalWeakTable<HybridWebView, List<string>>();
 
         public Screen(Application app)
         {
             _app = app;
+            // As the platform renders a web view when it joins the app, it runs the scripts the
+            // view is given from then on; here they are kept to be shown.
+            app.DescendantAdded += (sender, e) =>
+            {
+                if (e.Element is HybridWebView web && !_scripts.TryGetValue(web, out _))
+                    web.EvaluateJavascript += (view, script) => _scripts.GetOrCreateValue(web).Add(script);
+            };
         }
 
         /// <summary>
@@ -110,6 +123,8 @@ namespace Phone
             var line = Line(element);
             if (line != null)
                 lines.Add(indent + line);
+            if (element is HybridWebView web && _scripts.TryGetValue(web, out var scripts))
+                lines.AddRange(scripts.Select(script => $"{indent}  script: {script}"));
             if (element is ListView list)
             {
                 var i = 0;
@@ -123,6 +138,8 @@ namespace Phone
                         Walk(vc.View, inner, indent + "    ");
                         lines.AddRange(inner.Where(l => !l.TrimStart().StartsWith("label:") || l.EndsWith("(tap)")));
                     }
+                    if (cell.ContextActions.Count > 0)
+                        lines.Add($"{indent}    actions: {string.Join(", ", cell.ContextActions.Select(m => m.Text))}");
                 }
                 return;
             }
@@ -144,6 +161,7 @@ namespace Phone
                 case Picker picker:
                     return $"picker: {picker.StyleId ?? picker.Title} = {(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "(none)")} [{string.Join(", ", picker.Items)}]";
                 case ListView list: return $"list: {list.StyleId}";
+                case HybridWebView web: return $"web view: {web.StyleId} ({web.Uri})";
                 case Image image when Tappable(image): return $"image: {image.StyleId}{tap}";
                 case Layout layout when Tappable(layout): return $"row: {layout.StyleId ?? Text(layout)}{tap}";
                 default: return null;
@@ -271,6 +289,12 @@ namespace Phone
                             yield return ($"item {i} / {t.Item1}", t.Item2, t.Item3);
                             yield return ($"{CellText(cell)} / {t.Item1}", t.Item2, t.Item3);
                         }
+                    foreach (var action in cell.ContextActions)
+                    {
+                        yield return ($"item {i} / {action.Text}", action, cell);
+                        yield return ($"{CellText(cell)} / {action.Text}", action, cell);
+                        yield return ($"{CellText(cell).Split(" | ")[0]} / {action.Text}", action, cell);
+                    }
                     i++;
                 }
                 yield break;
@@ -304,6 +328,9 @@ namespace Phone
                     return;
                 case ToolbarItem item:
                     ((IMenuItemController)item).Activate();
+                    return;
+                case MenuItem action:
+                    ((IMenuItemController)action).Activate();
                     return;
                 case Page tab when owner is MultiPage<Page> multi:
                     multi.CurrentPage = tab;
@@ -385,6 +412,16 @@ namespace Phone
             if (index < 0)
                 throw new InvalidOperationException($"\"{what}\" has no item \"{item}\"");
             picker.SelectedIndex = index;
+        }
+
+        /// <summary>
+        /// The page's script in the web view in front posts a message to the app.
+        /// </summary>
+        public void Post(string message)
+        {
+            var web = Targets().Select(t => t.target).OfType<HybridWebView>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no web view on this screen");
+            web.InvokeAction(message);
         }
 
         /// <summary>

@@ -88,12 +88,15 @@ namespace DrariTec.Utilities
                 case MessageDialogViewModel message: return new MessageDialogPage(message);
                 case RenameDialogViewModel rename: return new RenameDialogPage(rename);
                 case BluetoothDeviceDialogViewModel bluetooth: return new BluetoothDeviceDialogPage(bluetooth);
+                case UnhideMeterDialogViewModel unhide: return new UnhideMeterDialogPage(unhide);
                 case DfuMeterTypeDialogViewModel dfu:
                     dfu.RequestClose = () => DialogHostService.Instance.Close(dfu);
                     return new DfuMeterTypeDialogPage(dfu);
                 case UpdateProgressDialogViewModel progress:
                     progress.RequestClose = () => DialogHostService.Instance.Close(progress);
                     return new UpdateProgressDialogPage(progress);
+                case PushSettingsDialogViewModel push: return new PushSettingsDialogPage(push);
+                case ImportSettingsDialogViewModel import: return new ImportSettingsDialogPage(import);
                 default: return null;
             }
         }
