@@ -184,8 +184,13 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
                 return;
             }
 
-            if (string.Equals(payload.MessageName, FileListMessage, StringComparison.OrdinalIgnoreCase) && payload.Target is JObject)
+            if (string.Equals(payload.MessageName, FileListMessage, StringComparison.OrdinalIgnoreCase))
             {
+                // Only a list from this manager's meter is taken; a request for a list is none.
+                if (!(payload.Target is JObject) || !ReferenceEquals(payload.Sender, ConnectionDescriptor))
+                {
+                    return;
+                }
                 this.LastRefresh = DateTime.Now;
             }
             this.ProcessMessage(payload);
