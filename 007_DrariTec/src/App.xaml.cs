@@ -20,6 +20,9 @@ using BrireTo.SDK.VelveDor.Utilities;
 using BrireTo.SDK.ObviRa.Models;
 using BrireTo.SDK.TeldeVex;
 using BrireTo.SDK.TeldeVex.Interface;
+using BrireTo.SDK.TelvoTec.Core;
+using BrireTo.SDK.TelvoTec.Interface;
+using TranslatorServices = BrireTo.SDK.TelvoTec.Core.ServiceLocator;
 using DrariTec.Connection;
 using DrariTec.Utilities;
 using DrariTec.ViewModels;
@@ -183,10 +186,10 @@ namespace DrariTec
             Add<IRemoteResourceCache>(() => new RemoteResourceCache(new StartProcess()));
             Add<ISpartanConnectedDeviceHelper>(() => new NullSpartanConnectedDeviceHelper());
             // The translators of downloaded files are built with the mappers the service locator holds.
-            if (!BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.IsRegistered<BrireTo.SDK.TelvoTec.Interface.ICompanyMapper>())
+            if (!TranslatorServices.Instance.IsRegistered<ICompanyMapper>())
             {
-                BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.ICompanyMapper>(new BrireTo.SDK.TelvoTec.Core.CompanyMapper());
-                BrireTo.SDK.TelvoTec.Core.ServiceLocator.Instance.Register<BrireTo.SDK.TelvoTec.Interface.IJobMapper>(new BrireTo.SDK.TelvoTec.Core.JobMapper());
+                TranslatorServices.Instance.Register<ICompanyMapper>(new CompanyMapper());
+                TranslatorServices.Instance.Register<IJobMapper>(new JobMapper());
             }
             Add<IRepositoryProvider>(() => new RepositoryProvider());
             Add(() => new FileManagerModel(container.GetInstance<IRepositoryProvider>(), container.GetInstance<IPathProvider>(),
