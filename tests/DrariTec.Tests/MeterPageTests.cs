@@ -150,6 +150,10 @@ namespace DrariTec.Tests
             AskMeter("Run");
             Assert.True(Shows("Run state: Running"));
 
+            // A meter that no longer answers is no longer connected.
+            _meter.Dispose();
+            Assert.True(Shows("Connected: False"));
+
             // Off the page its status is no longer followed.
             screen.Back();
             Idle();
