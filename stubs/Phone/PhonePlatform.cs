@@ -271,6 +271,9 @@ namespace Phone
         {
             var main = new MainThread();
             main.Attach();
+            // A phone starts the app in a process of its own, so no app started before (in the same
+            // test process) still hears the messages.
+            GalaSoft.MvvmLight.Messaging.Messenger.Reset();
             Device.PlatformServices = new PhonePlatformServices(main);
             Device.Info = new PhoneDeviceInfo();
             DependencyService.Register<ISystemResourcesProvider, PhoneSystemResources>();
