@@ -18,7 +18,8 @@
 //                                             system properties, and {system, measurement}
 //        Run, Pause, Stop                     RunAsync, PauseAsync, StopAsync: the new status; a
 //                                             stop after a run writes the run's data file
-//        ChangeMeterState?option=&state=      ChangeMeterState: a running meter stops, else runs
+//        ChangeMeterState?option=&state=      ChangeMeterState: the meter goes to the run state option
+//                                             asks for (010 RunState: Stop stops, else it runs)
 //        GetDataFileList                      GetDataFileList: [{id, name, type, size, date, model}]
 //        DeleteFile?file=&type=&storage=      DeleteFile: removes the file
 //        DeleteAllFiles                       DeleteAllFiles: removes every data file
@@ -335,7 +336,7 @@ namespace Meter
                 case "Stop":
                     return Stop();
                 case "ChangeMeterState":
-                    return args["state"] == "Running" ? Stop() : Run();
+                    return int.Parse(args["option"]) == (int)BrireTo.SDK.LorvaDex.Core.RunState.Stop ? Stop() : Run();
                 case "GetDataFileList":
                     return Json(new JArray(DataFiles().Select((file, i) => FileEntry(file, i))));
                 case "DeleteFile":

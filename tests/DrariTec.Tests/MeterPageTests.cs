@@ -168,8 +168,15 @@ namespace DrariTec.Tests
             OpenMeterPage();
             Assert.True(Shows("Files: 0"));
 
+            // Stop on a stopped meter, and Run on a running one, leave it as it is.
+            Tap("Stop");
+            Assert.False(main.RunUntil(() => screen.Render().Any(line => line.Contains("Run state: Running")), TimeSpan.FromSeconds(3)));
+            Assert.Equal(("Stop", 0), ((string)AskMeter("GetStatus")["run_state"], (int)AskMeter("GetStatus")["file_count"]));
+
             Tap("Run");
             Assert.True(Shows("Run state: Running"));
+            Tap("Run");
+            Assert.False(main.RunUntil(() => screen.Render().Any(line => line.Contains("Run state: Stop")), TimeSpan.FromSeconds(3)));
             Assert.Equal("Running", (string)(AskMeter("GetStatus"))["run_state"]);
 
             Tap("Stop");
