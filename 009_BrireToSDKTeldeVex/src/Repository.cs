@@ -245,7 +245,11 @@ namespace BrireTo.SDK.TeldeVex
         {
             await ReadyAsync();
 
-            // Every column is written, the key included, so a row with the same key is replaced.
+            // A new row whose auto-increment key is not set yet is inserted, so SQLite gives it its
+            // key; a row with its key is written whole, key included, replacing the one stored.
+            var key = (await _db.GetMappingAsync<TEntity>()).PK;
+            if (key != null && key.IsAutoInc && Convert.ToInt64(key.GetValue(entity)) == 0)
+                return await _db.InsertAsync(entity);
             return await _db.InsertOrReplaceAsync(entity);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -229,10 +230,23 @@ namespace DrariTec.Tests
             }
 
             Phone.Program.Lifecycle(app, "SendSleep");
+            RecordARun();
             Start();
             OpenMeterPage();
             Tap("Files");
-            Assert.True(Shows($"item 0: 10042_0001.bin | {Size("10042_0001.bin")} bytes | downloaded: True"));
+            Assert.True(Shows($"item 1: 10042_0001.bin | {Size("10042_0001.bin")} bytes | downloaded: True"));
+
+            // Each file downloaded has its own index row.
+            Tap("item 0");
+            Tap("Download");
+            List<FileIndex> rows = null;
+            Assert.True(main.RunUntil(() =>
+            {
+                using (var db = new SQLiteConnection(RepositoryProviderExtensions.ResultDatabasePath))
+                    return (rows = db.Table<FileIndex>().ToList()).Count == 2;
+            }, TimeSpan.FromSeconds(15)));
+            Assert.Equal(new[] { local, Path.Combine(Path.GetDirectoryName(local), "10042_0002.bin") }, rows.Select(r => r.FileName));
+            Assert.NotEqual(rows[0].Id, rows[1].Id);
         }
 
         [Fact]
