@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using BrireTo.SDK.LorvaDex.Core;
 using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Legacy;
 using BrireTo.SDK.LorvaDex.Services;
@@ -114,6 +115,8 @@ namespace BrireTo.SDK.TelvoTec
                 StartTimeSeconds = start,
                 Duration = runTime,
                 RunTimeSeconds = runTime,
+                // a vibration file holds no sound level
+                Leq = SPLConstants.INVALID_MEAS_FLOAT,
                 HVMSampleData = samples,
                 TimeStamp = samples.ConvertAll(s => s.Time),
                 Overloads = samples.FindAll(s => s.Overload).ConvertAll(s => s.Time)

@@ -269,6 +269,7 @@ namespace DrariTec.Tests
             var sample = record.HVMSampleData[2];
             Assert.Equal((start.AddSeconds(2), 1f, 1f, 1f, (float)Math.Sqrt(3), 1.41f, false), (sample.Time, sample.X, sample.Y, sample.Z, sample.Sum, sample.PeakZ, sample.Overload));
             Assert.Empty(record.Overloads);
+            Assert.Contains("Leq: Invalid\n", MobileFileHandler.Describe(record));
         }
 
         [Fact]
