@@ -135,7 +135,8 @@ namespace DrariTec.Tests
                 return screen.Render().Any(l => l.Contains("Update complete: 2.1.0"));
             }, TimeSpan.FromSeconds(15)));
             Assert.Contains("  label: Stage: UpdateStage", seen);
-            Assert.Contains(screen.Render(), l => l == "  label: 100%");
+            // The percentage's label is drawn on its own, after or before the message's.
+            Assert.True(main.RunUntil(() => screen.Render().Contains("  label: 100%"), TimeSpan.FromSeconds(5)));
 
             screen.Tap("Close");
             Assert.True(main.RunUntil(() => app.MainPage.Navigation.ModalStack.Count == 0, TimeSpan.FromSeconds(5)));

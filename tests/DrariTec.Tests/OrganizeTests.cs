@@ -46,6 +46,9 @@ namespace DrariTec.Tests
             if (_app != null)
             {
                 Phone.Program.Lifecycle(_app, "SendSleep");
+                // The app before ends as its process would: it no longer watches the options file,
+                // where it would write its own known meters back over the new app's.
+                ((IDisposable)GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<IPersistenceManager>()).Dispose();
             }
             GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Reset();
             _main = Phone.PhoneForms.Init();
