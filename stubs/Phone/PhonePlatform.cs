@@ -85,8 +85,15 @@ namespace Phone
             return true;
         }
 
-        private static void Execute(Action action)
+        /// <summary>
+        /// Runs one piece of work in the main thread's own context, as the phone does: what it
+        /// awaits comes back to this queue, not to a context the pumping thread had of its own
+        /// (a test runner's, which would wait for it after the test).
+        /// </summary>
+        private void Execute(Action action)
         {
+            var caller = Current;
+            SetSynchronizationContext(this);
             try
             {
                 action();
@@ -94,6 +101,10 @@ namespace Phone
             catch (Exception e)
             {
                 Console.Error.WriteLine($"phone: unhandled exception on the main thread: {e.GetType().Name}: {e.Message}");
+            }
+            finally
+            {
+                SetSynchronizationContext(caller);
             }
         }
     }

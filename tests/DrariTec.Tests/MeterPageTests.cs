@@ -215,6 +215,10 @@ namespace DrariTec.Tests
 
             Tap("item 0");
             Tap("Download");
+            // The file downloaded opens on the open-files page, over the files page.
+            Assert.True(Shows("page: OpenFilesPage"));
+            screen.Back();
+            Idle();
             Assert.True(Shows($"10042_0001.bin: {Size("10042_0001.bin")} of {Size("10042_0001.bin")} bytes"));
             Assert.True(Shows($"item 0: 10042_0001.bin | {Size("10042_0001.bin")} bytes | downloaded: True"));
             Assert.Contains(screen.Render(), line => line.Contains("To download: 0"));

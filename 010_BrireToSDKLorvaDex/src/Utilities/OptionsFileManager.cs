@@ -92,6 +92,9 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                 // as a single reload.
                 System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(1)).ContinueWith(t =>
                 {
+                    // Once disposed, the manager no longer follows the file, nor a reload waiting.
+                    if (_disposedValue)
+                        return;
                     var loadTask = _dataStore.ReadBytesAsync();
                     loadTask.Wait();
                     var jsonString = Utils.ByteArrayUTF8ToString(loadTask.Result);
