@@ -172,7 +172,8 @@ namespace DrariTec.Tests
             // Stop on a stopped meter, and Run on a running one, leave it as it is.
             Tap("Stop");
             Assert.False(main.RunUntil(() => screen.Render().Any(line => line.Contains("Run state: Running")), TimeSpan.FromSeconds(3)));
-            Assert.Equal(("Stop", 0), ((string)AskMeter("GetStatus")["run_state"], (int)AskMeter("GetStatus")["file_count"]));
+            var status = AskMeter("GetStatus");
+            Assert.Equal(("Stop", 0), ((string)status["run_state"], (int)status["file_count"]));
 
             Tap("Run");
             Assert.True(Shows("Run state: Running"));
