@@ -75,8 +75,8 @@ namespace BrireTo.SDK.BraviRa.Monitors
             int timeShift = Convert.ToInt32((tomorrow - midnight - ts).TotalMilliseconds);
             TimeSpan boot = new TimeSpan(0, trigger_hour, trigger_minute, 0);
 
-            // The timer is armed only if no sync is active. Otherwise it is created disabled, and
-            // the next rearm comes from the callback's completion.
+            // The timer is armed on the same schedule whether or not a sync is active. If one is
+            // active, the skip is logged.
             if (!MutexGroup.EnterSyncOnlyIfClear(() =>
             {
                 // The due time is the time until midnight plus the trigger offset, taken modulo
@@ -88,8 +88,8 @@ namespace BrireTo.SDK.BraviRa.Monitors
             }))
             {
                 _timer = new Timer(new TimerCallback(AlarmCallback), null,
-                    Timeout.Infinite,
-                    Timeout.Infinite);
+                    (int)((timeShift + boot.TotalMilliseconds) % TimeSpan.FromDays(1).TotalMilliseconds),
+                    (int)TimeSpan.FromDays(1).TotalMilliseconds);
                 _log.Log(new Exception("Scheduled sync triggered after already actively syncing, skipping this cycle..."), LogType.FILE, "LDLEG");
             }
         }
@@ -113,15 +113,15 @@ namespace BrireTo.SDK.BraviRa.Monitors
             int ttStart = (((_triggerTimeTotalMinutes - _options.TriggerWindow) % (24 * 60)) + (24 * 60)) % (24 * 60);
             bool canProceed = false;
             // When the window does not cross midnight, the time must lie between start and
-            // trigger. When it does cross midnight, it must be at or after start, or before the
-            // trigger. If the two are equal, nothing proceeds.
+            // trigger. When it does cross midnight, it must be at or after start, or at or before
+            // the trigger. If the two are equal, nothing proceeds.
             if (ttStart < _triggerTimeTotalMinutes)
             {
-                canProceed = nowTime >= ttStart && nowTime < _triggerTimeTotalMinutes;
+                canProceed = nowTime >= ttStart && nowTime <= _triggerTimeTotalMinutes;
             }
             else if (ttStart > _triggerTimeTotalMinutes)
             {
-                canProceed = nowTime >= ttStart || nowTime < _triggerTimeTotalMinutes;
+                canProceed = nowTime >= ttStart || nowTime <= _triggerTimeTotalMinutes;
             }
 
             if (!canProceed)
@@ -212,7 +212,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                             this.LDCommSvr.Logger.GetUTCCorrectedServerTime().Add(
                                             new TimeSpan(0, tmzHrs, tmzMin, 0, 0));
 
-                                        TimeSpan ts = new TimeSpan(now.Hour, now.Minute, now.Second, 0);
+                                        TimeSpan ts = new TimeSpan(0, now.Hour, now.Minute, now.Second);
                                         // The target packs the values as year*10^10 +
                                         // dayOfYear*10^7 + secondsOfDay*10^6. For example, day 45
                                         // at 01:00:00 in 2024 gives 20240000000000 + 450000000 +
@@ -302,7 +302,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                 Local_Define_Time_and_Date defTimeDate = new Local_Define_Time_and_Date();
                                 DateTime now = this.LDCommSvr.Logger.GetUTCCorrectedServerTime().Add(
                                     new TimeSpan(0, 
-                                        (int)entry.ParseMinutesOffsetFromUTCAsTimeSpan().TotalHours, 
+                                        0, 
                                         entry.MinutesOffsetFromUTC, 
                                         0, 
                                         0));
