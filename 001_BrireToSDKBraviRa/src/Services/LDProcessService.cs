@@ -30,14 +30,14 @@ namespace BrireTo.SDK.BraviRa.Services
         {
             ushort port = 38962;
             // Tries 38962, then 38963 and up, until the launched command exits with code 0. This
-            // has no upper limit, so a server that always fails keeps the loop running.
+            // stops after the highest port, so a server that always fails ends the loop there.
             while (true)
             {
                 var cmdLaunch = $"\"{_connectionServerPath}\" {port} {Process.GetCurrentProcess().Id}";
 
                 var r = await new StartProcess(cmdLaunch).Run(System.Threading.CancellationToken.None);
 
-                if (r.Item1 == 0)
+                if (r.Item1 == 0 || port == ushort.MaxValue)
                     break;
 
                 port++;
