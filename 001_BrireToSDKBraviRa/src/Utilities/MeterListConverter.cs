@@ -55,7 +55,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 
         public void ProcessTabHeaderList(IList<IPAddress> networks, List<KnownMeterEntry> meters, List<ProjectEntry> projects)
         {
-            foreach (var item in meters)
+            foreach (var item in meters.ToList())
             {
                 // The legacy option string decides the meter type.
                 item.MeterType = EnumHelpers.CoerceToEnum<MeterType>(item.MeterOption);
@@ -100,7 +100,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 
         public void ProcessIpList(IList<IPAddress> networks, List<KnownMeterEntry> meters)
         {
-            foreach (var item in meters)
+            foreach (var item in meters.ToList())
             {
                 // Every meter on an IP list is treated as a Spyder.
                 item.MeterType = MeterType.SPYDER;
