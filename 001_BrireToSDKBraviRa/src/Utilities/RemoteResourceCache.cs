@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using System.IO;
 using BrireTo.SDK.BraviRa.Net;
 using BrireTo.SDK.BraviRa.Interface;
@@ -80,7 +81,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                     {
                         Match match;
                         double version = 0;
-                        if((match = Regex.Match(m.Value, @"(\d+)\.?(\d*?)\.?(\d*)")) != null)
+                        if((match = Regex.Match(m.Value, @"(\d+)\.?(\d*)\.?(\d*)")) != null)
                         {
                             double newVersion = 0;
                             // The first number is the whole part of the version.
@@ -90,25 +91,25 @@ namespace BrireTo.SDK.BraviRa.Utilities
                             // length, so "10" adds 0.001.
                             if (match.Groups[2].Value.Length < 2)
                             {
-                                newVersion += Double.Parse(match.Groups[2].Value + ".00");
+                                newVersion += Double.Parse(match.Groups[2].Value + ".00", CultureInfo.InvariantCulture);
                             }
                             else
                             {
-                                newVersion += Double.Parse(match.Groups[2].Value + ".00") / Math.Pow(100, match.Groups[2].Value.Length);
+                                newVersion += Double.Parse(match.Groups[2].Value + ".00", CultureInfo.InvariantCulture) / Math.Pow(100, match.Groups[2].Value.Length);
                             }
                             // The third part is read as a fraction, so "5" adds 0.50.
                             if (match.Groups[3].Value.Length < 2)
                             {
-                                newVersion += Double.Parse("." + match.Groups[3].Value + "0");
+                                newVersion += Double.Parse("." + match.Groups[3].Value + "0", CultureInfo.InvariantCulture);
                             }
                             else
                             {
-                                newVersion += Double.Parse("." + match.Groups[3].Value + "0") / Math.Pow(100, match.Groups[3].Value.Length);
+                                newVersion += Double.Parse("." + match.Groups[3].Value + "0", CultureInfo.InvariantCulture) / Math.Pow(100, match.Groups[3].Value.Length);
                             }
                             version = newVersion;
                         }
 
-                        var baseAddr = "https://downloads.example/BuildFiles/PortableDirectory/rev-" + version + "/";
+                        var baseAddr = "https://downloads.example/BuildFiles/PortableDirectory/rev-" + version.ToString(CultureInfo.InvariantCulture) + "/";
                         var newZip = new Func<Task<Stream>>(async () =>
                         {
                             using (var client = new HttpClient())
@@ -143,7 +144,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                                     // Entries that resolve outside the legacy directory are
                                     // skipped.
                                     var file = GetExtractTarget(PathHelpers.LegacyDir, entry.FullName);
-                                    if (file == null)
+                                    if (file == null || string.IsNullOrEmpty(entry.Name))
                                     {
                                         continue;
                                     }
@@ -218,36 +219,36 @@ namespace BrireTo.SDK.BraviRa.Utilities
                     {
                         Match match;
                         double newVersion = 0;
-                        if ((match = Regex.Match(version, @"(\d+)\.?(\d*?)\.?(\d*)")) != null)
+                        if ((match = Regex.Match(version, @"(\d+)\.?(\d*)\.?(\d*)")) != null)
                         {
                             newVersion = Double.Parse(match.Groups[1].Value);
                             if (match.Groups[2].Value.Length < 2)
                             {
-                                newVersion += Double.Parse(match.Groups[2].Value + ".00");
+                                newVersion += Double.Parse(match.Groups[2].Value + ".00", CultureInfo.InvariantCulture);
                             }
                             else
                             {
-                                newVersion += Double.Parse(match.Groups[2].Value + ".00") / Math.Pow(100, match.Groups[2].Value.Length);
+                                newVersion += Double.Parse(match.Groups[2].Value + ".00", CultureInfo.InvariantCulture) / Math.Pow(100, match.Groups[2].Value.Length);
                             }
                             if (match.Groups[3].Value.Length < 2)
                             {
-                                newVersion += Double.Parse("." + match.Groups[3].Value + "0");
+                                newVersion += Double.Parse("." + match.Groups[3].Value + "0", CultureInfo.InvariantCulture);
                             }
                             else
                             {
-                                newVersion += Double.Parse("." + match.Groups[3].Value + "0") / Math.Pow(100, match.Groups[3].Value.Length);
+                                newVersion += Double.Parse("." + match.Groups[3].Value + "0", CultureInfo.InvariantCulture) / Math.Pow(100, match.Groups[3].Value.Length);
                             }
                         }
 
                         // Built from the parsed number, so differently written versions that parse
                         // to the same value share a download folder.
-                        var baseAddr = "https://downloads.example/BuildFiles/PortableDirectory/rev-" + newVersion + "/legacy/";
+                        var baseAddr = "https://downloads.example/BuildFiles/PortableDirectory/rev-" + newVersion.ToString(CultureInfo.InvariantCulture) + "/legacy/";
                         //to not repeat ourselves if the version hasn't changed
                         var newZip = new Func<string, Task<Stream>>(async (string baseAddr1) =>
                         {
                             using(var client = new HttpClient())
                             {
-                                return await client.GetStreamAsync(baseAddr1);
+                                return await client.GetStreamAsync(baseAddr1 + "portable.zip");
                             }
                         });
                         var tcs = new TaskCompletionSource<string>();
@@ -276,7 +277,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                                     foreach (var entry in zip.Entries)
                                     {
                                         var file = GetExtractTarget(PathHelpers.LegacyDir, entry.FullName);
-                                        if (file == null)
+                                        if (file == null || string.IsNullOrEmpty(entry.Name))
                                         {
                                             continue;
                                         }
