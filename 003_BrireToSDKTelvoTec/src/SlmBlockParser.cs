@@ -459,7 +459,7 @@ namespace BrireTo.SDK.TelvoTec
                         foundEnd = true;
                         break;
                     case (char)BlockTag.EventTimeHistoryTag:
-                        ethOffset = curr - bi.pos + (1024);
+                        ethOffset = curr + (1024);
                         ProcessBlockEventTimeHistory(fs, dataRec, bHdr, ethOffset);
                         break;
                     case (char)BlockTag.EventTag: // should be the first found
@@ -476,7 +476,7 @@ namespace BrireTo.SDK.TelvoTec
                         ProcessMetaBlock(fs, dataRec, bHdr);
                         break;
                 }
-                fs.Seek(bHdr.len, SeekOrigin.Current);
+                fs.Seek(curr + bHdr.len, SeekOrigin.Begin);
                 curr += bHdr.len;
             }
 
@@ -566,14 +566,15 @@ namespace BrireTo.SDK.TelvoTec
                 return; // not enough data.
             }
 
+            long curr = fs.Position;
             SlmDataLevels_t summary;
-            summary.Type = BytesToStruct<int>(dataRec.Data, 0); // the type is not an int
-            summary.A.Int = BytesToStruct<int>(dataRec.Data, 4);
-            summary.C.Int = BytesToStruct<int>(dataRec.Data, 8);
-            summary.ECold.Int = BytesToStruct<int>(dataRec.Data, 12);
+            summary.Type = BytesToStruct<int>(dataRec.Data, curr - bi.pos); // the type is not an int
+            summary.A.Int = BytesToStruct<int>(dataRec.Data, curr - bi.pos + 4);
+            summary.C.Int = BytesToStruct<int>(dataRec.Data, curr - bi.pos + 8);
+            summary.ECold.Int = BytesToStruct<int>(dataRec.Data, curr - bi.pos + 12);
 
 
-            long idx = 16;
+            long idx = curr - bi.pos + 16;
             var dets = BytesToStructArray<SlmLevels_t>(dataRec.Data, idx, 2);
             dataRec.OverallAcoustical = ((double)summary.A.Int) / 100;
 
@@ -604,6 +605,8 @@ namespace BrireTo.SDK.TelvoTec
             var pkChan1 = BytesToStructArray<SlmLevels_t>(dataRec.Data, idx, 320);
             idx += 2560;
             var pkChan2 = BytesToStructArray<SlmLevels_t>(dataRec.Data, idx, 320);
+
+            fs.Seek(bi.pos + bi.len, SeekOrigin.Begin);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -944,7 +947,11 @@ namespace BrireTo.SDK.TelvoTec
             if (unique)
             {
                 m = dataRec.GetBlock(MetaBlockInfo.BlockLevel, (mbi) => mbi.Offset == fs.Position - BLK_SIZE);
-                if (m != null) return;
+                if (m != null)
+                {
+                    fs.Seek(bi.len, SeekOrigin.Current);
+                    return;
+                }
             }
             m = new MetaBlockInfo(dataRec.ManufacturingRecord.Manifest);
             dataRec.AddBlock(m);
