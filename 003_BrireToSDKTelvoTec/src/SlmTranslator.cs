@@ -414,8 +414,13 @@ namespace BrireTo.SDK.TelvoTec
 			}
 
 			// Pads the meta data to a 64-byte boundary. Example: 200 bytes give 56 bytes of
-			// padding, and a size that is already a multiple of 64 still gets a full 64.
+			// padding, and a size that is already a multiple of 64 still gets a full 64. Padding of
+			// less than 32 bytes gets 64 more, as the 32-byte wav block header is written there.
 			var num = 64 - newPageDataSize % 64;
+			if (num < 32)
+			{
+				num += 64;
+			}
 			var array3 = new byte[newPageDataSize + wavFileBytes.Length + num];
 			var array4 = new byte[160];
 			var bytes = ((ulong)array3.Length).ConvertTo<byte>();
