@@ -61,7 +61,7 @@ namespace DrariTec.iOS
 
 				// Call Orientation Event when on Filings Screen
 				var navUrl = App.BaseURL + "app#/secfilings";
-				if (webView.Url != null && webView.Url.AbsoluteString.Equals(navUrl, StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(e.NewElement.Uri, navUrl, StringComparison.OrdinalIgnoreCase))
 				{
 					Task.Delay(150).ContinueWith(t => ReRenderIosWebview(true));
 				}
