@@ -52,11 +52,16 @@ namespace DrariTec.iOS
 					var file = Path.GetFileNameWithoutExtension(filePath);
 					var ext = Path.GetExtension(filePath);
 					var resource = UIKit.UIImage.FromBundle(Path.Combine(dir, file + ext));
-					data = resource.AsPNG();
+					data = resource?.AsPNG();
 				}
 				else
 				{
 					data = NSData.FromFile(filePath);
+				}
+				if (data == null)
+				{
+					urlSchemeTask.DidFailWithError(new NSError(NSError.NSUrlErrorDomain, (nint)(long)NSUrlError.FileDoesNotExist));
+					return;
 				}
 				var mimeType = MyGetMimeType(filePath);
 				NSUrlResponse response = new NSUrlResponse(urlSchemeTask.Request.Url, mimeType, (nint)data.Length, null);
@@ -86,10 +91,18 @@ namespace DrariTec.iOS
 				}
 				NSUrlRequest passThroughRequest = new NSUrlRequest(new NSUrl(filePath), NSUrlRequestCachePolicy.UseProtocolCachePolicy, 0);
 				Task.Run(async () => {
-					var returnData = await LDUtility.CallWebUrl(filePath);
-					NSData data = NSData.FromString(returnData, NSStringEncoding.UTF8);
-					NSUrlResponse passThroughResponse = new NSUrlResponse(passThroughRequest.Url, "text/html", (nint)data.Length, null);
-					completionHandler(data, passThroughResponse, null);
+					try
+					{
+						var returnData = await LDUtility.CallWebUrl(filePath);
+						NSData data = NSData.FromString(returnData, NSStringEncoding.UTF8);
+						NSUrlResponse passThroughResponse = new NSUrlResponse(passThroughRequest.Url, "text/html", (nint)data.Length, null);
+						completionHandler(data, passThroughResponse, null);
+					}
+					catch (Exception ex)
+					{
+						Console.WriteLine("Custom Scheme request failed: " + ex.Message);
+						urlSchemeTask.DidFailWithError(new NSError(NSError.NSUrlErrorDomain, (nint)(long)NSUrlError.Unknown));
+					}
 				});
 			}
 		}
