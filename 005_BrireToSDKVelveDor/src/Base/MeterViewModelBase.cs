@@ -974,11 +974,9 @@ namespace BrireTo.SDK.VelveDor.Base {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateAutoDownloadSettings(DownloadEvent autoDownload)
         {
-            // CanAutoDownload is true only when one bit is set in all three masks: the download
-            // events, DownloadTypes.RetrieveFiles and the day mask. If the events hold
-            // RetrieveFiles but the day mask lacks that bit, the AND is 0 and auto-download stays
-            // off. Any other event bits never count on their own.
-            CanAutoDownload = (autoDownload.GetEvents() & DownloadTypes.RetrieveFiles & autoDownload.GetDays()) != 0;
+            // CanAutoDownload is true when the download events include DownloadTypes.RetrieveFiles.
+            // Any other event bits never count on their own.
+            CanAutoDownload = (autoDownload.GetEvents() & DownloadTypes.RetrieveFiles) != 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -20,12 +20,5 @@ namespace BrireTo.SDK.VelveDor.Utilities
         /// </summary>
         public static DownloadTypes GetEvents(this DownloadEvent downloadEvent) =>
             downloadEvent == DownloadEvent.Automatic ? DownloadTypes.RetrieveFiles : DownloadTypes.None;
-
-        /// <summary>
-        /// On which days the setting's work may run, as the work allowed today: an automatic
-        /// download runs on every day, the other settings on none.
-        /// </summary>
-        public static DownloadTypes GetDays(this DownloadEvent downloadEvent) =>
-            downloadEvent == DownloadEvent.Automatic ? DownloadTypes.RetrieveFiles : DownloadTypes.None;
     }
 }
