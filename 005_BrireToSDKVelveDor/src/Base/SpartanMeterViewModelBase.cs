@@ -1423,9 +1423,9 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         /// <summary>
-        /// The format string is passed through literally; note that it uses M, a single capital M.
+        /// The format string is passed through literally; note that it uses m, a single lowercase m.
         /// </summary>
-        [KoObservableDateTime(format = "'HH:M:s'")]
+        [KoObservableDateTime(format = "'HH:m:s'")]
         public int TimeNextEventTime
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1853,7 +1853,12 @@ namespace BrireTo.SDK.VelveDor.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _panelSub?.Dispose();
+            }
 
+            base.Dispose(disposing);
         }
 
         #endregion Dispose()
