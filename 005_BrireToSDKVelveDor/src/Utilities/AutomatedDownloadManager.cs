@@ -152,9 +152,9 @@ namespace BrireTo.SDK.VelveDor.Utilities
       foreach (var id in inProgress)
       {
         var fileMgr = _fileManagers[id];
-        // With no last file time, the comparison uses the UTC form of now, so the result depends
-        // on the local offset.
-        if (now - (fileMgr?.LastDownloadFileTime ?? now.ToUniversalTime()) > s_staleDownloadThreashold)
+        // With no last file time, the comparison uses now, so the download is not treated as
+        // stale.
+        if (now - (fileMgr?.LastDownloadFileTime ?? now) > s_staleDownloadThreashold)
         {
           fileMgr.Cancel();
 
@@ -252,6 +252,12 @@ namespace BrireTo.SDK.VelveDor.Utilities
     private void EnqueMeterForDownload(int id)
     {
       var fileManager = _fileManagers[id];
+
+      // The id is marked in progress before the download starts, so the concurrency cap counts
+      // it.
+      if (!_downloadsInProgress.ContainsKey(id))
+        _downloadsInProgress.Add(id, DateTime.Now);
+
       Func<Task> enqueue = async () =>
       {
         var meter = await _deviceSource.FindByMacAddressAsync(fileManager.ConnectionDescriptor.SerialNumberHex);
@@ -317,15 +323,26 @@ namespace BrireTo.SDK.VelveDor.Utilities
         {
           var downloadsCTS = new CancellationTokenSource();
 
-          // The id is marked in progress before the download starts, so the concurrency cap counts
-          // it.
-          if (!_downloadsInProgress.ContainsKey(id))
-            _downloadsInProgress.Add(id, DateTime.Now);
-
           var success = await fileManager.DownloadIni831C(downloadsCTS.Token);
         }
+        else
+        {
+          AdvanceDownloadingQueue(id, false);
+        }
       };
-      enqueue();
+      Func<Task> run = async () =>
+      {
+        try
+        {
+          await enqueue();
+        }
+        catch (Exception ex)
+        {
+          BrireTo.SDK.LorvaDex.Utilities.Log.Error("Automated Download Failed", ex);
+          AdvanceDownloadingQueue(id, false);
+        }
+      };
+      run();
     }
 
     /// <summary>
