@@ -47,7 +47,14 @@ namespace BrireTo.SDK.VelveDor.Utilities
                         // checked.
                         var possibleZones = TzdbDateTimeZoneSource.Default.CanonicalIdMap.IntersectKeys(kv.Value.Split());
                         // FindSystemTimeZoneById throws if the Windows ID is unknown on the host.
-                        return possibleZones.Any() && DateTimeZoneProviders.Tzdb[possibleZones.First()].GetZoneInterval(SystemClock.Instance.GetCurrentInstant()).StandardOffset.ToTimeSpan() == TimeZoneInfo.FindSystemTimeZoneById(kv.Key).BaseUtcOffset;
+                        try
+                        {
+                            return possibleZones.Any() && DateTimeZoneProviders.Tzdb[possibleZones.First()].GetZoneInterval(SystemClock.Instance.GetCurrentInstant()).StandardOffset.ToTimeSpan() == TimeZoneInfo.FindSystemTimeZoneById(kv.Key).BaseUtcOffset;
+                        }
+                        catch (TimeZoneNotFoundException)
+                        {
+                            return false;
+                        }
                     })
                     .GroupBy(kv => kv.Key)
                     .ToDictionary(group => group.Key, group => group.Last().Value);
