@@ -20,8 +20,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
     public class DuplicateMeterDialogViewModel : ReactiveObservableBase, ICustomDialogViewModel
     {
         /// <summary>
-        /// Assigned once in the constructor but not exposed; the public Initialization property
-        /// stays null.
+        /// Assigned once in the constructor and exposed through the public Initialization
+        /// property.
         /// </summary>
         private readonly Task _initialization;
 
@@ -196,7 +196,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
 
             // Runs on the thread pool so the constructor returns at once; any exception is
             // reported and not rethrown, so Initialization completes normally even on failure.
-            _initialization = Task.Run(async () =>
+            Initialization = _initialization = Task.Run(async () =>
             {
                 await Task.CompletedTask; // Force the method async to return to the initialization handler
 
