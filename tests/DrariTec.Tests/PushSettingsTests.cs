@@ -132,6 +132,16 @@ namespace DrariTec.Tests
                 Assert.Equal("Line 3 & 4", (string)read["Nickname"]);
             }
             Assert.False(File.Exists(Path.Combine(_folder, "meter2", "settings.json")));
+
+            Do(() => screen.Tap("selectFile"));
+            Do(() => screen.Type("fileName", "push.json"));
+            Do(() => screen.Tap("Open"));
+            Do(() => screen.Toggle("item 0 / selected"));
+            Do(() => screen.Tap("import"));
+            File.WriteAllText(Path.Combine(_folder, "push.json"), "not a settings file");
+            Do(() => screen.Tap("push"));
+            Assert.True(main.RunUntil(() => dialog.StatusMessage.StartsWith(LDStrings.Resources.Message_01547_FailedSettingPush), TimeSpan.FromSeconds(20)));
+            Assert.Equal(LDStrings.Resources.Close_Word, dialog.CancelCloseButtonText);
         }
 
         [Fact]

@@ -276,6 +276,8 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             // assignments inside it are the only report of how the push ended.
             _ = Task.Run(async () =>
             {
+                try
+                {
                 string message = LDStrings.Resources.DialogText_PushingSettings;
 
                 // Puts the selected meter names into the "pushing" text in place of the macro
@@ -369,6 +371,16 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                     SecondaryBusy = false;
                     ProgressBarIsVisible = false;
                 });
+                }
+                catch (Exception ex)
+                {
+                    StatusMessage = LDStrings.Resources.Message_01547_FailedSettingPush + SecondaryOne + ex.Message;
+                    SendingError = SdSendCompletion.SDSEND_COMM_ERROR;
+                    CancelCloseButtonText = LDStrings.Resources.Close_Word;
+                    cancelCloseButtonIsClose = true;
+                    SecondaryBusy = false;
+                    ProgressBarIsVisible = false;
+                }
             });
         }
 
