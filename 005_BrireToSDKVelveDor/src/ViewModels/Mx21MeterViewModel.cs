@@ -128,6 +128,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this.WhenAnyValue(x => x.IsDeviceConnected)
 				.Skip(1)
 				.Throttle(TimeSpan.FromSeconds(1.1))
+				.ObserveOn(RxApp.MainThreadScheduler)
 				.Subscribe(OnDeviceConnectedChanged)
 				.DisposeWith(d);
 
