@@ -129,9 +129,9 @@ namespace DrariTec.Helpers
                 // Attributes are surrounded by #AttrStart# and #AttrEnd# tags (see .locale file)
                 else if( attrs != null && line.Contains( "=" ) )
                 {
-                    var chunks = line.Split( new char[] { '=' } );
+                    var chunks = line.Split( new char[] { '=' }, 2 );
                     if( chunks.Length > 0 && !chunks[ 0 ].StartsWith( "#" ) )
-                        attrs.Add( chunks[ 0 ], chunks[ 1 ] );
+                        attrs[ chunks[ 0 ] ] = chunks[ 1 ];
                 }
             }
         }
