@@ -302,9 +302,12 @@ namespace BrireTo.SDK.ObviRa.Base
             bool isOn = UpdatingLiveData;
 
             // The diagnostic action runs with live readings toggled off; if they were already off
-            // this call toggles them on instead, and the later restart is skipped because isOn is
+            // no toggle is made, and the later restart is skipped because isOn is
             // false.
-            StartStopLiveReadings();
+            if (isOn)
+            {
+                StartStopLiveReadings();
+            }
 
             onTaskToComplete();
 
