@@ -305,7 +305,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                         // Resave to update data table contents if the file has changed. If
                         // there is no record, lay in the file anyway as an existing file. We can
                         // examine it when we display it.
-                        var definition = _extList.FirstOrDefault(e => e == file.Extension);
+                        var definition = _extList.FirstOrDefault(e => e.Replace("*", "") == file.Extension);
                         // A summary is saved only for listed extensions, and only when there is no
                         // existing row or the file's change time differs from the stored one.
                         if (definition != null && (fileSummary == null || fileSummary.Changed != fileSummary.FileChanged)) {
@@ -320,7 +320,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                         var file = new FileInfo(fs.FullName);
                         // Pruning uses the rows read before this loop, so rows added above are
                         // never removed in the same pass.
-                        if (!file.Exists || !_extList.Contains(file.Extension)) {
+                        if (!file.Exists || !_extList.Any(e => e.Replace("*", "") == file.Extension)) {
                             await _nodes.DeleteAsync(fs);
                         }
                     }
@@ -352,7 +352,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                         var file = new FileInfo(fs.FullName);
                         // A row is pruned when its file is gone or its extension is no longer in
                         // the listed extensions.
-                        if (!file.Exists || !_extList.Contains(file.Extension)) {
+                        if (!file.Exists || !_extList.Any(e => e.Replace("*", "") == file.Extension)) {
                             await _nodes.DeleteAsync(fs);
                             // This blocks for at most 5 seconds, then continues whether or not the
                             // delete finished.
