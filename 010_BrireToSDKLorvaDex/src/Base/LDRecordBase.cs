@@ -410,6 +410,8 @@ namespace BrireTo.SDK.LorvaDex.Base
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected LDRecordBase()
         {
+            _issues = new List<string>();
+            Issues = _issues;
         }
 
         /// <summary>
