@@ -67,9 +67,9 @@ namespace BrireTo.SDK.LorvaDex.Core
             LDCookie._nameValue = new Regex(@"^(.+?)=(.+?)(?:;|\z)", RegexOptions.Compiled);
             // The attribute patterns need a leading semicolon, so they never match the first
             // name=value pair.
-            LDCookie._maxAge = new Regex(@";\s? max-age=(.+?)(?:;|\z)", RegexOptions.Compiled);
-            LDCookie._expires = new Regex(@";\s? expires=(.+?)(?:;|\z)", RegexOptions.Compiled);
-            LDCookie._httpOnly = new Regex(@";\s? httponly(?:;|\z)", RegexOptions.Compiled);
+            LDCookie._maxAge = new Regex(@";\s*max-age=(.+?)(?:;|\z)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+            LDCookie._expires = new Regex(@";\s*expires=(.+?)(?:;|\z)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+            LDCookie._httpOnly = new Regex(@";\s*httponly\s*(?:;|\z)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
         }
     }//END CLASS DEFINITION LDCookie
 }
