@@ -100,10 +100,10 @@ namespace BrireTo.SDK.LorvaDex.Core
         SBCTCPErrorResponseTooSmall     = -249,		                        // response is not what is expected
         SBCTCPErrorFileNameTryExceeded  = -250,		                        // exceeded number of allowed tries before giving up on a unique file name
         /// <summary>
-        /// Positive, unlike the other codes here, so a check for less than 0 does not see it as an
+        /// Negative, like the other codes here, so a check for less than 0 sees it as an
         /// error.
         /// </summary>
-        SBCTCPErrorBootModeFailure      = 251,                              // see BootErrorCodes_t for more info
+        SBCTCPErrorBootModeFailure      = -251,                             // see BootErrorCodes_t for more info
         SBCTCPErrorUnknownError         = -252,		                        // something went wrong
         SBCTCPErrorBadPassword          = -253,		                        // incorrect password for session
         DWNLDErrorDownloadPrepFailed    = -254,                             // encountered problem with LdDownloadPrep
