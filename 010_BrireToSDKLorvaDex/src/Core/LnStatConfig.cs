@@ -47,7 +47,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             _underBin     = 3;
             // "n_stat_bins" is "Count of non-under, non-over stat bins. ... 
             //    If this is 1 bin per dB, and the range is 40 dB to 120 dB, then the value is 80."  
-            _numLnStatBins = (int)_spandB * (int)(_binsPerdB * _binResolutiondB) ; 
+            _numLnStatBins = (int)(_spandB * _binsPerdB) ; 
             _minPercent   = record.GetEvent().Float("L_x_MINPERCENT", 1);
             _maxPercent   = record.GetEvent().Float("L_x_MAXPERCENT", 99);
         }
