@@ -18,10 +18,10 @@ namespace BrireTo.SDK.LorvaDex.Core
         CORR_2116_FF_RI = 3,
 
         /// <summary>
-        /// Uses the same display text as CORR_2116_FF_RI, so the two cannot be told apart on
+        /// Uses its own display text, distinct from CORR_2116_FF_RI, so the two can be told apart on
         /// screen.
         /// </summary>
-        [DisplayString("2116 FF:RI", DisplayStringType.DisplayString)]
+        [DisplayString("2116 FF:FF", DisplayStringType.DisplayString)]
         CORR_2116_FF_FF = 4,
 
         [DisplayString("2116 FF:90", DisplayStringType.DisplayString)]
