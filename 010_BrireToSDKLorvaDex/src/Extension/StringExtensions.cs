@@ -45,6 +45,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             (major, minor, revision, build) = version.Split(VersionNumberSeparators).ToArray()
                                                       .Select(str => str.Where(char.IsNumber).ToArray())
                                                       .Select(charArray => string.Join(string.Empty, charArray))
+                                                      .Where(numStr => numStr.Length > 0)
                                                       .Select(numStr => uint.Parse(numStr))
                                                       .Where(num => num >= 0 && num < 9000).ToList().ToValueTuple4();
         }
@@ -61,7 +62,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             fSecurity.AddAccessRule(
                 new FileSystemAccessRule(
                     new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null),
-                    FileSystemRights.FullControl,
+                    FileSystemRights.Modify,
                     AccessControlType.Allow));
 
             // Set the new access settings.
