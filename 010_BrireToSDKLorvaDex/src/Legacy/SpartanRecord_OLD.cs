@@ -520,7 +520,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             //-----------------------------------------------------------------
             // fill in the modified data blocks
             //-----------------------------------------------------------------
-            _modOverallData.runTime = (uint)_timeHistory.First().runLength;
+            _modOverallData.runTime = 0;
             //-----------------------------------------------------------------
 
             var thumbs = _timeHistory.Skip((int)iSectionStart).Take((int)(iSectionStop - iSectionStart));
@@ -667,13 +667,13 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             if (HasLCsmax)
             {
                 _modOverallData.LCFmax.timestamp = _timeHistory.First().startTime + _modOverallData.LCFmax.timestamp;
-                CheckHasData(TimeHistoryMetricFlags, TimeHistoryMetricFlags.SEF, StandardMetrics.LCF, TimeStrings.STRING_20004, ref _modOverallData.LCFmax, cellFormat);
+                CheckHasData(TimeHistoryMetricFlags, TimeHistoryMetricFlags.LCF, StandardMetrics.LCF, TimeStrings.STRING_20004, ref _modOverallData.LCFmax, cellFormat);
             }
 
             if (HasLCsmin)
             {
                 _modOverallData.LCFmin.timestamp = _timeHistory.First().startTime + _modOverallData.LCFmin.timestamp;
-                CheckHasData(TimeHistoryMetricFlags, TimeHistoryMetricFlags.SEF, StandardMetrics.LCFmin, TimeStrings.STRING_20004, ref _modOverallData.LCFmin, cellFormat);
+                CheckHasData(TimeHistoryMetricFlags, TimeHistoryMetricFlags.LCF, StandardMetrics.LCFmin, TimeStrings.STRING_20004, ref _modOverallData.LCFmin, cellFormat);
             }
 
             if (HasLZsmax)
