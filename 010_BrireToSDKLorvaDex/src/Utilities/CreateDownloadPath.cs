@@ -20,7 +20,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
             Regex regex = new Regex("\\\\([~.]|[~.]$)");
             InvalidPathPattern = regex;
             // Matches either of two single characters anywhere in a file name.
-            InvalidFileNamePattern = new Regex(@"(\xF03A)|(\x005C)");
+            InvalidFileNamePattern = new Regex(@"(\uF03A)|(\u005C)");
         }
     }
 }
