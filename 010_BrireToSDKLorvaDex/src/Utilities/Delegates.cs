@@ -347,6 +347,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CustomSemaphore(AutoResetEvent mutex)
         {
+            this._mutex = mutex;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
