@@ -17,8 +17,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void LoadMetricLookupEntries<T>(Type type, Dictionary<T, Dictionary<string, Func<ILDRecord, float>>> map)
         {
-            // Without Instance or Static in the flags this returns no members.
-            IEnumerable<MemberInfo> members = type.GetMembers(BindingFlags.NonPublic);
+            IEnumerable<MemberInfo> members = type.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
         }
     }
 }
