@@ -28,8 +28,8 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
             public void Dispose()
             {
-                TrySetResult( true );
                 _parent._AReleased( this );
+                TrySetResult( true );
             }
         }
 
@@ -72,14 +72,22 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                     heldLock = _currentLock;
                 }
             }
-            // Several waiters can all resume after the same release, each taking a new lock; the
-            // last to assign becomes _currentLock, so exclusivity among waiters is not enforced.
-            await heldLock.Task;
+            // Several waiters can all resume after the same release; each retakes the monitor and
+            // only one finds no holder, the others wait again on the new holder.
+            while ( true )
+            {
+                await heldLock.Task;
 
-            var result = new Lock( this );
-            lock( _mutexKey )
-                _currentLock = result;
-            return result;
+                lock( _mutexKey )
+                {
+                    if ( _currentLock == null )
+                    {
+                        var result = _currentLock = new Lock( this );
+                        return result;
+                    }
+                    heldLock = _currentLock;
+                }
+            }
         }
 
         /// <summary>
