@@ -47,6 +47,12 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                             continue;
                         }
 
+                        // Folder entries have no file name and carry no data to extract.
+                        if (string.IsNullOrEmpty(Path.GetFileName(theEntry.FullName)))
+                        {
+                            continue;
+                        }
+
                         // exclude the path -- not really needed for Version 1.0
                         string extractFilePath = Path.Combine(extractPath, Path.GetFileName(theEntry.FullName));
 
