@@ -6,48 +6,48 @@ namespace BrireTo.SDK.TelvoTec
 {
     public class DataFileInfo : IDataFileInfo
     {
-        long ao;
+        long _dataStart;
         public long DataStart
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return ao;
+                return _dataStart;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                ao = value;
+                _dataStart = value;
             }
         }
 
-        int ap;
+        int _badRecordCount;
         public int BadRecordCount
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return ap;
+                return _badRecordCount;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                ap = value;
+                _badRecordCount = value;
             }
         }
 
-        IList<IDataRecordInfo> aq;
+        IList<IDataRecordInfo> _recordList;
         public IList<IDataRecordInfo> RecordList
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return aq;
+                return _recordList;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                aq = value;
+                _recordList = value;
             }
         }
 

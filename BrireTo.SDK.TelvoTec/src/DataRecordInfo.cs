@@ -21,77 +21,77 @@ namespace BrireTo.SDK.TelvoTec
             }
         }
 
-        int ar;
+        int _index;
         public int Index
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return ar;
+                return _index;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                ar = value;
+                _index = value;
             }
         }
-        long at;
+        long _startPos;
         public long StartPos
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return at;
+                return _startPos;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                at = value;
+                _startPos = value;
             }
         }
 
-        long au;
+        long _endPos;
         public long EndPos
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return au;
+                return _endPos;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                au = value;
+                _endPos = value;
             }
         }
 
-        int av;
+        int _length;
         public int Length
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return av;
+                return _length;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                av = value;
+                _length = value;
             }
         }
 
-        ILDRecord aw;
+        ILDRecord _record;
         public ILDRecord Record
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return aw;
+                return _record;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                aw = value;
+                _record = value;
             }
         }
 
