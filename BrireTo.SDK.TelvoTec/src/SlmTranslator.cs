@@ -249,10 +249,10 @@ namespace BrireTo.SDK.TelvoTec
 				var slmHeader = rec.SlmHeader;
 				// Example: next record address 4096 and record length 1024 give a start of 3072
 				// and an end of 4096.
-				recordStartPos = (long)slmHeader.NextRecordAddress - (long)slmHeader.SLMRecordLength;
+				recordStartPos = slmHeader.NextRecordAddress - slmHeader.SLMRecordLength;
 			}
 
-			var endPos = (long)(recordStartPos + rec.SlmHeader.SLMRecordLength);
+			var endPos = recordStartPos + rec.SlmHeader.SLMRecordLength;
 			// The block start is kept as an int, so a record starting beyond int range would be
 			// truncated here.
 			dfh.BlockStart_ = (int)recordStartPos;
@@ -269,18 +269,18 @@ namespace BrireTo.SDK.TelvoTec
 				// tag; newer blocks begin with a full 64-bit tag.
 				if (rec.RecordType == RecordType_t.RT_LEGACY_SLM)
 				{
-					var mappedTAR = BitConverter.ToUInt16(rec.PageData, currentPos + FileUtilities.Tag_Offset);
-					mappedTag = BlockHeader.MapTagBackwardsFromTar(mappedTAR);
+					var legacyTag = BitConverter.ToUInt16(rec.PageData, currentPos + FileUtilities.Tag_Offset);
+					mappedTag = BlockHeader.MapTagBackwardsFromTar(legacyTag);
 				}
 				else
 				{
 					mappedTag = (BlockTag)BitConverter.ToUInt64(rec.PageData, currentPos);
 				}
 
-				var num = mappedTag.ToUInt64();
+				var tagValue = mappedTag.ToUInt64();
 				// A zero tag is labelled with a NULL prefix so it stands out in the recorded
 				// positions.
-				var formattedTag = string.Format(mappedTag.ToUInt64() == 0UL ? "NULL {0}" : "{0}", num);
+				var formattedTag = string.Format(mappedTag.ToUInt64() == 0UL ? "NULL {0}" : "{0}", tagValue);
 				if (dict.ContainsKey(mappedTag) == true)
 				{
 					// These tags may appear only once per record, and a second copy throws with
@@ -303,16 +303,15 @@ namespace BrireTo.SDK.TelvoTec
 						case BlockTag.MT_SectionStart:
 						case BlockTag.MT_TimeHist:
 							throw new SlmRecordException(
-								"Multiple Tags of type {0} found.  Was {1} now {2}".FormatString(num,
+								"Multiple Tags of type {0} found.  Was {1} now {2}".FormatString(tagValue,
 									dict[mappedTag].Item1, currentPos));
 					}
 				}
 
-				var metaValue = mappedTag;
 				// Sound, raw measurement history, manifest and fatigue overall blocks are never
 				// added to the map, so they may repeat without hitting the duplicate check on Add.
-				if (metaValue != BlockTag.MT_Sound && metaValue != BlockTag.MT_RawMeasHist &&
-				    metaValue != BlockTag.MT_Manifest && metaValue != BlockTag.MT_OverallFatigue)
+				if (mappedTag != BlockTag.MT_Sound && mappedTag != BlockTag.MT_RawMeasHist &&
+				    mappedTag != BlockTag.MT_Manifest && mappedTag != BlockTag.MT_OverallFatigue)
 				{
 					dict.Add(mappedTag, new Tuple<int, string>(currentPos, formattedTag));
 					// A zero tag is also recorded as the wav block, and the legacy data type tag
@@ -341,24 +340,24 @@ namespace BrireTo.SDK.TelvoTec
 				if (prevHdr == BlockTag.MT_Wav && dict.ContainsKey(BlockTag.NONE_DEFINED) == false)
 				{
 					dict.Add(BlockTag.NONE_DEFINED,
-						new Tuple<int, string>(currentPos, "{0:X2}".FormatString(num)));
+						new Tuple<int, string>(currentPos, "{0:X2}".FormatString(tagValue)));
 				}
 
 				// Legacy blocks have a fixed header size, while newer blocks read their length
 				// from the 64-bit word that follows the tag.
-				var num2 = (int)(rec.RecordType == RecordType_t.RT_LEGACY_SLM
+				var blockLength = rec.RecordType == RecordType_t.RT_LEGACY_SLM
 					? FileUtilities.BlockHeaderSize
-					: BitConverter.ToUInt64(rec.PageData, currentPos + tagSize).ToInt32());
+					: BitConverter.ToUInt64(rec.PageData, currentPos + tagSize).ToInt32();
 				// A zero or negative length would stop the walk from moving forward, and for newer
 				// records a length past the record end would overrun it, so both throw.
-				if (num2 <= 0 ||
-				    (rec.RecordType != RecordType_t.RT_LEGACY_SLM && num2 > endPos - currentPos))
+				if (blockLength <= 0 ||
+				    (rec.RecordType != RecordType_t.RT_LEGACY_SLM && blockLength > endPos - currentPos))
 				{
 					throw new SlmRecordException(
-						"Invalid block length {0} for tag {1} at {2}".FormatString(num2, num, currentPos));
+						"Invalid block length {0} for tag {1} at {2}".FormatString(blockLength, tagValue, currentPos));
 				}
 
-				currentPos += num2;
+				currentPos += blockLength;
 				// Legacy blocks are aligned to 8 bytes. Example: a position of 13 becomes 20 and
 				// then rounds down to 16.
 				if (rec.RecordType == RecordType_t.RT_LEGACY_SLM)
@@ -390,7 +389,7 @@ namespace BrireTo.SDK.TelvoTec
 			foreach (var metaBlock in slmRec.MetaBlockList)
 			{
 				var dataItemLength = (int)metaBlock.Length;
-				byte[] array2;
+				byte[] blockBytes;
 				switch (metaBlock.BlockTag)
 				{
 					case BlockTag.MTB_System:
@@ -398,48 +397,48 @@ namespace BrireTo.SDK.TelvoTec
 					case BlockTag.MT_SystemSettings:
 					case BlockTag.MT_UserSettings:
 						dataItemLength = (int)metaBlock.Length;
-						array2 = new byte[dataItemLength];
-						Array.ConstrainedCopy(pageData, (int)metaBlock.Offset, array2, 0, dataItemLength);
+						blockBytes = new byte[dataItemLength];
+						Array.ConstrainedCopy(pageData, (int)metaBlock.Offset, blockBytes, 0, dataItemLength);
 						break;
 					default:
 						// Every other block is moved to the running offset, which then grows by
 						// its length plus 16 bytes of header and footer.
 						metaBlock.AddOffset(offset, 0);
-						array2 = metaBlock.Data;
+						blockBytes = metaBlock.Data;
 						offset += headerFooterSize + dataItemLength;
 						break;
 				}
 
-				newPageDataSize += array2.Length + blockHeaderSize + blockFooterSize;
+				newPageDataSize += blockBytes.Length + blockHeaderSize + blockFooterSize;
 			}
 
 			// Pads the meta data to a 64-byte boundary. Example: 200 bytes give 56 bytes of
 			// padding, and a size that is already a multiple of 64 still gets a full 64. Padding of
 			// less than 32 bytes gets 64 more, as the 32-byte wav block header is written there.
-			var num = 64 - newPageDataSize % 64;
-			if (num < 32)
+			var padding = 64 - newPageDataSize % 64;
+			if (padding < 32)
 			{
-				num += 64;
+				padding += 64;
 			}
-			var array3 = new byte[newPageDataSize + wavFileBytes.Length + num];
-			var array4 = new byte[160];
-			var bytes = ((ulong)array3.Length).ConvertTo<byte>();
-			Array.ConstrainedCopy(bytes, 0, array4, 0, 8);
-			Array.ConstrainedCopy(Encoding.Default.GetBytes("SoundV02"), 0, array4, 16, 8);
-			array4[FileUtilities.FileHeaderSize - 10] = (byte)SoundFileTypes.SLM;
+			var newRecord = new byte[newPageDataSize + wavFileBytes.Length + padding];
+			var fileHeader = new byte[FileUtilities.FileHeaderSize];
+			var recordLengthBytes = ((ulong)newRecord.Length).ConvertTo<byte>();
+			Array.ConstrainedCopy(recordLengthBytes, 0, fileHeader, 0, 8);
+			Array.ConstrainedCopy(Encoding.Default.GetBytes("SoundV02"), 0, fileHeader, 16, 8);
+			fileHeader[FileUtilities.FileHeaderSize - 10] = (byte)SoundFileTypes.SLM;
 			// The first record address points past the file header, the audio and the padding, and
 			// it is written byte-reversed.
-			var firstRecordAddressBytes = ((ulong)(array4.Length + (array3.Length - newPageDataSize))).ConvertTo<byte>();
+			var firstRecordAddressBytes = ((ulong)(fileHeader.Length + (newRecord.Length - newPageDataSize))).ConvertTo<byte>();
 			ByteArrayExtensions.ReverseArray(firstRecordAddressBytes);
-			Array.ConstrainedCopy(firstRecordAddressBytes, 0, array4, 128, 8);
-			Array.ConstrainedCopy(array4, 0, array3, 0, array4.Length);
-			var num2 = array4.Length;
-			var num3 = 0;
+			Array.ConstrainedCopy(firstRecordAddressBytes, 0, fileHeader, FirstRecordAddressOffset, 8);
+			Array.ConstrainedCopy(fileHeader, 0, newRecord, 0, fileHeader.Length);
+			var writeOffset = fileHeader.Length;
+			var nextRecordOffset = 0;
 			// Raw measurement history and events are not written in this pass; the events data is
 			// written after the loop under the data type tag.
 			foreach (var metaBlock2 in slmRec.MetaBlockList)
 			{
-				byte[] array6;
+				byte[] blockBytes;
 				switch (metaBlock2.BlockTag)
 				{
 					case BlockTag.MT_RawMeasHist:
@@ -450,66 +449,66 @@ namespace BrireTo.SDK.TelvoTec
 					case BlockTag.MTB_User:
 					case BlockTag.MT_SystemSettings:
 					case BlockTag.MT_UserSettings:
-						array6 = new byte[(int)metaBlock2.Length];
-						Array.ConstrainedCopy(pageData, (int)metaBlock2.Offset, array6, 0,
+						blockBytes = new byte[(int)metaBlock2.Length];
+						Array.ConstrainedCopy(pageData, (int)metaBlock2.Offset, blockBytes, 0,
 							(int)metaBlock2.Length);
-						Array.ConstrainedCopy(array6, 0, array3, num2, array6.Length);
-						num2 += array6.Length;
+						Array.ConstrainedCopy(blockBytes, 0, newRecord, writeOffset, blockBytes.Length);
+						writeOffset += blockBytes.Length;
 						break;
 					default:
-						array6 = metaBlock2.Data;
-						Array.ConstrainedCopy(array6, 0, array3, num2, array6.Length);
-						num2 += array6.Length;
-						var array7 = new byte[32];
-						var bytes2 = metaBlock2.BlockTag.ToUInt64().ConvertTo<byte>();
-						var bytes3 = ((ulong)array6.Length).ConvertTo<byte>();
-						var array8 = new byte[9] { 3, 0, 245, 1, 4, 0, 245, 1, 2 };
-						// num3 is never advanced, so every block in this loop gets the same next
-						// record address.
-						var nextRecordAddressBytes = ((ulong)(array3.Length - (newPageDataSize + num3))).ConvertTo<byte>();
+						blockBytes = metaBlock2.Data;
+						Array.ConstrainedCopy(blockBytes, 0, newRecord, writeOffset, blockBytes.Length);
+						writeOffset += blockBytes.Length;
+						var blockHeader = new byte[32];
+						var tagBytes = metaBlock2.BlockTag.ToUInt64().ConvertTo<byte>();
+						var lengthBytes = ((ulong)blockBytes.Length).ConvertTo<byte>();
+						var blockInfoBytes = new byte[9] { 3, 0, 245, 1, 4, 0, 245, 1, 2 };
+						// nextRecordOffset is never advanced, so every block in this loop gets the same
+						// next record address.
+						var nextRecordAddressBytes = ((ulong)(newRecord.Length - (newPageDataSize + nextRecordOffset))).ConvertTo<byte>();
 						ByteArrayExtensions.ReverseArray(nextRecordAddressBytes);
-						Array.ConstrainedCopy(bytes2, 0, array7, 0, 8);
-						Array.ConstrainedCopy(bytes3, 0, array7, 8, 8);
-						Array.ConstrainedCopy(array8, 0, array7, 16, array8.Length);
-						Array.ConstrainedCopy(nextRecordAddressBytes, 0, array7, 24, 8);
-						Array.ConstrainedCopy(array7, 0, array3, num2, array7.Length);
-						num2 += array7.Length;
+						Array.ConstrainedCopy(tagBytes, 0, blockHeader, 0, 8);
+						Array.ConstrainedCopy(lengthBytes, 0, blockHeader, 8, 8);
+						Array.ConstrainedCopy(blockInfoBytes, 0, blockHeader, 16, blockInfoBytes.Length);
+						Array.ConstrainedCopy(nextRecordAddressBytes, 0, blockHeader, 24, 8);
+						Array.ConstrainedCopy(blockHeader, 0, newRecord, writeOffset, blockHeader.Length);
+						writeOffset += blockHeader.Length;
 						break;
 				}
 			}
 
-			var array9 = new byte[32];
-			var bytes4 = ((ulong)BlockTag.DMT_DataType).ConvertTo<byte>();
-			var bytes5 = ((ulong)data.Count<byte>()).ConvertTo<byte>();
-			var array10 = new byte[9] { 3, 0, 245, 2, 4, 0, 245, 2, 2 };
+			var dataTypeBlockHeader = new byte[32];
+			var dataTypeTagBytes = ((ulong)BlockTag.DMT_DataType).ConvertTo<byte>();
+			var dataLengthBytes = ((ulong)data.Count<byte>()).ConvertTo<byte>();
+			var dataTypeInfoBytes = new byte[9] { 3, 0, 245, 2, 4, 0, 245, 2, 2 };
 			// The next record address is computed the same way as for the meta blocks.
-			var nextRecordAddressBytes2 = ((ulong)(array3.Length - (newPageDataSize + num3))).ConvertTo<byte>();
+			var nextRecordAddressBytes2 = ((ulong)(newRecord.Length - (newPageDataSize + nextRecordOffset))).ConvertTo<byte>();
 			ByteArrayExtensions.ReverseArray(nextRecordAddressBytes2);
-			Array.ConstrainedCopy(bytes4, 0, array9, 0, 8);
-			Array.ConstrainedCopy(bytes5, 0, array9, 8, 8);
-			Array.ConstrainedCopy(array10, 0, array9, 16, array10.Length);
-			Array.ConstrainedCopy(nextRecordAddressBytes2, 0, array9, 24, 8);
-			Array.ConstrainedCopy(array9, 0, array3, num2, array9.Length);
-			num2 += array9.Length;
-			Array.ConstrainedCopy(data.ToArray(), 0, array3, num2, data.ToArray().Length);
-			var array11 = new byte[32];
+			Array.ConstrainedCopy(dataTypeTagBytes, 0, dataTypeBlockHeader, 0, 8);
+			Array.ConstrainedCopy(dataLengthBytes, 0, dataTypeBlockHeader, 8, 8);
+			Array.ConstrainedCopy(dataTypeInfoBytes, 0, dataTypeBlockHeader, 16, dataTypeInfoBytes.Length);
+			Array.ConstrainedCopy(nextRecordAddressBytes2, 0, dataTypeBlockHeader, 24, 8);
+			Array.ConstrainedCopy(dataTypeBlockHeader, 0, newRecord, writeOffset, dataTypeBlockHeader.Length);
+			writeOffset += dataTypeBlockHeader.Length;
+			Array.ConstrainedCopy(data.ToArray(), 0, newRecord, writeOffset, data.ToArray().Length);
+			var wavBlockHeader = new byte[32];
 			// The wav block header is placed right after the meta data and is followed directly by
 			// the audio bytes.
-			var bytes6 = ((ulong)BlockTag.MT_Wav).ConvertTo<byte>();
-			var bytes7 = ((ulong)wavFileBytes.Length).ConvertTo<byte>();
-			var array12 = new byte[32] { 3, 0, 245, 3, 0, 0, 245, 3, 0, 0, 244, 5, 0, 0, 244, 5, 0, 0, 117,
+			var wavTagBytes = ((ulong)BlockTag.MT_Wav).ConvertTo<byte>();
+			var wavLengthBytes = ((ulong)wavFileBytes.Length).ConvertTo<byte>();
+			var wavInfoBytes = new byte[32] { 3, 0, 245, 3, 0, 0, 245, 3, 0, 0, 244, 5, 0, 0, 244, 5, 0, 0, 117,
 				0, 0, 0, 117, 0, 0, 0, 117, 0, 0, 0, 51, 0 };
 			// A zero next address marks the wav block as the last one.
 			var nextRecordAddressBytes3 = ((ulong)0).ConvertTo<byte>();
 			ByteArrayExtensions.ReverseArray(nextRecordAddressBytes3);
-			Array.ConstrainedCopy(bytes6, 0, array11, 0, 8);
-			Array.ConstrainedCopy(bytes7, 0, array11, 8, 8);
-			Array.ConstrainedCopy(array12, 0, array11, 16, 16);
-			Array.ConstrainedCopy(array11, 0, array3, newPageDataSize, array11.Length);
-			Array.ConstrainedCopy(wavFileBytes, 0, array3, newPageDataSize + 32, wavFileBytes.Length);
+			Array.ConstrainedCopy(wavTagBytes, 0, wavBlockHeader, 0, 8);
+			Array.ConstrainedCopy(wavLengthBytes, 0, wavBlockHeader, 8, 8);
+			Array.ConstrainedCopy(wavInfoBytes, 0, wavBlockHeader, 16, 16);
+			Array.ConstrainedCopy(wavBlockHeader, 0, newRecord, newPageDataSize, wavBlockHeader.Length);
+			Array.ConstrainedCopy(wavFileBytes, 0, newRecord, newPageDataSize + 32, wavFileBytes.Length);
 			// The final byte of the rebuilt record is forced to zero.
-			array3[array3.Length - 1] = 0;
-			slmRec.Record = array3;
+			newRecord[newRecord.Length - 1] = 0;
+			slmRec.Record = newRecord;
 		}
 
 		#endregion
