@@ -34,7 +34,7 @@ namespace BrireTo.SDK.TelvoTec
         public void ProcessBlockSystem(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
             long curr = fs.Position;
-            int expectedBlockSize = (int)Marshal.SizeOf(typeof(SystemSettings_t));
+            int expectedBlockSize = Marshal.SizeOf(typeof(SystemSettings_t));
             if (bi.len != expectedBlockSize)
             {
 
@@ -78,7 +78,7 @@ namespace BrireTo.SDK.TelvoTec
         public void ProcessBlockPreference(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
             long curr = fs.Position;
-            int expectedBlockSize = (int)Marshal.SizeOf(typeof(UserPreferences_t));
+            int expectedBlockSize = Marshal.SizeOf(typeof(UserPreferences_t));
             if (bi.len != expectedBlockSize)
             {
 
@@ -169,8 +169,7 @@ namespace BrireTo.SDK.TelvoTec
             UnmanagedArray<byte> buffer = new UnmanagedArray<byte>(bi.len);
 
             fs.Read(buffer, 0, bi.len);
-            LastCal lastCal = (LastCal)buffer.Convert<LastCalVal_t>()[0].CalBit;
-            dataRec.LastCal = lastCal;
+            dataRec.LastCal = (LastCal)buffer.Convert<LastCalVal_t>()[0].CalBit;
 
             dataRec.LastCalibrationOffset = curr;
 
@@ -181,7 +180,7 @@ namespace BrireTo.SDK.TelvoTec
         public void ProcessBlockOverall(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
             long curr = fs.Position;
-            int expectedBlockSize = (int)Marshal.SizeOf(typeof(SlmDataLevels_t));
+            int expectedBlockSize = Marshal.SizeOf(typeof(SlmDataLevels_t));
             if (bi.len != expectedBlockSize)
             {
 
@@ -203,7 +202,7 @@ namespace BrireTo.SDK.TelvoTec
         public void ProcessBlockOverallFFT(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
             long curr = fs.Position;
-            int expectedBlockSize = (int)Marshal.SizeOf(typeof(SlmFftLevels_t));
+            int expectedBlockSize = Marshal.SizeOf(typeof(SlmFftLevels_t));
             if (bi.len != expectedBlockSize)
             {
 
@@ -234,7 +233,7 @@ namespace BrireTo.SDK.TelvoTec
         public void ProcessBlockDose(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
             long curr = fs.Position;
-            int expectedBlockSize = (int)Marshal.SizeOf(typeof(DoseLevels_t));
+            int expectedBlockSize = Marshal.SizeOf(typeof(DoseLevels_t));
             // Need to account for zero predose time until we can confirm structure size changes will not cause issues with legacy data. 
             // dotnet obeys 4-byte alignment. 8 byte alignment when double or int64 was used in the structure. Similar to c++ /Zp8 /Zp4(obsolete) /Zp2 /Zp1(default)
             if (bi.len - expectedBlockSize == -4)
@@ -249,9 +248,9 @@ namespace BrireTo.SDK.TelvoTec
 
             DoseLevels_t doseLevels = BytesToStruct<DoseLevels_t>(dataRec.Data, curr - bi.pos);
 
-            DoseMeasurement doseMesurement = new DoseMeasurement(doseLevels);
+            DoseMeasurement doseMeasurement = new DoseMeasurement(doseLevels);
 
-            dataRec.AddBlock(doseMesurement.HistoryRecordInfo);
+            dataRec.AddBlock(doseMeasurement.HistoryRecordInfo);
 
             fs.Seek(bi.len - (curr - bi.pos), SeekOrigin.Current);
             return;
@@ -263,7 +262,7 @@ namespace BrireTo.SDK.TelvoTec
             long curr = fs.Position;
             long lnOffset = curr - BLK_SIZE;
 
-            int lnTableSize = (int)Marshal.SizeOf(typeof(SlmLevels_t));
+            int lnTableSize = Marshal.SizeOf(typeof(SlmLevels_t));
             int expectedBlockSize = dataRec.ManufacturingRecord.NumLnDets * lnTableSize;
 
             if (bi.len != expectedBlockSize)
@@ -315,7 +314,7 @@ namespace BrireTo.SDK.TelvoTec
             long curr = fs.Position;
             long lnOffset = curr - BLK_SIZE;
 
-            int lnTableSize = (int)Marshal.SizeOf(typeof(SlmLevels_t));
+            int lnTableSize = Marshal.SizeOf(typeof(SlmLevels_t));
             int expectedBlockSize = dataRec.ManufacturingRecord.NumLnDets * lnTableSize;
 
             if (bi.len == 2 * expectedBlockSize)
@@ -418,7 +417,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessBlockIntervals(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
-            long blockSize = (int)Marshal.SizeOf(typeof(Interval_t));
+            long blockSize = Marshal.SizeOf(typeof(Interval_t));
             if (bi.len != blockSize)
             {
                 fs.Seek(bi.pos + BLK_SIZE, SeekOrigin.Begin);
@@ -491,7 +490,6 @@ namespace BrireTo.SDK.TelvoTec
 
             SlmEventSummary_t eventSummary = null;
             SlmEventHeader_t eventHeader = null;
-            EventEntry_t event_header_overload = null;
             EventMeasurement eventMeasurement = null;
 
             if (bi.len < Marshal.SizeOf(typeof(SlmEventSummary_t)) || bi.len > fs.Length - curr)
@@ -505,9 +503,8 @@ namespace BrireTo.SDK.TelvoTec
             eventSummary = buffer.Convert<SlmEventSummary_t>()[0];
 
              
-            var stamp = eventSummary as ADevEventStamp;   
-            dataRec.EventsPreferenceSet |= stamp.EventsPreferenceSet() == 1; 
-            dataRec.LastCalTime = stamp.LastCalibrationTime().ToLocalTime();
+            dataRec.EventsPreferenceSet |= eventSummary.EventsPreferenceSet() == 1; 
+            dataRec.LastCalTime = eventSummary.LastCalibrationTime().ToLocalTime();
             
             dataRec.EventOffset = ethOffset;
             dataRec.PreEventBufferTime = (float)eventSummary.NumPreEvent / 1000.0;
@@ -516,13 +513,12 @@ namespace BrireTo.SDK.TelvoTec
             fs.Position = ethOffset;
             for (int i = 0; i < dataRec.ManufacturingRecord.NumLnDets; i++)
             {
-                dataRec.EventByteLength = (int)Marshal.SizeOf(typeof(SlmEventHeader_t));
+                dataRec.EventByteLength = Marshal.SizeOf(typeof(SlmEventHeader_t));
                 buffer = new UnmanagedArray<byte>(dataRec.EventByteLength);
                 fs.Read(buffer, 0, dataRec.EventByteLength);
                 eventHeader = buffer.Convert<SlmEventHeader_t>()[0];
 
-                event_header_overload = (EventEntry_t)eventHeader;
-                eventMeasurement = new EventMeasurement(event_header_overload);
+                eventMeasurement = new EventMeasurement(eventHeader);
                 dataRec.AddBlock(eventMeasurement.HistoryRecordInfo);
             }
 
@@ -536,7 +532,7 @@ namespace BrireTo.SDK.TelvoTec
             long curr = fs.Position;
             long ovldOffset = curr - BLK_SIZE;
 
-            int ovldSize = (int)Marshal.SizeOf(typeof(SlmOverloadSummary_t));
+            int ovldSize = Marshal.SizeOf(typeof(SlmOverloadSummary_t));
             int expectedBlockSize = dataRec.ManufacturingRecord.NumLnDets * ovldSize;
 
             if (bi.len != expectedBlockSize)
@@ -579,7 +575,7 @@ namespace BrireTo.SDK.TelvoTec
             dataRec.OverallAcoustical = ((double)summary.A.Int) / 100;
 
             DateTime profileHistoryTime = dataRec.StartHistoryTime.AddSeconds(dataRec.Interval * Math.Min(dataRec.BlockCount, dataRec.BlockCount - 1));
-            DetectorMeasurement dmms;
+            DetectorMeasurement detectorMeasurement;
             OverallMeasurement overall = new OverallMeasurement(summary, profileHistoryTime);
 
             dataRec.AddBlock(overall.HistoryRecordInfo);
@@ -590,12 +586,12 @@ namespace BrireTo.SDK.TelvoTec
             {
                 var spectra = dets[chan].B.Spectra;
                 var spectraInfo = new SpectraInfo_t { PNE = spectra.PNE, Curve = spectra.Curve, Weighted = spectra.Weighted, Filter = spectra.Filter, Integration = IntegrationMethod.IM_NONE };
-                LoadSpectraData(ref spectraInfo, (DetectorId)chan, 160, spectras[chan], IntegrationMethod.IM_NONE);
+                LoadSpectraData(ref spectraInfo, (DetectorId)chan, Spectra_t.NumBands, spectras[chan], IntegrationMethod.IM_NONE);
                 var spInfo = new SpectrumInfo(spectraInfo, profileHistoryTime);
                 dataRec.AddBlock(spInfo.HistoryRecordInfo);
 
-                dmms = new DetectorMeasurement(dets[chan], profileHistoryTime);
-                dataRec.AddBlock(dmms.HistoryRecordInfo);
+                detectorMeasurement = new DetectorMeasurement(dets[chan], profileHistoryTime);
+                dataRec.AddBlock(detectorMeasurement.HistoryRecordInfo);
                 idx += 8;
             }
 
@@ -619,7 +615,7 @@ namespace BrireTo.SDK.TelvoTec
         public void ProcessBlockGPS(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
             long curr = fs.Position;
-            int expectedBlockSize = (int)Marshal.SizeOf(typeof(GpsBlock_t));
+            int expectedBlockSize = Marshal.SizeOf(typeof(GpsBlock_t));
             if (bi.len != expectedBlockSize)
             {
                 fs.Seek(curr, SeekOrigin.Begin);
@@ -640,7 +636,7 @@ namespace BrireTo.SDK.TelvoTec
         {
             long curr = fs.Position;
 
-            int blockSize = (int)Marshal.SizeOf(typeof(SlmLevels_t));
+            int blockSize = Marshal.SizeOf(typeof(SlmLevels_t));
             int expectedBlockSize = 2 * blockSize;
 
             if (bi.len != expectedBlockSize)
@@ -681,7 +677,7 @@ namespace BrireTo.SDK.TelvoTec
         {
             long curr = fs.Position;
             
-            int blockSize = (int)Marshal.SizeOf(typeof(SlmLevels_t));
+            int blockSize = Marshal.SizeOf(typeof(SlmLevels_t));
             int expectedBlockSize = 2 * blockSize;
 
             if (bi.len == 48)
@@ -759,7 +755,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessBlockRaL1(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
-            long blockSize = (int)Marshal.SizeOf(typeof(RAL1_t));
+            long blockSize = Marshal.SizeOf(typeof(RAL1_t));
             if (bi.len != blockSize)
             {
                 fs.Seek(bi.pos + BLK_SIZE, SeekOrigin.Begin);
@@ -789,7 +785,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessBlockRaL2(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
-            long blockSize = (int)Marshal.SizeOf(typeof(RAL2_t));
+            long blockSize = Marshal.SizeOf(typeof(RAL2_t));
             if (bi.len != blockSize)
             {
                 fs.Seek(bi.pos + BLK_SIZE, SeekOrigin.Begin);
@@ -817,7 +813,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessBlockRaB2(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
-            long blockSize = (int)Marshal.SizeOf(typeof(RAB2_t));
+            long blockSize = Marshal.SizeOf(typeof(RAB2_t));
             if (bi.len != blockSize)
             {
                 fs.Seek(bi.pos + BLK_SIZE, SeekOrigin.Begin);
@@ -837,7 +833,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessBlockRaT2(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
-            long blockSize = (int)Marshal.SizeOf(typeof(RAT2_t));
+            long blockSize = Marshal.SizeOf(typeof(RAT2_t));
             if (bi.len != blockSize)
             {
                 fs.Seek(bi.pos + BLK_SIZE, SeekOrigin.Begin);
@@ -864,7 +860,7 @@ namespace BrireTo.SDK.TelvoTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessBlockRaAbtsLevel(System.IO.Stream fs, SlmRecord dataRec, BlockInfo bi)
         {
-            long blockSize = (int)Marshal.SizeOf(typeof(SRAAbtsLevelRecord));
+            long blockSize = Marshal.SizeOf(typeof(SRAAbtsLevelRecord));
             if (bi.len != blockSize)
             {
                 fs.Seek(bi.pos + BLK_SIZE, SeekOrigin.Begin);
@@ -978,11 +974,8 @@ namespace BrireTo.SDK.TelvoTec
             else
             {
                 settings.BatteryCapacity *= 3600;
-                settings.PressureOffset = (float)(float)settings.PressureOffset;
                 settings.RemotePressureReference -= 61;
                 settings.RemotePressureReference = (int)(10000.0 * Math.Pow(10, (settings.RemotePressureReference / 200.0) + 1.25));
-                settings.StabilityFactor = (float)settings.StabilityFactor;
-                settings.DynamicSeparator = (float)settings.DynamicSeparator;
             }
         }
 
@@ -992,10 +985,6 @@ namespace BrireTo.SDK.TelvoTec
             if (dataRec.ManufacturingRecord.MeterType == MeterType.FLOAT || dataRec.ManufacturingRecord.MeterType == MeterType.BIG)
             {
                 preferences.ImpulsivePass /= 256.0f;
-            }
-            else
-            {
-                preferences.ImpulsivePass = (float)preferences.ImpulsivePass;
             }
         }
 
@@ -1059,21 +1048,21 @@ namespace BrireTo.SDK.TelvoTec
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void LoadSpectraData(ref SpectraInfo_t Spectra, DetectorId detector, int nDx, Spectra_t spectra, IntegrationMethod integration)
+        void LoadSpectraData(ref SpectraInfo_t spectraInfo, DetectorId detector, int bandCount, Spectra_t storedSpectra, IntegrationMethod integration)
         {
-            for (int i = 0; i < nDx; i++)
+            for (int i = 0; i < bandCount; i++)
             {
-                Spectra.Data[i] = DoseHelper.LogToFloat(spectra.Data[i]);
+                spectraInfo.Data[i] = DoseHelper.LogToFloat(storedSpectra.Data[i]);
             }
 
-            Spectra.Weighted = spectra.Weighted;
-            Spectra.Curve = spectra.Curve;
-            Spectra.Filter = spectra.Filter;
-            Spectra.Integration = integration;
+            spectraInfo.Weighted = storedSpectra.Weighted;
+            spectraInfo.Curve = storedSpectra.Curve;
+            spectraInfo.Filter = storedSpectra.Filter;
+            spectraInfo.Integration = integration;
 
-            if (spectra != null)
+            if (storedSpectra != null)
             {
-                Spectra.PNE = spectra.PNE;
+                spectraInfo.PNE = storedSpectra.PNE;
             }
         }
 
