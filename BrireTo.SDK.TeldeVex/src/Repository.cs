@@ -48,25 +48,25 @@ namespace BrireTo.SDK.TeldeVex
 
             var tableNames = Utilities.GetTableNames();
 
-            var dbc = await _db.GetTableInfoAsync(typeof(TEntity).Name);
+            var columns = await _db.GetTableInfoAsync(typeof(TEntity).Name);
 
             var type = typeof(TEntity);
-            var tName = type.Name;
+            var tableName = type.Name;
             // Table names are matched ignoring case, so a table differing only in case counts as
             // existing.
-            var tableExists = tableNames.Contains(tName, StringComparer.InvariantCultureIgnoreCase);
+            var tableExists = tableNames.Contains(tableName, StringComparer.InvariantCultureIgnoreCase);
             if (!tableExists)
             {      
-                Printer.Debug("tName [" + tName + "] does not exit.  Create new");
+                Printer.Debug("tName [" + tableName + "] does not exit.  Create new");
                 await _db.CreateTableAsync<TEntity>().ConfigureAwait(false);
 
                 // Column info is read again because the earlier result described a table that did
                 // not exist yet.
-                dbc = await _db.GetTableInfoAsync(typeof(TEntity).Name);
+                columns = await _db.GetTableInfoAsync(typeof(TEntity).Name);
             }
 
-            var tableInfo = dbc.Where(ci => ci.Name.Equals("Id", StringComparison.InvariantCultureIgnoreCase));
-            var idExists = tableInfo.Any();
+            var idColumns = columns.Where(ci => ci.Name.Equals("Id", StringComparison.InvariantCultureIgnoreCase));
+            var idExists = idColumns.Any();
 
             if (!idExists)
             {
@@ -75,19 +75,19 @@ namespace BrireTo.SDK.TeldeVex
                 // Creating the table again lets SQLite-net add the columns it is missing.
                 await _db.CreateTableAsync<TEntity>().ConfigureAwait(false);                      
                 
-                dbc = await _db.GetTableInfoAsync(typeof(TEntity).Name);
-                tableInfo = dbc.Where(ci => ci.Name.Equals("Id", StringComparison.InvariantCultureIgnoreCase));
-                idExists = tableInfo.Any();
+                columns = await _db.GetTableInfoAsync(typeof(TEntity).Name);
+                idColumns = columns.Where(ci => ci.Name.Equals("Id", StringComparison.InvariantCultureIgnoreCase));
+                idExists = idColumns.Any();
             }
 
             if (idExists)
             {
-                var ci = tableInfo.First();
+                var idColumn = idColumns.First();
                 // The check uses the CLR property type, not the column's stored type; a missing Id
                 // property gives null and fails the check.
                 var idType = type.GetProperty("Id")?.PropertyType.Name;
                 Printer.Debug("Id exists.");
-                Printer.Debug("idType[" + idType + "] ci.Name[" + ci.Name + "]");
+                Printer.Debug("idType[" + idType + "] ci.Name[" + idColumn.Name + "]");
 
                 // Only Guid and int keys pass; any other type throws, so no repository is handed
                 // out for it.
@@ -103,8 +103,7 @@ namespace BrireTo.SDK.TeldeVex
                 await InitAsync();
 
             // Returns the number of rows inserted as reported by SQLite-net, not the new key.
-            var ids = await _db.InsertAsync(entity);
-            return ids;
+            return await _db.InsertAsync(entity);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -113,17 +112,14 @@ namespace BrireTo.SDK.TeldeVex
             if (_db == null)
                 await InitAsync();
             
-            var ids = await _db.UpdateAsync(entity);
-            
-            return ids;
+            return await _db.UpdateAsync(entity);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async Task<int> Delete(TEntity entity)
         {
             if (_db == null)
                 await InitAsync();
-            var cr = await _db.DeleteAsync(entity);
-            return cr;
+            return await _db.DeleteAsync(entity);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async Task<int> Delete(IEnumerable<TEntity> entities)

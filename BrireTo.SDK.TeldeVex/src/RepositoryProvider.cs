@@ -19,9 +19,9 @@ namespace BrireTo.SDK.TeldeVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async Task<IRepository<T>> GetRepository<T>(string path) where T : IEntity, new()
         {
-            var cr = new Repository<T>(path);
-            await cr.Initialized;
-            return cr;
+            var repository = new Repository<T>(path);
+            await repository.Initialized;
+            return repository;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

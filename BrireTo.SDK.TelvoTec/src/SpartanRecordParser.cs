@@ -154,19 +154,15 @@ namespace BrireTo.SDK.TelvoTec
 				return;
 			}
 
-			var array = entry.X21MetricsList;
+			var values = entry.X21MetricsList;
 			// Locking on the values array keeps two concurrent swaps of the same entry from
 			// mixing.
-			lock (array)
+			lock (values)
 			{
-				var array2 = entry.X21MetricsList;
-				var x = array2[indexTwa3];
-				var array3 = entry.X21MetricsList;
-				var array4 = entry.X21MetricsList;
-				var array5 = entry.X21MetricsList;
-				var x2 = array5[indexTwa5];
-				array4[indexTwa5] = x;
-				array3[indexTwa3] = x2;
+				var twa3 = values[indexTwa3];
+				var twa5 = values[indexTwa5];
+				values[indexTwa5] = twa3;
+				values[indexTwa3] = twa5;
 			}
 		}
 

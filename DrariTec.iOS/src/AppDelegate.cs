@@ -34,8 +34,8 @@ namespace DrariTec.iOS
 
 				if (CultureInfo.CurrentCulture.DateTimeFormat.Calendar.ToString().Contains("ThaiBuddhist"))
 				{
-					var cultureGood = CultureInfo.CurrentUICulture.Name;
-					var cultureInfo = new CultureInfo(cultureGood);
+					var uiCultureName = CultureInfo.CurrentUICulture.Name;
+					var cultureInfo = new CultureInfo(uiCultureName);
 					cultureInfo.DateTimeFormat.Calendar = new GregorianCalendar();
 					CultureInfo.CurrentCulture = cultureInfo;
 					CultureInfo.CurrentUICulture = cultureInfo;

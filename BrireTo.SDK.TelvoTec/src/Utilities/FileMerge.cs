@@ -41,11 +41,11 @@ namespace BrireTo.SDK.TelvoTec.Utilities
             await this.Translate1.ParseTranslationCompleteFile(in1).ConfigureAwait(false);
             await this.Translate2.ParseTranslationCompleteFile(in2).ConfigureAwait(false);
 
-            this.InRecord1 = (SpartanRecord)this.Translate1.FileTranslation.Records.FirstOrDefault();
-            this.InRecord2 = (SpartanRecord)this.Translate2.FileTranslation.Records.FirstOrDefault();
+            this.InRecord1 = this.Translate1.FileTranslation.Records.FirstOrDefault();
+            this.InRecord2 = this.Translate2.FileTranslation.Records.FirstOrDefault();
             // MergeRecord comes from this instance's own FileTranslation, not from either input;
             // notes from both inputs are gathered into it.
-            this.MergeRecord = (SpartanRecord)this.FileTranslation.Records.FirstOrDefault();
+            this.MergeRecord = this.FileTranslation.Records.FirstOrDefault();
 
             // FileMode.Create truncates an existing merge file, so a failed merge still leaves an
             // empty or partial file behind.
@@ -93,14 +93,14 @@ namespace BrireTo.SDK.TelvoTec.Utilities
             await this.Translate1.ParseTranslationCompleteFile(in1).ConfigureAwait(false);
             await this.Translate2.ParseTranslationCompleteFile(in2).ConfigureAwait(false);
 
-            // Both casts assume each translation has at least one record carrying LnDataSpartan_t
+            // Both reads assume each translation has at least one record carrying LnDataSpartan_t
             // data; an empty record list throws here. Equal start samples make In1First false, so
             // input 2 is treated as first.
-            this.In1First = ((LnDataSpartan_t)(this.Translate1.FileTranslation.Records.FirstOrDefault()).LnData).MeasStartSample < ((LnDataSpartan_t)(this.Translate2.FileTranslation.Records.FirstOrDefault()).LnData).MeasStartSample;
+            this.In1First = this.Translate1.FileTranslation.Records.FirstOrDefault().LnData.MeasStartSample < this.Translate2.FileTranslation.Records.FirstOrDefault().LnData.MeasStartSample;
 
-            this.InRecord1 = (SpartanRecord)this.Translate1.FileTranslation.Records.FirstOrDefault();
-            this.InRecord2 = (SpartanRecord)this.Translate2.FileTranslation.Records.FirstOrDefault();
-            this.MergeRecord = (SpartanRecord)this.FileTranslation.Records.FirstOrDefault();
+            this.InRecord1 = this.Translate1.FileTranslation.Records.FirstOrDefault();
+            this.InRecord2 = this.Translate2.FileTranslation.Records.FirstOrDefault();
+            this.MergeRecord = this.FileTranslation.Records.FirstOrDefault();
 
             using(FileStream outStream = new FileStream(mergeFile, FileMode.Create, FileAccess.Write))
             {
