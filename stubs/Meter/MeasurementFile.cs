@@ -167,17 +167,17 @@ namespace Meter
         private static byte[] Hvm(string name, string model, string serial, DateTime startUtc, DateTime stopUtc, uint runSeconds, float level)
         {
             var file = new MemoryStream();
-            var text = new Action<string>(value =>
+            var writeTextField = new Action<string>(value =>
             {
                 byte[] field = new byte[16];
                 System.Text.Encoding.ASCII.GetBytes(value.Length > 16 ? value.Substring(0, 16) : value).CopyTo(field, 0);
                 file.Write(field);
             });
-            text(model);
+            writeTextField(model);
             file.Write(BitConverter.GetBytes((ushort)1));
             file.Write(BitConverter.GetBytes(ushort.TryParse(Path.GetFileNameWithoutExtension(name).Split('_')[^1], out ushort register) ? register : (ushort)0));
-            text(name);
-            text(serial);
+            writeTextField(name);
+            writeTextField(serial);
             file.Write(BitConverter.GetBytes(Seconds(startUtc)));
             file.Write(BitConverter.GetBytes(runSeconds));
             file.Write(BitConverter.GetBytes(0));

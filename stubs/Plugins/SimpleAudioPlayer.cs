@@ -71,7 +71,7 @@ namespace Plugin.SimpleAudioPlayer
         public bool Load(Stream audioStream)
         {
             Stop();
-            Duration = WaveLength(audioStream);
+            Duration = WaveDuration(audioStream);
             return audioStream != null;
         }
 
@@ -105,7 +105,7 @@ namespace Plugin.SimpleAudioPlayer
 
         public void Dispose() => Stop();
 
-        private static double WaveLength(Stream stream)
+        private static double WaveDuration(Stream stream)
         {
             if (stream == null || !stream.CanRead)
                 return 0;

@@ -162,9 +162,9 @@ namespace DrariTec.Tests
                 }
             };
 
-            Task<bool> push = pusher.PushSpartanSettingsAsync(meters, settingsFile, false);
-            Assert.True(main.RunUntil(() => push.IsCompleted, TimeSpan.FromSeconds(20)));
-            Assert.False(push.Result);
+            Task<bool> pushTask = pusher.PushSpartanSettingsAsync(meters, settingsFile, false);
+            Assert.True(main.RunUntil(() => pushTask.IsCompleted, TimeSpan.FromSeconds(20)));
+            Assert.False(pushTask.Result);
 
             Assert.Equal((int)SdSend.SDSEND_SEND_CANCELLED, pusher.ExceptionCode);
             Assert.DoesNotContain(meters[1], reached);

@@ -36,7 +36,7 @@ namespace DrariTec.Tests
                 Directory.Delete(_folder, true);
         }
 
-        private string Screen(Phone.Screen screen)
+        private string ScreenText(Phone.Screen screen)
         {
             main.RunUntilIdle(TimeSpan.FromMilliseconds(100), TimeSpan.FromSeconds(5));
             screen.ShowFront();
@@ -62,23 +62,23 @@ namespace DrariTec.Tests
             var records = new[] { silent, recorded }.SelectMany(f => TranslateManager.Instance.TranslateBinaryData(TranslateType.Spartan, f, false, false, false).Item2).ToList();
 
             Messenger.Default.Send(new MessagePayload(this, Messages.OpenDataFileSuccess, records));
-            var shown = Screen(screen);
+            var shown = ScreenText(screen);
             Assert.Contains("Sound recordings: 1", shown);
             Assert.Contains("picker: recordings = Recording 1", shown);
             Assert.Contains("Total time: 2.0 s", shown);
             Assert.Contains("State: Stopped", shown);
 
             screen.Tap("Play");
-            Assert.True(main.RunUntil(() => Screen(screen).Contains("State: Playing") && !Screen(screen).Contains("Position: 0.0 s"), TimeSpan.FromSeconds(3)));
-            Assert.True(main.RunUntil(() => Screen(screen).Contains("State: Stopped"), TimeSpan.FromSeconds(4)));
+            Assert.True(main.RunUntil(() => ScreenText(screen).Contains("State: Playing") && !ScreenText(screen).Contains("Position: 0.0 s"), TimeSpan.FromSeconds(3)));
+            Assert.True(main.RunUntil(() => ScreenText(screen).Contains("State: Stopped"), TimeSpan.FromSeconds(4)));
             Assert.Single(Directory.GetFiles(Path.Combine(_folder, "Documents", "Files"), "10042_0002_SREC1_1.wav"));
 
             screen.Tap("item 0");
-            shown = Screen(screen);
+            shown = ScreenText(screen);
             Assert.Contains("Sound recordings: 0", shown);
             Assert.Contains("picker: recordings = (none) []", shown);
             screen.Tap("Play");
-            Assert.Contains("State: Stopped", Screen(screen));
+            Assert.Contains("State: Stopped", ScreenText(screen));
         }
 
         // The rules of the reading and of the conversion.
