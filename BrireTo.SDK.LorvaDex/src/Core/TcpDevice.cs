@@ -22,7 +22,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brj = value;
+                _password = value;
             }
         }
 
@@ -31,7 +31,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brk = value;
+                _ipAddress = value;
 
             }
         }
@@ -42,13 +42,13 @@ namespace BrireTo.SDK.LorvaDex.Core
             set
             {
                 // No range check happens here, so any int is accepted, including 0 and negatives.
-                brl = value;
+                _port = value;
             }
         }
 
-        private string brj;
-        private string brk;
-        private int brl;
+        private string _password;
+        private string _ipAddress;
+        private int _port;
 
 
     }
