@@ -19,7 +19,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brm = value;
+                _serialNumber = value;
             }
         }
 
@@ -28,7 +28,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brn = value;
+                _model = value;
             }
         }
 
@@ -37,7 +37,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bro = value;
+                _host = value;
             }
         }
 
@@ -49,7 +49,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brp = value;
+                _port = value;
             }
         }
 
@@ -58,7 +58,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brq = value;
+                _projectId = value;
             }
         }
 
@@ -67,7 +67,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brr = value;
+                _typeOfUpgrade = value;
             }
         }
 
@@ -76,7 +76,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brs = value;
+                _prevFirmwareVersion = value;
             }
         }
 
@@ -85,7 +85,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brt = value;
+                _prevBleVersion = value;
             }
         }
 
@@ -98,7 +98,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bru = value;
+                _prevOptionsVersion = value;
             }
         }
 
@@ -110,7 +110,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brv = value;
+                _newFirmwareVersion = value;
             }
         }
 
@@ -119,21 +119,21 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                brw = value;
+                _newBleVersion = value;
             }
         }
 
-        private string brm;
-        private MeterType brn;
-        private string bro;
-        private int brp;
-        private int brq;
-        private UpgradeType brr;
-        private string brs;
-        private string brt;
-        private uint bru;
-        private string brv;
-        private string brw;
+        private string _serialNumber;
+        private MeterType _model;
+        private string _host;
+        private int _port;
+        private int _projectId;
+        private UpgradeType _typeOfUpgrade;
+        private string _prevFirmwareVersion;
+        private string _prevBleVersion;
+        private uint _prevOptionsVersion;
+        private string _newFirmwareVersion;
+        private string _newBleVersion;
 
         /// <summary>
         /// Parameterless, so properties are filled by setters after construction.
