@@ -13,7 +13,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// Get-only auto-property, so it can be assigned only in the constructor.
         /// </summary>
         public uint Length { [MethodImpl (MethodImplOptions.NoInlining)] get; }
-        private readonly uint brx;
+        private readonly uint _length;
 
         /// <summary>
         /// Column, ColumnCount, MetricListIndex, Adjustable and DataType are write-only. The
@@ -24,26 +24,26 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bry = value;
+                _column = value;
             }
         }
 
-        private uint bry;
+        private uint _column;
 
         public string Header { [MethodImpl (MethodImplOptions.NoInlining)] get; }
-        private readonly string brz;
+        private readonly string _header;
 
         public bool IsMetric { [MethodImpl (MethodImplOptions.NoInlining)] get; }
-        private readonly bool bsa;
+        private readonly bool _isMetric;
 
         public MetricId Id { [MethodImpl (MethodImplOptions.NoInlining)] get; }
-        private readonly MetricId bsb;
+        private readonly MetricId _id;
 
         public bool IsLinear { [MethodImpl (MethodImplOptions.NoInlining)] get; }
-        private readonly bool bsc;
+        private readonly bool _isLinear;
 
         public string Units { [MethodImpl (MethodImplOptions.NoInlining)] get; }
-        private readonly string bsd;
+        private readonly string _units;
 
         /// <summary>
         /// Number of columns this metric occupies. The constructor default is 1.
@@ -53,11 +53,11 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bse = value;
+                _columnCount = value;
             }
         }
 
-        private uint bse;
+        private uint _columnCount;
 
         /// <summary>
         /// Signed, unlike the uint column fields.
@@ -67,35 +67,35 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bsf = value;
+                _metricListIndex = value;
             }
         }
 
-        private int bsf;
+        private int _metricListIndex;
 
         public bool Adjustable
         {
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bsg = value;
+                _adjustable = value;
             }
         }
 
 
-        private bool bsg;
+        private bool _adjustable;
 
         public Type DataType
         {
             [MethodImpl (MethodImplOptions.NoInlining)]
             set
             {
-                bsh = value;
+                _dataType = value;
             }
         }
 
 
-        private Type bsh;
+        private Type _dataType;
 
 
 
