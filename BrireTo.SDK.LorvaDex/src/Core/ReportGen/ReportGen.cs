@@ -12,25 +12,25 @@ namespace BrireTo.SDK.LorvaDex.Core.ReportGen
         /// Private setter, so values come only from inside the class.
         /// </summary>
         public bool Visible { [MethodImpl (MethodImplOptions.NoInlining)]  private set;  [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private bool bsq;
+        private bool _visible;
 
         public double ALevel { [MethodImpl (MethodImplOptions.NoInlining)] private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private double bsr;
+        private double _aLevel;
         /// <summary>
         /// Times are uint, so they cannot hold negative values.
         /// </summary>
         public uint ATime { [MethodImpl (MethodImplOptions.NoInlining)] private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private uint bss;
+        private uint _aTime;
 
         public double CLevel { [MethodImpl (MethodImplOptions.NoInlining)] private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private double bst;
+        private double _cLevel;
         public uint CTime { [MethodImpl (MethodImplOptions.NoInlining)] private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private uint bsu;
+        private uint _cTime;
 
         public double ZLevel { [MethodImpl (MethodImplOptions.NoInlining)] private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private double bsv;
+        private double _zLevel;
         public uint ZTime { [MethodImpl (MethodImplOptions.NoInlining)] private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private uint bsw;
+        private uint _zTime;
 
         /// <summary>
         /// Arguments are ordered as level then time for each weighting, A, then C, then Z. Swapping
@@ -63,21 +63,21 @@ namespace BrireTo.SDK.LorvaDex.Core.ReportGen
         /// Every row property has a private setter, so callers only read it.
         /// </summary>
         public AnyDataRow Leq { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsi;
+        private AnyDataRow _leq;
         public AnyDataRow LSmax { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsj;
+        private AnyDataRow _lSmax;
         public AnyDataRow LFmax { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsk;
+        private AnyDataRow _lFmax;
         public AnyDataRow LImax { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsl;
+        private AnyDataRow _lImax;
         public AnyDataRow LSmin { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsm;
+        private AnyDataRow _lSmin;
         public AnyDataRow LFmin { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsn;
+        private AnyDataRow _lFmin;
         public AnyDataRow LImin { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bso;
+        private AnyDataRow _lImin;
         public AnyDataRow Lpeak { [MethodImpl (MethodImplOptions.NoInlining)]  private set; [MethodImpl (MethodImplOptions.NoInlining)]  get; }
-        private AnyDataRow bsp;
+        private AnyDataRow _lpeak;
     }
 
     /// <summary>
