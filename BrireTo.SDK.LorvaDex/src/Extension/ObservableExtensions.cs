@@ -15,7 +15,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
         /// Polls functionAsync once at once and then once every period, and also whenever
         /// manualSubject fires, passing true for timed calls and false for manual ones.
         /// </summary>
-        public static IObservable<T> ToReadyStateObservable_2<T>(
+        public static IObservable<T> ToReadyStateObservable<T>(
             this Func<bool, CancellationToken, Task<T>> functionAsync,
             TimeSpan period,
             Subject<bool> manualSubject = null) {
@@ -25,11 +25,11 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
 
             void time() => manualSubject?.OnNext(false);
 
-            async Task<T> readStateAsync(bool isManual, CancellationToken ct) {
+            async Task<T> readStateAsync(bool isTimed, CancellationToken ct) {
                 await semaphore.WaitAsync(ct).ConfigureAwait(false);
                 try {
-                    using (var task = new Timer(_ => time(), null, Timeout.InfiniteTimeSpan, period)) {}
-                    return functionAsync != null ? await functionAsync(isManual, ct).ConfigureAwait(false) : default;
+                    using (var timer = new Timer(_ => time(), null, Timeout.InfiniteTimeSpan, period)) {}
+                    return functionAsync != null ? await functionAsync(isTimed, ct).ConfigureAwait(false) : default;
                 }
                 finally {
                     semaphore.Release();
@@ -37,11 +37,9 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             }
 
             // ReSharper disable once SuspiciousTypeConversion.Global
-            var source = manualSubject != null
-                             ? Observable.Merge(Observable.Return(default(T)), mergeSource(manualSubject))
-                             : mergeSource();
-
-            return source;
+            return manualSubject != null
+                       ? Observable.Merge(Observable.Return(default(T)), mergeSource(manualSubject))
+                       : mergeSource();
 
             IObservable<T> mergeSource(Subject<bool> ms = null) {
                 // TimeSpan.MaxValue means poll once, with no repeating timer.
@@ -55,10 +53,9 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
 
                 // Each tick starts its own FromAsync, so results can overlap in time even though
                 // the calls are serialized.
-                var x = from _ in manualSource
-                        from result in Observable.FromAsync(async ct => await readStateAsync(_, ct).ConfigureAwait(false))
-                        select result;
-                return x;
+                return from isTimed in manualSource
+                       from result in Observable.FromAsync(async ct => await readStateAsync(isTimed, ct).ConfigureAwait(false))
+                       select result;
             }
         }
 
