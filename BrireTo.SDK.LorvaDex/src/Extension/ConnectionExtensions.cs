@@ -25,11 +25,11 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             ILDConnection conn) {
             // The upload sends two parts: an empty text part naming the file type, then the file
             // bytes themselves.
-            var contentStream = new StringContent(string.Empty);
+            var fileTypeContent = new StringContent(string.Empty);
             var fileContent = new StreamContent(source);
 
-            contentStream.Headers.ContentType = new MediaTypeHeaderValue("text/plain");
-            contentStream.Headers.Add(
+            fileTypeContent.Headers.ContentType = new MediaTypeHeaderValue("text/plain");
+            fileTypeContent.Headers.Add(
                 "Content-Disposition",
                 $"form-data; name=\"{type.ToString().ToLower()}\"; filename=\"{remoteName}\"");
 
@@ -42,7 +42,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             var query = $"device_file_upload/{type.ToString().ToLower()}/{remoteName}";
 
             var content = new MultipartFormDataContent("NextPartOrBust") {
-                                                                             contentStream,
+                                                                             fileTypeContent,
                                                                              fileContent
                                                                          };
             var jsonResponse = await conn.PostExAsync(content, query).ConfigureAwait(false);
@@ -105,7 +105,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             CancellationToken ct = default) {
             // The block count rounds down, e.g. the default 5000 gives 9 blocks, so any remainder
             // under 512 bytes is not requested.
-            var width = (size ?? 5000L) / 512;
+            var width = (size ?? 5000L) / BlockSize;
             var pos = offset ?? 0L;
 
             var query = $"device_file_request/{file}";
@@ -113,7 +113,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
             var buffers = new ConcurrentQueue<byte[]>();
             var key = 0;
             var tcs = new TaskCompletionSource<bool>();
-            var buffer = new byte[512];
+            var buffer = new byte[BlockSize];
 
             // Recursive step: blockCount is how many blocks remain; the result is delivered
             // through tcs rather than the return value.
