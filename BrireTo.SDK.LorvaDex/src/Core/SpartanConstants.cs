@@ -74,8 +74,8 @@ namespace BrireTo.SDK.LorvaDex.Core
         internal const int Oba4000Band_ = 7;
         internal const int Oba8000Band_ = 8;
         /// <summary>
-        /// This duplicates NumObaBands_ and the ObaBands property, which also hold 9. All three
-        /// must change together.
+        /// This duplicates NumObaBands_, which also holds 9, and the ObaBands property takes its
+        /// value from it. The two constants must change together.
         /// </summary>
         internal const int ObaBands_ = 9;
         internal const Int32 SaxThreshold_ = 40000;             // Exchange rate threshold level
@@ -288,7 +288,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (int)MaxDosFilenameLen_;
+                return MaxDosFilenameLen_;
             }
         }
 
@@ -511,10 +511,9 @@ namespace BrireTo.SDK.LorvaDex.Core
         }
 
         /// <summary>
-        /// This is a separate literal from ObaBands_ and NumObaBands_, and it has to stay equal to
-        /// them.
+        /// This takes its value from ObaBands_, which has to stay equal to NumObaBands_.
         /// </summary>
-        public static int ObaBands { get; } = 9;
+        public static int ObaBands { get; } = ObaBands_;
         
         // Dependent
         public static int DeviceInfoVersion
