@@ -21,7 +21,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     [Serializable]
     public struct CalibrationHistorySpartan_t : ISupportByteArrayConversion
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 11)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.NumCalibrationHistory_)]
         public CalibrationSpartan_t[] calibrations;
     }
 }

@@ -14,7 +14,7 @@ namespace BrireTo.SDK.LorvaDex.Core
         /// <summary>
         /// The array must be exactly 2048 bytes long when converted.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2048, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.MaxDeviceDescLength_, ArraySubType = UnmanagedType.U1)]
         public byte[] deviceDesc; // byte blob for device description block
         public int length;
     }

@@ -10,7 +10,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     [Serializable]
     public struct ExcdDataSpartan_t : ISupportByteArrayConversion
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.NumExcd_)]
         public ExceedanceDataRecordSpartan_t[] excd;
     }
 }

@@ -13,7 +13,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     public struct ManifestBlockSpartan_t : ISupportByteArrayConversion
     {
         public int numEntries;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.NumManifestEntries_)]
         public FileInfoHeaderSpartan_t[] entries;
     }
 }

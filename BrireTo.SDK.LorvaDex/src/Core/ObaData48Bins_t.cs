@@ -11,11 +11,11 @@ namespace BrireTo.SDK.LorvaDex.Core
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct ObaData48Bins_t : ISupportByteArrayConversion
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 48, ArraySubType = UnmanagedType.R4)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.NumOba48Bands_, ArraySubType = UnmanagedType.R4)]
         public float[] leq;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 48, ArraySubType = UnmanagedType.R4)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.NumOba48Bands_, ArraySubType = UnmanagedType.R4)]
         public float[] max;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 48, ArraySubType = UnmanagedType.R4)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = SpartanConstants.NumOba48Bands_, ArraySubType = UnmanagedType.R4)]
         public float[] min;
     }
 }

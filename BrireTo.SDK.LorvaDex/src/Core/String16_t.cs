@@ -11,7 +11,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
     public struct String16_t : ISupportByteArrayConversion
     {
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = SpartanConstants.String16Len_)]
         public string str;
 
         public override string ToString()
@@ -27,7 +27,7 @@ namespace BrireTo.SDK.LorvaDex.Core
     [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
     public struct String32_t : ISupportByteArrayConversion
     {
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = SpartanConstants.String32Len_)]
         public string str;
 
         public override string ToString()
