@@ -38,7 +38,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             _binsPerdB    = record.GetEvent().Int("L_x_BINSPERDB", 10);
             // A stored bins-per-dB of zero makes the resolution infinite, and the bin count below
             // then collapses to 4.
-            _binResolutiondB  = 1.0f / (float)_binsPerdB;
+            _binResolutiondB  = 1.0f / _binsPerdB;
             // The span divided by the resolution gives the level bins, and four more are added;
             // 108 / 0.1 gives 1080 bins, or 1084 in all.
             _numStatBins  = (int)(_spandB / _binResolutiondB) + 4;
@@ -91,7 +91,7 @@ namespace BrireTo.SDK.LorvaDex.Core
             _upperdB      = upperdB;
             _spandB       = _upperdB - _lowerdB;
             _binsPerdB    = binsPerdB;
-            _binResolutiondB  = 1.0f / (float)_binsPerdB;
+            _binResolutiondB  = 1.0f / _binsPerdB;
             // With 10 bins per dB from 40 to 120 dB, this gives 800 + 4 = 804 bins.
             _numStatBins  = (int)(_spandB / _binResolutiondB) + 4;
             _overBin      = 2;

@@ -90,7 +90,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                         AccessControlType.Allow);
                 // Windows-only API; it throws on other platforms.
                 accessControl.ModifyAccessRule(AccessControlModification.Add, access, out var modified);
-                fileInfo.SetAccessControl((FileSecurity) accessControl);
+                fileInfo.SetAccessControl(accessControl);
             }
         }
     }
