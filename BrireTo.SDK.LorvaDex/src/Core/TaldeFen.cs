@@ -49,32 +49,28 @@ namespace BrireTo.SDK.LorvaDex.Core
                                               ref int mins, ref float secs)
         {
             // convert to days
-            int numDays = (int)( val / LDConstants.SecondsPerDay );
+            days = (int)( val / LDConstants.SecondsPerDay );
             // The cast truncates toward zero, so 90061 seconds gives 1 day and leaves 3661 seconds
             // for the hours step.
-            days = numDays;
             double subDays = (double)( days ) * LDConstants.SecondsPerDay;
             // subtract to get seconds
             // convert to hours
             double secs2 = val - subDays;
             // The arithmetic runs in double so the remainders stay close to val; 3661 seconds
             // gives 1 hour and leaves 61.
-            int numHours = (int)( secs2 / LDConstants.SecondsPerHour );
-            hours = numHours;
+            hours = (int)( secs2 / LDConstants.SecondsPerHour );
             // subtract to get seconds
             double subHours = (double)( hours ) * LDConstants.SecondsPerHour;
             // convert to minutes
             double secs3 = secs2 - subHours;
             // With 61 seconds left this gives 1 minute, and secs ends as 1.0, so 90061 becomes 1d
             // 1h 1m 1s.
-            int numMins = (int)( secs3 / LDConstants.SecondsPerMinute );
-            mins = numMins;
+            mins = (int)( secs3 / LDConstants.SecondsPerMinute );
             // subtract to get seconds
             double subMins = (double)( mins ) * LDConstants.SecondsPerMinute;
             // Only the seconds part keeps a fraction; a negative val makes every part zero or
             // negative, because each cast truncates toward zero.
-            float secs4 = (float)( secs3 - subMins );
-            secs = secs4;
+            secs = (float)( secs3 - subMins );
         }//END METHOD DEFINITION SecondsToDDHHMMSS
     }//END CLASS DEFINITION TaldeFen
 }
