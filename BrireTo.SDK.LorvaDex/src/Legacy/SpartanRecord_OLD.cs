@@ -418,15 +418,15 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// </summary>
         public void SetLnPercentiles()
         {
-            LnPercentiles = new float[19];
+            LnPercentiles = new float[LnValuesPerConfig];
             //---------------------------------------
             // Assumes all levels are the same.
             //---------------------------------------
-            var t = _lnData.LnCfgIndex.Select((k, i) => new { lCfgIndex = k, index = i })
+            var block = _lnData.LnCfgIndex.Select((k, i) => new { lCfgIndex = k, index = i })
                 .First(lnCfgIndex => lnCfgIndex.lCfgIndex == 0).index;
-            // Ln is packed in blocks of 19 per configuration, so block t starts at t * 19.
-            // Example: t = 2 reads Ln[38] to Ln[56].
-            LnPercentiles = _lnData.Ln.Skip(t * 19).Take(19).ToArray();    //  1-19
+            // Ln is packed in blocks of 19 per configuration, so the block starts at block * 19.
+            // Example: block = 2 reads Ln[38] to Ln[56].
+            LnPercentiles = _lnData.Ln.Skip(block * LnValuesPerConfig).Take(LnValuesPerConfig).ToArray();    //  1-19
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         public void RecalculateModifiedSection(int start = 0, int end = 0)
         {
             // No sense deleting to re-add - just recycle and clear the necessary sections, assuming most have data 
-            var rt = NumThItems > 0 ? _timeHistory.First().runLength : (uint)1;       // some files have Meas. Hist set to 0 length 
+            var runLength = NumThItems > 0 ? _timeHistory.First().runLength : 1u;       // some files have Meas. Hist set to 0 length 
 
             // An empty time history leaves the modified section untouched; every later step reads
             // _timeHistory.First(), which would throw on an empty list.
@@ -523,65 +523,65 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             _modOverallData.runTime = 0;
             //-----------------------------------------------------------------
 
-            var thumbs = _timeHistory.Skip((int)iSectionStart).Take((int)(iSectionStop - iSectionStart));
-            foreach (var t1 in thumbs)
+            var sectionEntries = _timeHistory.Skip((int)iSectionStart).Take((int)(iSectionStop - iSectionStart));
+            foreach (var entry in sectionEntries)
             {
                 // Each metric is accumulated only if its flag is set in the matching flag word; an
                 // unset flag leaves the cleared slot as it is.
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LAeq)) AccumulateLevel(t1.LAeq, rt, TimeHistoryMetricFlags.LAeq, TimeHistoryMetricFlags.LAeq, ref _modOverallData.LAeq);
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZeq)) AccumulateLevel(t1.LZeq, rt, TimeHistoryMetricFlags.LZeq, TimeHistoryMetricFlags.LZeq, ref _modOverallData.LZeq);
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LCeq)) AccumulateLevel(t1.LCeq, rt, TimeHistoryMetricFlags.LCeq, TimeHistoryMetricFlags.LCeq, ref _modOverallData.LCeq);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LAeq)) AccumulateLevel(entry.LAeq, runLength, TimeHistoryMetricFlags.LAeq, TimeHistoryMetricFlags.LAeq, ref _modOverallData.LAeq);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZeq)) AccumulateLevel(entry.LZeq, runLength, TimeHistoryMetricFlags.LZeq, TimeHistoryMetricFlags.LZeq, ref _modOverallData.LZeq);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LCeq)) AccumulateLevel(entry.LCeq, runLength, TimeHistoryMetricFlags.LCeq, TimeHistoryMetricFlags.LCeq, ref _modOverallData.LCeq);
 
                 // Several Ln sources write into the same _modOverallData.Ln slot, so when more
                 // than one of these flags is set they all accumulate into one value.
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.Ln22)) AccumulateLevel(t1.LYN22, rt, TimeHistoryMetricFlags.Ln22, TimeHistoryMetricFlags.Ln22, ref _modOverallData.Ln);
-                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LYN57)) AccumulateLevel(t1.LYN57, rt, TimeHistoryMetricFlags_B2.LYN57, TimeHistoryMetricFlags_B2.LYN57, ref _modOverallData.Ln);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.Ln22)) AccumulateLevel(entry.LYN22, runLength, TimeHistoryMetricFlags.Ln22, TimeHistoryMetricFlags.Ln22, ref _modOverallData.Ln);
+                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LYN57)) AccumulateLevel(entry.LYN57, runLength, TimeHistoryMetricFlags_B2.LYN57, TimeHistoryMetricFlags_B2.LYN57, ref _modOverallData.Ln);
 
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LYN22)) AccumulateLevel(t1.LYN22, rt, TimeHistoryMetricFlags.LYN22, TimeHistoryMetricFlags.LYN22, ref _modOverallData.Ln);
-                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LYN57)) AccumulateLevel(t1.LYN57, rt, TimeHistoryMetricFlags_B2.LYN57, TimeHistoryMetricFlags_B2.LYN57, ref _modOverallData.Ln);
-                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LYN85)) AccumulateLevel(t1.LYN85, rt, TimeHistoryMetricFlags_B2.LYN85, TimeHistoryMetricFlags_B2.LYN85, ref _modOverallData.Ln);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LYN22)) AccumulateLevel(entry.LYN22, runLength, TimeHistoryMetricFlags.LYN22, TimeHistoryMetricFlags.LYN22, ref _modOverallData.Ln);
+                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LYN57)) AccumulateLevel(entry.LYN57, runLength, TimeHistoryMetricFlags_B2.LYN57, TimeHistoryMetricFlags_B2.LYN57, ref _modOverallData.Ln);
+                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LYN85)) AccumulateLevel(entry.LYN85, runLength, TimeHistoryMetricFlags_B2.LYN85, TimeHistoryMetricFlags_B2.LYN85, ref _modOverallData.Ln);
 
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.HI_RES)) AccumulateLevel(t1.HI_RES, rt, TimeHistoryMetricFlags_B3.HI_RES, TimeHistoryMetricFlags_B3.HI_RES, ref _modOverallData.Twa);
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.MED_RES)) AccumulateLevel(t1.MED_RES, rt, TimeHistoryMetricFlags_B3.MED_RES, TimeHistoryMetricFlags_B3.MED_RES, ref _modOverallData.Twa);
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.LOW_RES)) AccumulateLevel(t1.LOW_RES, rt, TimeHistoryMetricFlags_B3.LOW_RES, TimeHistoryMetricFlags_B3.LOW_RES, ref _modOverallData.Twa);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.HI_RES)) AccumulateLevel(entry.HI_RES, runLength, TimeHistoryMetricFlags_B3.HI_RES, TimeHistoryMetricFlags_B3.HI_RES, ref _modOverallData.Twa);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.MED_RES)) AccumulateLevel(entry.MED_RES, runLength, TimeHistoryMetricFlags_B3.MED_RES, TimeHistoryMetricFlags_B3.MED_RES, ref _modOverallData.Twa);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.LOW_RES)) AccumulateLevel(entry.LOW_RES, runLength, TimeHistoryMetricFlags_B3.LOW_RES, TimeHistoryMetricFlags_B3.LOW_RES, ref _modOverallData.Twa);
 
                 // The same LAS sample feeds both the max and min slots; which extreme each keeps
                 // depends on the slot it is written to, not on this call.
-                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LAS)) AccumulateLevel(t1.LAS, rt, TimeHistoryMetricFlags_B2.LAS, TimeHistoryMetricFlags_B2.LAS, ref _modOverallData.LAFmax);
-                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LAS)) AccumulateLevel(t1.LAS, rt, TimeHistoryMetricFlags_B2.LAS, TimeHistoryMetricFlags_B2.LAS, ref _modOverallData.LAFmin);
+                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LAS)) AccumulateLevel(entry.LAS, runLength, TimeHistoryMetricFlags_B2.LAS, TimeHistoryMetricFlags_B2.LAS, ref _modOverallData.LAFmax);
+                if ((this).TimeHistoryMetricFlags_B2.HasFlag(TimeHistoryMetricFlags_B2.LAS)) AccumulateLevel(entry.LAS, runLength, TimeHistoryMetricFlags_B2.LAS, TimeHistoryMetricFlags_B2.LAS, ref _modOverallData.LAFmin);
 
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LCF)) AccumulateLevel(t1.LCF, rt, TimeHistoryMetricFlags.LCF, TimeHistoryMetricFlags.LCF, ref _modOverallData.LCFmax);
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LCF)) AccumulateLevel(t1.LCF, rt, TimeHistoryMetricFlags.LCF, TimeHistoryMetricFlags.LCF, ref _modOverallData.LCFmin);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LCF)) AccumulateLevel(entry.LCF, runLength, TimeHistoryMetricFlags.LCF, TimeHistoryMetricFlags.LCF, ref _modOverallData.LCFmax);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LCF)) AccumulateLevel(entry.LCF, runLength, TimeHistoryMetricFlags.LCF, TimeHistoryMetricFlags.LCF, ref _modOverallData.LCFmin);
 
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZF)) AccumulateLevel(t1.LZF, rt, TimeHistoryMetricFlags.LZF, TimeHistoryMetricFlags.LZF, ref _modOverallData.LZFmax);
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZF)) AccumulateLevel(t1.LZF, rt, TimeHistoryMetricFlags.LZF, TimeHistoryMetricFlags.LZF, ref _modOverallData.LZFmin);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZF)) AccumulateLevel(entry.LZF, runLength, TimeHistoryMetricFlags.LZF, TimeHistoryMetricFlags.LZF, ref _modOverallData.LZFmax);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZF)) AccumulateLevel(entry.LZF, runLength, TimeHistoryMetricFlags.LZF, TimeHistoryMetricFlags.LZF, ref _modOverallData.LZFmin);
 
                 // Each peak detector has a max and a min slot that both take the same sample; the
                 // slot decides which extreme is kept.
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LApk)) AccumulateLevel(t1.LAPK, rt, TimeHistoryMetricFlags.LApk, TimeHistoryMetricFlags.LApk, ref _modOverallData.LapkMaxDetect.Level);
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LApk)) AccumulateLevel(t1.LAPK, rt, TimeHistoryMetricFlags.LApk, TimeHistoryMetricFlags.LApk, ref _modOverallData.LapkMinDetect.Level);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LApk)) AccumulateLevel(entry.LAPK, runLength, TimeHistoryMetricFlags.LApk, TimeHistoryMetricFlags.LApk, ref _modOverallData.LapkMaxDetect.Level);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LApk)) AccumulateLevel(entry.LAPK, runLength, TimeHistoryMetricFlags.LApk, TimeHistoryMetricFlags.LApk, ref _modOverallData.LapkMinDetect.Level);
 
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.LCPK)) AccumulateLevel(t1.LCPK, rt, TimeHistoryMetricFlags_B3.LCPK, TimeHistoryMetricFlags_B3.LCPK, ref _modOverallData.LcpkMaxDetect.Level);
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.LCPK)) AccumulateLevel(t1.LCPK, rt, TimeHistoryMetricFlags_B3.LCPK, TimeHistoryMetricFlags_B3.LCPK, ref _modOverallData.LcpkMinDetect.Level);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.LCPK)) AccumulateLevel(entry.LCPK, runLength, TimeHistoryMetricFlags_B3.LCPK, TimeHistoryMetricFlags_B3.LCPK, ref _modOverallData.LcpkMaxDetect.Level);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.LCPK)) AccumulateLevel(entry.LCPK, runLength, TimeHistoryMetricFlags_B3.LCPK, TimeHistoryMetricFlags_B3.LCPK, ref _modOverallData.LcpkMinDetect.Level);
 
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZpk)) AccumulateLevel(t1.LZPK, rt, TimeHistoryMetricFlags.LZpk, TimeHistoryMetricFlags.LZpk, ref _modOverallData.LzpkMaxDetect.Level);
-                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZpk)) AccumulateLevel(t1.LZPK, rt, TimeHistoryMetricFlags.LZpk, TimeHistoryMetricFlags.LZpk, ref _modOverallData.LzpkMinDetect.Level);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZpk)) AccumulateLevel(entry.LZPK, runLength, TimeHistoryMetricFlags.LZpk, TimeHistoryMetricFlags.LZpk, ref _modOverallData.LzpkMaxDetect.Level);
+                if ((this).TimeHistoryMetricFlags.HasFlag(TimeHistoryMetricFlags.LZpk)) AccumulateLevel(entry.LZPK, runLength, TimeHistoryMetricFlags.LZpk, TimeHistoryMetricFlags.LZpk, ref _modOverallData.LzpkMinDetect.Level);
 
-                if ((this).TimeHistoryMetricFlags_B4.HasFlag(TimeHistoryMetricFlags_B4.TWA_DOSE)) AccumulateLevel(t1.TWA_DOSE, rt, TimeHistoryMetricFlags_B4.TWA_DOSE, TimeHistoryMetricFlags_B4.TWA_DOSE, ref _modOverallData.Twa);
-                if ((this).TimeHistoryMetricFlags_B4.HasFlag(TimeHistoryMetricFlags_B4.PEL_DOSE)) AccumulateLevel(t1.PEL_DOSE, rt, TimeHistoryMetricFlags_B4.PEL_DOSE, TimeHistoryMetricFlags_B4.PEL_DOSE, ref _modOverallData.SEF);
+                if ((this).TimeHistoryMetricFlags_B4.HasFlag(TimeHistoryMetricFlags_B4.TWA_DOSE)) AccumulateLevel(entry.TWA_DOSE, runLength, TimeHistoryMetricFlags_B4.TWA_DOSE, TimeHistoryMetricFlags_B4.TWA_DOSE, ref _modOverallData.Twa);
+                if ((this).TimeHistoryMetricFlags_B4.HasFlag(TimeHistoryMetricFlags_B4.PEL_DOSE)) AccumulateLevel(entry.PEL_DOSE, runLength, TimeHistoryMetricFlags_B4.PEL_DOSE, TimeHistoryMetricFlags_B4.PEL_DOSE, ref _modOverallData.SEF);
 
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.BLANKED)) AccumulateLevel(t1.BACKGROUND, rt, TimeHistoryMetricFlags_B3.BLANKED, TimeHistoryMetricFlags_B3.BLANKED, ref _modOverallData.Background);
-                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.BLANKED)) AccumulateLevel(t1.PSPL, rt, TimeHistoryMetricFlags_B3.BLANKED, TimeHistoryMetricFlags_B3.BLANKED, ref _modOverallData.PSPL);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.BLANKED)) AccumulateLevel(entry.BACKGROUND, runLength, TimeHistoryMetricFlags_B3.BLANKED, TimeHistoryMetricFlags_B3.BLANKED, ref _modOverallData.Background);
+                if ((this).TimeHistoryMetricFlags_B3.HasFlag(TimeHistoryMetricFlags_B3.BLANKED)) AccumulateLevel(entry.PSPL, runLength, TimeHistoryMetricFlags_B3.BLANKED, TimeHistoryMetricFlags_B3.BLANKED, ref _modOverallData.PSPL);
 
                 // runTime advances once per summed entry, independent of which metrics are
                 // flagged.
-                _modOverallData.runTime += rt;
+                _modOverallData.runTime += runLength;
             }
 
             //--------------------------------------------------------------
             // Convert up time stamps to real time stamps
             //--------------------------------------------------------------
-            var rt1 = _timeHistory.First().runLength;
+            var firstRunLength = _timeHistory.First().runLength;
 
             var cellFormat = new JObject();
 
@@ -748,7 +748,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             {
                 // The stop time is the recording start plus one entry's run length, shown in local
                 // time with the numeric offset and then the raw zone value in brackets.
-                cellFormat["tm_stop"] = GetLocalDateTime(EPOCH, StartTimeSeconds + rt1, OverallData.TimeZone).ToString("d-MMM-yy HH:mm:ss.ff K",
+                cellFormat["tm_stop"] = GetLocalDateTime(EPOCH, StartTimeSeconds + firstRunLength, OverallData.TimeZone).ToString("d-MMM-yy HH:mm:ss.ff K",
                      System.Globalization.CultureInfo.InvariantCulture) + $"[{OverallData.TimeZone}]";
                 _cellFormat.Add(cellFormat);
             }
@@ -784,33 +784,33 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMin<T>(T flags, T flag, string metric, string time, ref LevelTs_t src, JObject dest) where T : struct, Enum
         {
-            JToken y;
+            JToken existing;
             if (!flags.HasFlag(flag)) return;
 
-            var tokeVal = src.level;
+            var level = src.level;
 
             // Fixes negative zero, e.g. "-0.0"
             if (Math.Abs(src.level) < 0.01f)
-                tokeVal = 0;
+                level = 0;
 
-            var tokeTime = src.timestamp;
+            var timestamp = src.timestamp;
 
-            if (dest.TryGetValue(metric, out y))
+            if (dest.TryGetValue(metric, out existing))
             {
                 // An existing entry is replaced only by a strictly lower level, so on ties the
                 // earlier time of occurrence stays.
-                if (tokeVal < (float)y[(object)StringLookup[StringResources.Level]])
+                if (level < (float)existing[StringLookup[StringResources.Level]])
                 {
-                    y[(object)StringLookup[StringResources.Level]] = tokeVal;
-                    y[StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, tokeTime, OverallData.TimeZone).ToString(time);
+                    existing[StringLookup[StringResources.Level]] = level;
+                    existing[StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, timestamp, OverallData.TimeZone).ToString(time);
                 }
             }
             else
             {
                 dest[metric] = new JObject
                 {
-                    [StringLookup[StringResources.Level]] = tokeVal,
-                    [StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, tokeTime, OverallData.TimeZone).ToString(time)
+                    [StringLookup[StringResources.Level]] = level,
+                    [StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, timestamp, OverallData.TimeZone).ToString(time)
                 };
             }
         }
@@ -819,33 +819,33 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMax<T>(T flags, T flag, string metric, string time, ref LevelTs_t src, JObject dest) where T : struct, Enum
         {
-            JToken y;
+            JToken existing;
             if (!flags.HasFlag(flag)) return;
 
-            var tokeVal = src.level;
+            var level = src.level;
 
             // Fixes negative zero, e.g. "-0.0"
             if (Math.Abs(src.level) < 0.01f)
-                tokeVal = 0;
+                level = 0;
 
-            var tokeTime = src.timestamp;
+            var timestamp = src.timestamp;
 
-            if (dest.TryGetValue(metric, out y))
+            if (dest.TryGetValue(metric, out existing))
             {
                 // An existing entry is replaced only by a strictly higher level, so on ties the
                 // earlier time of occurrence stays.
-                if (tokeVal > (float)y[(object)StringLookup[StringResources.Level]])
+                if (level > (float)existing[StringLookup[StringResources.Level]])
                 {
-                    y[(object)StringLookup[StringResources.Level]] = tokeVal;
-                    y[StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, tokeTime, OverallData.TimeZone).ToString(time);
+                    existing[StringLookup[StringResources.Level]] = level;
+                    existing[StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, timestamp, OverallData.TimeZone).ToString(time);
                 }
             }
             else
             {
                 dest[metric] = new JObject
                 {
-                    [StringLookup[StringResources.Level]] = tokeVal,
-                    [StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, tokeTime, OverallData.TimeZone).ToString(time)
+                    [StringLookup[StringResources.Level]] = level,
+                    [StringLookup[StringResources.TimeOfOccurrence]] = GetLocalDateTime(EPOCH, timestamp, OverallData.TimeZone).ToString(time)
                 };
             }
         }
@@ -859,24 +859,24 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// <summary>
         /// Remove samples from the Twa object
         /// </summary>
-        /// <param name="In"></param>
+        /// <param name="level"></param>
         /// <param name="pTwa"></param>
         /// <param name="Threshold"></param>
         /// <param name="ExchangeRate"></param>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public void removeTwaSample(float In, ref Twa_t pTwa, float Threshold, int ExchangeRate)
+        public void removeTwaSample(float level, ref Twa_t pTwa, float Threshold, int ExchangeRate)
         {
             // Duration always changes by one sample period, even when the level is below the
             // threshold and no dose is counted.
             pTwa.Duration -= _invertSampleRate;
             pTwa.ExchangeRate = ExchangeRate;
 
-            if (In < Threshold) return;
+            if (level < Threshold) return;
             // The sample energy and the 90 dB reference with the exchange rate give the dose share
             // that is subtracted.
-            var samples = (float)(Math.Pow(10.0, (In / 10.0)) * pTwa.sampleTime);
+            var samples = (float)(Math.Pow(10.0, (level / 10.0)) * pTwa.sampleTime);
 
-            var test = samples * (float)Math.Pow(2.0, (In - 90.0) / pTwa.ExchangeRate);
+            var test = samples * (float)Math.Pow(2.0, (level - 90.0) / pTwa.ExchangeRate);
 
             pTwa.AccDose -= test;
             pTwa.HasData = true;
@@ -884,19 +884,19 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// <summary>
         /// Add samples to the Twa object
         /// </summary>
-        /// <param name="In"></param>
+        /// <param name="level"></param>
         /// <param name="pTwa"></param>
         /// <param name="Threshold"></param>
         /// <param name="ExchangeRate"></param>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public void addTwaSample(float In, ref Twa_t pTwa, float Threshold, int ExchangeRate)
+        public void addTwaSample(float level, ref Twa_t pTwa, float Threshold, int ExchangeRate)
         {
             pTwa.Duration += _invertSampleRate;
             pTwa.ExchangeRate = ExchangeRate;
 
-            if (In < Threshold) return;
+            if (level < Threshold) return;
 
-            pTwa.AccDose += dose(In, pTwa.ExchangeRate);
+            pTwa.AccDose += dose(level, pTwa.ExchangeRate);
             pTwa.HasData = true;
         }
 
@@ -906,22 +906,22 @@ namespace BrireTo.SDK.LorvaDex.Legacy
         /// for other time periods.
         ///
         /// </summary>
-        /// <param name="In"></param>
+        /// <param name="level"></param>
         /// <param name="pTwa"></param>
         /// <param name="Threshold"></param>
         /// <param name="ExchangeRate"></param>
         /// <param name="period"></param>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public void addTwaSampleAccum(float In, ref Twa_t pTwa, float Threshold, int ExchangeRate, float period = 1)
+        public void addTwaSampleAccum(float level, ref Twa_t pTwa, float Threshold, int ExchangeRate, float period = 1)
         {
             // Duration always grows by period, even when the level is below threshold; only levels
             // at or above Threshold add dose.
             pTwa.Duration += period;
             pTwa.ExchangeRate = ExchangeRate;
 
-            if (In < Threshold) return;
+            if (level < Threshold) return;
 
-            pTwa.AccDose += dose(In, pTwa.ExchangeRate);
+            pTwa.AccDose += dose(level, pTwa.ExchangeRate);
             pTwa.HasData = true;
         }
         #endregion
