@@ -213,7 +213,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
                 return 0f;
 
             double criterion = _measSettings.criterion > 0 ? _measSettings.criterion : SpartanConstants.OshaHcCriterionLevel;
-            double allowedSeconds = DoseCriterionHours * 3600.0;
+            double allowedSeconds = DoseCriterionHours * LDConstants.SecondsPerHour;
             return (float)(100.0 * _invertSampleRate / allowedSeconds * Math.Pow(2.0, (level - criterion) / exchangeRate));
         }
 
@@ -285,7 +285,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
             private const string DurationProperty = "Duration";
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public static void ParseModOverallDataV2(JsonWriter writer, ModifiedDataSpartan_t data, uint runTimeSeconds, SpartanRecord record, uint duration)
+            public static void WriteModOverallDataV2(JsonWriter writer, ModifiedDataSpartan_t data, uint runTimeSeconds, SpartanRecord record, uint duration)
             {
                 writer.WritePropertyName(RunTimeProperty);
                 writer.WriteValue(runTimeSeconds);

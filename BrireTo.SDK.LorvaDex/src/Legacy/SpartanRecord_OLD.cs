@@ -767,7 +767,7 @@ namespace BrireTo.SDK.LorvaDex.Legacy
                     ? SessionLog.GetSessionLogTotalDuration(start: start, stop: end)
                     : _metaRec.RunTimeSeconds;
 
-                ParseOverallDataV2.ParseModOverallDataV2(jw, _modOverallData, _metaRec.RunTimeSeconds, this, duration);
+                ParseOverallDataV2.WriteModOverallDataV2(jw, _modOverallData, _metaRec.RunTimeSeconds, this, duration);
 
                 jw.Close();
             }
