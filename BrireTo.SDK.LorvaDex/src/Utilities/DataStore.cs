@@ -178,10 +178,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
             {
                 this._watcher = new FileSystemWatcher();
                 // Splits the path at the last separator into a directory and a name. With no
-                // separator num is -1 and Substring throws.
-                int num = this._fullPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
-                this._watcher.Path = this._fullPath.Substring(0, num);
-                this._watcher.Filter = this._fullPath.Substring(num + 1);
+                // separator, separatorIndex is -1 and Substring throws.
+                int separatorIndex = this._fullPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+                this._watcher.Path = this._fullPath.Substring(0, separatorIndex);
+                this._watcher.Filter = this._fullPath.Substring(separatorIndex + 1);
                 // Catches content writes, file creation and renames of the watched file.
                 this._watcher.NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.CreationTime | NotifyFilters.FileName;
                 this._watcher.EnableRaisingEvents = true;
