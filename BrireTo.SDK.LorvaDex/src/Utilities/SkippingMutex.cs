@@ -28,7 +28,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
             public void Dispose()
             {
-                _parent._AReleased( this );
+                _parent.OnLockReleased( this );
                 TrySetResult( true );
             }
         }
@@ -93,7 +93,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         /// <summary>
         /// Used by Lock when it is Dispose()d
         /// </summary>
-        void _AReleased( Lock released )
+        void OnLockReleased( Lock released )
         {
             lock ( _mutexKey )
             {
