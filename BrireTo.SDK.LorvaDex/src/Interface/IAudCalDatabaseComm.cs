@@ -29,13 +29,13 @@ namespace BrireTo.SDK.LorvaDex.Interface
         Task<JsonResponse> QueryAsync(string sql, IDictionary<string, object> parameters = null);
 
         /// <summary>
-        /// Sends a change set to this end's database. <paramref name="qid"/> names the table the
+        /// Sends a change set to this end's database. <paramref name="table"/> names the table the
         /// changes apply to; <paramref name="body"/> is a JSON object {"table": ..., "changes": [...]},
         /// each change either {"op": "copy", "row": {...}}, which inserts the row, or
         /// {"op": "update", "key": {column: value, ...}, "row": {...}}, which writes the row's
         /// columns into the rows matching every key column. On success Json holds the number of rows
         /// written.
         /// </summary>
-        Task<JsonResponse> SendChangesAsync(string qid, string body);
+        Task<JsonResponse> SendChangesAsync(string table, string body);
     }
 }

@@ -31,7 +31,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities {
         [MethodImpl(MethodImplOptions.NoInlining)] void PruneChanges(Dictionary<string, JObject> mergeToOther, IDictionary<string, JObject> mergeToPC);
         [MethodImpl(MethodImplOptions.NoInlining)] Func<KeyValuePair<string, JObject>, bool> PruningPredicate(IDictionary<string, JObject> other);
         [MethodImpl(MethodImplOptions.NoInlining)] Task ResolveConflicts(IAudCalDatabaseComm pc, IAudCalDatabaseComm other, string tableName, IList<string> uniqueColumns);
-        [MethodImpl(MethodImplOptions.NoInlining)] Task<MethodResponse<int>> SendUpdates(IAudCalDatabaseComm dest, string qid, IEnumerable<JToken> changes);
+        [MethodImpl(MethodImplOptions.NoInlining)] Task<MethodResponse<int>> SendUpdates(IAudCalDatabaseComm dest, string table, IEnumerable<JToken> changes);
         /// <summary>
         /// Metrics are optional; null means nothing is recorded.
         /// </summary>

@@ -60,9 +60,9 @@ namespace BrireTo.SDK.LorvaDex.Utilities.AudCal
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Task<JsonResponse> SendChangesAsync(string qid, string body)
+        public Task<JsonResponse> SendChangesAsync(string table, string body)
         {
-            return _meter.SendCommandAsync(ChangesCommand, qid, Encoding.UTF8.GetBytes(body ?? string.Empty));
+            return _meter.SendCommandAsync(ChangesCommand, table, Encoding.UTF8.GetBytes(body ?? string.Empty));
         }
     }
 }

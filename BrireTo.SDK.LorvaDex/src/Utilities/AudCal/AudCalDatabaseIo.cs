@@ -190,13 +190,13 @@ namespace BrireTo.SDK.LorvaDex.Utilities.AudCal
         }
 
         /// <summary>
-        /// Sends the changes (see GenerateJson for their form) to the table <paramref name="qid"/>,
+        /// Sends the changes (see GenerateJson for their form) to the table <paramref name="table"/>,
         /// in as many requests as needed. Data is the number of rows the destination wrote.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public async Task<MethodResponse<int>> SendUpdates(IAudCalDatabaseComm dest, string qid, IEnumerable<JToken> changes)
+        public async Task<MethodResponse<int>> SendUpdates(IAudCalDatabaseComm dest, string table, IEnumerable<JToken> changes)
         {
-            var result = await SendChanges(dest, qid, changes ?? Enumerable.Empty<JToken>()).ConfigureAwait(false);
+            var result = await SendChanges(dest, table, changes ?? Enumerable.Empty<JToken>()).ConfigureAwait(false);
             return result.ok
                 ? new MethodResponse<int>(AudCalErrorCode.Success, string.Empty, result.written)
                 : new MethodResponse<int>(AudCalErrorCode.Error, result.error, result.written);
