@@ -42,7 +42,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities.AudCal
         #region private members
 
         private DateTime _end;
-        private ObservableCollection<Customer> _observableCollection;
+        private ObservableCollection<Customer> _customers;
         #endregion
         #region properties
         /// <summary>
@@ -57,7 +57,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities.AudCal
         /// </summary>
         public string EndString => $"{_end.Year}-{_end.Month}-{_end.Day}";
 
-        public ObservableCollection<Customer> Customers { set => _observableCollection = value; }
+        public ObservableCollection<Customer> Customers { set => _customers = value; }
 
         #endregion
     }
