@@ -18,34 +18,34 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 		private const int HeaderSize = 44;
 
 		private Stream _stream;
-		private BinaryWriter _w;
-		private BinaryReader _r;
+		private BinaryWriter _writer;
+		private BinaryReader _reader;
 		private bool _disposed;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public WaveWriter(short nChannels, int sampleRate, short bitDepth, string fileName)
 		{
 			_stream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite);
-			_w = new BinaryWriter(_stream);
+			_writer = new BinaryWriter(_stream);
 			short blockAlign = (short)(nChannels * bitDepth / 8);
-			_w.Write("RIFF"u8);
-			_w.Write(0);
-			_w.Write("WAVEfmt "u8);
-			_w.Write(16);
-			_w.Write((short)1);
-			_w.Write(nChannels);
-			_w.Write(sampleRate);
-			_w.Write(sampleRate * blockAlign);
-			_w.Write(blockAlign);
-			_w.Write(bitDepth);
-			_w.Write("data"u8);
-			_w.Write(0);
+			_writer.Write("RIFF"u8);
+			_writer.Write(0);
+			_writer.Write("WAVEfmt "u8);
+			_writer.Write(16);
+			_writer.Write((short)1);
+			_writer.Write(nChannels);
+			_writer.Write(sampleRate);
+			_writer.Write(sampleRate * blockAlign);
+			_writer.Write(blockAlign);
+			_writer.Write(bitDepth);
+			_writer.Write("data"u8);
+			_writer.Write(0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void WriteData(byte[] data, int offset, int count)
 		{
-			_w.Write(data, offset, count);
+			_writer.Write(data, offset, count);
 		}
 
 		/// <summary>
@@ -62,10 +62,10 @@ namespace BrireTo.SDK.LorvaDex.Utilities
 
 			long length = _stream.Length;
 			_stream.Position = RiffSizeOffset;
-			_w.Write((int)(length - 8));
+			_writer.Write((int)(length - 8));
 			_stream.Position = DataSizeOffset;
-			_w.Write((int)(length - HeaderSize));
-			_w.Dispose();
+			_writer.Write((int)(length - HeaderSize));
+			_writer.Dispose();
 			_disposed = true;
 		}
 
