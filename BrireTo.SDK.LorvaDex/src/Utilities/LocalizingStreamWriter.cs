@@ -19,57 +19,57 @@ namespace BrireTo.SDK.LorvaDex.Utilities {
             try
             {
                 // Localization runs on every write, even with file debug disabled.
-                var tl = Localizer.Localize(value);
+                var localized = Localizer.Localize(value);
 
                 if(AppSettings.VelmeRa.Instance.FileDebug.Value != Legacy.Functions.DEBUG_DISABLED)
                 {
                     // Only lines that start with "ERROR:" or lack the writer's NewLine get a
                     // timestamp, so a write already ending in NewLine is passed through unstamped.
-                    var tsChange = false;
-                    if (tl.StartsWith("ERROR:", StringComparison.InvariantCulture))
+                    var addTimestamp = false;
+                    if (localized.StartsWith("ERROR:", StringComparison.InvariantCulture))
                     {
-                        tsChange = true;
+                        addTimestamp = true;
                     }
                     else
                     {
                         // A write that already ends with this writer's NewLine is taken as a
                         // complete line.
-                        if (this.NewLine == "\r\n" && tl.EndsWith("\r\n"))
+                        if (this.NewLine == "\r\n" && localized.EndsWith("\r\n"))
                         {
                             // great
                         }
-                        else if (this.NewLine == "\n" && tl.EndsWith("\n"))
+                        else if (this.NewLine == "\n" && localized.EndsWith("\n"))
                         {
                             // great
                         }
                         else
                         {
-                            tsChange = true;
+                            addTimestamp = true;
                             // A bare "\n" ending is turned into "\r\n", so "abc\n" becomes
                             // "abc\r\n".
-                            if (this.NewLine == "\r\n" && !tl.EndsWith("\r\n") && tl.EndsWith("\n"))
+                            if (this.NewLine == "\r\n" && !localized.EndsWith("\r\n") && localized.EndsWith("\n"))
                             {
-                                tl = tl.Substring(0, tl.Length - 1) + "\r\n";
+                                localized = localized.Substring(0, localized.Length - 1) + "\r\n";
                             }
                             else
                             {
                                 // A missing line ending is appended, so every stamped entry ends
                                 // as a full line.
-                                if (!tl.EndsWith(this.NewLine))
+                                if (!localized.EndsWith(this.NewLine))
                                 {
-                                    tl = tl + this.NewLine;
+                                    localized = localized + this.NewLine;
                                 }
                             }
                         }
                     }
-                    if (tsChange)
+                    if (addTimestamp)
                     {
                         try
                         {
                             // Invariant culture keeps the stamp format fixed, e.g. "2024/01/02
                             // 03:04:05.0607 ".
                             var ts = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.ffff", System.Globalization.CultureInfo.InvariantCulture) + " ";
-                            tl = ts + tl;
+                            localized = ts + localized;
                         }
                         catch(Exception ex)
                         {
@@ -79,7 +79,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities {
                         }
                     }
                 }
-                base.Write(tl);
+                base.Write(localized);
             }
             catch (Exception)
             {
