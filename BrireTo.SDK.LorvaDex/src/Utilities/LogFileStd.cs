@@ -111,8 +111,8 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         {
             // The timestamp is taken when the provider invokes the delegate, not when this method
             // is called. An empty serial number yields an entry that starts with "SN @". The
-            // format string repeats s_logDateTimeStampFormat, so change both together.
-            WriteLog(() => $"SN {serNum}@{System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss.fff")} {entry}", LogType.MeterUpgradeLog);
+            // format is s_logDateTimeStampFormat.
+            WriteLog(() => $"SN {serNum}@{System.DateTime.Now.ToString(s_logDateTimeStampFormat)} {entry}", LogType.MeterUpgradeLog);
         }
 
         /// <summary>
@@ -133,9 +133,8 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         public static void WriteFileExportLog(string entry)
         {
             // Unlike the upgrade log, the timestamp is formatted eagerly at call time, before the
-            // provider decides whether to write. The format repeats s_logDateTimeStampFormat, so
-            // keep the two in step.
-            WriteLog($"{System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss.fff")}@ {entry}", LogType.FileExportLog);
+            // provider decides whether to write. The format is s_logDateTimeStampFormat.
+            WriteLog($"{System.DateTime.Now.ToString(s_logDateTimeStampFormat)}@ {entry}", LogType.FileExportLog);
         }
 
         /// <summary>
@@ -146,7 +145,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         {
             // This uses the same eager timestamp and format as the file export log, but goes to
             // the CommandLine log type.
-            WriteLog($"{System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss.fff")}@ {entry}", LogType.CommandLine);
+            WriteLog($"{System.DateTime.Now.ToString(s_logDateTimeStampFormat)}@ {entry}", LogType.CommandLine);
         }
     }
 }
