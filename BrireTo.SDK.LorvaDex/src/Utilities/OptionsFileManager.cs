@@ -413,7 +413,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                 if (parent is JProperty)
                 {
                     currParent = parent as JProperty;
-                    if (((JProperty)parent).Count == 0) currParent.Remove();
+                    if (parent.Count == 0) currParent.Remove();
                 }
                 else if (parent is JContainer)
                 {
@@ -421,7 +421,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                     for (int i = parent.Children().ToArray().Length - 1; i >= 0; --i)
                     {
                         currParent = (JProperty)parent.Children().ToArray()[i];
-                        if (currParent != null && ((JProperty)currParent).Count == 0) currParent.Remove();
+                        if (currParent != null && currParent.Count == 0) currParent.Remove();
                     }
                 }
                 currParent = parent as JContainer;
