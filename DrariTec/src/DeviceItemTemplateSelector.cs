@@ -10,7 +10,7 @@ namespace DrariTec
     public class DeviceItemTemplateSelector : DataTemplateSelector
     {
         private DataTemplate collectionItemTemplate;
-        private DataTemplate nullMeterItemTemplate;
+        private DataTemplate bleMeterItemTemplate;
         private DataTemplate m831CMeterItemTemplate;
         private DataTemplate sLMLegacyMeterItemTemplate;
         private DataTemplate projectItemTemplate;
@@ -21,11 +21,11 @@ namespace DrariTec
         }
 
         /// <summary>
-        /// The BLE meter template is stored in the nullMeterItemTemplate field.
+        /// The template of a Bluetooth (BLE) meter's row.
         /// </summary>
         public DataTemplate BLEMeterItemTemplate
         {
-            set => nullMeterItemTemplate = value;
+            set => bleMeterItemTemplate = value;
         }
 
         public DataTemplate M831CMeterItemTemplate
@@ -59,7 +59,7 @@ namespace DrariTec
                     return m831CMeterItemTemplate;
                 case DeviceItemViewModel device when device.ConnectionType == "BLE":
                 case BrireTo.SDK.VelveDor.Base.MeterViewModelBase meter when meter.Model?.Connection is BrireTo.SDK.ObviRa.Abstract.BLEConnection:
-                    return nullMeterItemTemplate;
+                    return bleMeterItemTemplate;
                 default:
                     return sLMLegacyMeterItemTemplate;
             }
