@@ -96,9 +96,9 @@ namespace BrireTo.SDK.VelveDor.Base
             return response?.Success == true ? response.Json as JObject : null;
         }
 
-        public void SetSettingsObject(JObject std)
+        public void SetSettingsObject(JObject settings)
         {
-            _settingsObject = std;
+            _settingsObject = settings;
         }
 
         /// <summary>

@@ -21,9 +21,9 @@ namespace BrireTo.SDK.VelveDor.Interface
         Task<JObject> GetSettingsObject();
 
         /// <summary>
-        /// Keeps <paramref name="std"/> as the meter's settings.
+        /// Keeps <paramref name="settings"/> as the meter's settings.
         /// </summary>
-        void SetSettingsObject(JObject std);
+        void SetSettingsObject(JObject settings);
 
         /// <summary>
         /// Sends one variable command; null when the meter gave no answer.

@@ -104,7 +104,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
                     // config and the last four from the file.
                     JObject[] fi = { calSettings, accelConfig, forceConfig, accelThreeDConfig, instrConfig, voiceConfig, widebandConfig, timebandConfig };
                     SendMessageReceivers(this, new SettingsPushArgs(message, 1, 7, false));
-                    current.SetSettingsObject(std: localSettings); 
+                    current.SetSettingsObject(settings: localSettings); 
                     
                     int progress = 2;
                     for (int index = 0; index < fi.Length && !_cancelPush; index++) {   
@@ -150,7 +150,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
                         progress += 1;
                     }
                     // The settings kept for the push are dropped, so the next read asks the meter.
-                    current.SetSettingsObject(std: null);
+                    current.SetSettingsObject(settings: null);
 
                     if (dataPushed) {
                         if (!_cancelPush){
