@@ -102,13 +102,13 @@ namespace BrireTo.SDK.VelveDor.Utilities
 
                     // Order sets the push order. The first four groups come from the meter's own
                     // config and the last four from the file.
-                    JObject[] fi = { calSettings, accelConfig, forceConfig, accelThreeDConfig, instrConfig, voiceConfig, widebandConfig, timebandConfig };
+                    JObject[] configGroups = { calSettings, accelConfig, forceConfig, accelThreeDConfig, instrConfig, voiceConfig, widebandConfig, timebandConfig };
                     SendMessageReceivers(this, new SettingsPushArgs(message, 1, 7, false));
                     current.SetSettingsObject(settings: localSettings); 
                     
                     int progress = 2;
-                    for (int index = 0; index < fi.Length && !_cancelPush; index++) {   
-                        JObject config = fi[index] ?? new JObject();
+                    for (int index = 0; index < configGroups.Length && !_cancelPush; index++) {   
+                        JObject config = configGroups[index] ?? new JObject();
 
                         // ToArray takes a snapshot of the properties before any variables are set.
                         foreach (JProperty prop in config.Children().ToArray()) {
@@ -117,12 +117,12 @@ namespace BrireTo.SDK.VelveDor.Utilities
                             }
                             // Command format is timestamp, "V", name, "-", value, e.g.
                             // "20240101-120000VGain-3"; the value is escaped for the request.
-                            string varo = DateTime.Now.ToString("yyyyMMdd-HHmmss") + "V" + prop.Name + "-" + Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, "{0}", ((JValue)prop.Value).Value));
-                            Spartan3ProtocolSegment? psi = current.SetVariable(varo);
+                            string variableCommand = DateTime.Now.ToString("yyyyMMdd-HHmmss") + "V" + prop.Name + "-" + Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, "{0}", ((JValue)prop.Value).Value));
+                            Spartan3ProtocolSegment? reply = current.SetVariable(variableCommand);
 
                             // A null result or a syntax error skips the property. For any group
                             // but the first, the variable file is reset before moving on.
-                            if (psi == null || psi?.ResultCode == Spartan3ResultCodes.SYNTAX_ERROR) {
+                            if (reply == null || reply?.ResultCode == Spartan3ResultCodes.SYNTAX_ERROR) {
                                 if (index != 0)
                                 {
                                     current.SetVariable(Spartan3VariableRegisterCodes.RESET_VARIABLE_FILE.NameOf());
