@@ -46,7 +46,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         /// <summary>
         /// The numbers, one item per line.
         /// </summary>
-        public string eModelResponse { get; set; }
+        public string Summary { get; set; }
 
         /// <summary>
         /// The numbers of <paramref name="record"/>, each from the record's values: the sound
@@ -386,7 +386,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
             CurrentFile = _record is ISpartanRecord spartan ? new SpartanFile(spartan) : null;
             audioPlayer.CurrentFile = CurrentFile;
             audioPlayer.SelectSoundRecord(CurrentFile?.SoundRecords.FirstOrDefault());
-            _mobileFileHandler.eModelResponse = MobileFileHandler.Describe(_record);
+            _mobileFileHandler.Summary = MobileFileHandler.Describe(_record);
         }
 
         /// <summary>

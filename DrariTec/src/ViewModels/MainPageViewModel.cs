@@ -134,9 +134,9 @@ namespace DrariTec.ViewModels
 
                     if (vm != null)
                     {
-                        vm.BriefSelected = vm._mobileFileHandler.eModelResponse.ToLower().Contains("brief");
-                        vm.StatisticsSelected = vm._mobileFileHandler.eModelResponse.ToLower().Contains("statistics");
-                        vm.LogSelected = vm._mobileFileHandler.eModelResponse.ToLower().Contains("log");
+                        vm.BriefSelected = vm._mobileFileHandler.Summary.ToLower().Contains("brief");
+                        vm.StatisticsSelected = vm._mobileFileHandler.Summary.ToLower().Contains("statistics");
+                        vm.LogSelected = vm._mobileFileHandler.Summary.ToLower().Contains("log");
 
                         // The exposure calculation runs for the record opened, read as the
                         // statistics record.
@@ -153,16 +153,16 @@ namespace DrariTec.ViewModels
                                 var dict = serializeStats2.EventTotalsByTagID;
                                 foreach (var kvp in dict)
                                 {
-                                    vm._mobileFileHandler.eModelResponse += string.Format("\nEvents for tag \"{0}\" (ID: {1})", kvp.Key, kvp.Value.NumOccurrences);
+                                    vm._mobileFileHandler.Summary += string.Format("\nEvents for tag \"{0}\" (ID: {1})", kvp.Key, kvp.Value.NumOccurrences);
                                 }
 
-                                vm._mobileFileHandler.eModelResponse += "[IGNORE]";
+                                vm._mobileFileHandler.Summary += "[IGNORE]";
                             }
                             else
                             {
                                 // If we have values for both Results and Total time is non-zero,
                                 // calculate the Lav
-                                var strOut = vm._mobileFileHandler.eModelResponse;
+                                var strOut = vm._mobileFileHandler.Summary;
                                 // Trailing newlines are trimmed so that the last element of the
                                 // split is the last real line. That line is expected to hold the
                                 // SEL value.
@@ -177,7 +177,7 @@ namespace DrariTec.ViewModels
                                 if (lastLine.Trim() == "SEL: Invalid")
                                 {
                                     succeeded = true;
-                                    vm._mobileFileHandler.eModelResponse += String.Format("\nLAV: Invalid\r\n");
+                                    vm._mobileFileHandler.Summary += String.Format("\nLAV: Invalid\r\n");
                                 }
                                 else
                                 {
@@ -200,7 +200,7 @@ namespace DrariTec.ViewModels
                                                     // With totalSec 28800 it equals sel. A totalSec of 0
                                                     // gives log10(0) = -infinity.
                                                     var dose = sel - 30 * Math.Log10(totalSec / (60 * 480));
-                                                    vm._mobileFileHandler.eModelResponse += String.Format("\nLAV: {0:F1} dB\r\n", dose);
+                                                    vm._mobileFileHandler.Summary += String.Format("\nLAV: {0:F1} dB\r\n", dose);
                                                     succeeded = true;
                                                 }
                                             }
@@ -212,7 +212,7 @@ namespace DrariTec.ViewModels
                                 // so the output always ends with an LAV line.
                                 if (!succeeded)
                                 {
-                                    vm._mobileFileHandler.eModelResponse += "\nLAV: Invalid\r\n";
+                                    vm._mobileFileHandler.Summary += "\nLAV: Invalid\r\n";
                                 }
                             }
                         }

@@ -30,7 +30,7 @@ namespace DrariTec.Views
             base.OnAppearing();
             var open = SimpleIoc.Default.GetInstance<OpenFivesPlotViewModel>().Files;
             numbers.Text = string.Join("\n", open
-                .Select(file => file._mobileFileHandler.eModelResponse?.Replace("\r", string.Empty).TrimEnd('\n')));
+                .Select(file => file._mobileFileHandler.Summary?.Replace("\r", string.Empty).TrimEnd('\n')));
             ShowSound(open.FirstOrDefault());
         }
 
