@@ -113,10 +113,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
             // Passing true takes the default for ambiguous device types, so opening a file never
             // shows the meter type dialog.
-            var type = await GetTypeFromDfuDeviceType(deviceType, true);
+            var type = await GetMeterTypeFromDeviceType(deviceType, true);
             // Overwrites any device type stored in the file with the one derived from the caller's
             // device type; the file name plays no part in the mapping.
-            settings["DeviceType"] = (int)GetDeviceTypeFromTypeExtension(fileName, type);
+            settings["DeviceType"] = (int)GetDeviceTypeFromMeterType(fileName, type);
 
             return settings;
         }
@@ -171,7 +171,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
         /// the M250 family with getDefault false, the user picks in a modal dialog; cancelling also
         /// leaves the default.
         /// </summary>
-        private static async Task<MeterType> GetTypeFromDfuDeviceType(DeviceType deviceType, bool getDefault)
+        private static async Task<MeterType> GetMeterTypeFromDeviceType(DeviceType deviceType, bool getDefault)
         {
             var correctType = default(MeterType);
             switch (deviceType)
@@ -232,7 +232,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
         /// Several meter types collapse to DeviceType.Spartan; any type not listed, including a
         /// default from the mapping above, becomes Unknown.
         /// </summary>
-        private static DeviceType GetDeviceTypeFromTypeExtension(string fileName, MeterType meterType)
+        private static DeviceType GetDeviceTypeFromMeterType(string fileName, MeterType meterType)
         {
             switch (meterType)
             {
