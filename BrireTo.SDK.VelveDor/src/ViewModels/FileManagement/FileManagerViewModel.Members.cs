@@ -312,12 +312,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
         #region Downloads
 
         /// <summary>
-        /// Downloads the files named in <paramref name="kvArray"/> (names, or objects with a
+        /// Downloads the files named in <paramref name="fileNames"/> (names, or objects with a
         /// "name"), one after the other; raises <see cref="DownloadsComplete"/> at the end.
         /// </summary>
-        private async Task HandleFileListDownload(JArray kvArray, string token)
+        private async Task HandleFileListDownload(JArray fileNames, string token)
         {
-            IEnumerable<string> names = (kvArray ?? new JArray()).Select(t => t.Type == JTokenType.Object ? t.Value<string>("name") : t.Value<string>());
+            IEnumerable<string> names = (fileNames ?? new JArray()).Select(t => t.Type == JTokenType.Object ? t.Value<string>("name") : t.Value<string>());
             foreach (string name in names.Where(n => !string.IsNullOrEmpty(n)))
             {
                 if (this._fileListCache.TryGetValue(name, out FileNode node) && !node.Downloaded && !this._downloadsToDo.Contains(node))

@@ -199,7 +199,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 			set { this.sp(ref this._cmdLineFileNamePattern, value, nameof(this.CmdLineFileNamePattern)); }
 		}
 
-		private IDataStoreProvider _provder;
+		private IDataStoreProvider _provider;
 		private DirectoryInfo _metersRoot;
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 		public FileManagerViewModel(IDataStoreProvider provider, IHasFiles target)
 		{
-			this._provder = provider;
+			this._provider = provider;
 			this._target = target;
 			this._settingsFileInteraction = new SettingsFileIO { MeterName = target?.ConnectionKey };
 
@@ -679,11 +679,11 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 						if (dataStore != null)
 						{
-							await this._provder.HandleDownloadedFileListAsync(null, dataStore.DevicePath, this);
+							await this._provider.HandleDownloadedFileListAsync(null, dataStore.DevicePath, this);
 						}
 						else
 						{
-							await this._provder.HandleDownloadedFileListAsync(null, VMLocator.SettingsFileIO.MeterPath, this);
+							await this._provider.HandleDownloadedFileListAsync(null, VMLocator.SettingsFileIO.MeterPath, this);
 						}
 
 						// This completes the waiter set up by SendDownloadFinishedMsg.
@@ -695,10 +695,10 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 				case "FileMgrDownloadtoService":
 					{
-						var kvArray = (JArray)notificationMessage.Target;
+						var fileNames = (JArray)notificationMessage.Target;
 						// The download runs off the message handler, so the switch returns at
 						// once.
-						Task.Factory.StartNew(async () => await this.HandleFileListDownload(kvArray, notificationMessage.Payload.Get<string>("Token")));
+						Task.Factory.StartNew(async () => await this.HandleFileListDownload(fileNames, notificationMessage.Payload.Get<string>("Token")));
 						break;
 					}
 
