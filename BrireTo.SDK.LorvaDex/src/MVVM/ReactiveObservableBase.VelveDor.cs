@@ -38,11 +38,6 @@ namespace BrireTo.SDK.LorvaDex.MVVM
         }
 
         /// <summary>
-        /// Short form of <see cref="SetProperty{T}"/> with the property named by the caller.
-        /// </summary>
-        protected bool sp<T>(ref T field, T value, string propertyName) => SetProperty(ref field, value, propertyName);
-
-        /// <summary>
         /// Raises the coming change of the calling property.
         /// </summary>
         protected void OnPropertyChanging([CallerMemberName] string propertyName = null) =>

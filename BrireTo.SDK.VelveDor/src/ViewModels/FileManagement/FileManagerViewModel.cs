@@ -140,63 +140,63 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 		public bool ExportXlsx
 		{
-			set { this.sp(ref this._exportXlsx, value, nameof(this.ExportXlsx)); }
+			set { this.SetProperty(ref this._exportXlsx, value, nameof(this.ExportXlsx)); }
 		}
 
 		private bool _exportJson;
 
 		public bool ExportJson
 		{
-			set { this.sp(ref this._exportJson, value, nameof(this.ExportJson)); }
+			set { this.SetProperty(ref this._exportJson, value, nameof(this.ExportJson)); }
 		}
 
 		private bool _exportCsv;
 
 		public bool ExportCsv
 		{
-			set { this.sp(ref this._exportCsv, value, nameof(this.ExportCsv)); }
+			set { this.SetProperty(ref this._exportCsv, value, nameof(this.ExportCsv)); }
 		}
 
 		private bool _exportSoundRecords;
 
 		public bool ExportSoundRecords
 		{
-			set { this.sp(ref this._exportSoundRecords, value, nameof(this.ExportSoundRecords)); }
+			set { this.SetProperty(ref this._exportSoundRecords, value, nameof(this.ExportSoundRecords)); }
 		}
 
 		private bool _openOnDownload;
 
 		public bool OpenOnDownload
 		{
-			set { this.sp(ref this._openOnDownload, value, nameof(this.OpenOnDownload)); }
+			set { this.SetProperty(ref this._openOnDownload, value, nameof(this.OpenOnDownload)); }
 		}
 
 		private bool _fileOpInProgress;
 
 		public bool FileOpInProgress
 		{
-			set { this.sp(ref this._fileOpInProgress, value, nameof(this.FileOpInProgress)); }
+			set { this.SetProperty(ref this._fileOpInProgress, value, nameof(this.FileOpInProgress)); }
 		}
 
 		private bool _enableSendToRecycleBin;
 
 		public bool EnableSendToRecycleBin
 		{
-			set { this.sp(ref this._enableSendToRecycleBin, value, nameof(this.EnableSendToRecycleBin)); }
+			set { this.SetProperty(ref this._enableSendToRecycleBin, value, nameof(this.EnableSendToRecycleBin)); }
 		}
 
 		private bool _useCmdLineFileNames;
 
 		public bool UseCmdLineFileNames
 		{
-			set { this.sp(ref this._useCmdLineFileNames, value, nameof(this.UseCmdLineFileNames)); }
+			set { this.SetProperty(ref this._useCmdLineFileNames, value, nameof(this.UseCmdLineFileNames)); }
 		}
 
 		private string _cmdLineFileNamePattern;
 
 		public string CmdLineFileNamePattern
 		{
-			set { this.sp(ref this._cmdLineFileNamePattern, value, nameof(this.CmdLineFileNamePattern)); }
+			set { this.SetProperty(ref this._cmdLineFileNamePattern, value, nameof(this.CmdLineFileNamePattern)); }
 		}
 
 		private IDataStoreProvider _provider;
@@ -211,7 +211,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			get => this._metersRoot;
 
-			private set => this.sp(ref this._metersRoot, value, nameof(this.MetersRoot));
+			private set => this.SetProperty(ref this._metersRoot, value, nameof(this.MetersRoot));
 		}
 
 		private IPersistenceManager _options;
@@ -225,7 +225,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			set
 			{
-				this.sp(ref this._addMeta, value, nameof(this.AddMeta));
+				this.SetProperty(ref this._addMeta, value, nameof(this.AddMeta));
 			}
 		}
 
@@ -235,7 +235,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			set
 			{
-				this.sp(ref this._user, value, nameof(this.User));
+				this.SetProperty(ref this._user, value, nameof(this.User));
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			set
 			{
-				this.sp(ref this._location, value, nameof(this.Location));
+				this.SetProperty(ref this._location, value, nameof(this.Location));
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			set
 			{
-				this.sp(ref this._jobDescription, value, nameof(this.JobDescription));
+				this.SetProperty(ref this._jobDescription, value, nameof(this.JobDescription));
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			set
 			{
-				this.sp(ref this._note, value, nameof(this.Note));
+				this.SetProperty(ref this._note, value, nameof(this.Note));
 			}
 		}
 
@@ -275,7 +275,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			set
 			{
-				this.sp(ref this._translateManager, value, nameof(this.TranslateManager));
+				this.SetProperty(ref this._translateManager, value, nameof(this.TranslateManager));
 			}
 		}
 
@@ -297,7 +297,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 		{
 			get => this._hasMeter;
 
-			private set => this.sp(ref this._hasMeter, value, nameof(this.HasMeter));
+			private set => this.SetProperty(ref this._hasMeter, value, nameof(this.HasMeter));
 		}
 		private DateTime _timeOfLastDownloadBlock;
 
