@@ -530,9 +530,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 
 			this.invokePost(new MessagePayload(this, "FileMgrDownloadProgress", new
 			{
-				fileName = (string)fileNode.FileName,
-				targetFileBytes = (long)fileNode.TotalBytesReceived,
-				chunkBytesWritten = (int)fileNode.ChunkBytesWritten
+				fileName = fileNode.FileName,
+				targetFileBytes = fileNode.TotalBytesReceived,
+				chunkBytesWritten = fileNode.ChunkBytesWritten
 			}));
 		}
 
