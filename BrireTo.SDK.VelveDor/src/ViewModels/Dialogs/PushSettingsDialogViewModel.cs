@@ -52,7 +52,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         private bool _isModal;
         private bool _cancelPush;
         private bool _cancelCloseButtonIsClose;
-        private MeterType Model;
+        private MeterType _meterType;
         private readonly bool _asksMeterType;
         private PushSpartanSettings Pusher;
         private JsonSettingsFileIO _settingsFileInteractions;
@@ -79,7 +79,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PushSettingsDialogViewModel(MeterType type)
         {
-            Model = type;
+            _meterType = type;
             _asksMeterType = type == MeterType.Unknown;
             _pushList = new List<ISpartanMeterViewModel>();
             _cancelCloseButtonText = LDStrings.Resources.Close_Word;
@@ -304,7 +304,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                     sendingList.ReverseList(); // Put the Spartan first inside the list so when the ok is received it pops off right away
                 }
 
-                bool pushToMetersResult = await Pusher.PushSpartanSettingsAsync(sendingList, _settingsFileInteractions, Model == MeterType.Mx21).ConfigureAwait(false);
+                bool pushToMetersResult = await Pusher.PushSpartanSettingsAsync(sendingList, _settingsFileInteractions, _meterType == MeterType.Mx21).ConfigureAwait(false);
 
                 // Now these settings are no longer needed. Lets reduce the chance of confusion and disalow another push with stale data by deselecting the file and meter.
 
@@ -547,7 +547,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
                 {
                     return;
                 }
-                Model = import.AvailableMeterTypes.First(t => t.Selected).Type;
+                _meterType = import.AvailableMeterTypes.First(t => t.Selected).Type;
             }
 
             SelectedPathFileName = fileName;
@@ -557,7 +557,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             await IoC.DispatcherHelper.BeginInvokeOnMainThread(() =>
             {
                 LocalMeters.Clear();
-                foreach (ISpartanMeterViewModel meter in meters.Where(m => MeterTypeOf(m) == Model))
+                foreach (ISpartanMeterViewModel meter in meters.Where(m => MeterTypeOf(m) == _meterType))
                 {
                     LocalMeters.Add(new SelectableMeter(meter));
                 }
