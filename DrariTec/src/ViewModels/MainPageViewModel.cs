@@ -142,16 +142,15 @@ namespace DrariTec.ViewModels
                         // statistics record.
                         if (newest != null)
                         {
-                            var serializeStats = JsonConvert.SerializeObject(newest);
-                            var serializeStats2 = JsonConvert.DeserializeObject<IMxxMeasurementRecord>(serializeStats);
+                            var recordJson = JsonConvert.SerializeObject(newest);
+                            var measurementRecord = JsonConvert.DeserializeObject<IMxxMeasurementRecord>(recordJson);
 
                             // Over-time records list their event totals and get the "[IGNORE]"
                             // marker instead of an LAV line.
-                            if (serializeStats2.OverTime)
+                            if (measurementRecord.OverTime)
                             {
                                 vm.IsMeasurementOpenedRecord = false;
-                                var dict = serializeStats2.EventTotalsByTagID;
-                                foreach (var kvp in dict)
+                                foreach (var kvp in measurementRecord.EventTotalsByTagID)
                                 {
                                     vm._mobileFileHandler.Summary += string.Format("\nEvents for tag \"{0}\" (ID: {1})", kvp.Key, kvp.Value.NumOccurrences);
                                 }
@@ -199,8 +198,8 @@ namespace DrariTec.ViewModels
                                                     // 2880 the value is sel - 30*log10(0.1) = sel + 30.
                                                     // With totalSec 28800 it equals sel. A totalSec of 0
                                                     // gives log10(0) = -infinity.
-                                                    var dose = sel - 30 * Math.Log10(totalSec / (60 * 480));
-                                                    vm._mobileFileHandler.Summary += String.Format("\nLAV: {0:F1} dB\r\n", dose);
+                                                    var lav = sel - 30 * Math.Log10(totalSec / (60 * 480));
+                                                    vm._mobileFileHandler.Summary += String.Format("\nLAV: {0:F1} dB\r\n", lav);
                                                     succeeded = true;
                                                 }
                                             }
