@@ -36,8 +36,8 @@ namespace DrariTec.Utilities
                 AppDebug.Log($"No location for the mail ({e.Message})");
             }
             // The mail is skipped silently when the device cannot send e-mail.
-            var emailTask = MessagingPlugin.EmailMessenger;
-            if (emailTask.CanSendEmail)
+            var emailMessenger = MessagingPlugin.EmailMessenger;
+            if (emailMessenger.CanSendEmail)
             {
                 string language = info["language"].Value<string>();
                 string to = "reports@mail.example";
@@ -50,7 +50,7 @@ namespace DrariTec.Utilities
                     body += Environment.NewLine + string.Format(new CultureInfo(language), "Location: {0:F6}; {1:F6}", position.Latitude, position.Longitude);
                 }
 
-                emailTask.SendEmail(to, subject, body);
+                emailMessenger.SendEmail(to, subject, body);
             }
         }
     }
