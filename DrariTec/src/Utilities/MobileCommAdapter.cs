@@ -206,8 +206,7 @@ namespace DrariTec.Utilities
                     // gives an empty array.
                     br.BaseStream.Seek(offset, SeekOrigin.Begin);
 
-                    var data = br.ReadBytes(blockSize);
-                    return data;
+                    return br.ReadBytes(blockSize);
                 }
             }
         }
@@ -224,13 +223,13 @@ namespace DrariTec.Utilities
             // object.
             foreach (var pair in newSettings)
             {
-                var resultStr =
+                var reply =
                         await BleConnection.SendCommand(
                             PacketHelpers.WritePacket(PacketCommand.StringCommand, SettingsDefinitions.GetSettingId(pair.Key), pair.Value.ToString()));
 
                 // On the first failed send the loop stops, so the result holds only the keys sent
                 // before it.
-                if (resultStr == null)
+                if (reply == null)
                 {
                     // Unable to send data, stop
                     break;
@@ -238,7 +237,7 @@ namespace DrariTec.Utilities
 
                 // The reply text is stored whatever its response code, so callers must inspect the
                 // value themselves.
-                finalResult[pair.Key] = resultStr.ResponseString;
+                finalResult[pair.Key] = reply.ResponseString;
             }
 
             return finalResult;
