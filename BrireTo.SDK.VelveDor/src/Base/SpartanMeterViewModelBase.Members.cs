@@ -138,7 +138,7 @@ namespace BrireTo.SDK.VelveDor.Base
         /// <summary>
         /// Shows the colour of the meter's current alert state.
         /// </summary>
-        protected void ApplyAlertStateColor() => COnAlertStateChanged(_alertState);
+        protected void ApplyAlertStateColor() => ShowAlertStateColor(_alertState);
 
         #region Run state and time
 

@@ -1906,13 +1906,13 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void nSetTimerRem(bool obj)
+        private void OnSetTimerRemaining(bool obj)
         {
             SetTimerRemainingTimer();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void nCheckRstStTimer(bool obj)
+        private void OnCheckTimerRemaining(bool obj)
         {
             CheckRstStTimer();
         }
@@ -1932,7 +1932,7 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void cpFileCount(float z)
+        private void OnFileCountChanged(float z)
         {
             // The count arrives as a float and is truncated toward zero by the cast, so 3.9
             // becomes 3. A value above int.MaxValue or a NaN gives an unspecified result, because
@@ -1951,13 +1951,13 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void cpFileList(JArray y)
+        private void OnFileListChanged(JArray y)
         {
             FileList = y;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void cpStartTime(uint y)
+        private void OnStartTimeChanged(uint y)
         {
         }
 
@@ -1979,7 +1979,7 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void COnBarRefreshSupported(bool b)
+        private void OnBarRefreshSupportedChanged(bool b)
         {
             if (b)
             {
@@ -1991,7 +1991,7 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void CBruTypeChanged(int s)
+        private void OnBruTypeChanged(int s)
         {
         }
 
@@ -2004,15 +2004,15 @@ namespace BrireTo.SDK.VelveDor.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void COnAlertStateChanged(int x)
+        private void ShowAlertStateColor(int alertState)
         {
             // Maps the alert state to a display colour: 3 is gray, 2 is red, 1 is amber, and every
             // other value, including 0 and negatives, falls through to green. Adding a new alert
             // level means adding a branch here before the final default, or it will also show as
             // green.
-            Color = x == 3 ? "gray"
-                    : x == 2 ? "red"
-                    : x == 1 ? "#ffc107"
+            Color = alertState == 3 ? "gray"
+                    : alertState == 2 ? "red"
+                    : alertState == 1 ? "#ffc107"
                     : "#28a745";
         }
 
