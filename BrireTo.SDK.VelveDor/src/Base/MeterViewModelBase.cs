@@ -117,7 +117,7 @@ namespace BrireTo.SDK.VelveDor.Base {
         /// </summary>
         private bool _doStatusUpdate;
 
-        private bool _enableStatusUpdate;
+        private bool _isStatusUpdateEnabled;
 
         private bool _doLiveStatusUpdate;
 
@@ -160,11 +160,11 @@ namespace BrireTo.SDK.VelveDor.Base {
 
         private readonly ObservableAsPropertyHelper<bool> _isMultiSelectCheckVisible;
 
-        private VisibleState _isMultiSelectCheckVisibility;
+        private VisibleState _multiSelectCheckVisibility;
 
         private ImageId _multiSelectWarningIcon;
 
-        private VisibleState _isMultiSelectWarningVisibility;
+        private VisibleState _multiSelectWarningVisibility;
 
         private string _multiSelectWarningTooltip;
 
@@ -569,7 +569,7 @@ namespace BrireTo.SDK.VelveDor.Base {
         public bool IsStatusUpdateEnabled
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => _enableStatusUpdate = value;
+            set => _isStatusUpdateEnabled = value;
         }
 
         public bool DoLiveStatusUpdate
@@ -655,7 +655,7 @@ namespace BrireTo.SDK.VelveDor.Base {
         public override VisibleState MultiSelectCheckVisibility
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => _isMultiSelectCheckVisibility = value;
+            set => _multiSelectCheckVisibility = value;
         }
 
         public override ImageId MultiSelectWarningIcon
@@ -667,7 +667,7 @@ namespace BrireTo.SDK.VelveDor.Base {
         public override VisibleState MultiSelectWarningVisibility
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => _isMultiSelectWarningVisibility = value;
+            set => _multiSelectWarningVisibility = value;
         }
 
         public override string MultiSelectWarningTooltip
@@ -1115,7 +1115,7 @@ namespace BrireTo.SDK.VelveDor.Base {
             // in the middle of an update.
             _canStartStatusUpdate = this.WhenAnyValue(
                 prop => prop.IsAnyMeterUpdateInProgress,
-                checked1 => checked1 == false);
+                updateInProgress => updateInProgress == false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1125,7 +1125,7 @@ namespace BrireTo.SDK.VelveDor.Base {
             // progress, even though polling may be active then.
             _canStopStatusUpdate = this.WhenAnyValue(
                 prop => prop.IsAnyMeterUpdateInProgress,
-                checked1 => checked1 == false);
+                updateInProgress => updateInProgress == false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
