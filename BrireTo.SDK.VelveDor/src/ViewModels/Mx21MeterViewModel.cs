@@ -161,12 +161,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				});
 		}
 
-		private async void OnAutoCompleteDownloadsChanged(bool y)
+		private async void OnAutoCompleteDownloadsChanged(bool hasUpdates)
 		{
 			string title;
 
 			AutoCompleteDownloadsCommand.CommandBase?.SafeOnCanExecuteChanged();
-			if (y)
+			if (hasUpdates)
 			{
 				SdCardVM.PushIndeterminateProgress("Checking firmware...");
 
@@ -181,11 +181,11 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			}
 		}
 
-		private async void OnAutoCompleteDownloadsExecutingChanged(bool y)
+		private async void OnAutoCompleteDownloadsExecutingChanged(bool isExecuting)
 		{
 			// Downloads start only when the command has stopped executing and the port is Ready;
 			// otherwise a stop just clears the progress indicator pushed when the check began.
-			if (!y && Device != null && Device.State == PortState.Ready)
+			if (!isExecuting && Device != null && Device.State == PortState.Ready)
 			{
 				// Yielding to the main scheduler lets the current notification finish before the
 				// download begins on the UI thread.
@@ -194,15 +194,15 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			}
 			else
 			{
-				if (!y)
+				if (!isExecuting)
 					SdCardVM.RemoveIndeterminateProgress();
 			}
 		}
 
-		private async void OnAutoConnectChanged(bool y)
+		private async void OnAutoConnectChanged(bool connected)
 		{
 			// AutoConnectCommand only used if Options upload available
-			if (y && OptionsUpdateAvailable)
+			if (connected && OptionsUpdateAvailable)
 			{
 				await RxApp.MainThreadScheduler.Yield();
 
@@ -211,12 +211,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 		}
 
-		private async void OnDeviceConnectedChanged(bool y)
+		private async void OnDeviceConnectedChanged(bool isConnected)
 		{
 			var valid = await ValidSdCard().ConfigureAwait(Constants.CAPTURE_CONTEXT);
 			// A disconnect with an invalid card shows no dialog and only sets the free-space text
 			// to the unsupported message.
-			if (!valid && y)
+			if (!valid && isConnected)
 			{
 				var invalidReason = GetInvalidReason();
 				var sdcardErrorDialogViewModel = new SdCardErrorDialogViewModel(this) { SdCardError = invalidReason };
@@ -237,7 +237,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			}
 		}
 
-		private async void OnAgencyChanged(Agency y)
+		private async void OnAgencyChanged(Agency agency)
 		{
 			var valid = await ValidSdCard().ConfigureAwait(Constants.CAPTURE_CONTEXT);
 				// Same check as on connection change, but the dialog depends on a Device being
