@@ -245,11 +245,11 @@ namespace BrireTo.SDK.VelveDor.Utilities
     #endregion
 
     /// <summary>
-    /// This function determines if a firmware update exists and if it is outdated on the meter
-    /// proceeds to queue it for download
+    /// This function determines if a firmware update exists and, if it is outdated on the meter,
+    /// starts its download (the id has already been taken off the waiting queue)
     /// </summary>
     /// <param name="id">The id of the device to process</param>
-    private void EnqueMeterForDownload(int id)
+    private void StartMeterDownload(int id)
     {
       var fileManager = _fileManagers[id];
 
@@ -361,7 +361,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
       {
         // One waiting meter is started right away without checking the cap. The loop below then
         // fills the remaining slots up to the cap.
-        EnqueMeterForDownload(_downloadsWaiting.Dequeue());
+        StartMeterDownload(_downloadsWaiting.Dequeue());
       }
 
       // A stalled meter goes to the back of the queue after others have been started.
@@ -370,7 +370,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
 
       while (_downloadsWaiting.Count != 0 && _downloadsInProgress.Count < MAX_SIMULTANIOUS_DOWNLOADERS)
       {
-        EnqueMeterForDownload(_downloadsWaiting.Dequeue());
+        StartMeterDownload(_downloadsWaiting.Dequeue());
       }
 
       // This runs the stale check again, and that check can call back into this method.
