@@ -323,7 +323,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
         {
           var downloadsCTS = new CancellationTokenSource();
 
-          var success = await fileManager.DownloadIni831C(downloadsCTS.Token);
+          await fileManager.DownloadIni831C(downloadsCTS.Token);
         }
         else
         {
