@@ -11,7 +11,7 @@ namespace DrariTec.Utilities
         /// The phone's own player plays the sound; the position is read from it in seconds.
         /// </summary>
         private new readonly ISimpleAudioPlayer _player = CrossSimpleAudioPlayer.Current;
-        private bool _isConnected;
+        private bool _isLoaded;
         private double _position;
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace DrariTec.Utilities
 
         void Timer_Tick(object sender, EventArgs e)
         {
-            // No player is connected, so there is no position to read.
-            if (_isConnected == false)
+            // No sound is loaded, so there is no position to read.
+            if (_isLoaded == false)
             {
                 return;
             }
@@ -79,9 +79,9 @@ namespace DrariTec.Utilities
         /// </summary>
         public override bool Load(System.IO.Stream source)
         {
-            _isConnected = source != null && _player.Load(source);
+            _isLoaded = source != null && _player.Load(source);
             _position = 0;
-            return _isConnected;
+            return _isLoaded;
         }
 
         /// <summary>
