@@ -32,8 +32,8 @@ namespace DrariTec.Utilities
         {
             _spartanFileVM = vm;
 
-            _spartanFileVM.audioPlayer.PositionUpdated += _player_TimesUpdated;
-            _spartanFileVM.audioPlayer.AudioPlayerPlaybackFinishedNotification += _notifyStoppedCommand;
+            _spartanFileVM.audioPlayer.PositionUpdated += AudioPlayer_PositionUpdated;
+            _spartanFileVM.audioPlayer.AudioPlayerPlaybackFinishedNotification += OnPlaybackFinished;
 
             lastSoundMove = DateTime.Now;
         }
@@ -45,7 +45,7 @@ namespace DrariTec.Utilities
         /// <summary>
         /// When the player has finished, every bound value is read again.
         /// </summary>
-        private void _notifyStoppedCommand(object sender, EventArgs e)
+        private void OnPlaybackFinished(object sender, EventArgs e)
         {
             _raiseAll();
         }
@@ -64,7 +64,7 @@ namespace DrariTec.Utilities
             RaisePropertyChanged("PlaybackState");
         }
 
-        private void _player_TimesUpdated(object sender, TimeUpdateEventArgs e)
+        private void AudioPlayer_PositionUpdated(object sender, TimeUpdateEventArgs e)
         {
             Position = e.CurrentPosition;
         }
