@@ -838,7 +838,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			// if the target is a meter, we want to move the Project the same way as the meter.
 			//
 			if (targetVm is IMeterViewModel ||
-				 targetVm is ICollectionViewModel collection && (int)collection.GetIdentifier() > Constants.NotInProject)
+				 targetVm is ICollectionViewModel collection && collection.GetIdentifier() > Constants.NotInProject)
 			{
 				this.MoveMeter(sourceVm, targetVm);
 				return;
@@ -1360,7 +1360,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 
 					 var vmProj = vm;
 					 // The NotInProject collection itself is never removed.
-					 if (vmProj != null && (int)vmProj.GetIdentifier() != Constants.NotInProject)
+					 if (vmProj != null && vmProj.GetIdentifier() != Constants.NotInProject)
 					 {
 						 // create a backup of the tab header list
 						 // prior to modifying it
@@ -1547,18 +1547,18 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				 {
 					 // The suffix is the count of names starting with "New Project". For example,
 					 // no matches gives "New Project", and two matches give "New Project - 2".
-					 int lenNewPrj = _projectList.Where(p => p.Name.StartsWith("New Project")).Count();
+					 int newProjectCount = _projectList.Where(p => p.Name.StartsWith("New Project")).Count();
 
-					 var ntpEntry = new ProjectEntry()
+					 var newProjectEntry = new ProjectEntry()
 					 {
 						 Id = Id.NewId(EntryRole.Project),
 						 Role = EntryRole.Project,
-						 Name = "New Project" + (lenNewPrj > 0 ? $" - {lenNewPrj}" : ""),
+						 Name = "New Project" + (newProjectCount > 0 ? $" - {newProjectCount}" : ""),
 						 Index = _projectList.Count
 					 };
 
-					 _projectList.Add(ntpEntry);
-					 this.DataStoreProvider.DataStore.Add<ProjectEntry>(ntpEntry);
+					 _projectList.Add(newProjectEntry);
+					 this.DataStoreProvider.DataStore.Add<ProjectEntry>(newProjectEntry);
 					 RefreshProjectFile();
 
 					 RefreshTabHeaderList();
@@ -1569,21 +1569,21 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this._unhideMeterDlgCommand = new RelayCommand(
 				 async () =>
 				 {
-					 var ofvm = new UnhideMeterDialogViewModel(this._copyOfHiddenMeterList.ToList());
+					 var unhideDialog = new UnhideMeterDialogViewModel(this._copyOfHiddenMeterList.ToList());
 
 					 await _dispatcherHelper.BeginInvokeOnMainThread(async () =>
 					 {
-						 await IoC.UserDialog.ShowUnhideMeterDialog(ofvm);
+						 await IoC.UserDialog.ShowUnhideMeterDialog(unhideDialog);
 					 });
 
-					 if (ofvm.Result == true)
+					 if (unhideDialog.Result == true)
 					 {
 						 // ToList takes a snapshot because the loop removes items from
 						 // _copyOfHiddenMeterList.
-						 foreach (var item in this._copyOfHiddenMeterList.Where(m => (ofvm.SelectedItems ?? new List<KnownMeterEntry>()).Select(s => s.AsDisplayPath()).Contains(m.AsDisplayPath())).ToList())
+						 foreach (var item in this._copyOfHiddenMeterList.Where(m => (unhideDialog.SelectedItems ?? new List<KnownMeterEntry>()).Select(s => s.AsDisplayPath()).Contains(m.AsDisplayPath())).ToList())
 						 {
 							 // A meter the user chose to forget leaves the known meters instead.
-							 if (ofvm.ForgetMeter)
+							 if (unhideDialog.ForgetMeter)
 							 {
 								 (_deviceSource as KnownMeterManager)?.ForgetItem(item.Id);
 								 _copyOfHiddenMeterList.Remove(item);
@@ -1595,7 +1595,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 								 item.Parent != Constants.NotInProject ?
 									 FindCollection(item.Parent) :
 									 _tabHeaderList
-										  .Single(p => (int)p.GetIdentifier() == Constants.NotInProject));
+										  .Single(p => p.GetIdentifier() == Constants.NotInProject));
 
 							 // If this is going into a project then it should be hidden from view.
 							 if (item.Parent != Constants.NotInProject)
@@ -1681,7 +1681,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				 meter =>
 				 {
 					 meter.ClearConnectionConfiguration();
-					 HideMeter((IMeterViewModel)meter);
+					 HideMeter(meter);
 					 (_deviceSource as KnownMeterManager)?.HideItem(meter.Id);
 					 _viewModelDictionary.TryRemove(meter.Id, out _);
 					 RefreshTabHeaderList();
@@ -1690,7 +1690,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this._forgetMeterCommand = new RelayCommand<MeterViewModelBase>(
 				 async meter =>
 				 {
-					 await _dispatcherHelper.BeginInvokeOnMainThread(() => this.HideMeter((IMeterViewModel)meter));
+					 await _dispatcherHelper.BeginInvokeOnMainThread(() => this.HideMeter(meter));
 					 (_deviceSource as KnownMeterManager)?.ForgetItem(meter.Id);
 					 _viewModelDictionary.TryRemove(meter.Id, out _);
 					 KeepKnownMeters();
@@ -1782,9 +1782,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			{
 				// The prompt is shown only while some meter is updating or downloading; otherwise
 				// the update proceeds.
-				var nCnt = this._meterCollection.CountMatching(c => c.IsUpdating || c.IsDownloading);
+				var busyMeterCount = this._meterCollection.CountMatching(c => c.IsUpdating || c.IsDownloading);
 
-				if (nCnt > 0)
+				if (busyMeterCount > 0)
 				{
 					MessageDialogViewModel mdvm = new MessageDialogViewModel
 					{
@@ -1842,8 +1842,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				});
 
 				// Only Cancel declines.
-				bool r = mdvm.DialogResult != LDMessageBoxResult.Cancel;
-				context.SetOutput(r);
+				context.SetOutput(mdvm.DialogResult != LDMessageBoxResult.Cancel);
 			});
 
 			this._confirmUpdateDfuMeter = new Interaction<string, bool>();
@@ -1864,8 +1863,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				});
 
 				// Only No declines.
-				bool r = mdvm.DialogResult != LDMessageBoxResult.No;
-				context.SetOutput(r);
+				context.SetOutput(mdvm.DialogResult != LDMessageBoxResult.No);
 			});
 
 			this._displayMessageNoResponse = new Interaction<string, bool>();
@@ -1887,8 +1885,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 				});
 
 				// Only Cancel declines.
-				bool r = mdvm.DialogResult != LDMessageBoxResult.Cancel;
-				context.SetOutput(r);
+				context.SetOutput(mdvm.DialogResult != LDMessageBoxResult.Cancel);
 			});
 			// Final setup runs before MeterViewContext and the remaining subscriptions are set.
 			this._isActivated = this.PerformFinalSetupSteps(_logProvider);
