@@ -716,7 +716,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
         /// <summary>
         /// A meter's password changed: the meters are read again.
         /// </summary>
-        private void mc_PasswordChanged(object sender, EventArgs e)
+        private void MeterCollection_PasswordChanged(object sender, EventArgs e)
         {
             _ = RefreshMetersAsync();
         }

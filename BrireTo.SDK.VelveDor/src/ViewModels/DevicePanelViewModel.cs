@@ -1718,7 +1718,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels
 			this._connectionService.Resolved += this._connectionService_Resolved;
 			this._connectionService.ConnectionChange += this._connectionService_ConnectionChange;
 
-			this._meterCollection.PasswordChanged += mc_PasswordChanged;
+			this._meterCollection.PasswordChanged += MeterCollection_PasswordChanged;
 
 			this._options.OptionsChanged += this._options_OptionsChanged;
 
