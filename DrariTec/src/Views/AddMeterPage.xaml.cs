@@ -54,8 +54,8 @@ namespace DrariTec.Views
         {
             if (args is SelectedItemChangedEventArgs item)
             {
-                var kvp = (KnownMeterEntry)item.SelectedItem;
-                _devicePanelViewModel.initialDialogVM.IpAddress = kvp.Value;
+                var entry = (KnownMeterEntry)item.SelectedItem;
+                _devicePanelViewModel.initialDialogVM.IpAddress = entry.Value;
             }
         }
 
@@ -63,9 +63,9 @@ namespace DrariTec.Views
         {
             if (args is SelectedItemChangedEventArgs item)
             {
-                var kvp = (KnownMeterEntry)item.SelectedItem;
+                var entry = (KnownMeterEntry)item.SelectedItem;
                 // int.Parse throws if the selected entry's value is not an integer.
-                _devicePanelViewModel.initialDialogVM.ConnectionPort = int.Parse(kvp.Value);
+                _devicePanelViewModel.initialDialogVM.ConnectionPort = int.Parse(entry.Value);
             }
         }
 
@@ -86,9 +86,7 @@ namespace DrariTec.Views
             else
             {
                 _devicePanelViewModel.initialDialogVM.CreateItemCommand.Execute(_devicePanelViewModel.initialDialogVM);
-                var page = _devicePanelViewModel.initialDialogVM.SelectedViewName;
-
-                DependencyService.Get<IPageService>().PushNewPageAsync(page);
+                DependencyService.Get<IPageService>().PushNewPageAsync(_devicePanelViewModel.initialDialogVM.SelectedViewName);
             }
         }
 
