@@ -41,7 +41,7 @@ namespace BrireTo.SDK.VelveDor.Utilities
         /// </summary>
         public static async Task<int> InsertOrUpdateAsync(MeterModelBase model)
         {
-            string serialNumber = (model as IMeterModel)?.SerialNumber;
+            string serialNumber = model?.SerialNumber;
             if (string.IsNullOrEmpty(serialNumber))
             {
                 return 0;
@@ -50,8 +50,8 @@ namespace BrireTo.SDK.VelveDor.Utilities
             var record = new SpartanMeterRecord
             {
                 SerialNumber = serialNumber,
-                ModelName = ((IMeterModel)model).ModelName,
-                FirmwareVersion = ((IMeterModel)model).FirmwareVersion,
+                ModelName = model.ModelName,
+                FirmwareVersion = model.FirmwareVersion,
                 LastSaved = DateTime.UtcNow,
             };
             SQLiteAsyncConnection connection = await OpenAsync().ConfigureAwait(false);
