@@ -50,14 +50,16 @@ namespace DrariTec
         }
 
         /// <summary>
-        /// Runs the three steps in order. Step 3 needs the LocalLanguage value set in step 2.
+        /// Sets the offered languages, then the interface language from the phone, then the thread
+        /// culture, in that order: the thread culture needs the interface language (LocalLanguage)
+        /// set before it.
         /// </summary>
         protected void LoadLanguage()
         {
             AppDebug.Log("Initializing language (3 steps)");
 
             //-----------------------------------------------------------------
-            // Step 1
+            // Offered languages
             // Setup the allowable languages in our strings repository
             var table = new StringResourceLanguageMap
             {
@@ -72,14 +74,14 @@ namespace DrariTec
             AppResource.SetLanguageList(table.GetOrderedLangList());
 
             //-----------------------------------------------------------------
-            // Step 2
+            // Interface language from the phone
             // Specify the backend and language to use (possibly EN)
             AppResource.LocalLanguage = DependencyService.Get<ISystemSettings>().InterfaceLanguage;
 
             AppDebug.Log($"User interface language is [{AppResource.LocalLanguage}]");
 
             //-----------------------------------------------------------------
-            // Step 3
+            // Thread culture
             // Since this app began as an Android port we have a legacy usage
             // of Thread.CurrentThread.CurrentCulture throughout the app, so
             // we need to assign this app's language to that variable, else
