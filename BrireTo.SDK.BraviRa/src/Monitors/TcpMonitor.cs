@@ -30,7 +30,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
     {
         public event EventHandler<ConnectionEventArgs> DeviceFound;
         public event AsyncEventHandler<ConnectionEventArgs> DeviceLost;
-        private bool _slmServerCompatibility;
+        private bool _slmServerCertificateExpired;
         private INetworkStatusInfo _networkInfo;
         protected IDeviceInfoQueryService _deviceQuery;
         protected bool _running;
@@ -71,7 +71,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 // An entry without an address has no endpoint to watch.
                 if (string.IsNullOrEmpty(d.IpAddress))
                     return;
-                if (d.IpAddress.ToUpperInvariant().Contains(".RELAY.METERHUB.EXAMPLE"))
+                if (d.IpAddress.ToUpperInvariant().Contains(KnownMeterEntry.RelayHostSuffix))
                     _monitoredEndPoints.Add(new EndpointEntry()
                     {
                         BroadcastSupported = d.BroadcastSupported,
@@ -117,11 +117,11 @@ namespace BrireTo.SDK.BraviRa.Monitors
         {
             // _foundDevices is keyed by the hash of the big-endian left MAC. Removing the entry
             // makes the next detection of this meter create a new connection entry.
-            int mace = e.GetMac(MACType.Left).AsBigEndian.GetHashCode();
+            int macHash = e.GetMac(MACType.Left).AsBigEndian.GetHashCode();
             lock (_lock)
             {
-                if (_foundDevices.ContainsKey(mace))
-                    _foundDevices.LDRemove(mace);
+                if (_foundDevices.ContainsKey(macHash))
+                    _foundDevices.LDRemove(macHash);
             }
         }
 
@@ -160,7 +160,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             // by their resolved address, because the relay hostname itself has no subnet.
             subnets.ForEach(subnet => _monitoredEndPoints.ForEach(endPoint =>
             {
-                if (!endPoint.IpAddress.ToUpper().Contains(".RELAY.METERHUB.EXAMPLE"))
+                if (!endPoint.IpAddress.ToUpper().Contains(KnownMeterEntry.RelayHostSuffix))
                 {
                     string subnetComparison = GetSubnet(endPoint.IpAddress);
                     if (subnetComparison == subnet && !_deviceManager.Items.Any(it => it.IpAddress == endPoint.IpAddress))
@@ -230,7 +230,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 // -1 after the broadcast ping means no reply, and the endpoint is reported lost.
                 _monitoredEndPoints.ToList().ForEach(async endpoint =>
                 {
-                    if (!endpoint.IpAddress.ToUpper().Contains(".RELAY.METERHUB.EXAMPLE"))
+                    if (!endpoint.IpAddress.ToUpper().Contains(KnownMeterEntry.RelayHostSuffix))
                     {
                         if (!endpoint.Device.IpAddress.IsOnTheSameSubnetThan(_networkInfo.IpAddress))
                         {
@@ -278,23 +278,23 @@ namespace BrireTo.SDK.BraviRa.Monitors
             if (sslCapable)
             {
                 var compat = await SLMServerCompatibility.TestResult();
-                if (!compat.Item1 && compat.Item2.Contains("expired") && !_slmServerCompatibility)
+                if (!compat.Item1 && compat.Item2.Contains("expired") && !_slmServerCertificateExpired)
                 {
-                    _slmServerCompatibility = true;
+                    _slmServerCertificateExpired = true;
                     UimTrackingManager.Instance.BroadcastUimUseContextChanged(new UimTrackingManager.UimUseContextChangedEventArgs(
                         UimUseContext.SlmServerCertificateExpired,
                         new Models.UimTrackingInfo(device, TrackableFeature.SlmServerCertificateExpired, reason: compat.Item2)));
                 }
-                else if (compat.Item1 && _slmServerCompatibility)
+                else if (compat.Item1 && _slmServerCertificateExpired)
                 {
-                    _slmServerCompatibility = false;
+                    _slmServerCertificateExpired = false;
                     UimTrackingManager.Instance.BroadcastTrackingChangeHasOccurred(new UimTrackingManager.TrackingChangeEventArgs(
                         new Models.UimTrackingInfo(device, TrackableFeature.SlmServerCertificateExpired, TrackableFeatureState.NoChange)));
                 }
             }
             // Copied even when sslCapable is false, so the entry reflects the last known expiry
             // state.
-            unresolved.HasCertificateExpiration = _slmServerCompatibility;
+            unresolved.HasCertificateExpiration = _slmServerCertificateExpired;
             if (device == null)
             {
                 // A null result from AddDevice means the meter was not added. In that case no
@@ -334,7 +334,7 @@ namespace BrireTo.SDK.BraviRa.Monitors
             // ASSIGN_TYPE is FIXED when the endpoint address equals the device's stored address,
             // otherwise ASSIGNED.
             if (status != null)
-                status["CONNECTION_INFO"] = new JObject()
+                status[MeterStatusKeys.ConnectionInfo] = new JObject()
                 {
                     { "ONLINE", true },
                     { "ASSIGN_TYPE", endpoint.IpAddress == device.IpAddressOrComPortName ? MeterAddressingType.Fixed.ToString().ToUpper() : MeterAddressingType.Assigned.ToString().ToUpper() },
@@ -442,9 +442,9 @@ namespace BrireTo.SDK.BraviRa.Monitors
         {
             // These values are guaranteed not to be null
             // when the device is found on the network.
-            var onlineAndAssigned = status["CONNECTION_INFO"]["ONLINE"].AsBool()
-                                 && status["CONNECTION_INFO"]["NETMASK"].AsString() != DEFAULT_NULL_IPv4_SUBNET
-                                 && status["CONNECTION_INFO"]["NETMASK"].AsString() != DEFAULT_NULL_IPv6_SUBNET;
+            var onlineAndAssigned = status[MeterStatusKeys.ConnectionInfo]["ONLINE"].AsBool()
+                                 && status[MeterStatusKeys.ConnectionInfo]["NETMASK"].AsString() != DEFAULT_NULL_IPv4_SUBNET
+                                 && status[MeterStatusKeys.ConnectionInfo]["NETMASK"].AsString() != DEFAULT_NULL_IPv6_SUBNET;
 
             // Acts only when the endpoint is mapped and its connection is still held.
             if (onlineAndAssigned && (_deviceMap.ContainsKey(endPoint) &&
