@@ -25,20 +25,20 @@ namespace BrireTo.SDK.BraviRa.Services
             {
                 // The search starts after the port handed out last, so a port just given back is
                 // not handed out again at once.
-                int last = _lastReturnedPort - _basePort;
-                int offset = _usedPorts.Where(o => o > last && o >= (int)PortName.LAST).DefaultIfEmpty(-1).First();
+                int last = _lastHandedOutPort - _basePort;
+                int offset = _freePortOffsets.Where(o => o > last && o >= (int)PortName.LAST).DefaultIfEmpty(-1).First();
                 if (offset < 0)
                 {
-                    offset = _usedPorts.Where(o => o >= (int)PortName.LAST).DefaultIfEmpty(-1).First();
+                    offset = _freePortOffsets.Where(o => o >= (int)PortName.LAST).DefaultIfEmpty(-1).First();
                 }
                 if (offset < 0 || _basePort + offset > ushort.MaxValue)
                 {
                     throw new InvalidOperationException($"No free port is left for {channelName}.");
                 }
-                _usedPorts.Remove(offset);
+                _freePortOffsets.Remove(offset);
                 ushort port = (ushort)(_basePort + offset);
                 _checkedOut.Add(port);
-                _lastReturnedPort = port;
+                _lastHandedOutPort = port;
                 return port;
             }
         }

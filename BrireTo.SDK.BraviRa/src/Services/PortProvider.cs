@@ -15,7 +15,7 @@ namespace BrireTo.SDK.BraviRa.Services
         /// port 40003.
         /// </summary>
         Dictionary<PortName, ushort> _namedPorts;
-        SortedSet<int> _usedPorts;
+        SortedSet<int> _freePortOffsets;
         List<int> _checkedOut;
 
         /// <summary>
@@ -29,35 +29,34 @@ namespace BrireTo.SDK.BraviRa.Services
         /// the set. Later use by other programs is not seen.
         /// </summary>
         private ushort _basePort;
-        private ushort _lastReturnedPort;
+        private ushort _lastHandedOutPort;
 
 
         [PreferredConstructor]
         public PortProvider(IPersistenceManager options)
         {
             _basePort = options.HighPort;
-            _lastReturnedPort = _basePort;
+            _lastHandedOutPort = _basePort;
             _namedPorts = new Dictionary<PortName, ushort>();
             _namedPorts.Add(PortName.Default, _basePort);
            
             // Initialize the lookup list
-            _usedPorts = new SortedSet<int>(Enumerable.Range(0, (((ushort)PortName.LAST) + _namedPortRange) ));
+            _freePortOffsets = new SortedSet<int>(Enumerable.Range(0, (((ushort)PortName.LAST) + _namedPortRange) ));
 
             // Next, immediately knock named port assignemnts off of the lookup table
             foreach (var portName in Helpers.GetEnumValues<PortName>())
             {
-                int x = (int)portName;
-                _usedPorts.Remove(x);
+                _freePortOffsets.Remove((int)portName);
             }
 
             
             var addresses = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections().Select(n => n.LocalEndPoint.Port);
             foreach (var a in addresses)
-                _usedPorts.Remove(a - _basePort);
+                _freePortOffsets.Remove(a - _basePort);
 
             addresses = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Select(n => n.Port);
             foreach (var a in addresses)
-                _usedPorts.Remove(a - _basePort);
+                _freePortOffsets.Remove(a - _basePort);
 
             _checkedOut = new List<int>();
         }
@@ -69,25 +68,24 @@ namespace BrireTo.SDK.BraviRa.Services
         public PortProvider(ushort basePort)
         {
             _basePort = basePort;
-            _lastReturnedPort = _basePort;
+            _lastHandedOutPort = _basePort;
 
             // Initialize the lookup list
-            _usedPorts = new SortedSet<int>(Enumerable.Range(0, (((ushort)PortName.LAST) + _namedPortRange)));
+            _freePortOffsets = new SortedSet<int>(Enumerable.Range(0, (((ushort)PortName.LAST) + _namedPortRange)));
 
             // Next, immediately knock named port assignemnts off of the lookup table
             foreach (var portName in Helpers.GetEnumValues<PortName>())
             {
-                int x = (int)portName;
-                _usedPorts.Remove(x);
+                _freePortOffsets.Remove((int)portName);
             }
 
             var addresses = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections().Select(n => n.LocalEndPoint.Port);
             foreach (var a in addresses)
-                _usedPorts.Remove(a - _basePort);
+                _freePortOffsets.Remove(a - _basePort);
 
             addresses = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Select(n => n.Port);
             foreach (var a in addresses)
-                _usedPorts.Remove(a - _basePort);
+                _freePortOffsets.Remove(a - _basePort);
 
             _checkedOut = new List<int>();
         }
@@ -103,7 +101,7 @@ namespace BrireTo.SDK.BraviRa.Services
             // The port is added back as an offset. With base 40000, returning 40003 adds 3. A port
             // below the base gives a negative offset, which is outside the offset range. Adding
             // the same port twice changes nothing, because the set keeps one copy.
-            _usedPorts.Add(port - _basePort);
+            _freePortOffsets.Add(port - _basePort);
         }
     }
 }
