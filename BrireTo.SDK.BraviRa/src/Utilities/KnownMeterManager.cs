@@ -22,7 +22,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
         /// Ids excluded for now from auto-download. Created lazily by Exclude or
         /// ExcludeAllForAutoDownload and never persisted to the data store.
         /// </summary>
-        HashSet<int> _tempIncluded;
+        HashSet<int> _tempExcluded;
 
         #region events
         public event EventHandler<KnownMeterEntry> Hidden;
@@ -58,15 +58,15 @@ namespace BrireTo.SDK.BraviRa.Utilities
         {
             // The candidate list is snapshotted before taking the lock, so the port is checked
             // again inside the lock.
-            var entriesToConvert = Items.Where(_ => _.TcpPort != 18001).ToList();
+            var entriesToConvert = Items.Where(_ => _.TcpPort != KnownMeterEntry.DefaultTcpPort).ToList();
 
             using (_mutex.Lock())
             {
                 foreach (var toConvert in entriesToConvert)
                 {
-                    if (toConvert.TcpPort != 18001)
+                    if (toConvert.TcpPort != KnownMeterEntry.DefaultTcpPort)
                     {
-                        toConvert.TcpPort = 18001;
+                        toConvert.TcpPort = KnownMeterEntry.DefaultTcpPort;
                         ItemChanged(this, toConvert);
                     }
                 }
@@ -208,13 +208,13 @@ namespace BrireTo.SDK.BraviRa.Utilities
         {
             lock (_mutex)
             {
-                if (_tempIncluded == null)
-                    _tempIncluded = new HashSet<int>();
+                if (_tempExcluded == null)
+                    _tempExcluded = new HashSet<int>();
 
                 var entry = Items.FirstOrDefault(_ => _.Id == id);
                 // Adding an id that is already present changes nothing, because the set ignores
                 // duplicates. The Discovered event is still raised.
-                _tempIncluded.Add(id);
+                _tempExcluded.Add(id);
                 ItemDiscovered(this, entry);
             }
         }
@@ -237,14 +237,14 @@ namespace BrireTo.SDK.BraviRa.Utilities
         {
             lock (_mutex)
             {
-                if (_tempIncluded == null)
-                    _tempIncluded = new HashSet<int>();
+                if (_tempExcluded == null)
+                    _tempExcluded = new HashSet<int>();
 
                 // Only meters that have an auto-download event set are added to the exclusion set.
-                var toInclude = DownloadList.Where(_ => _.AutoDownload != DownloadEvent.None).Select(_ => _.Id).ToList();
-                _tempIncluded.UnionWith(toInclude);
+                var toExclude = DownloadList.Where(_ => _.AutoDownload != DownloadEvent.None).Select(_ => _.Id).ToList();
+                _tempExcluded.UnionWith(toExclude);
                 // The event reports every excluded item, including ones excluded earlier.
-                ItemsDiscovered(this, Items.Where(_ => _tempIncluded.Contains(_.Id)));
+                ItemsDiscovered(this, Items.Where(_ => _tempExcluded.Contains(_.Id)));
             }
         }
 
