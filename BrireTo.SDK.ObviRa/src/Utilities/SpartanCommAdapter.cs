@@ -126,9 +126,7 @@ namespace BrireTo.SDK.ObviRa.Utilities
                 throw new ObjectDisposedException("This Comm adapter was disposed.");
             }
 
-            var result = await MyModel.NetComm.SendCommand(command, ct);
-
-            return result;
+            return await MyModel.NetComm.SendCommand(command, ct);
         }
 
         /// <summary>
@@ -154,16 +152,14 @@ namespace BrireTo.SDK.ObviRa.Utilities
         /// </summary>
         public async Task<JsonResponse> GetResponse(string command, bool doPost = false)
         {
-            var result = await MyModel.NetComm.SendCommand(command, new CancellationToken());
-            return result;
+            return await MyModel.NetComm.SendCommand(command, new CancellationToken());
 
         }
 
         public async Task<RawResponse> GetRawResponse(string command, bool doPost = false)
         {
             var result = await MyModel.NetComm.SendCommand(command, new CancellationToken());
-            var output = JsonConvert.DeserializeObject<RawResponse>(JsonConvert.SerializeObject(result.Json));
-            return output;
+            return JsonConvert.DeserializeObject<RawResponse>(JsonConvert.SerializeObject(result.Json));
         }
 
         public async Task<JsonResponse> SetResponse(string command, object param = null, bool doPost = false, CancellationToken ct = default(CancellationToken))
@@ -204,21 +200,21 @@ namespace BrireTo.SDK.ObviRa.Utilities
         }
 
         /// <summary>
-        /// Costs three round trips: two inside GetWriteOnlySettings and one more here.
+        /// Costs three round trips: two inside GetReadOnlySettings and one more here.
         /// </summary>
         public async Task<JObject> GetSettings()
         {
             // Some older FW versions had bugs that caused more settings 
             // to be returned than could be set
-            var writeOnlySettings = await GetWriteOnlySettings();
+            var readOnlySettings = await GetReadOnlySettings();
 
             var settings = await DoNuiCommand(CommConstants.GET_SETTINGS, new CancellationToken());
 
             var workingSettings = (JObject)settings.Json;
 
-            // The filter does not depend on x, so it keeps either every write-only key or none,
+            // The filter does not depend on x, so it keeps either every read-only key or none,
             // based on the firmware version compared with "0.5.00".
-            var settingsToRemove = writeOnlySettings.Where(x => MyModel.MemMapStatic.FWversion < "0.5.00").ToArray();
+            var settingsToRemove = readOnlySettings.Where(x => MyModel.MemMapStatic.FWversion < "0.5.00").ToArray();
 
             foreach (var setting in settingsToRemove)
             {
@@ -230,20 +226,20 @@ namespace BrireTo.SDK.ObviRa.Utilities
 
         /// <summary>
         /// Sends newSettings unchanged; the return value is the settings read before the write with
-        /// write-only keys removed, not the meter's state after it.
+        /// read-only keys removed, not the meter's state after it.
         /// </summary>
         public async Task<JObject> PostSettings(JObject newSettings)
         {
 
             // Some older FW versions had bugs that caused more settings 
             // to be returned than could be set
-            var writeOnlySettings = await GetWriteOnlySettings();
+            var readOnlySettings = await GetReadOnlySettings();
 
             var settings = await DoNuiCommand(CommConstants.GET_SETTINGS, new CancellationToken());
 
             var workingSettings = (JObject)settings.Json;
 
-            var settingsToRemove = writeOnlySettings.Where(x => MyModel.MemMapStatic.FWversion < "0.5.00").ToArray();
+            var settingsToRemove = readOnlySettings.Where(x => MyModel.MemMapStatic.FWversion < "0.5.00").ToArray();
 
             foreach (var setting in settingsToRemove)
             {
@@ -264,7 +260,7 @@ namespace BrireTo.SDK.ObviRa.Utilities
         /// Returns keys that appear in the full settings list but not in the read-write list. For
         /// example, all {a,b,c} and rw {b} give {a,c}.
         /// </summary>
-        public async Task<HashSet<string>> GetWriteOnlySettings()
+        public async Task<HashSet<string>> GetReadOnlySettings()
         {
             var all = (await GetResponse(CommConstants.GET_SETTINGS)).Json;
             var rw = (await GetResponse(CommConstants.GET_SETTINGS_RW)).Json;
