@@ -17,7 +17,7 @@ namespace BrireTo.SDK.BraviRa.Interface
         event EventHandler<KnownMeterEntry> Discovered;
         event EventHandler<bool> UpdateAutoDownloadState;
         event EventHandler<DuplicateResolutionEventArgs> DuplicateFound;
-        event EventHandler<JObject> ExportRequsted;
+        event EventHandler<JObject> ExportRequested;
         event EventHandler Disconnected;
 
         bool Pause { set; }

@@ -33,7 +33,7 @@ namespace BrireTo.SDK.BraviRa.Services
         public event EventHandler<KnownMeterEntry> Discovered;
         public event EventHandler<bool> UpdateAutoDownloadState;
         public event EventHandler<DuplicateResolutionEventArgs> DuplicateFound;
-        public event EventHandler<JObject> ExportRequsted;
+        public event EventHandler<JObject> ExportRequested;
         public event EventHandler Disconnected;
         public bool Pause { set => _aggregator.Pause = value; }
         public LogType Logging { set => _logging = value; }
@@ -134,12 +134,12 @@ namespace BrireTo.SDK.BraviRa.Services
         {
         }
 
-        private void ProcessSessionListUpdate(string beaconID, JArray items)
+        private void ProcessSessionListUpdate(string sessionId, JArray items)
         {
-            var session = _aggregator.Sessions.Where(s => s.ID == beaconID).FirstOrDefault();
+            var session = _aggregator.Sessions.Where(s => s.ID == sessionId).FirstOrDefault();
             if (session == null)
             {
-                LogMessage("Session list update error: Session '" + beaconID + "' not found");
+                LogMessage("Session list update error: Session '" + sessionId + "' not found");
                 return;
             }
 
@@ -279,7 +279,7 @@ namespace BrireTo.SDK.BraviRa.Services
 
         public void Export(JObject request)
         {
-            ExportRequsted?.Invoke(this, request);
+            ExportRequested?.Invoke(this, request);
         }
 
         public void RequestViewState(int id)
@@ -296,12 +296,12 @@ namespace BrireTo.SDK.BraviRa.Services
                     { "command", "syncState" },
                     { "args", new JObject {
                         { "id", id },
-                        { "commMode", (byte)state.commMode },
-                        { "commBitRate", (byte)state.commBitRate },
-                        { "logType", (byte)state.logType },
-                        { "logInterval", (byte)state.logInterval },
-                        { "logFloor", (byte)state.logFloor },
-                        { "readDialStyle", (byte)state.readDialStyle }
+                        { "commMode", state.commMode },
+                        { "commBitRate", state.commBitRate },
+                        { "logType", state.logType },
+                        { "logInterval", state.logInterval },
+                        { "logFloor", state.logFloor },
+                        { "readDialStyle", state.readDialStyle }
                     } }
                 });
         }
@@ -370,8 +370,7 @@ namespace BrireTo.SDK.BraviRa.Services
             {
                 // Takes the next message on the channel as the reply to the launch request. A
                 // receive failure is logged and null is returned, not an exception.
-                JObject resultJson = await _connectionServer.Receive();
-                return resultJson;
+                return await _connectionServer.Receive();
             }
             catch(Exception e)
             {
@@ -451,8 +450,7 @@ namespace BrireTo.SDK.BraviRa.Services
             try
             {
                 await _connectionServer.Connect();
-                Task<bool> serverRunning = Helpers.IsConnectionServerRunning(_connectionServer);
-                return await serverRunning;
+                return await Helpers.IsConnectionServerRunning(_connectionServer);
             }
             catch(Exception)
             {
