@@ -81,16 +81,16 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 // Only connections that report IsConnected are stopped; each one is paired with
                 // the task returned by its Stop call so that faults can be counted per device once
                 // every task has finished.
-                IEnumerable<KeyValuePair<ILDConnection, Task>> failed = _foundDevices.Where(a => a.Value.IsConnected)
+                IEnumerable<KeyValuePair<ILDConnection, Task>> stopping = _foundDevices.Where(a => a.Value.IsConnected)
                     .Select(a => new KeyValuePair<ILDConnection, Task>(a.Value, a.Value.Stop()))
                     .ToList();
 
                 // This continuation is never awaited, so Stop returns before any device has
                 // stopped, and the outcome only reaches the debug output.
-                Task.WhenAll(failed.Select(a => a.Value)).ContinueWith(t =>
+                Task.WhenAll(stopping.Select(a => a.Value)).ContinueWith(t =>
                 {
-                    int total = failed.Count();
-                    int failedCount = failed.Count(a => a.Value.IsFaulted);
+                    int total = stopping.Count();
+                    int failedCount = stopping.Count(a => a.Value.IsFaulted);
 
                     // The failedCount > 0 test keeps an empty list from being reported as all
                     // failed. For example, 3 of 3 faulted gives the first message, and 2 of 3
