@@ -48,8 +48,8 @@ namespace BrireTo.SDK.BraviRa.Services
         {
             // Kills every process with this name, not only those started here. Processes that have
             // already exited or are denied access are ignored.
-            var name = Process.GetProcessesByName("ConnectionServer");
-            name.ToList().ForEach(p =>
+            var processes = Process.GetProcessesByName("ConnectionServer");
+            processes.ToList().ForEach(p =>
             {
                 try
                 {
