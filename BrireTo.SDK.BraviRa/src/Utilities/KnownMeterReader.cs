@@ -89,8 +89,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 			_log = logProvider.GetLogFile(GetType());
 			_dataStoreProvider = dataStoreProvider;
 			// Rows are parsed only when each one contains these keys.
-			string[] keysThatMustMatch = new string[2] { "ip", "port" };
-			_keysThatMustMatch = keysThatMustMatch;
+			_keysThatMustMatch = new string[2] { "ip", "port" };
 			InitializeItems();
 			persistenceManager.OptionsChanged += Settings_PropertyChanged;
 			// The pattern matches the longest prefix free of backslash, space, parentheses and
@@ -169,23 +168,23 @@ namespace BrireTo.SDK.BraviRa.Utilities
 			}
 			// Parsing counts as successful only when there are no bad entries beyond the fixed
 			// routes.
-			int num2 = _dataSource.BadEntries.Count((Tuple<int, string> bd) => bd.Item1 >= _dataSource.routeHeader.cntFixedRoutes);
+			int badEntryCount = _dataSource.BadEntries.Count((Tuple<int, string> bd) => bd.Item1 >= _dataSource.routeHeader.cntFixedRoutes);
 			IPersistenceManager persistenceManager = PersistenceManager;
 			if (persistenceManager != null)
 			{
-				persistenceManager.SetValue(num2 == 0, OptionKey.MeterEntriesParseSuccess, (string)null);
+				persistenceManager.SetValue(badEntryCount == 0, OptionKey.MeterEntriesParseSuccess, (string)null);
 			}
 			// Redundant entries from the file are counted once per distinct CSV line, and this
 			// count is added to the store's own redundant count.
-			int num3 = _dataSource.Items.Count((KnownMeterEntry redundantChk) => redundantChk.IsRedundant) + _items.Where((KnownMeterEntry fromFile) => fromFile.IsRedundant).DistinctBy((KnownMeterEntry redundantEntry) => redundantEntry.ToCsvLine(noRelaysResident: true)).Count();
+			int redundantCount = _dataSource.Items.Count((KnownMeterEntry redundantChk) => redundantChk.IsRedundant) + _items.Where((KnownMeterEntry fromFile) => fromFile.IsRedundant).DistinctBy((KnownMeterEntry redundantEntry) => redundantEntry.ToCsvLine(noRelaysResident: true)).Count();
 			IPersistenceManager persistenceManager2 = PersistenceManager;
 			if (persistenceManager2 != null)
 			{
-				persistenceManager2.SetValue(num3 > 0, OptionKey.IsMeterEntriesRedundant, (string)null);
+				persistenceManager2.SetValue(redundantCount > 0, OptionKey.IsMeterEntriesRedundant, (string)null);
 			}
 			_excluded = new HashSet<int>();
-			string text2;
-			string text3;
+			string ip;
+			string port;
 			// An index is excluded when its row lacks ip or port, fails IPv4 and port validation,
 			// has no parsed item, or has an item whose key is not "ip:port". JSON order and item
 			// order must match for this check to work.
@@ -197,9 +196,9 @@ namespace BrireTo.SDK.BraviRa.Utilities
 				}
 				else
 				{
-					text2 = _json[i]["ip"].Value<string>();
-					text3 = _json[i]["port"].Value<string>();
-					if (!Validator.ValidateIPv4_WithPort(text2, text3, out var _, out var _))
+					ip = _json[i]["ip"].Value<string>();
+					port = _json[i]["port"].Value<string>();
+					if (!Validator.ValidateIPv4_WithPort(ip, port, out var _, out var _))
 					{
 						_excluded.Add(i);
 					}
@@ -208,31 +207,27 @@ namespace BrireTo.SDK.BraviRa.Utilities
 						_excluded.Add(i);
 						continue;
 					}
-					string text4 = text2 + ":" + text3;
-					if (text4 != _items[i].Key)
+					string ipAndPort = ip + ":" + port;
+					if (ipAndPort != _items[i].Key)
 					{
 						_excluded.Add(i);
 					}
 					// A row with no "sn" field (a meter not found yet) has no serial number.
-					string val = _json[i]["sn"]?.Value<string>();
-					string val2 = Enum.GetName(typeof(MeterType), _items[i].Type);
+					string serialNumber = _json[i]["sn"]?.Value<string>();
+					string typeName = Enum.GetName(typeof(MeterType), _items[i].Type);
 					// Status meters are shown as Legacy in their labels.
-					if (val2 == "Status")
+					if (typeName == "Status")
 					{
-						val2 = "Legacy";
+						typeName = "Legacy";
 					}
-					string text5 = Regex.Escape("\\ ()/");
-					string pattern = "^([^" + text5 + "]*)";
-					string input = val ?? "";
-					string text6 = Regex.Replace(input, pattern, "");
+					string escapedSeparators = Regex.Escape("\\ ()/");
+					string pattern = "^([^" + escapedSeparators + "]*)";
+					string input = serialNumber ?? "";
+					string serialSuffix = Regex.Replace(input, pattern, "");
 					// A label mismatch is only logged; it does not exclude the entry.
-					if (!((val + " (" + text6 + ")").Replace(" ()", "") + ": " + val2 == _items[i].MeterLabel))
+					if (!((serialNumber + " (" + serialSuffix + ")").Replace(" ()", "") + ": " + typeName == _items[i].MeterLabel))
 					{
-						ILogFile log = _log;
-						if (log != null)
-						{
-							log.Log2File("Bad entry: " + i + val + " (" + text6 + ")", overwrite: false);
-						}
+						_log?.Log2File("Bad entry: " + i + serialNumber + " (" + serialSuffix + ")", overwrite: false);
 					}
 				}
 			}
