@@ -188,24 +188,24 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                         // from a fixed address. It is freed at once after the
                                         // copy.
                                         GCHandle handle = GCHandle.Alloc(statsBytes, GCHandleType.Pinned);
-                                        EndpointEntry.CommStats stuff = (EndpointEntry.CommStats)Marshal.PtrToStructure(
+                                        EndpointEntry.CommStats stats = (EndpointEntry.CommStats)Marshal.PtrToStructure(
                                             handle.AddrOfPinnedObject(),
                                             typeof(EndpointEntry.CommStats));
                                         handle.Free();
 
                                         // A tick is taken as 10 ms. For example, 250 ticks equal
                                         // 2500 ms.
-                                        long currentTimeMs = stuff.rtcTimerTicks * 10;
-                                        long wallMs = ((long)stuff.rtcWallTimer_s) * milliMicroFactor +
-                                                ((long)stuff.rtcWallTimer_us) / milliMicroFactor;
+                                        long currentTimeMs = stats.rtcTimerTicks * 10;
+                                        long wallMs = ((long)stats.rtcWallTimer_s) * milliMicroFactor +
+                                                ((long)stats.rtcWallTimer_us) / milliMicroFactor;
                                         long lagMs = (wallMs - currentTimeMs);
 
                                         // rtcSupport packs the time zone as hours in the high
                                         // nibble and minutes in the low nibble. For example, 0x53
                                         // gives 5 h 3 min.
-                                        Byte tmzHBites = (Byte)(stuff.rtcSupport >> 4);
+                                        Byte tmzHBites = (Byte)(stats.rtcSupport >> 4);
                                         int tmzHrs = tmzHBites;
-                                        Byte tmzMBites = (byte)(stuff.rtcSupport & 0x0F);
+                                        Byte tmzMBites = (byte)(stats.rtcSupport & 0x0F);
                                         int tmzMin = tmzMBites;
 
                                         DateTime now =
@@ -272,12 +272,12 @@ namespace BrireTo.SDK.BraviRa.Monitors
 
                                             Buffer.BlockCopy(serializedObj, hdrSz, statsBytes, 0, statsSize);
                                             handle = GCHandle.Alloc(statsBytes, GCHandleType.Pinned);
-                                            EndpointEntry.CommStats newStuff = (EndpointEntry.CommStats)Marshal.PtrToStructure(
+                                            EndpointEntry.CommStats newStats = (EndpointEntry.CommStats)Marshal.PtrToStructure(
                                                 handle.AddrOfPinnedObject(),
                                                 typeof(EndpointEntry.CommStats));
                                             handle.Free();
-                                            long newWallMs = ((long)newStuff.rtcWallTimer_s) * 1000 +
-                                                ((long)newStuff.rtcWallTimer_us) / 1000;
+                                            long newWallMs = ((long)newStats.rtcWallTimer_s) * milliMicroFactor +
+                                                ((long)newStats.rtcWallTimer_us) / milliMicroFactor;
                                             long newLagMs = (newWallMs - now.Millisecond);
                                         }
                                         catch(Exception secondE)
@@ -393,14 +393,14 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                                     int sim_id_crc = Convert.ToInt32(simCalendar.sim_id_crc);
                                                     //convert us to 3.3 vs 8.8
 
-                                                    bool calendarTareEqual =
+                                                    bool calendarsAreEqual =
                                                         (rtc_day_of_year == sim_day_of_year) &&
                                                         (rtc_time_of_day_seconds == sim_time_of_day_seconds) &&
                                                         (rtc_time_us == sim_time_us);
 
                                                     bool setTime = false;
 
-                                                    if (!calendarTareEqual)
+                                                    if (!calendarsAreEqual)
                                                     {
                                                         hldLog.Log($"SM_MSG: SIM doesn't match, AVG SLEW ISN'T PERFORMED for hwid:{connection.Label} DETAILS: DOYm:{sim_day_of_year},DOYd:{rtc_day_of_year};SOD;{sim_time_of_day_seconds}-{rtc_time_of_day_seconds};us:{sim_time_us}-{rtc_time_us})");
                                                         // A time zone is written only when the server offset
@@ -438,8 +438,8 @@ namespace BrireTo.SDK.BraviRa.Monitors
 
                                                     if (setTime)
                                                     {
-                                                        var NowFileNow = Local_Define_Time_and_Date.GetNowAsLocal_Define_Time_and_Date();
-                                                        var rsp = await connection.MakeRequest(new Send_Set_Time_Date_Request(NowFileNow, meterTimeZ), 1000);
+                                                        var localNow = Local_Define_Time_and_Date.GetNowAsLocal_Define_Time_and_Date();
+                                                        var rsp = await connection.MakeRequest(new Send_Set_Time_Date_Request(localNow, meterTimeZ), 1000);
 
                                                         if (rsp.IsGood)
                                                         {
