@@ -98,8 +98,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 		{
 			// Both calls rely on GetMeterType, which never throws; an unreachable device therefore
 			// comes through as Unknown.
-			MeterType r = await GetMeterType(secure, endpoint);
-			return new MeterTypes().GetByMeterType(r);
+			return new MeterTypes().GetByMeterType(await GetMeterType(secure, endpoint));
 		}
 		public async Task<MeterType> GetMeterType(bool secure, string endpoint)
 		{
@@ -176,23 +175,23 @@ namespace BrireTo.SDK.BraviRa.Utilities
 				string text = await Client.GetStringAsync(uri);
 				if (calcRoundTripTime)
 				{
-					JObject val = JObject.Parse(text);
+					JObject reply = JObject.Parse(text);
 					long milliseconds = stopwatch.ElapsedMilliseconds;
 					// Taking the key from the reply's "command" field means a reply without it
 					// stores under a null key, which throws; the catch below then makes the whole
 					// call return null.
-					_roundTripMilliseconds[val.Value<string>("command")] = milliseconds;
+					_roundTripMilliseconds[reply.Value<string>("command")] = milliseconds;
 				}
-				JObject val2 = JObject.Parse(text);
-				if (((dynamic)val2).status != 200)
+				JObject result = JObject.Parse(text);
+				if (((dynamic)result).status != 200)
 				{
 					return null;
 				}
-				if (((dynamic)val2).data == null)
+				if (((dynamic)result).data == null)
 				{
 					return null;
 				}
-				return JObject.Parse((string)val2["data"]);
+				return JObject.Parse((string)result["data"]);
 			}
 			catch (Exception)
 			{
