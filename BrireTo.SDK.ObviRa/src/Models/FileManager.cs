@@ -67,7 +67,7 @@ namespace BrireTo.SDK.ObviRa.Models {
         private bool _localAutoDeleteEnabled;
         private TimeSpan _localAutoDeleteAge;
         private ILogFile _log;
-        private ILogProvider _generalLog;
+        private ILogProvider _logProvider;
 
         #endregion
 
@@ -101,8 +101,8 @@ namespace BrireTo.SDK.ObviRa.Models {
             _transMgr = TranslateManager.Instance;
 
             // Logging setup.
-            _generalLog = logProvider ?? LDApp.Instance.LogProvider;
-            _log = _generalLog.GetLogger(nameof(FileManagerModel));
+            _logProvider = logProvider ?? LDApp.Instance.LogProvider;
+            _log = _logProvider.GetLogger(nameof(FileManagerModel));
             // The auto-delete settings are read once here and re-read on every options change
             // through the handler below.
             ReadLocalAutoDeleteOptions();     // Update once at the start.
@@ -131,8 +131,7 @@ namespace BrireTo.SDK.ObviRa.Models {
         /// <param name="folderPath">Folder.</param>
         public async Task<List<FileSummary>> ListFileSummaries(string folderPath) {
             // Get a list of project type files in this folder.
-            var summaries = await _nodes.GetWhere(fs => fs.Folder == folderPath);
-            return summaries;
+            return await _nodes.GetWhere(fs => fs.Folder == folderPath);
         }
 
         /// <summary>
@@ -173,8 +172,7 @@ namespace BrireTo.SDK.ObviRa.Models {
             var id = new FileSummary(file).Id;
             // The Id is derived by the FileSummary constructor from the file, so two FileInfo
             // objects for the same file give the same lookup key.
-            FileSummary fileSummary = await _nodes.GetFirstOrNullWhere(fs => fs.Id == id);
-            return fileSummary;
+            return await _nodes.GetFirstOrNullWhere(fs => fs.Id == id);
         }
 
         /// <summary>
@@ -191,15 +189,15 @@ namespace BrireTo.SDK.ObviRa.Models {
         /// Save the file summary.
         /// </summary>
         /// <returns>The count of new rows.</returns>
-        /// <param name="fileSystem">File system.</param>
-        public async Task<int> SaveFileSummary(FileSummary fileSystem) {
+        /// <param name="summary">The file summary.</param>
+        public async Task<int> SaveFileSummary(FileSummary summary) {
             // Try to find the row matching this file. If we don't find it, then 
             // attach as a new row.
-            FileSummary fileSummary = await GetFileSummary(new FileInfo(fileSystem.FullName));
+            FileSummary fileSummary = await GetFileSummary(new FileInfo(summary.FullName));
             // An existing row is never overwritten, and 0 is returned for it. Only a new row is
             // saved.
             if (fileSummary is null) {
-                return await _nodes.SaveAsync(fileSystem);
+                return await _nodes.SaveAsync(summary);
             }
             return 0;
         }
@@ -445,7 +443,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                     _log.Error($"Failed to delete {name}. Error: {ex.Message}.");
                     // When no action is given, the exception is handled with UI. Otherwise it goes
                     // through the non-UI handler. In both cases it is rethrown.
-                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _generalLog) : ExceptionPolicy.HandleException(ex, _generalLog);
+                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _logProvider) : ExceptionPolicy.HandleException(ex, _logProvider);
                     throw;
                 }
             }
@@ -498,7 +496,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                 } catch (Exception ex) {
                     // Errors are handled here and not rethrown, so callers see 0 both when
                     // deletion was not allowed and when it failed.
-                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _generalLog) : ExceptionPolicy.HandleException(ex, _generalLog); 
+                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _logProvider) : ExceptionPolicy.HandleException(ex, _logProvider); 
                 }
             }
             return 0;
@@ -535,8 +533,8 @@ namespace BrireTo.SDK.ObviRa.Models {
                                 // is cleared before this file's own row is removed, so no row
                                 // keeps referring to a file that no longer exists.
                                 var autodeleteRows = await _repositoryProvider.FetchResultFileAutoDeleteRepository().GetWhere(r => r.OldPath == oldPath);
-                                foreach (var aret in autodeleteRows) {
-                                    aret.OldPath = "";
+                                foreach (var row in autodeleteRows) {
+                                    row.OldPath = "";
                                 }
                                 // The cleared OldPath values only persist through this batch
                                 // update. Changing the objects in the loop alone writes nothing.
@@ -548,7 +546,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                         }
                     }
                 } catch (Exception ex) {
-                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _generalLog) : ExceptionPolicy.HandleException(ex, _generalLog);
+                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _logProvider) : ExceptionPolicy.HandleException(ex, _logProvider);
                 }
             }
             return 0;
@@ -592,7 +590,7 @@ namespace BrireTo.SDK.ObviRa.Models {
                         }
                     }
                 } catch (Exception ex) {
-                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _generalLog) : ExceptionPolicy.HandleException(ex, _generalLog);
+                    _ = action == null ? ExceptionPolicy.HandleExceptionWithUI(ex, _logProvider) : ExceptionPolicy.HandleException(ex, _logProvider);
                 }
             }
             return 0;
