@@ -46,7 +46,7 @@ namespace BrireTo.SDK.ObviRa.Base
         /// <summary>
         /// The log provider the model writes through; setting it opens the model's log there.
         /// </summary>
-        public ILogProvider Log
+        public ILogProvider LogProvider
         {
             get => _logProvider;
             set

@@ -124,7 +124,7 @@ namespace BrireTo.SDK.ObviRa.Models
             var meter = new NewMeterModel()
             {
                 MeterConnection = connection,
-                Log = logProvider,
+                LogProvider = logProvider,
                 SerialNumber = serialNumber
             };
             // The connection is opened with the serial number before DeviceLookUp runs, so the
