@@ -537,7 +537,7 @@ namespace BrireTo.SDK.LorvaDex.Interface
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<JsonResponse> StartUploadAsync(string filename, string utype, long totalSize, int flags, uint crc);
         [MethodImpl(MethodImplOptions.NoInlining)]
-        JsonResponse UploadBinaryData(byte[] date, int length, int sequence, string resend);
+        JsonResponse UploadBinaryData(byte[] data, int length, int sequence, string resend);
         /// <summary>
         /// Only the async block upload takes a cancellation token; the blocking form does not.
         /// </summary>

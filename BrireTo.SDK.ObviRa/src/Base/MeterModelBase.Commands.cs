@@ -635,8 +635,8 @@ namespace BrireTo.SDK.ObviRa.Base
         public Task<JsonResponse> StartUploadAsync(string filename, string utype, long totalSize, int flags, uint crc) =>
             CallSdkAsync("StartUpload", Args(("file", filename), ("type", utype), ("size", totalSize), ("flags", flags), ("crc", crc)));
 
-        public JsonResponse UploadBinaryData(byte[] date, int length, int sequence, string resend) =>
-            Wait(() => UploadBinaryDataAsync(date, length, sequence, resend, CancellationToken.None));
+        public JsonResponse UploadBinaryData(byte[] data, int length, int sequence, string resend) =>
+            Wait(() => UploadBinaryDataAsync(data, length, sequence, resend, CancellationToken.None));
 
         /// <summary>
         /// Posts the first <paramref name="length"/> bytes of <paramref name="data"/> as block
