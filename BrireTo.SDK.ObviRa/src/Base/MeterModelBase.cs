@@ -205,9 +205,9 @@ namespace BrireTo.SDK.ObviRa.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ValidateFirmwareVersion(string y)
+        private void LogFirmwareVersion(string version)
         {
-            _log.LogInfo($"ValidateFirmwareVersion: y:[{y}]");
+            _log.LogInfo($"ValidateFirmwareVersion: y:[{version}]");
         }
         #endregion
 
@@ -446,14 +446,14 @@ namespace BrireTo.SDK.ObviRa.Base
                 }));
         }
 
-        private void LogRunStateChange(string y)
+        private void LogRunStateChange(string state)
         {
-            _log.LogInfo($"MeterRunState: y:[{y}]");
+            _log.LogInfo($"MeterRunState: y:[{state}]");
         }
 
-        private void LogRunStateReset(RunState z)
+        private void LogRunStateReset(RunState state)
         {
-            _log.LogInfo($"MeterRunState: Resetting to Unknown.  z:[{z}]");
+            _log.LogInfo($"MeterRunState: Resetting to Unknown.  z:[{state}]");
         }
 
         /// <summary>

@@ -181,9 +181,7 @@ namespace BrireTo.SDK.ObviRa.Base
         /// <param name="notificationMessage"></param>
         private void ProcessMessage(MessagePayload notificationMessage)
         {
-            string msgkey = notificationMessage.MessageName;
-
-            switch (msgkey)
+            switch (notificationMessage.MessageName)
             {
                 case (ConnectionMessageKeys.OnReportError):
                     // Only the OnMeterReadError payload sets the SD-card error flag; other error
@@ -273,17 +271,17 @@ namespace BrireTo.SDK.ObviRa.Base
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetUpdatingLiveData(bool y)
+        private void SetUpdatingLiveData(bool updating)
         {
             // UpdatingLiveData can only become true while the loop is running and the meter is
             // connected; a true argument is dropped in any other state.
-            UpdatingLiveData = y && UpdatingLiveDataLoopRunning && Connected;
+            UpdatingLiveData = updating && UpdatingLiveDataLoopRunning && Connected;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetUpdatingLiveDataLoopRunning(bool z)
+        private void SetUpdatingLiveDataLoopRunning(bool running)
         {
-            UpdatingLiveDataLoopRunning = z;
+            UpdatingLiveDataLoopRunning = running;
         }
 
         ///////////////////////////////////////////////////////////////////////////////////////////////////

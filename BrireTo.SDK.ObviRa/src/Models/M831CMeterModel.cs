@@ -181,10 +181,10 @@ namespace BrireTo.SDK.ObviRa.Models {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RefreshRunState(RunState z) {
+        private void RefreshRunState(RunState state) {
             // Starts the run-state update and returns at once, so callers never wait for it or see
             // its failures.
-            Task unused = this.UpdateRunState(z);
+            Task unused = this.UpdateRunState(state);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
