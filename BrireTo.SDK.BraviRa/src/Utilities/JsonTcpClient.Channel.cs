@@ -110,7 +110,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                 _client = client;
                 _stream = stream;
                 _writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true };
-                _rtxBuffer.Clear();
+                _receiveBuffer.Clear();
                 _silentSeconds = 0;
                 _doPings = true;
                 generation = ++_generation;
@@ -248,10 +248,10 @@ namespace BrireTo.SDK.BraviRa.Utilities
                         _silentSeconds = 0;
                         for (int i = 0; i < read; i++)
                         {
-                            _rtxBuffer.Add(buffer[i]);
+                            _receiveBuffer.Add(buffer[i]);
                         }
                         int ending;
-                        while ((ending = _rtxBuffer.IndexOf(Terminator)) >= 0)
+                        while ((ending = _receiveBuffer.IndexOf(Terminator)) >= 0)
                         {
                             JObject message = null;
                             try
@@ -265,7 +265,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                             {
                                 System.Diagnostics.Trace.TraceWarning("JsonTcpClient dropped a message: {0}", ex.Message);
                             }
-                            _rtxBuffer.RemoveRange(0, ending + 1);
+                            _receiveBuffer.RemoveRange(0, ending + 1);
                             if (message != null)
                             {
                                 messages.Add(message);

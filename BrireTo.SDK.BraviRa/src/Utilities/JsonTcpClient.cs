@@ -26,7 +26,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 		private TcpClient _client;
 		private object _lock = new object();
 		private StreamWriter _writer;
-		private List<byte> _rtxBuffer = new List<byte>();
+		private List<byte> _receiveBuffer = new List<byte>();
 		private bool _doPings;
 		private bool _isDisposed;
 		public Task Initialization
@@ -66,7 +66,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
 		/// </summary>
 		private void ParseWholeMessage(int ending, out string msgStr, out JObject message)
 		{
-			byte[] array = _rtxBuffer.GetRange(0, ending - 1).ToArray();
+			byte[] array = _receiveBuffer.GetRange(0, ending - 1).ToArray();
 			msgStr = Encoding.UTF8.GetString(array);
 			if (LookForDebug("99: " + msgStr))
 			{
@@ -93,11 +93,11 @@ namespace BrireTo.SDK.BraviRa.Utilities
 		}
 		private void ProcessMessageAsResponse(JObject message)
 		{
-			if (!message.ContainsKey("messageId"))
+			if (!message.ContainsKey(ChannelMessage.MESSAGE_ID))
 			{
 				return;
 			}
-			int messageId = message.Value<int>("messageId");
+			int messageId = message.Value<int>(ChannelMessage.MESSAGE_ID);
 			// A script reply holds the real message as a JSON string. It is unwrapped here, and
 			// any error text is taken from the fail response's status.message when one exists.
 			if (message.ContainsKey(ChannelMessage.FROM_SCRIPT))
