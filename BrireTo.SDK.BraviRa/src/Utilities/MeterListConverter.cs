@@ -118,13 +118,13 @@ namespace BrireTo.SDK.BraviRa.Utilities
         {
             // Each catalog file is named after a meter serial, for example "A1234.json" gives
             // serial "A1234".
-            var di = new DirectoryInfo(PathHelpers.CatalogDir).GetFileSystemInfos("*.json");
-            foreach (var fi in di)
+            var files = new DirectoryInfo(PathHelpers.CatalogDir).GetFileSystemInfos("*.json");
+            foreach (var file in files)
             {
                 try
                 {
                     // Replace removes every occurrence of the extension text, not just the suffix.
-                    var serial = fi.Name.Replace(fi.Extension, "");
+                    var serial = file.Name.Replace(file.Extension, "");
                     var entry = _storeProvider.DataStore.SearchMeterIndex(serial);
                     if (entry == null)
                     {
@@ -157,12 +157,12 @@ namespace BrireTo.SDK.BraviRa.Utilities
         public void ProcessMeterCatalog(List<KnownMeterEntry> meters)
         {
             //Go through each json file and write a download data store entry for it.
-            var di = new DirectoryInfo(PathHelpers.CatalogDir).GetFileSystemInfos("*.json");
-            foreach (var fi in di)
+            var files = new DirectoryInfo(PathHelpers.CatalogDir).GetFileSystemInfos("*.json");
+            foreach (var file in files)
             {
                 try
                 {
-                    var serial = fi.Name.Replace(fi.Extension, "");
+                    var serial = file.Name.Replace(file.Extension, "");
                     var entry = _storeProvider.DataStore.SearchMeterIndex(serial);
                     if (entry == null)
                     {
@@ -245,8 +245,7 @@ namespace BrireTo.SDK.BraviRa.Utilities
                 return;
             }
 
-            var hasMeter = uniqueId;
-            var meter = meters.FirstOrDefault(m => m.SerialNumber == hasMeter.SerialNumber);
+            var meter = meters.FirstOrDefault(m => m.SerialNumber == uniqueId.SerialNumber);
             if (meter != null)
             {
                 // The higher enum value wins when two entries share a serial number.
@@ -281,13 +280,13 @@ namespace BrireTo.SDK.BraviRa.Utilities
 
                 item.TcpSecure = meter["connection-options"]["remote"]["isSecured"].Value<bool>();
                 // A zero or negative port falls back to 18002 when secure and 18001 otherwise.
-                item.TcpPort = (ushort)(port <= 0 ? (item.TcpSecure.HasValue && item.TcpSecure.Value ? 18002 : 18001) : port);
+                item.TcpPort = (ushort)(port <= 0 ? (item.TcpSecure.HasValue && item.TcpSecure.Value ? KnownMeterEntry.DefaultSecureTcpPort : KnownMeterEntry.DefaultTcpPort) : port);
                 item.TcpHostName = host;
             }
             else
             {
                 item.TcpSecure = null;
-                item.TcpPort = 18001;
+                item.TcpPort = KnownMeterEntry.DefaultTcpPort;
                 item.TcpHostName = null;
             }
 
@@ -295,9 +294,9 @@ namespace BrireTo.SDK.BraviRa.Utilities
             {
                 var ipv4RegEx = @"^(?:(?:25[0-5]|2[0-4]\d|[01]?\d\d?)\.){3}(?:25[0-5]|2[0-4]\d|[01]?\d\d?)";
                 // Splits on ".with-its.". A single piece means the hostname has no such segment.
-                var headerText = Regex.Split(Regex.Escape(item.TcpHostName), @"\.with-its\.");
+                var hostNameParts = Regex.Split(Regex.Escape(item.TcpHostName), @"\.with-its\.");
                 //If a [name].with-its.[version number] pattern was not present, use the supplied hostname
-                if (headerText.Length <= 1)
+                if (hostNameParts.Length <= 1)
                 {
                     IPAddress ip;
                     // A hostname that parses to one of the local network addresses counts as a
