@@ -126,11 +126,11 @@ namespace BrireTo.SDK.BraviRa.Utilities
                             var stream = res.Result;
 
                             //Create the directory where the files will be extracted and cleared out while we're at it.
-                            var fi = new DirectoryInfo(PathHelpers.LegacyDir);
+                            var legacyDir = new DirectoryInfo(PathHelpers.LegacyDir);
                             // The legacy directory is emptied before extracting, so no files from
                             // a previous version remain.
-                            RecursiveDelete(fi);
-                            fi.Create();
+                            RecursiveDelete(legacyDir);
+                            legacyDir.Create();
 
                             // Fresh maps are built, so lookups made during an extract never see a
                             // half-cleared dictionary.
@@ -264,9 +264,9 @@ namespace BrireTo.SDK.BraviRa.Utilities
 
                                 //Create the directory where the files will be extracted and clear
                                 //out while we're at it.
-                                var fi = new DirectoryInfo(PathHelpers.LegacyDir);
-                                RecursiveDelete(fi);
-                                fi.Create();
+                                var legacyDir = new DirectoryInfo(PathHelpers.LegacyDir);
+                                RecursiveDelete(legacyDir);
+                                legacyDir.Create();
 
                                 // Unlike the first overload, the existing maps are cleared in
                                 // place.
