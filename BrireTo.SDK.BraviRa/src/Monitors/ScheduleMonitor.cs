@@ -75,21 +75,15 @@ namespace BrireTo.SDK.BraviRa.Monitors
             int timeShift = Convert.ToInt32((tomorrow - midnight - ts).TotalMilliseconds);
             TimeSpan boot = new TimeSpan(0, trigger_hour, trigger_minute, 0);
 
-            // The timer is armed on the same schedule whether or not a sync is active. If one is
-            // active, the skip is logged.
-            if (!MutexGroup.EnterSyncOnlyIfClear(() =>
+            // The due time is the time until midnight plus the trigger offset, taken modulo one
+            // day. For example, at 22:00 with a trigger of 01:30 the timer fires in 2 h + 1.5 h =
+            // 3.5 h, and then once every 24 h. The timer is armed on the same schedule whether or
+            // not a sync is active. If one is active, the skip is logged.
+            _timer = new Timer(new TimerCallback(AlarmCallback), null,
+                (int)((timeShift + boot.TotalMilliseconds) % TimeSpan.FromDays(1).TotalMilliseconds),
+                (int)TimeSpan.FromDays(1).TotalMilliseconds);
+            if (MutexGroup.IsSyncActive)
             {
-                // The due time is the time until midnight plus the trigger offset, taken modulo
-                // one day. For example, at 22:00 with a trigger of 01:30 the timer fires in 2 h +
-                // 1.5 h = 3.5 h, and then once every 24 h.
-                _timer = new Timer(new TimerCallback(AlarmCallback), null,
-                    (int)((timeShift + boot.TotalMilliseconds) % TimeSpan.FromDays(1).TotalMilliseconds),
-                    (int)TimeSpan.FromDays(1).TotalMilliseconds);
-            }))
-            {
-                _timer = new Timer(new TimerCallback(AlarmCallback), null,
-                    (int)((timeShift + boot.TotalMilliseconds) % TimeSpan.FromDays(1).TotalMilliseconds),
-                    (int)TimeSpan.FromDays(1).TotalMilliseconds);
                 _log.Log(new Exception("Scheduled sync triggered after already actively syncing, skipping this cycle..."), LogType.FILE, "LDLEG");
             }
         }
