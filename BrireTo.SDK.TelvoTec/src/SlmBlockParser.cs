@@ -682,7 +682,7 @@ namespace BrireTo.SDK.TelvoTec
 
             if (bi.len == 48)
             {
-                bi.len = blockSize;
+                bi.len = expectedBlockSize;
             }
 
             if (bi.len != expectedBlockSize)

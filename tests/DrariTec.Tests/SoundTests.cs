@@ -81,6 +81,28 @@ namespace DrariTec.Tests
             Assert.Contains("State: Stopped", ScreenText(screen));
         }
 
+        [Fact]
+        public void APlaybackOfMoreThanAMinutePlaysToItsEnd()
+        {
+            var path = Path.Combine(Directory.CreateDirectory(_folder).FullName, "long.wav");
+            using (var wave = new WaveWriter(1, 8, 8, path))
+            {
+                wave.WriteData(new byte[61 * 8], 0, 61 * 8);
+            }
+            var player = new MobileWavePlayer();
+            using (var source = File.OpenRead(path))
+            {
+                player.Init(source, false);
+            }
+            var ended = new System.Threading.ManualResetEventSlim();
+            player.PlaybackStopped += (s, e) => ended.Set();
+
+            // Play is async void: its failure would fail this test once it ends.
+            player.Play();
+            Assert.True(ended.Wait(TimeSpan.FromSeconds(70)));
+            Assert.Equal(LDPlaybackState.Stopped, player.PlaybackState);
+        }
+
         // The rules of the reading and of the conversion.
 
         /// <summary>

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using BrireTo.SDK.LorvaDex.Core;
+using BrireTo.SDK.LorvaDex.Interface;
 using BrireTo.SDK.LorvaDex.Utilities;
 using DrariTec.ViewModels;
 using DrariTec.Views;
@@ -71,6 +74,20 @@ namespace DrariTec.Tests
             main.RunUntilIdle(TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(5));
             Assert.True(panel.UseOnlyActiveMetersMode);
             Assert.Empty(panel.DevicesList);
+        }
+
+        [Fact]
+        public void TheOptionsFileChangedOutsideIsReadAgainAlsoAfterAReadOfItHalfWritten()
+        {
+            var options = GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<IPersistenceManager>();
+            options.SetValue("7:15", OptionKey.TriggerTime);
+            var file = Path.Combine(GeneralUtilities.PersistenceFolder, "Options.json");
+            var text = File.ReadAllText(file);
+
+            File.WriteAllText(file, text.Substring(0, text.Length / 2));
+            Thread.Sleep(2500);
+            File.WriteAllText(file, text.Replace("7:15", "6:45"));
+            Assert.True(SpinWait.SpinUntil(() => options.TriggerTime == "6:45", TimeSpan.FromSeconds(5)));
         }
     }
 }

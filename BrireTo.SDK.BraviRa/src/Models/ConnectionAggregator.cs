@@ -106,7 +106,7 @@ namespace BrireTo.SDK.BraviRa.Models
             if (opened != null)
             {
                 Log?.Debug($"Session {opened.ID} opened");
-                Raise(opened);
+                Raise(opened, ConnectionAggregationType.FoundConnection);
             }
         }
 
@@ -127,15 +127,15 @@ namespace BrireTo.SDK.BraviRa.Models
             foreach (Session session in closed)
             {
                 Log?.Debug($"Session {session.ID} closed");
-                Raise(session);
+                Raise(session, ConnectionAggregationType.LostConnection);
             }
         }
 
-        private void Raise(Session session)
+        private void Raise(Session session, ConnectionAggregationType type)
         {
             if (!Pause)
             {
-                ConnectionChange?.Invoke(this, new ConnectionAggregationEventArgs { Id = session.Number });
+                ConnectionChange?.Invoke(this, new ConnectionAggregationEventArgs { Id = session.Number, Type = type });
             }
         }
     }

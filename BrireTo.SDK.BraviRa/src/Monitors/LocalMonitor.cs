@@ -182,17 +182,17 @@ namespace BrireTo.SDK.BraviRa.Monitors
                 if (inBootMode)
                 {
                     // The delay and the 250 ms timeout give a device in boot mode time to answer
-                    // SWITCH_TO_APP. A device that accepts it drops its tracking entries and goes
-                    // through LostDevice.
+                    // SWITCH_TO_APP. A device that accepts it goes through LostDevice, which finds
+                    // it still tracked, and then drops its tracking entries.
                     await Task.Delay(500);
                     var resp = await conn.MakeRequest(new JsonRequest { Command = (int)CommandEnum.SWITCH_TO_APP }, 250);
                     if (!resp.NetworkOpFailed && !resp.TimedOut)
                     {
+                        this.LostDevice(e.Entry);
                         // Keys in both collections are the hash of DeviceString, so the removal
                         // must use the same hashing.
                         this._foundDevices.Remove(e.Entry.DeviceString.GetHashCode());
                         this._toProcess.Remove(e.Entry.DeviceString.GetHashCode());
-                        this.LostDevice(e.Entry);
                     }
                 }
             }

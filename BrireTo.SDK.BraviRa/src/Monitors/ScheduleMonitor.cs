@@ -318,8 +318,8 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                 {
                                     var outerS = connection as ILogServerStateOwner;
                                     ILogFile hldLog = null;
-                                    // This loop spins until a sub connection state yields a log.
-                                    // If none ever does, the loop never ends.
+                                    // The sub connection state is asked once for its log; without
+                                    // one, the monitor's own log is used.
                                     while (outerS == null)
                                     {
                                         var s = connection.SubConnectionState() as ILogServerStateOwner;
@@ -333,6 +333,8 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                                 break;
                                             }
                                         }
+                                        hldLog = _log;
+                                        break;
                                     }
 
                                     if (outerS != null)

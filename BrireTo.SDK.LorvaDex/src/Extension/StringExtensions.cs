@@ -36,6 +36,9 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                 : text.Substring(0, maxLength - Ellipsis.Length) + Ellipsis;
         }
 
+        /// <summary>
+        /// A part of 9000 or more reads 0, in its own place.
+        /// </summary>
         public static void SplitVersionString(
             this string version,
             out uint major,
@@ -47,7 +50,7 @@ namespace BrireTo.SDK.LorvaDex.Extensions {
                                                       .Select(charArray => string.Join(string.Empty, charArray))
                                                       .Where(numStr => numStr.Length > 0)
                                                       .Select(numStr => uint.Parse(numStr))
-                                                      .Where(num => num >= 0 && num < 9000).ToList().ToValueTuple4();
+                                                      .Select(num => num < 9000 ? num : 0).ToList().ToValueTuple4();
         }
 
         /// <summary>

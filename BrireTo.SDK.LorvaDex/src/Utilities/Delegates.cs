@@ -329,9 +329,9 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         }
 
         /// <summary>
-        /// Read-only with no setter, so it keeps the value given when the instance is built.
+        /// Whether the connection was found, lost or changed.
         /// </summary>
-        public ConnectionAggregationType Type { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public ConnectionAggregationType Type { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
     }
 
     /// <summary>

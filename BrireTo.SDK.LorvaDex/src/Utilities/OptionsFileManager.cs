@@ -95,37 +95,49 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                     // Once disposed, the manager no longer follows the file, nor a reload waiting.
                     if (_disposedValue)
                         return;
-                    var loadTask = _dataStore.ReadBytesAsync();
-                    loadTask.Wait();
-                    var jsonString = Utils.ByteArrayUTF8ToString(loadTask.Result);
-                    var newData = JObject.Parse(jsonString);
-                    ISet<string> keys = new HashSet<string>();
-                    foreach (var record in newData)
+                    // The lock keeps Set from editing the data while it is compared and replaced.
+                    try
                     {
-                        var keyName = record.Key;
-                        var itemData = record.Value.ToString();
-                        var storedItemData = _data[keyName]?.ToString();
-                        // Values are compared by their JSON text, so any textual difference is
-                        // reported as a value change.
-                        if (itemData != storedItemData)
+                        lock (_lock)
                         {
-                            OptionsChanged?.Invoke(this, new OptionChangeType() { KeyName = record.Key, ValueChange = true });
+                            var loadTask = _dataStore.ReadBytesAsync();
+                            loadTask.Wait();
+                            var jsonString = Utils.ByteArrayUTF8ToString(loadTask.Result);
+                            var newData = JObject.Parse(jsonString);
+                            ISet<string> keys = new HashSet<string>();
+                            foreach (var record in newData)
+                            {
+                                var keyName = record.Key;
+                                var itemData = record.Value.ToString();
+                                var storedItemData = _data[keyName]?.ToString();
+                                // Values are compared by their JSON text, so any textual difference is
+                                // reported as a value change.
+                                if (itemData != storedItemData)
+                                {
+                                    OptionsChanged?.Invoke(this, new OptionChangeType() { KeyName = record.Key, ValueChange = true });
+                                }
+                                keys.Add(record.Key);
+                            }
+                            // A key present in the old data but absent from the new data is reported as
+                            // deleted.
+                            foreach (var record in _data)
+                            {
+                                if (!keys.Contains(record.Key))
+                                {
+                                    OptionsChanged?.Invoke(this, new OptionChangeType() { KeyName = record.Key, Deleted = true });
+                                }
+                            }
+                            // The swap happens only after every event has fired, so handlers that read
+                            // _data still see the old values.
+                            _data = newData;
                         }
-                        keys.Add(record.Key);
                     }
-                    // A key present in the old data but absent from the new data is reported as
-                    // deleted.
-                    foreach (var record in _data)
+                    finally
                     {
-                        if (!keys.Contains(record.Key))
-                        {
-                            OptionsChanged?.Invoke(this, new OptionChangeType() { KeyName = record.Key, Deleted = true });
-                        }
+                        // Also after a failed read, e.g. of a file still being written, so the
+                        // next change notification reloads.
+                        _refreshing = false;
                     }
-                    // The swap happens only after every event has fired, so handlers that read
-                    // _data still see the old values.
-                    _data = newData;
-                    _refreshing = false;
                 });
             };
         }
@@ -372,8 +384,13 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                             ["Type"] = "Data",
                             ["Value"] = new JValue(val)
                         };
-                        _data[path] = result;
-                        Task task = _dataStore.WriteBytesAsync(_data.ToString());
+                        string text;
+                        lock (_lock)
+                        {
+                            _data[path] = result;
+                            text = _data.ToString();
+                        }
+                        Task task = _dataStore.WriteBytesAsync(text);
                         task.Wait();
                     }
                     else
@@ -385,8 +402,13 @@ namespace BrireTo.SDK.LorvaDex.Utilities
                             ["Type"] = "Data",
                             ["Value"] = new JValue(strVal)
                         };
-                        _data[path] = result;
-                        Task task = _dataStore.WriteBytesAsync(_data.ToString());
+                        string text;
+                        lock (_lock)
+                        {
+                            _data[path] = result;
+                            text = _data.ToString();
+                        }
+                        Task task = _dataStore.WriteBytesAsync(text);
                         task.Wait();
                     }
                 }

@@ -60,7 +60,7 @@ namespace BrireTo.SDK.LorvaDex.Utilities
         private string _progFiles;
         private readonly string _manufacturingPath;
 
-        private readonly string _pathDefAppPath;
+        private readonly string _pathDefAppPath = GetPathProgData.ConstDefAppPath;
 
         // Gain access to the options if it's set.
         private IPersistenceManager _optionsHidden;

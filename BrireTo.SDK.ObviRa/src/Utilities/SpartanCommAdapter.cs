@@ -104,11 +104,10 @@ namespace BrireTo.SDK.ObviRa.Utilities
                 // schedule the dispose to happen 
                 Task.Delay(1000).ContinueWith(t => {
                     // tell the rest of the world
-                    IsDisposed = true;
+                    OnPropertyChanged(nameof(IsDisposed));
                 });
 
-                // This line runs before the delayed task, so when that task sets IsDisposed to
-                // true the value is unchanged and no notification is raised.
+                // This line runs before the delayed task, which then raises the notification.
                 _isDisposed = true;
             }
 

@@ -168,18 +168,24 @@ namespace DrariTec.Utilities
             finally
             {
                 // This polls IsPlaying once a second, with a tick while it plays, and waits at
-                // most one minute, or ten with a debugger attached.
-                await System.Threading.Tasks.Task.Run(() =>
+                // most one minute, or ten with a debugger attached; the polling goes on after.
+                try
                 {
-                    while (player.IsPlaying)
+                    await System.Threading.Tasks.Task.Run(() =>
                     {
-                        System.Threading.Thread.Sleep(1000);
-                        if (player.IsPlaying)
+                        while (player.IsPlaying)
                         {
-                            TickUpdate?.Invoke(this, EventArgs.Empty);
+                            System.Threading.Thread.Sleep(1000);
+                            if (player.IsPlaying)
+                            {
+                                TickUpdate?.Invoke(this, EventArgs.Empty);
+                            }
                         }
-                    }
-                }).WaitAsync(Debugger.IsAttached ? TimeSpan.FromMinutes(10) : TimeSpan.FromMinutes(1));
+                    }).WaitAsync(Debugger.IsAttached ? TimeSpan.FromMinutes(10) : TimeSpan.FromMinutes(1));
+                }
+                catch (TimeoutException)
+                {
+                }
             }
         }
 

@@ -80,12 +80,12 @@ namespace DrariTec.Utilities
         /// <value>The source.</value>
         public string Source
         {
-            // Setting Source also drops any registration under that key, so the lookup returns
-            // null until Add is called again with that key. A null value throws from ContainsKey.
+            // Setting Source also drops a registration under that key whose target has been
+            // collected. A null value throws from TryGetValue.
             set
             {
                 this._source = value;
-                if (_sources.ContainsKey(value))
+                if (_sources.TryGetValue(value, out WeakReference<object> wr) && !wr.TryGetTarget(out _))
                 {
                     _sources.Remove(value);
                 }

@@ -181,9 +181,9 @@ namespace DrariTec.ViewModels
                                 else
                                 {
                                     // The SEL number is read from after the first 12 characters,
-                                    // up to the first space. A shorter last line makes Substring
-                                    // throw.
-                                    if (double.TryParse(lastLine.Substring(12).Split(' ')[0], out sel))
+                                    // up to the first space. A shorter last line gives an invalid
+                                    // LAV.
+                                    if (lastLine.Length >= 12 && double.TryParse(lastLine.Substring(12).Split(' ')[0], out sel))
                                     {
                                         // LAV is only worked out when the response has exactly 8
                                         // lines. Line index 5 holds the total seconds after its

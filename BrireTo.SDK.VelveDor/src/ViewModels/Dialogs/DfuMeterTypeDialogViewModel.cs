@@ -25,7 +25,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         #region Properties
 
         // ReSharper disable once UnusedMember.Global
-        public virtual Task Initialization { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public virtual Task Initialization { [MethodImpl(MethodImplOptions.NoInlining)] get => this._initialization; }
 
         public bool IsDisposed
         {

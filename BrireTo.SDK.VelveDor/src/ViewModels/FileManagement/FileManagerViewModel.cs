@@ -438,12 +438,12 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 								})).ConfigureAwait(false);
 						});
 					}
+					File.Delete(e.CompletedFile.FullPathName);
 				}
 				else
 				{
 					LogHost.Default.Info("Activity Splitting Extraction Failed");
 				}
-				File.Delete(e.CompletedFile.FullPathName);
 			}
 			else if (file.Type.ContainsIgnoreCase("SPP"))
 			{
@@ -686,10 +686,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels.FileManagement
 							await this._provider.HandleDownloadedFileListAsync(null, VMLocator.SettingsFileIO.MeterPath, this);
 						}
 
-						// This completes the waiter set up by SendDownloadFinishedMsg.
-						// TaskCompletionSource.SetResult throws if that source has already been
-						// completed.
-						this._tcs?.SetResult(new JArray());
+						// This completes the waiter set up by SendDownloadFinishedMsg; a source
+						// already completed by an earlier list is left as it is.
+						this._tcs?.TrySetResult(new JArray());
 						break;
 					}
 
