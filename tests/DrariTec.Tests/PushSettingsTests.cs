@@ -140,8 +140,9 @@ namespace DrariTec.Tests
             Do(() => screen.Tap("import"));
             File.WriteAllText(Path.Combine(_folder, "push.json"), "not a settings file");
             Do(() => screen.Tap("push"));
-            Assert.True(main.RunUntil(() => dialog.StatusMessage.StartsWith(LDStrings.Resources.Message_01547_FailedSettingPush), TimeSpan.FromSeconds(20)));
-            Assert.Equal(LDStrings.Resources.Close_Word, dialog.CancelCloseButtonText);
+            // The message is set before the button, on the push's own thread.
+            Assert.True(main.RunUntil(() => dialog.StatusMessage.StartsWith(LDStrings.Resources.Message_01547_FailedSettingPush)
+                && dialog.CancelCloseButtonText == LDStrings.Resources.Close_Word, TimeSpan.FromSeconds(20)));
         }
 
         [Fact]
