@@ -257,9 +257,9 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
         [SuppressMessage("Reliability", "CA2000: Dispose objects before losing scope", Justification = "<Pending>")]
         private async void PushToMeters()
         {
-            // Not awaited, so the Cancel text and progress bar may appear after the pusher below
-            // has already started.
-            _ = Task.Run(() =>
+            // Not awaited here, so the Cancel text and progress bar may appear after the pusher
+            // below has started; the push task waits for them, so they never land after its end.
+            Task cancelShown = Task.Run(() =>
             {
                 CancelCloseButtonText = SecondaryOne;
                 ProgressBarIsVisible = true;
@@ -278,6 +278,7 @@ namespace BrireTo.SDK.VelveDor.ViewModels.Dialogs
             {
                 try
                 {
+                await cancelShown.ConfigureAwait(false);
                 string message = LDStrings.Resources.DialogText_PushingSettings;
 
                 // Puts the selected meter names into the "pushing" text in place of the macro
