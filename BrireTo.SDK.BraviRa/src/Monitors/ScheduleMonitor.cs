@@ -320,21 +320,10 @@ namespace BrireTo.SDK.BraviRa.Monitors
                                     ILogFile hldLog = null;
                                     // The sub connection state is asked once for its log; without
                                     // one, the monitor's own log is used.
-                                    while (outerS == null)
+                                    if (outerS == null)
                                     {
                                         var s = connection.SubConnectionState() as ILogServerStateOwner;
-
-                                        if (s != null)
-                                        {
-                                            hldLog = s.LDLegLog;
-
-                                            if (hldLog != null)
-                                            {
-                                                break;
-                                            }
-                                        }
-                                        hldLog = _log;
-                                        break;
+                                        hldLog = s?.LDLegLog ?? _log;
                                     }
 
                                     if (outerS != null)
